@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class CityDragon : MonoBehaviour
+{
+    public Animator body;
+    private void OnEnable()
+    {
+        body.SetTrigger("fly");
+    }
+}

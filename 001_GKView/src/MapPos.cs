@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a pair of integer map coordinates on a game object.
+/// </summary>
+public class MapPos : MonoBehaviour {
+
+	public int x;
+	public int y;
+}
