@@ -40,6 +40,7 @@ public enum DragonRewardItemStatus
     CLAIMED = 1,
     EXPIRED = 2,
     WAIT = 3,
+    PAYMENT = 4,
 }
 
 

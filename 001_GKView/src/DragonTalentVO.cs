@@ -61,7 +61,7 @@ public class DragonTalentVO
     {
         get
         {
-            return I18N.I18n.T("dragontalent." + gds.DRAGON_TALENT_ID + ".name");
+            return SELSAVIO.I18N.I18n.T("dragontalent." + gds.DRAGON_TALENT_ID + ".name");
         }
     }
 
@@ -69,7 +69,7 @@ public class DragonTalentVO
     {
         get
         {
-            return I18N.I18n.T("dragontalent." + gds.DRAGON_TALENT_ID + ".desc");
+            return SELSAVIO.I18N.I18n.T("dragontalent." + gds.DRAGON_TALENT_ID + ".desc");
         }
     }
 
@@ -91,8 +91,8 @@ public class DragonTalentVO
         {
             int stage = GDSManager.Instance.dragonGDS.Find(d => d.STAGE_UNLOCK_TALENT == gds.DRAGON_TALENT_ID).DRAGON_STAGE;
             var tempDic = new Dictionary<string, object>();
-            tempDic["stage"] = I18N.I18n.T("common.dragonstage." + (stage + 1));
-            return I18N.I18n.T("dragontalent.unlock.stage", tempDic);
+            tempDic["stage"] = SELSAVIO.I18N.I18n.T("common.dragonstage." + (stage + 1));
+            return SELSAVIO.I18N.I18n.T("dragontalent.unlock.stage", tempDic);
         }
     }
 

@@ -100,7 +100,7 @@ public class DragonTravalConfirm : GKContent
       lblDesc.text = I18n.T("dialogs.dragontraval.desc");
       // On the right-to-left build the text is converted here and the label's own conversion is
       // turned off, so the text is not converted twice.
-      if (APP_VERSION.AppVersion.IS_ARABIC_VERSION)
+      if (SELSAVIO.APP_VERSION.AppVersion.IS_ARABIC_VERSION)
       {
     	lblCenterDesc.rtlConvert = false;
     	lblCenterDesc.text = "[242217]" + GKRTL.Convert(I18n.T("dialogs.dragontraval.noitems.desc"));
@@ -164,7 +164,7 @@ public class DragonTravalConfirm : GKContent
     // the next open shows the idle state.
     if (dragon.travalTime > 0)
     {
-      if (APP_VERSION.AppVersion.IS_ARABIC_VERSION)
+      if (SELSAVIO.APP_VERSION.AppVersion.IS_ARABIC_VERSION)
       {
     	lblCenterDesc.rtlConvert = false;
     	lblCenterDesc.text = "[00519c]" + GKRTL.Convert(Formatter.FormatTime(dragon.travalTime, false)) + " [242217]" + GKRTL.Convert(I18n.T("dialogs.dragontraval.travaling.time"));

@@ -86,6 +86,8 @@ public enum ItemTypeConstants
     WAR_MAR_SPUP = 201,
     WAR_MAR_CALL_BACK = 202,
     WAR_50_HP = 203,
+    TRAVEL_SHORTEN_XSMALL = 204,
+    TRAVEL_SHORTEN_SMALL = 205,
     BUFF_DEF = 300,
     BUFF_COLLECT_ADD = 301,
     BUFF_MAR_TOP_ADD = 302,

@@ -22,7 +22,7 @@ public class MapCampsiteObj : MapRenderObj
 		base.Show(vo, moveState);
 		
 		level.text = vo.level.ToString();
-		name.text = I18N.I18n.T("common.barbariancamp" );
+		name.text = SELSAVIO.I18N.I18n.T("common.barbariancamp" );
 		// The name background is 50 wider than the label, and the flag and level are placed from
 		// its edges.
 		monsterNameBg.width = name.width + 50;

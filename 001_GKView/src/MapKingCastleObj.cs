@@ -67,7 +67,7 @@ public class MapKingCastleObj : MapRenderObj
 			if(vo.throne.IsNotOpen)
 			{
 				tip.gameObject.SetActive(false);
-				lblDesc.text = I18N.I18n.T("common.comingsoon");
+				lblDesc.text = SELSAVIO.I18N.I18n.T("common.comingsoon");
 				lblTime.text = string.Empty;
 			}else
 			{
@@ -110,7 +110,7 @@ public class MapKingCastleObj : MapRenderObj
 	{
 		if(vo.throne.occupyTime > 0)
 		{
-			lblDesc.text = I18N.I18n.T("common.throneopenstate");
+			lblDesc.text = SELSAVIO.I18N.I18n.T("common.throneopenstate");
 			// && binds tighter than ||, so the timer shows if there is a king with a positive id,
 			// or if the cell is occupied.
 			if(vo.throne.king != null && vo.throne.king.playerId > 0 || vo.IsOccupy)
@@ -118,11 +118,11 @@ public class MapKingCastleObj : MapRenderObj
 				lblTime.text = Formatter.FormatTime(vo.throne.occupyTime,false);
 			}else
 			{
-				lblTime.text = I18N.I18n.T("common.nokingoccupy");
+				lblTime.text = SELSAVIO.I18N.I18n.T("common.nokingoccupy");
 			}
 		}else
 		{
-			lblDesc.text = I18N.I18n.T("common.throneopenstate");
+			lblDesc.text = SELSAVIO.I18N.I18n.T("common.throneopenstate");
 			lblTime.text = string.Empty;
 			CancelInvoke("UpdateOccupyTime");
 		}
@@ -134,10 +134,10 @@ public class MapKingCastleObj : MapRenderObj
 		{
 			if(vo.throne.IsPrepare)
 			{
-				lblDesc.text = I18N.I18n.T("common.thronepreparestate");
+				lblDesc.text = SELSAVIO.I18N.I18n.T("common.thronepreparestate");
 			}else
 			{
-				lblDesc.text = I18N.I18n.T("common.throneclosestate");
+				lblDesc.text = SELSAVIO.I18N.I18n.T("common.throneclosestate");
 			}
 			lblTime.text = Formatter.FormatTime(vo.throne.nextBattleTime,false);
 		}else

@@ -304,32 +304,32 @@ public class TaskProxy : Proxy
 				{
 				case 1:
 					buildingVO = CityProxy.Instance.City.FindBarracksBuilding();
-					gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.BARRACKS, true);
+					gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.BARRACKS, true);
 					break;
 				case 2:
 					buildingVO = CityProxy.Instance.City.FindRangeBuilding();
-					gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.RANGE, true);
+					gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.RANGE, true);
 					break;
 				case 3:
 					buildingVO = CityProxy.Instance.City.FindStablesBuilding();
-					gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.STABLES, true);
+					gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.STABLES, true);
 					break;
 				case 4:
 					buildingVO = CityProxy.Instance.City.FindChariotBuilding();
-					gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.CHARIOT, true);
+					gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.CHARIOT, true);
 					break;
 				}
 			}
 			else
 			{
 				buildingVO = CityProxy.Instance.City.getWallsBuilding();
-				gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.WALLS, true);
+				gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.WALLS, true);
 			}
 			break;
 		case (int)MissionType.RESEARCH_TECHNOLOGY:
 		case (int)MissionType.ACHIEVEMENT_UPGRADE_TECHNOLOGY:
 			buildingVO = CityProxy.Instance.City.FindCollegeBuilding();
-			gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.COLLEGE, true);
+			gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.COLLEGE, true);
 			break;
 		case (int)MissionType.MONSTER_ATTACK:
 			taskGotoMonster(target_type);
@@ -357,7 +357,7 @@ public class TaskProxy : Proxy
 			break;
 		case (int)MissionType.WALL_DEFENSE:
 			buildingVO = CityProxy.Instance.City.getWallsBuilding();
-			gotoBuilding(buildingVO, buildingGDS, (int)PlayerService.BUILDING.WALLS);
+			gotoBuilding(buildingVO, buildingGDS, (int)BuildingConstants.WALLS);
 			break;
 		case (int)MissionType.MAP_SCOUT:
 			taskGotoMap();
@@ -932,30 +932,30 @@ public class TaskProxy : Proxy
 		switch (type)
 		{
 		case ResourceConstants.WOOD:
-			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.LOGGINGCAMP);
+			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.LOGGINGCAMP);
 			break;
 		case ResourceConstants.FOOD:
-			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.FARM);
+			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.FARM);
 			break;
 		case ResourceConstants.STONE:
-			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.QUARRY);
+			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.QUARRY);
 			break;
 		case ResourceConstants.ORE:
-			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.MINE);
+			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.MINE);
 			break;
 		// ANY tries logging camp, farm, quarry and then mine, and stops at the first that is
 		// built.
 		case ResourceConstants.ANY:
-			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.LOGGINGCAMP);
+			tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.LOGGINGCAMP);
 			if (tempBVO == null)
 			{
-				tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.FARM);
+				tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.FARM);
 				if (tempBVO == null)
 				{
-					tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.QUARRY);
+					tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.QUARRY);
 					if (tempBVO == null)
 					{
-						tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)PlayerService.BUILDING.MINE);
+						tempBVO = CityProxy.Instance.City.FindBuildingVOByType((int)BuildingConstants.MINE);
 					}
 				}
 			}

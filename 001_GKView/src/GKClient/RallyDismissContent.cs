@@ -52,7 +52,7 @@ namespace GKClient
         {
             get
             {
-                return I18N.I18n.T("message.content.rallycancel.title", null);
+                return SELSAVIO.I18N.I18n.T("message.content.rallycancel.title", null);
             }
         }
 
@@ -64,7 +64,7 @@ namespace GKClient
                 {
                     {"player", details.alliance_name.AddBrackets(details.player_name)}
                 };
-                return I18N.I18n.T("message.summary.rallycancel", dic);
+                return SELSAVIO.I18N.I18n.T("message.summary.rallycancel", dic);
             }
         }
 
@@ -93,7 +93,7 @@ namespace GKClient
                     {"player", details.alliance_name.AddBrackets(details.player_name)},
                     {"target", details.target_alliance_name.AddBrackets(details.target_player_name)}
                 };
-                return I18N.I18n.T("message.content.rallycancel.desc", dic);
+                return SELSAVIO.I18N.I18n.T("message.content.rallycancel.desc", dic);
             }
         }
 

@@ -50,7 +50,7 @@ namespace GKClient
         {
             get
             {
-                return I18N.I18n.T("dialogs.message.territorydestroyreport.summarytitle", null);
+                return SELSAVIO.I18N.I18n.T("dialogs.message.territorydestroyreport.summarytitle", null);
             }
         }
 
@@ -69,7 +69,7 @@ namespace GKClient
                 var dic = new Dictionary<string, object>();
                 dic["typename"] = AllianceBuildingVO.GetBuildingNameByTypeId(details.building_typeid);
                 dic["player"] = this.PlayerName;
-                return I18N.I18n.T("dialogs.message.territorydestroyreport.content", dic);
+                return SELSAVIO.I18N.I18n.T("dialogs.message.territorydestroyreport.content", dic);
             }
         }
 
@@ -82,7 +82,7 @@ namespace GKClient
                 dic["player"] = this.PlayerName;
                 dic["x"] = details.x;
                 dic["y"] = details.y;
-                return I18N.I18n.T("dialogs.message.territorydestroyreport.summary", dic);
+                return SELSAVIO.I18N.I18n.T("dialogs.message.territorydestroyreport.summary", dic);
             }
         }
 

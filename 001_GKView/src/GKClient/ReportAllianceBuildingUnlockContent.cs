@@ -47,7 +47,7 @@ namespace GKClient
         {
             get
             {
-                return I18N.I18n.T("dialogs.message.territorydestroyreport.summarytitle", null);
+                return SELSAVIO.I18N.I18n.T("dialogs.message.territorydestroyreport.summarytitle", null);
             }
         }
 
@@ -66,7 +66,7 @@ namespace GKClient
                 string key = "dialogs.message.territoryunlockreport.content";
                 var dic = new Dictionary<string, object>();
                 dic.Add("typename", AllianceBuildingVO.GetBuildingNameByTypeId(details.building_type));
-				return I18N.I18n.T(key, dic);
+				return SELSAVIO.I18N.I18n.T(key, dic);
             }
         }
 
@@ -77,7 +77,7 @@ namespace GKClient
                 string key = "dialogs.message.territoryunlockreport.summary";
                 var dic = new Dictionary<string, object>();
                 dic.Add("typename", AllianceBuildingVO.GetBuildingNameByTypeId(details.building_type));
-                return I18N.I18n.T(key, dic);
+                return SELSAVIO.I18N.I18n.T(key, dic);
             }
         }
             

@@ -30,7 +30,7 @@ namespace GKClient
 
         public override string SummaryTitle
         {
-            get { return I18N.I18n.T("dialogs.message.allianceofficer.summarytitle", null); }
+            get { return SELSAVIO.I18N.I18n.T("dialogs.message.allianceofficer.summarytitle", null); }
         }
 
         public override string summary
@@ -50,13 +50,13 @@ namespace GKClient
                 // with the rank name filled in.
                 if (details.op_type == 1)
                 {
-                    return I18N.I18n.T("dialogs.message.appointreport." + ((AllianceTitle)title).ToString().ToLower(), null);
+                    return SELSAVIO.I18N.I18n.T("dialogs.message.appointreport." + ((AllianceTitle)title).ToString().ToLower(), null);
                 }
 
                 string key = "dialogs.message.deposereport.content";
                 var dic = new Dictionary<string, object>();
-                dic["allianceofficer"] = I18N.I18n.T("common.alliance."  + ((AllianceTitle)title).ToString().ToLower(), null);
-                return I18N.I18n.T(key, dic);
+                dic["allianceofficer"] = SELSAVIO.I18N.I18n.T("common.alliance."  + ((AllianceTitle)title).ToString().ToLower(), null);
+                return SELSAVIO.I18N.I18n.T(key, dic);
             }
         }
 
@@ -66,9 +66,9 @@ namespace GKClient
             {
                 if (details.op_type == 1)
                 {
-                    return I18N.I18n.T("dialogs.message.appointreport.summary", null);
+                    return SELSAVIO.I18N.I18n.T("dialogs.message.appointreport.summary", null);
                 }
-                return I18N.I18n.T("dialogs.message.deposereport.summary", null);
+                return SELSAVIO.I18N.I18n.T("dialogs.message.deposereport.summary", null);
             }
         }
 

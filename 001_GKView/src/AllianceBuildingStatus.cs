@@ -1,0 +1,9 @@
+/// <summary>
+/// 联盟建筑状态.
+/// </summary>
+public enum AllianceBuildingStatus
+{
+    BUILDING = 1,
+    REPAIRING = 2,
+    BE_ATTACK = 3,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 奖励类型 of an AttackMonsterItemVo.
+/// </summary>
+public enum RewardTypeConstants
+{
+    ITEM = 1,
+}
