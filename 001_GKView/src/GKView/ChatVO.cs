@@ -4,7 +4,7 @@ using SELSAVIO.I18N;
 
 namespace GKView {
 	//--------------------------------------------
-	public class ChatVO : GKViewVO.GKClientVO, SELSAVIO.RTL.ITranslator {
+	public class ChatVO : GKViewVO, ITranslator {
 		/// <summary>
 		/// Chat entry for one message; chatType 1, 2 and 6 unlock broadcast, custom-key and
 		/// cross-server handling below.

@@ -1,0 +1,7 @@
+namespace GKView {
+/// <summary>
+/// Base of the values that a view is opened with.
+/// </summary>
+public class GKViewVO {
+}
+}
