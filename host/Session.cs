@@ -1,0 +1,141 @@
+// The Unity player's part: builds each scene's root objects, loads the first scene, runs frames
+// and turns typed lines (the player's screen and fingers) into taps, typing and screen dumps.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Host
+{
+    public class Session
+    {
+        public const string FirstScene = "Loading";
+        // Frames run after each command, so that what it started can show.
+        const int FramesBetweenCommands = 3;
+
+        public bool Running { get; private set; }
+
+        public Session()
+        {
+            Engine.Reset();
+            RegisterScenes();
+            SceneManager.LoadScene(FirstScene);
+            Engine.RunFrames(FramesBetweenCommands);
+            Running = true;
+        }
+
+        // The scenes of the build, each by the builder of its root objects (scenes are not written).
+        // The game's start-up objects go into "Loading", and the "Main" scene is registered here.
+        void RegisterScenes()
+        {
+            Engine.RegisterScene(FirstScene, () => { });
+        }
+
+        // Runs one typed line and returns what it prints.
+        public string Execute(string line)
+        {
+            string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return "";
+            string output;
+            switch (words[0])
+            {
+                case "tap":
+                    output = words.Length < 2 ? "usage: tap NAME\n" : Tap(string.Join(" ", words.Skip(1)));
+                    break;
+                case "type":
+                    output = words.Length < 3 ? "usage: type NAME TEXT\n" : Type(words[1], words[2]);
+                    break;
+                case "screen":
+                    return Screen();
+                case "wait":
+                    float seconds;
+                    if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        return "usage: wait SECONDS\n";
+                    Engine.RunFor(seconds);
+                    return "";
+                case "quit":
+                    Running = false;
+                    return "";
+                default:
+                    return "unknown command: " + words[0] + " (tap NAME, type NAME TEXT, screen, wait SECONDS, quit)\n";
+            }
+            Engine.RunFrames(FramesBetweenCommands);
+            return output;
+        }
+
+        // The click NGUI's camera sends to the object under the finger.
+        string Tap(string name)
+        {
+            GameObject go = Find(name);
+            if (go == null) return "no active object named " + name + "\n";
+            UICamera.Notify(go, "OnClick", null);
+            Engine.Step();
+            return "";
+        }
+
+        string Type(string name, string text)
+        {
+            GameObject go = Find(name);
+            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            if (input == null) return "no active input field named " + name + "\n";
+            input.value = text;
+            input.Submit();
+            return "";
+        }
+
+        // The active objects in hierarchy order, indented, with what a player would read on them.
+        string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject root in Roots()) Print(root.transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            UILabel label = t.GetComponent<UILabel>();
+            if (label != null) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+            UISprite sprite = t.GetComponent<UISprite>();
+            if (sprite != null) sb.Append(" [sprite ").Append(sprite.spriteName).Append(']');
+            UITexture texture = t.GetComponent<UITexture>();
+            if (texture != null) sb.Append(" [texture ").Append(texture.mainTexture != null ? texture.mainTexture.name : "none").Append(']');
+            UIButton button = t.GetComponent<UIButton>();
+            if (button != null) sb.Append(button.isEnabled ? " [button]" : " [button disabled]");
+            sb.Append('\n');
+            for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
+        }
+
+        static IEnumerable<GameObject> Roots()
+        {
+            return Engine.AllGameObjects.Where(go => go != null && go.transform.parent == null);
+        }
+
+        // The first active object of that name, in hierarchy order.
+        static GameObject Find(string name)
+        {
+            foreach (GameObject root in Roots())
+            {
+                GameObject found = Find(root.transform, name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+
+        static GameObject Find(Transform t, string name)
+        {
+            if (!t.gameObject.activeSelf) return null;
+            if (t.name == name) return t.gameObject;
+            for (int i = 0; i < t.childCount; i++)
+            {
+                GameObject found = Find(t.GetChild(i), name);
+                if (found != null) return found;
+            }
+            return null;
+        }
+    }
+}

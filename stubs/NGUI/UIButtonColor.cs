@@ -1,0 +1,11 @@
+// Stands in for NGUI's UIButtonColor: the base of buttons, with their state.
+using UnityEngine;
+
+public class UIButtonColor : MonoBehaviour
+{
+    public enum State { Normal, Hover, Pressed, Disabled }
+
+    protected State mState = State.Normal;
+
+    public State state { get { return mState; } set { mState = value; } }
+}

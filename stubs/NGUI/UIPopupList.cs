@@ -1,0 +1,36 @@
+// Stands in for NGUI's UIPopupList: a drop-down list of items, each with optional data.
+using System.Collections.Generic;
+
+public class UIPopupList : UnityEngine.MonoBehaviour
+{
+    public List<string> items = new List<string>();
+    public List<object> itemData = new List<object>();
+
+    string mSelectedItem;
+
+    public string value { get { return mSelectedItem; } set { mSelectedItem = value; } }
+
+    // The data of the selected item.
+    public object data
+    {
+        get
+        {
+            int index = items.IndexOf(mSelectedItem);
+            return index > -1 && index < itemData.Count ? itemData[index] : null;
+        }
+    }
+
+    public void Clear()
+    {
+        items.Clear();
+        itemData.Clear();
+    }
+
+    public void AddItem(string text) { AddItem(text, null); }
+
+    public void AddItem(string text, object data)
+    {
+        items.Add(text);
+        itemData.Add(data);
+    }
+}

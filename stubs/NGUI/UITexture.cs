@@ -1,0 +1,20 @@
+// Stands in for NGUI's UITexture: a widget showing one texture.
+using UnityEngine;
+
+public class UITexture : UIWidget
+{
+    Texture mTexture;
+
+    public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
+
+    // Sizes the widget to its texture, as NGUI does.
+    public override void MakePixelPerfect()
+    {
+        base.MakePixelPerfect();
+        if (mTexture != null && mTexture.width > 0 && mTexture.height > 0)
+        {
+            width = mTexture.width;
+            height = mTexture.height;
+        }
+    }
+}
