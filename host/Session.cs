@@ -89,7 +89,7 @@ namespace Host
         // The active objects in hierarchy order, indented, with what a player would read on them.
         string Screen()
         {
-            StringBuilder sb = new StringBuilder();
+            StringBuilder sb = new StringBuilder("scene " + Engine.ActiveSceneName + "\n");
             foreach (GameObject root in Roots()) Print(root.transform, 0, sb);
             return sb.ToString();
         }
