@@ -16,7 +16,7 @@ public class GKScreen : Singleton<GKScreen>
 	public void initBlurCameras()
 	{
 		blurCameras.Clear();
-		blurCameras.AddRange(Camera.allCameras);
+		blurCameras.AddRange(Object.FindObjectsOfType<Camera>());
 	}
 
 	/// <summary>

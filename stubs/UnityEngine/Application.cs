@@ -40,6 +40,16 @@ namespace UnityEngine
 
         public static bool isEditor { get { return false; } }
 
+        // From GK_APP_VERSION (the app's version as a store shows it); "1.0.0" by default.
+        public static string version
+        {
+            get
+            {
+                var v = Environment.GetEnvironmentVariable("GK_APP_VERSION");
+                return !string.IsNullOrEmpty(v) ? v.Trim() : "1.0.0";
+            }
+        }
+
         // From GK_PERSISTENT_DATA_PATH, else a folder under the system temp dir; created when first asked for.
         public static string persistentDataPath
         {
