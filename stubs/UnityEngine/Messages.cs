@@ -8,12 +8,12 @@ namespace UnityEngine
     internal static class Messages
     {
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        static readonly Dictionary<string, MethodInfo[]> s_cache = new Dictionary<string, MethodInfo[]>();
+        static readonly Dictionary<(Type, string), MethodInfo[]> s_cache = new Dictionary<(Type, string), MethodInfo[]>();
 
         // The methods of that name with no or one parameter, the most derived first.
         static MethodInfo[] Methods(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + "|" + name;
+            var key = (type, name);
             lock (s_cache)
             {
                 MethodInfo[] found;

@@ -73,7 +73,13 @@ namespace UnityEngine
                 return null;
             }
             var added = new List<Component>();
-            var main = Create(go, type, added);
+            Component main;
+            try { main = Create(go, type, added); }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+                main = null;
+            }
             foreach (var c in added) Filler.Fill(c, s_fillDepth);
             foreach (var c in added)
             {
