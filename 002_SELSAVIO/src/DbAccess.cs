@@ -176,7 +176,7 @@ public class DbAccess
         }
         catch (System.Exception)
 		{
-			successCode = 1;
+			successCode = 0;
 		}
 		return successCode;
 	}

@@ -55,7 +55,7 @@ namespace UnityEngine
                 if (file == null) return null;
                 return new TextAsset(File.ReadAllBytes(file)) { name = shortName };
             }
-            if (type == typeof(GameObject)) return new GameObject(shortName, true);
+            if (type == typeof(GameObject)) return Prefab(path, new GameObject(shortName, true));
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract) return null;
@@ -65,6 +65,20 @@ namespace UnityEngine
             var asset = (Object)Activator.CreateInstance(type, true);
             asset.name = shortName;
             return asset;
+        }
+
+        // A "<path>.prefab" file beside the art names the prefab's components by class, one a line.
+        static GameObject Prefab(string path, GameObject go)
+        {
+            var file = Path.Combine(Folder, path.Replace('\\', '/') + ".prefab");
+            if (!File.Exists(file)) return go;
+            foreach (var line in File.ReadAllLines(file))
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    var t = line.Trim().Length > 0 ? asm.GetType(line.Trim()) : null;
+                    if (t != null) { go.AddComponent(t); break; }
+                }
+            return go;
         }
 
         public static T[] LoadAll<T>(string path) where T : Object

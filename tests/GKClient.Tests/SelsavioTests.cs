@@ -1,0 +1,80 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using Mono.Data.Sqlite;
+using SELSAVIO.I18N;
+using UnityEngine;
+using Xunit;
+
+public class SelsavioTests
+{
+    static string TempDir()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "gk-sel-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    [Fact]
+    public void I18nFillsPlaceholdersAndFallsBackToTheShippedFile()
+    {
+        I18n.Init(null);
+        I18n.lang = "en";
+        Assert.Equal("Your account is banned until 5.", I18n.T("common.ban.msg", new Dictionary<string, object> { { "time", 5 } }));
+        Assert.Equal("@@no.such.key", I18n.T("no.such.key"));
+        I18n.lang = "xx";
+        Assert.Equal("@@common.warning", I18n.T("common.warning"));
+
+        I18n.Init(new Dictionary<string, string> { { "lv", "Lv #{n}\\nnext #{m}" }, { "empty", "" } });
+        Assert.Equal("Lv 5\nnext #{m}", I18n.T("lv", new Dictionary<string, object> { { "n", 5 }, { "m", null } }));
+        Assert.Equal("", I18n.T("empty"));
+        Assert.Equal("@@common.warning", I18n.T("common.warning"));
+        Assert.True(I18n.Contain("lv"));
+    }
+
+    class Saved { public int level; public string name; }
+
+    [Fact]
+    public void GKDataBaseKeepsJsonInPlayerPrefsAcrossRestarts()
+    {
+        Engine.Reset();
+        var dir = TempDir();
+        Application.persistentDataPath = dir;
+        GKDataBase.Save("tree", new Dictionary<string, object> { { "list", new[] { 1, 2 } }, { "n", "x" } });
+        GKDataBase.Save("typed", new Saved { level = 3, name = "a" });
+
+        Engine.Reset();
+        Application.persistentDataPath = dir;
+        var tree = GKDataBase.Get<object>("tree") as IDictionary<string, object>;
+        Assert.Equal(2, (tree["list"] as IList)[1]);
+        Assert.Equal("x", tree["n"]);
+        Assert.Equal(3, GKDataBase.Get<Saved>("typed").level);
+        Assert.Null(GKDataBase.Get<Saved>("missing"));
+        Assert.Equal(4, JsonUtil.ToObject<int[][]>("[[1,2],[3,4]]")[1][1]);
+    }
+
+    [Fact]
+    public void DbAccessBuildsItsStatementsAndRollsBackAFailedTransaction()
+    {
+        var db = DbAccess.GetInstance(Path.Combine(TempDir(), "chat.db"), DBType.CHAT);
+        Assert.Same(db, DbAccess.GetInstance("elsewhere.db", DBType.CHAT));
+        string[] cols = { "id", "text" };
+        db.CreateTable("m", cols, new[] { "INTEGER PRIMARY KEY", "TEXT" });
+        Assert.Equal(1, db.InsertIntoSpecific("m", cols, new[] { "1", "a" }));
+        Assert.Equal(0, db.InsertIntoSpecific("m", cols, new[] { "1", "again" }));
+        db.ReplaceSpecific("m", cols, new[] { "2", "b" });
+        db.UpdateIntoSpecific("m", new[] { "text" }, new[] { "c" }, "id = 2");
+        db.DeleteIntoSpecific("m", new[] { "id" }, new[] { "1" });
+        db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (3, 'x')", "INSERT INTO m VALUES (3, 'y')" });
+        db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (4, 'd')" });
+
+        var reader = db.ExecuteQuery("SELECT text FROM m ORDER BY id");
+        var texts = new List<object>();
+        while (reader.Read()) texts.Add(reader["text"]);
+        reader.Close();
+        Assert.Equal(new object[] { "c", "d" }, texts);
+        Assert.Throws<SqliteException>(() => db.InsertIntoSpecific("m", cols, new[] { "5" }));
+        DbAccess.Clear();
+    }
+}
