@@ -59,7 +59,7 @@ namespace UnityEngine
                 case LogType.Assert: prefix = "[Assert] "; break;
                 default: prefix = "[Log] "; break;
             }
-            lock (s_lock) Console.Out.WriteLine(prefix + condition);
+            lock (s_lock) Console.Out.WriteLine(prefix + condition.Replace("\r\n", " ").Replace('\n', ' '));
             Application.RaiseLog(condition, stackTrace, type);
         }
     }
