@@ -124,9 +124,6 @@ namespace UnityEngine
                 Messages.Call(b, "Awake");
                 if (b.m_destroyed) return;
                 active = b.m_gameObject.activeInHierarchy;
-                if (active) Messages.Call(b, "OnApplicationPause", false);
-                if (b.m_destroyed) return;
-                active = b.m_gameObject.activeInHierarchy;
             }
             bool should = active && b.m_enabled && b.m_awoken;
             if (should != b.m_enabledState)
