@@ -19,8 +19,8 @@ public class UIButton : UIButtonColor
         if (current == null && isEnabled)
         {
             current = this;
-            EventDelegate.Execute(onClick);
-            current = null;
+            try { EventDelegate.Execute(onClick); }
+            finally { current = null; }
         }
     }
 }
