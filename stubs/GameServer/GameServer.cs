@@ -1,0 +1,136 @@
+// Stands in for the game's server: a WebSocket server on loopback that answers each request
+// {"header":{"no":N,"cmd":CMD},"body":{...}} with the JSON body of the file CMD.json in its reply
+// folder, as {"header":{"no":N,"cmd":CMD,"succ":true},"body":...}. A command without a file gets
+// "succ":false and an "error". It keeps the requests it got, for tests to read.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+
+public class GameServer : IDisposable
+{
+    public const int NO_REPLY_ERROR = 404;
+
+    readonly TcpListener listener;
+    readonly List<JObject> requests = new List<JObject>();
+    readonly List<WebSocket> clients = new List<WebSocket>();
+
+    public string ReplyFolder { get; }
+    public int Port { get; }
+
+    // port 0 picks a free port; Port tells which one.
+    public GameServer(int port = 0, string replyFolder = null)
+    {
+        ReplyFolder = replyFolder ?? Path.Combine(AppContext.BaseDirectory, "replies");
+        listener = new TcpListener(IPAddress.Loopback, port);
+        listener.Start();
+        Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        Task.Run(Accept);
+    }
+
+    public JObject[] Requests { get { lock (requests) return requests.ToArray(); } }
+
+    // Closes every open connection (the clients see the link drop); the server keeps listening.
+    public void DropClients()
+    {
+        lock (clients)
+        {
+            foreach (var ws in clients) ws.Abort();
+            clients.Clear();
+        }
+    }
+
+    public void Dispose()
+    {
+        listener.Stop();
+        DropClients();
+    }
+
+    async Task Accept()
+    {
+        while (true)
+        {
+            TcpClient tcp;
+            try { tcp = await listener.AcceptTcpClientAsync(); }
+            catch (Exception) { return; }
+            _ = Task.Run(() => Serve(tcp));
+        }
+    }
+
+    async Task Serve(TcpClient tcp)
+    {
+        using (tcp)
+        {
+            var stream = tcp.GetStream();
+            string key = ReadHandshake(stream);
+            if (key == null) return;
+            string accept = Convert.ToBase64String(SHA1.HashData(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
+            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
+            stream.Write(answer, 0, answer.Length);
+            var ws = WebSocket.CreateFromStream(stream, true, null, TimeSpan.FromSeconds(30));
+            lock (clients) clients.Add(ws);
+            var buffer = new byte[8192];
+            var text = new MemoryStream();
+            try
+            {
+                while (true)
+                {
+                    var r = await ws.ReceiveAsync(new ArraySegment<byte>(buffer), CancellationToken.None);
+                    if (r.MessageType == WebSocketMessageType.Close) break;
+                    text.Write(buffer, 0, r.Count);
+                    if (!r.EndOfMessage) continue;
+                    string reply = Answer(Encoding.UTF8.GetString(text.ToArray()));
+                    text.SetLength(0);
+                    await ws.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(reply)), WebSocketMessageType.Text, true, CancellationToken.None);
+                }
+            }
+            catch (Exception) { }
+            lock (clients) clients.Remove(ws);
+        }
+    }
+
+    // Reads the HTTP upgrade request up to its blank line and gives its Sec-WebSocket-Key.
+    static string ReadHandshake(Stream stream)
+    {
+        var head = new StringBuilder();
+        while (!head.ToString().EndsWith("\r\n\r\n"))
+        {
+            int b = stream.ReadByte();
+            if (b < 0) return null;
+            head.Append((char)b);
+        }
+        foreach (string line in head.ToString().Split("\r\n"))
+        {
+            if (line.StartsWith("Sec-WebSocket-Key:", StringComparison.OrdinalIgnoreCase)) return line.Substring(18).Trim();
+        }
+        return null;
+    }
+
+    string Answer(string text)
+    {
+        var request = JObject.Parse(text);
+        lock (requests) requests.Add(request);
+        var header = (JObject)request["header"];
+        var reply = new JObject { ["header"] = new JObject { ["no"] = header["no"], ["cmd"] = header["cmd"] } };
+        string file = Path.Combine(ReplyFolder, header["cmd"] + ".json");
+        if (File.Exists(file))
+        {
+            reply["header"]["succ"] = true;
+            reply["body"] = JToken.Parse(File.ReadAllText(file));
+        }
+        else
+        {
+            reply["header"]["succ"] = false;
+            reply["body"] = new JObject();
+            reply["error"] = new JObject { ["error_no"] = NO_REPLY_ERROR, ["error_msg"] = "no reply for " + header["cmd"], ["error_type"] = 0 };
+        }
+        return reply.ToString(Newtonsoft.Json.Formatting.None);
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SELSAVIO.MVC;
+using SELSAVIO.Net;
+using UnityEngine;
+using Xunit;
+
+// GKNet against the server stand-in on a free port, with a reply folder the test writes.
+public class NetTests : IDisposable
+{
+	public class DragonReply { public string name; public int[] skill; }
+
+	class Heard : SimpleCommand
+	{
+		public static List<NetErrorNotication> All = new List<NetErrorNotication>();
+		public override void Execute(INotification n) { All.Add((NetErrorNotication)n); }
+	}
+
+	readonly string folder = Directory.CreateTempSubdirectory().FullName;
+	readonly GameServer server;
+
+	public NetTests()
+	{
+		Engine.Reset();
+		GKNet.Instance.CloseAll();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RegisterCommand(NetErrorNotication.NET_ERROR, () => new Heard());
+		Heard.All.Clear();
+		File.WriteAllText(Path.Combine(folder, "13408.json"), "{\"name\":\"ember\",\"skill\":[4,2]}");
+		server = new GameServer(0, folder);
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
+	}
+
+	public void Dispose()
+	{
+		GKNet.Instance.CloseAll();
+		server.Dispose();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+		Directory.Delete(folder, true);
+	}
+
+	[Fact]
+	public void RequestReachesServerAndReplyComesToTypedCallbackInAFrame()
+	{
+		DragonReply got = null;
+		int thread = 0;
+		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, new Dictionary<string, object> { { "dragon_id", 7 } },
+			r => { got = r; thread = Environment.CurrentManagedThreadId; });
+		Assert.True(Engine.RunUntil(() => got != null, 60));
+		var request = server.Requests.Single();
+		Assert.Equal(13408, (int)request["header"]["cmd"]);
+		Assert.Equal(7, (int)request["body"]["dragon_id"]);
+		Assert.Equal("ember", got.name);
+		Assert.Equal(new[] { 4, 2 }, got.skill);
+		Assert.Equal(Environment.CurrentManagedThreadId, thread);
+	}
+
+	[Fact]
+	public void CommandWithoutReplyTakesErrorCallbackElseNetError()
+	{
+		ServerPacket.Error error = null;
+		bool plainError = false;
+		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13999, null, r => { }, e => error = e);
+		GKNet.Instance.Send1<DragonReply>(NetAPI.GAME_SERVER, 13998, null, r => { }, () => plainError = true);
+		GKNet.Instance.Send<object>(NetAPI.GAME_SERVER, 13103, null, r => { }, null, false);
+		GKNet.Instance.Send<object>(NetAPI.GAME_SERVER, 13997, null, r => { });
+		Assert.True(Engine.RunUntil(() => Heard.All.Count > 0, 60));
+		Assert.Equal(GameServer.NO_REPLY_ERROR, error.error_no);
+		Assert.True(plainError);
+		var noti = Heard.All.Single();
+		Assert.Equal(GKWebSocketErrors.SVR_ERROR, noti.state);
+		Assert.Equal("no reply for 13997", noti.error.errStr);
+	}
+
+	[Fact]
+	public void DroppedConnectionRaisesNetErrorAndReconnects()
+	{
+		DragonReply got = null;
+		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, null, r => got = r);
+		Assert.True(Engine.RunUntil(() => got != null, 60));
+		server.DropClients();
+		Assert.True(Engine.RunUntil(() => Heard.All.Count > 0, 60));
+		var lost = Heard.All.Single();
+		Assert.Equal(GKWebSocketErrors.CONNECTION_ERR, lost.state);
+		lost.socket.TryToReconnect();
+		Assert.True(Engine.RunUntil(() => Heard.All.Last().state == GKWebSocketErrors.CONNECTION_RE_CONNECTED, 60));
+		got = null;
+		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, null, r => got = r);
+		Assert.True(Engine.RunUntil(() => got != null, 60));
+	}
+}
