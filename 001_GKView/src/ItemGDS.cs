@@ -1,0 +1,11 @@
+/// <summary>
+/// One row of the item table (GDS_items). NAME is an i18n key.
+/// </summary>
+public class ItemGDS
+{
+	public int ID;
+	public int TYPE;
+	public string NAME;
+	public string ICON_NAME;
+	public string ICON_BG;
+}

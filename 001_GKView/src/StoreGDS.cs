@@ -1,0 +1,8 @@
+/// <summary>
+/// One item on sale in the store (GDS_store), under the store tab TAB.
+/// </summary>
+public class StoreGDS
+{
+	public int ID;
+	public int TAB;
+}
