@@ -1,6 +1,6 @@
 /// <summary>
-/// Resource types, numbered as the cost types are (CostConstants: food 1, wood 2, stone 3, ore 4).
-/// ANY stands for whichever resource building is found first.
+/// 资源类型; the first element of a {type, amount} resource pair (food 1, wood 2, stone 3, ore 4,
+/// as NetProxy.gerResourceRewards writes them).
 /// </summary>
 public enum ResourceConstants
 {
