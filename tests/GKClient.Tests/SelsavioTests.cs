@@ -77,4 +77,61 @@ public class SelsavioTests
         Assert.Throws<SqliteException>(() => db.InsertIntoSpecific("m", cols, new[] { "5" }));
         DbAccess.Clear();
     }
+
+    [Fact]
+    public void RtlTextIsShapedReversedAndWrappedWithTheFontManagersFonts()
+    {
+        Engine.Reset();
+        Assert.Equal("\uFEE1\uFEFC\uFEB3", GKRTL.Convert("سلام"));
+        Assert.Equal("Hi \uFEE1\uFEFC\uFEB3", GKRTL.Convert("سلام Hi"));
+        Assert.Equal("Level 5!", GKRTL.Convert("Level 5!"));
+
+        var label = new GameObject("L").AddComponent<UILabel>();
+        label.width = 24 * 8;
+        Assert.Equal(GKRTL.Convert("سلام") + "\n" + GKRTL.Convert("عليكم يا") + "\n" + GKRTL.Convert("صديقي"),
+            GKRTL.MultilineConvert(label, "سلام عليكم يا صديقي", 200));
+        Assert.Equal("12", GKRTL.MultilineConvert(label, "\u0661\u0662", 200, null, GKRTL.FormatEnglish()));
+        Assert.Same(GKFontManager.dynamicFont, label.bitmapFont);
+        Assert.Equal(24, GKFontManager.dynamicFont.defaultSize);
+        Assert.Equal("Unlit/Transparent Colored", GKFontManager.arabicFont.material.shader.name);
+    }
+
+    [Fact]
+    public void ExtraMethodsFormatNumbersDatesAndTransforms()
+    {
+        Assert.Equal(new[] { "999", "1 K", "1.05 K", "12.3 K", "123 K", "1.50 M", "25 M", "2.05 B" },
+            Array.ConvertAll(new long[] { 999, 1000, 1050, 12345, 123456, 1500000, 25000000, 2050000000 }, n => n.FormatWithSimlify()));
+        Assert.Equal("0", 0.FormatWithComma());
+        Assert.Equal(1577836800, new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToUnixTime());
+        Assert.Equal(new DateTime(2020, 1, 1, 0, 0, 0, DateTimeKind.Utc), 1577836800.ToDateTime());
+
+        Engine.Reset();
+        var t = new GameObject("T").transform;
+        t.localPosition = Vector3.one;
+        t.localScale = Vector3.zero;
+        t.Reset();
+        Assert.Equal(Vector3.zero, t.localPosition);
+        Assert.Equal(Vector3.one, t.localScale);
+    }
+
+    [Fact]
+    public void ScreenInfoSeesAWideScreenAndGKLogWritesOnlyInDebugBuilds()
+    {
+        Engine.Reset();
+        Screen.width = 2436;
+        Screen.height = 1125;
+        typeof(ScreenInfo).GetField("_isIphoneX", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, -1);
+        Assert.True(ScreenInfo.IsIphoneX);
+        Assert.Equal(665, ScreenInfo.DESIGN_IPHONE_X_HEIGHT);
+
+        var logged = new List<string>();
+        Application.LogCallback onLog = (text, stack, type) => logged.Add(text);
+        Application.logMessageReceived += onLog;
+        Debug.isDebugBuild = false;
+        GKLog.Printf("hidden");
+        Debug.isDebugBuild = true;
+        GKLog.PrintfNet("{}", true);
+        Application.logMessageReceived -= onLog;
+        Assert.Equal(new[] { "--- Send ---{}" }, logged);
+    }
 }
