@@ -11,6 +11,9 @@ public class UICamera : MonoBehaviour
     // The object last touched or pointed at.
     public static GameObject hoveredObject;
 
+    // The camera of the first UI camera.
+    public static Camera mainCamera { get { list.RemoveAll(c => c == null); return list.Count > 0 ? list[0].GetComponent<Camera>() : null; } }
+
     public bool useMouse = true;
     public bool useTouch = true;
 

@@ -7,6 +7,8 @@ public class UITexture : UIWidget
 
     public Texture mainTexture { get { return mTexture; } set { mTexture = value; } }
 
+    public Shader shader { get; set; }
+
     // Sizes the widget to its texture, as NGUI does.
     public override void MakePixelPerfect()
     {
