@@ -73,7 +73,13 @@ namespace UnityEngine
                 return null;
             }
             var added = new List<Component>();
-            var main = Create(go, type, added);
+            Component main;
+            try { main = Create(go, type, added); }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+                main = null;
+            }
             foreach (var c in added) Filler.Fill(c, s_fillDepth);
             foreach (var c in added)
             {
@@ -116,9 +122,6 @@ namespace UnityEngine
             {
                 b.m_awoken = true;
                 Messages.Call(b, "Awake");
-                if (b.m_destroyed) return;
-                active = b.m_gameObject.activeInHierarchy;
-                if (active) Messages.Call(b, "OnApplicationPause", false);
                 if (b.m_destroyed) return;
                 active = b.m_gameObject.activeInHierarchy;
             }
