@@ -8,4 +8,8 @@ public class ItemGDS
 	public string NAME;
 	public string ICON_NAME;
 	public string ICON_BG;
+	public int QUALITY;
+	public int DISPLAY_ATTR;
+	public int USEABLE;
+	public int UNLOCK_LEVEL;
 }

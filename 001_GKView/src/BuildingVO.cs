@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using GKClient;
+
+/// <summary>
+/// A building of the player's city (or a building that a slot could hold, at level 0): its type
+/// (type_id, a BuildingConstants value), slot and level, and what its next level costs and needs,
+/// which the city fills from the building tables.
+/// </summary>
+public class BuildingVO
+{
+    public City city;
+    public long id;
+    public int slot;
+    public int type_id;
+    public int level;
+    public int status;
+    public int maxLevel;
+    public int maxCount;
+    public int order;
+    public string picPath;
+    public Dictionary<CostConstants, long> cost = new Dictionary<CostConstants, long>();
+    public int needItemID;
+    public int needItemID2;
+    public BuildingRequireVO require = new BuildingRequireVO();
+
+    public bool CanBuild;
+    public string BuildTip;
+    public bool IsInfoStatus;
+    /// <summary>
+    /// 1 while the building is marked as upgradable, 0 otherwise (CheckUpgradeCommand).
+    /// </summary>
+    public int currentCheckStatus;
+
+    public BuildingVO(City city)
+    {
+        this.city = city;
+    }
+
+    /// <summary>
+    /// The building type's key in the texts: "building.&lt;type_name&gt;.name".
+    /// </summary>
+    public string type_name
+    {
+        get
+        {
+            BuildingGDS gds = GDSManager.Instance.GetBuildingGDS(type_id);
+            return gds != null ? gds.TYPE.ToLower() : string.Empty;
+        }
+    }
+
+    public string Desc
+    {
+        get { return SELSAVIO.I18N.I18n.T("building." + type_name + ".desc"); }
+    }
+
+    public long costFood
+    {
+        get { return GetCost(CostConstants.COST_FOOD); }
+    }
+
+    public long costWood
+    {
+        get { return GetCost(CostConstants.COST_WOOD); }
+    }
+
+    public long costStone
+    {
+        get { return GetCost(CostConstants.COST_STONE); }
+    }
+
+    public long costOre
+    {
+        get { return GetCost(CostConstants.COST_ORE); }
+    }
+
+    private long GetCost(CostConstants type)
+    {
+        long value;
+        return cost.TryGetValue(type, out value) ? value : 0;
+    }
+
+    /// <summary>
+    /// How many buildings of this type the city has.
+    /// </summary>
+    public int count
+    {
+        get
+        {
+            List<BuildingVO> list = city.FindBuildingsByType(type_id);
+            return list == null ? 0 : list.Count;
+        }
+    }
+
+    public bool ReachMaxCount
+    {
+        get { return maxCount > 0 && count >= maxCount; }
+    }
+
+    /// <summary>
+    /// True when the city has, for each required type, a building of that type at the required
+    /// level or higher.
+    /// </summary>
+    public bool CheckRequirements()
+    {
+        foreach (KeyValuePair<int, int> kv in require.buildings)
+        {
+            List<BuildingVO> list = city.FindBuildingsByType(kv.Key);
+            if (list == null || list.FindAll(b => b.level >= kv.Value).Count == 0)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+}
