@@ -53,4 +53,28 @@ public class ProxyTests
 		Assert.Equal("@@broadcast.king", BroadcastProxy.Instance.broadcasts.Dequeue());
 		Assert.Equal(new[] { "broadcast_change", "hideMenuListNotification" }, l.Heard);
 	}
+
+	static void LoadGds()
+	{
+		Facade.Instance.RegisterProxy(new GDSManager());
+		GDSManager.Instance.Load(() => { });
+	}
+
+	[Fact]
+	public void DragonSkillBonusReplacesItsEarlierStarAndScalesBaseValues()
+	{
+		Listener l = Fresh("property_change");
+		LoadGds();
+		Facade.Instance.RegisterProxy(new PropertyProxy());
+		Facade.Instance.RegisterProxy(new StoreProxy());
+		PropertyConstants p = (PropertyConstants)101;
+		PropertyProxy.Instance.addUpdateEffect(100, 1, PropertySourceConstants.DRAGON_SKILL);
+		Assert.Equal(220f, PropertyProxy.Instance.GetProperty1(p, 200));
+		PropertyProxy.Instance.addUpdateEffect(100, 2, PropertySourceConstants.DRAGON_SKILL);
+		PropertyProxy.Instance.addUpdateEffect(101, 1, PropertySourceConstants.DRAGON_SKILL);
+		Assert.Equal(30f, PropertyProxy.Instance.GetAbsBuff(p, 200));
+		Assert.Equal(3, l.Heard.Count);
+		Assert.Equal(300, StoreProxy.Instance.getStorePrice(20311));
+		Assert.Equal(0, StoreProxy.Instance.getStorePrice(1));
+	}
 }
