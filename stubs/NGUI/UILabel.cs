@@ -20,6 +20,7 @@ public class UILabel : UIWidget
     public NGUIText.SymbolStyle symbolStyle = NGUIText.SymbolStyle.Normal;
     // The game's addition: whether Arabic text is turned right-to-left when shown.
     public bool rtlConvert = true;
+    public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
 
     public string text
     {
