@@ -33,6 +33,7 @@ public class GDSManager : Proxy
 	public List<DragonTalentGDS> dragonTalentGDS;
 	public List<DragonSkillGDS> dragonSkillGDS;
 	public List<BuffGDS> buffGDS;
+	public List<AllianceResearchGDS> allianceResearchGDS;
 
 	public GDSManager() : base(GDSManager.NAME, null)
 	{
@@ -85,6 +86,7 @@ public class GDSManager : Proxy
 		dragonTalentGDS = Read<DragonTalentGDS>(GDS.GDS_dragon_talent);
 		dragonSkillGDS = Read<DragonSkillGDS>(GDS.GDS_dragon_skill);
 		buffGDS = Read<BuffGDS>(GDS.GDS_buffs);
+		allianceResearchGDS = Read<AllianceResearchGDS>(GDS.GDS_alliance_research);
 
 		SELSAVIO.I18N.I18n.Init(JsonUtil.ToObject<Dictionary<string, string>>(Text(GDS.GDS_language)));
 

@@ -19,6 +19,7 @@ public class GameConfigGDS
 	public static float dragon_traval_love_time;
 	public static float dragon_love_time;
 	public static string gem_composite_probability;
+	public static int helper_open_level;
 
 	public static void Seed(GameConfigGDS row)
 	{

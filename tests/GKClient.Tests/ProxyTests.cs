@@ -77,4 +77,41 @@ public class ProxyTests
 		Assert.Equal(300, StoreProxy.Instance.getStorePrice(20311));
 		Assert.Equal(0, StoreProxy.Instance.getStorePrice(1));
 	}
+
+	[Fact]
+	public void GdsBuffCommandSeedsOneBuffPerSubTypeThenAsksForThePlayersBuffs()
+	{
+		Listener l = Fresh("playerBuffNotification");
+		LoadGds();
+		Facade.Instance.RegisterProxy(new BuffProxy());
+		Facade.Instance.RegisterCommand("gdsBuffNotification", () => new GdsBuffCommand());
+		Facade.Instance.SendNotification(new DefaultNotication("gdsBuffNotification"));
+		Assert.Equal(new[] { 101, 1101 }, BuffProxy.Instance.getAllPlayerBuffs().ConvertAll(b => b.subType));
+		Assert.All(BuffProxy.Instance.getAllPlayerBuffs(), b => Assert.NotEqual(BuffVO.STATUS_ON, b.status));
+		Assert.Equal(new[] { "playerBuffNotification" }, l.Heard);
+	}
+
+	[Fact]
+	public void HelpListAndMerchantGoodsComeFromTheServerAndAreTold()
+	{
+		Listener l = Fresh("update_alliance_help", "update_city_peddler_flag");
+		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17011.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17031.json"), "{\"list\":[{\"item_id\":20301}]}");
+		using (GameServer server = new GameServer(0, folder))
+		{
+			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
+			Facade.Instance.RegisterProxy(new AllianceHelpProxy());
+			Facade.Instance.RegisterProxy(new MapMerchantProxy());
+			bool done = false;
+			AllianceHelpProxy.Instance.GetAllianceHelpList(() => done = true);
+			MapMerchantProxy.Instance.GetMerchantItemListInCity(true);
+			Assert.True(Engine.RunUntil(() => done && l.Heard.Count == 2, 60));
+			SELSAVIO.Net.GKNet.Instance.CloseAll();
+			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+		}
+		Assert.Equal(2, AllianceHelpProxy.Instance.helpList.Count);
+		Assert.Equal(20301, Convert.ToInt32(MapMerchantProxy.Instance.cityItems[0]["item_id"]));
+		Assert.Contains("update_alliance_help", l.Heard);
+	}
 }

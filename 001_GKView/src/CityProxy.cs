@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using GK.MVC;
+using GKClient;
+using GKServer;
+
+/// <summary>
+/// The player's city (its buildings, troops, place and defence), its workers, the alliance's
+/// comment board as last read, and the states the city shows.
+/// </summary>
+public class CityProxy : Proxy
+{
+    public new const string NAME = "CityProxy";
+
+    public City City;
+
+    /// <summary>
+    /// Every worker (job) of the player.
+    /// </summary>
+    public List<Worker> workers = new List<Worker>();
+
+    /// <summary>
+    /// The building jobs the player pressed to finish free, not yet finished.
+    /// </summary>
+    public List<long> freeJobs = new List<long>();
+
+    /// <summary>
+    /// The comment board's page as last read, and the last comment changed.
+    /// </summary>
+    public ApiAllianceCommentVo allianceComments;
+    public AllianceCommentVO allianceComment;
+
+    /// <summary>
+    /// The states the city is in (burning, protected, ...), which the watch tower shows.
+    /// </summary>
+    public List<CityStatesConstants> cityStates = new List<CityStatesConstants>();
+
+    public CityProxy() : base(NAME, null)
+    {
+    }
+
+    public static CityProxy Instance
+    {
+        get { return Facade.Instance.RetrieveProxy(NAME) as CityProxy; }
+    }
+
+    public List<Worker> GetWorkers(WorkerType type)
+    {
+        return workers.FindAll(w => w.type == type);
+    }
+
+    /// <summary>
+    /// True while the city stands in a kingdom other than its home (a cross-kingdom event).
+    /// </summary>
+    public bool isCrossKVK()
+    {
+        return City != null && City.from_world_id != GKGameVO.kid;
+    }
+
+    /// <summary>
+    /// Stone and ore show only once the city has a quarry or a mine to make them.
+    /// </summary>
+    public bool IsResDisplay(ResourceConstants res)
+    {
+        switch (res)
+        {
+            case ResourceConstants.STONE:
+                return City.FindBuildingByType((int)BuildingTypes.TYPE_QUARRY);
+            case ResourceConstants.ORE:
+                return City.FindBuildingByType((int)BuildingTypes.TYPE_MINE);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// A building job within the free time is finished at no cost: the worker is sped up with no
+    /// item and held here until it ends.
+    /// </summary>
+    public void PressFreeJob(Worker worker)
+    {
+        if (freeJobs.Contains(worker.id))
+        {
+            return;
+        }
+        freeJobs.Add(worker.id);
+        NetProxy.Instance.OnJobWorkerSpeedupByItems(worker, 0, 0, 0, null, null);
+    }
+
+    public void RemoveFreeJob(Worker worker)
+    {
+        freeJobs.Remove(worker.id);
+    }
+
+    /// <summary>
+    /// The defence the city's walls hold when whole.
+    /// </summary>
+    public float getTotalCityDefenseCapacity()
+    {
+        return City.defenceCapacity;
+    }
+
+    public void SeedAllianceCommentList(ApiAllianceCommentVo receive)
+    {
+        allianceComments = receive;
+        SendNotification(new DefaultNotication("update_alliance_comment"));
+    }
+
+    public void SeedAllianceComment(AllianceCommentVO receive)
+    {
+        allianceComment = receive;
+        SendNotification(new DefaultNotication("update_alliance_comment"));
+    }
+
+    /// <summary>
+    /// Tells the watch tower each state the city is in, or NONE.
+    /// </summary>
+    public void UpdateCityState()
+    {
+        if (cityStates.Count == 0)
+        {
+            SendNotification(new CityStateNotification("update_city_state", CityStatesConstants.NONE));
+        }
+        foreach (CityStatesConstants state in cityStates)
+        {
+            SendNotification(new CityStateNotification("update_city_state", state));
+        }
+    }
+
+    /// <summary>
+    /// The merchant's flag stands in the city while the merchant has goods for it.
+    /// </summary>
+    public void CheckPeddlerFlag()
+    {
+        SendNotification(new Notification("show_city_peddler_flag", MapMerchantProxy.Instance.cityItems.Count > 0));
+    }
+}

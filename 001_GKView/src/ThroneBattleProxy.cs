@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using GK.MVC;
+using SELSAVIO.Net;
+
+/// <summary>
+/// The throne of each kingdom as the server last told it, and its kings.
+/// </summary>
+public class ThroneBattleProxy : Proxy
+{
+    public new const string NAME = "ThroneBattleProxy";
+    public const int CMD_THRONE_INFO = 17001;
+    public const int CMD_KING_LIST = 17002;
+
+    private Dictionary<int, ThroneVO> thrones = new Dictionary<int, ThroneVO>();
+
+    public ThroneBattleProxy() : base(NAME, null)
+    {
+    }
+
+    public static ThroneBattleProxy Instance
+    {
+        get { return Facade.Instance.RetrieveProxy(NAME) as ThroneBattleProxy; }
+    }
+
+    /// <summary>
+    /// Null for a kingdom the server has not told of.
+    /// </summary>
+    public ThroneVO GetThroneInfoByKid(int kid)
+    {
+        ThroneVO throne;
+        thrones.TryGetValue(kid, out throne);
+        return throne;
+    }
+
+    /// <summary>
+    /// The reply holds each kingdom's throne under its kingdom id; the kings already read stay.
+    /// </summary>
+    public void GetThroneInfo(Action callback)
+    {
+        GKNet.Instance.Send<Dictionary<string, ThroneVO>>(NetAPI.GAME_SERVER, CMD_THRONE_INFO, new Dictionary<string, object>(), receive => {
+            foreach (KeyValuePair<string, ThroneVO> kv in receive)
+            {
+                int kid = Convert.ToInt32(kv.Key);
+                ThroneVO old = GetThroneInfoByKid(kid);
+                if (old != null)
+                {
+                    kv.Value.historyKings = old.historyKings;
+                }
+                thrones[kid] = kv.Value;
+            }
+            if (callback != null)
+            {
+                callback();
+            }
+        });
+    }
+
+    /// <summary>
+    /// The kings of the current kingdom's throne, newest first, under "list".
+    /// </summary>
+    public void GetKingList(Action callback, NetIndicatorVO indicator = null)
+    {
+        int kid = GKGameVO.CurrentKid;
+        var param = new Dictionary<string, object>();
+        param["kid"] = kid;
+        // Without an indicator the list is read quietly; the reply hides a shown one.
+        if (indicator != null)
+        {
+            NetIndicatorManager.Instance.ShowIndicator(CMD_KING_LIST, indicator);
+        }
+        GKNet.Instance.Send<Dictionary<string, List<KingVO>>>(NetAPI.GAME_SERVER, CMD_KING_LIST, param, receive => {
+            ThroneVO throne = GetThroneInfoByKid(kid);
+            if (throne == null)
+            {
+                throne = new ThroneVO();
+                thrones[kid] = throne;
+            }
+            throne.historyKings = receive["list"];
+            if (callback != null)
+            {
+                callback();
+            }
+        });
+    }
+
+    /// <summary>
+    /// The peace of the current kingdom's throne has run out: the battle begins, and the throne is
+    /// read again from the server.
+    /// </summary>
+    public void StartThroneBattle()
+    {
+        ThroneVO throne = GetThroneInfoByKid(GKGameVO.CurrentKid);
+        if (throne != null)
+        {
+            throne.state = ThroneVO.STATE_BATTLE;
+        }
+        SendNotification(new DefaultNotication("throne_state_change"));
+        GetThroneInfo(() => SendNotification(new DefaultNotication("throne_state_change")));
+    }
+}
