@@ -6,10 +6,12 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        Host.Session session = new Host.Session();
-        string line;
-        while (session.Running && (line = Console.ReadLine()) != null)
-            Console.Write(session.Execute(line));
+        using (Host.Session session = new Host.Session(Host.Session.SettingsPort))
+        {
+            string line;
+            while (session.Running && (line = Console.ReadLine()) != null)
+                Console.Write(session.Execute(line));
+        }
         return 0;
     }
 }

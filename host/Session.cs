@@ -5,30 +5,44 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using SELSAVIO.Net;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace Host
 {
-    public class Session
+    public class Session : IDisposable
     {
         public const string FirstScene = "Loading";
         // Frames run after each command, so that what it started can show.
         const int FramesBetweenCommands = 3;
 
         public bool Running { get; private set; }
+        public GameServer Server { get; private set; }
 
-        public Session()
+        // The port the settings file names for the game server.
+        public static int SettingsPort { get { return new Uri(NetAPI.GAME_SERVER).Port; } }
+
+        // The game server's stand-in listens on port (0: a free one) with its replies (the shipped
+        // ones unless a folder is given), and the game connects to it.
+        public Session(int port = 0, string replyFolder = null)
         {
             Engine.Reset();
+            Server = new GameServer(port, replyFolder);
+            Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, Server.Port.ToString());
             RegisterScenes();
             SceneManager.LoadScene(FirstScene);
             Engine.RunFrames(FramesBetweenCommands);
             Running = true;
         }
 
+        public void Dispose()
+        {
+            GKNet.Instance.CloseAll();
+            Server.Dispose();
+        }
+
         // The scenes of the build, each by the builder of its root objects (scenes are not written).
-        // The game's start-up objects go into "Loading", and the "Main" scene is registered here.
         void RegisterScenes()
         {
             Engine.RegisterScene(FirstScene, () => { });

@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using SELSAVIO.Net;
+using GKServer;
+
+/// <summary>
+/// The part of NetProxy that the loading chain asks: each request seeds its proxy, then the
+/// callback lets the next loading step run. A failed reply stops the chain at the net error.
+/// </summary>
+public partial class NetProxy {
+
+    /// <summary>
+    /// The items the player owns, by id.
+    /// </summary>
+    public void OnGetPlayerItems(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<PlayerItemsServerVO>(NetAPI.GAME_SERVER, 13206, param, (PlayerItemsServerVO receive) => {
+            ItemProxy.Instance.SeedPlayerItems(receive.items);
+            callback();
+        });
+    }
+
+    /// <summary>
+    /// The player's main quests.
+    /// </summary>
+    public void OnGetTaskList(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<TaskListServerVO>(NetAPI.GAME_SERVER, 13303, param, (TaskListServerVO receive) => {
+            TaskProxy.Instance.initPlayerTasks(receive.tasks);
+            callback();
+        });
+    }
+
+    /// <summary>
+    /// First load of one kind of timed quests (TaskType); GetTimeTaskList refreshes them later.
+    /// </summary>
+    public void InitTimeTaskList(int type, Action callback) {
+        var param = new Dictionary<string, object> ();
+        param ["type"] = type;
+        GKNet.Instance.Send<TimeTaskListServerVO>(NetAPI.GAME_SERVER, 13302, param, (TimeTaskListServerVO receive) => {
+            TaskProxy.Instance.updateTimeTaskRefreshTime(receive.refresh_time, type);
+            TaskProxy.Instance.initPlayerTimeTasks(receive.list, receive.gds_list, type);
+            callback();
+        });
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using SELSAVIO.MVC;
+using SELSAVIO.Net;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// The start, on the root of the Loading scene: registers the proxies and the commands, lets a
+/// developer pick the server and test account (DevLogin, in dev builds), connects to the game
+/// server and starts the loading chain. It is kept through the main scene's load until MainGame
+/// removes it.
+/// </summary>
+public class StartUp : MonoBehaviour
+{
+	public const string MAIN_SCENE = "Main";
+	public const string AFTER_NET_CONNECT = "afterNetConnectNotification";
+
+	public static StartUp instance;
+
+	public DevLogin devLogin;
+	public Alert alert;
+
+	private StartUpMediator mediator;
+
+	void Awake ()
+	{
+		// A restart during loading finds the earlier start still kept: the new one takes over.
+		if (instance != null && instance != this) {
+			Destroy (instance.gameObject);
+		}
+		instance = this;
+		DontDestroyOnLoad (gameObject);
+		Settings.Instance.timeWatch = Stopwatch.StartNew ();
+		devLogin.gameObject.SetActive (false);
+		alert.gameObject.SetActive (false);
+	}
+
+	/// <summary>
+	/// Registers in Start, not Awake: a restart removes every registration after it has loaded
+	/// this scene.
+	/// </summary>
+	void Start ()
+	{
+		RegisterProxies ();
+		RegisterCommands ();
+		mediator = new StartUpMediator (this);
+		Facade.Instance.RegisterMediator (mediator);
+		if (GKVersion.IsDev) {
+			devLogin.Show (Connect);
+		} else {
+			Connect ();
+		}
+	}
+
+	void OnDestroy ()
+	{
+		if (mediator != null) {
+			Facade.Instance.RemoveMediator (mediator);
+		}
+	}
+
+	/// <summary>
+	/// Every proxy that the code looks up by name.
+	/// </summary>
+	private void RegisterProxies ()
+	{
+		Proxy[] proxies = {
+			new GDSManager (), new NetProxy (), new SocketProxy (), new AssetBundleProxy (),
+			new PlayerProxy (), new ItemProxy (), new BuffProxy (), new AllianceResearchProxy (),
+			new ResearchProxy (), new TaskProxy (), new CityProxy (), new PaymentProxy ()
+		};
+		foreach (Proxy proxy in proxies) {
+			Facade.Instance.RegisterProxy (proxy);
+		}
+	}
+
+	private void RegisterCommands ()
+	{
+		Facade.Instance.RegisterCommand (AFTER_NET_CONNECT, () => new AfterNetConnectCommand ());
+		Facade.Instance.RegisterCommand (NetErrorNotication.NET_ERROR, () => new NetRTSCommand ());
+		Facade.Instance.RegisterCommand ("server_maintance", () => new NetRTSCommand ());
+		Facade.Instance.RegisterCommand ("forbid_login", () => new NetRTSCommand ());
+		Facade.Instance.RegisterCommand ("restart_game", () => new RecoveryCommand ());
+		Facade.Instance.RegisterCommand ("reconnect_game", () => new RecoveryCommand ());
+	}
+
+	/// <summary>
+	/// Connects and logs in (NetRTS.ActiveSocket); once connected, takes the server's clock from
+	/// its answer and starts the loading chain with the game data.
+	/// </summary>
+	private void Connect ()
+	{
+		GKNet.Instance.Open<Dictionary<string, string>> (NetAPI.GAME_SERVER, headers => {
+			string date;
+			if (headers.TryGetValue ("Date", out date)) {
+				Settings.ServerTime = (int)DateTimeOffset.Parse (date).ToUnixTimeSeconds ();
+			}
+		});
+		NetRTS.ActiveSocket (() => {
+			Facade.Instance.SendNotification (new DefaultNotication (AFTER_NET_CONNECT));
+			Facade.Instance.SendNotification (new DefaultNotication ("loadGDSNotification"));
+		});
+	}
+
+	public void LoadMainScene ()
+	{
+		GKLog.Printf ("----GDS loaded: loading the main scene----");
+		SceneManager.LoadScene (MAIN_SCENE);
+	}
+}
