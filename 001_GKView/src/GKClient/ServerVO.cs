@@ -1,7 +1,7 @@
 namespace GKClient
 {
     /// <summary>
-    /// A kingdom (kid) and the world coordinates it covers, minX..maxX by minY..maxY.
+    /// A kingdom (server) of the world map: its id and the world cells it covers, bounds included.
     /// </summary>
     public class ServerVO
     {
@@ -10,5 +10,10 @@ namespace GKClient
         public int maxX;
         public int minY;
         public int maxY;
+
+        public bool Contains(int x, int y)
+        {
+            return x >= minX && x <= maxX && y >= minY && y <= maxY;
+        }
     }
 }
