@@ -22,6 +22,10 @@ public class BuildingVO
     public int needItemID;
     public int needItemID2;
     public BuildingRequireVO require = new BuildingRequireVO();
+    /// <summary>
+    /// What the building gives at its level, per property.
+    /// </summary>
+    public Dictionary<PropertyConstants, float> effects = new Dictionary<PropertyConstants, float>();
 
     public bool CanBuild;
     public string BuildTip;
@@ -77,6 +81,12 @@ public class BuildingVO
     {
         long value;
         return cost.TryGetValue(type, out value) ? value : 0;
+    }
+
+    public float GetEffect(PropertyConstants property)
+    {
+        float value;
+        return effects.TryGetValue(property, out value) ? value : 0;
     }
 
     /// <summary>

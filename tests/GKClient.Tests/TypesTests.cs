@@ -20,8 +20,6 @@ public class TypesTests
 
         Assert.Contains(new MapCoord(799, 0), MapCoord.GetCenterCoord(0, 0, 1, false));
         Assert.Contains(new MapCoord(-1, 0), MapCoord.GetCenterCoord(0, 0, 1, true));
-
-    }
     }
 
     [Fact]

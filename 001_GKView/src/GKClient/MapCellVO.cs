@@ -59,7 +59,7 @@ namespace GKClient
             this.localX = localX;
             this.localY = localY;
             this.kid = kid;
-            ServerVO server = ServerProxy.Instance.GetServerVO(kid);
+            ServerVO server = ServerProxy.Instance.servers.Find(s => s.kid == kid);
             worldx = server.minX + localX;
             worldy = server.minY + localY;
         }
