@@ -2,7 +2,8 @@ using GK.MVC;
 using GKClient;
 
 /// <summary>
-/// Seeds research definitions before the player's researches, which look them up.
+/// ResearchProxy reads the research table straight from GDSManager, which GDSCommand has loaded:
+/// nothing to seed before the player's researches.
 /// </summary>
 public class GdsResearchCommand : SimpleCommand
 {
@@ -10,7 +11,6 @@ public class GdsResearchCommand : SimpleCommand
     {
         base.Execute(notification);
         GKLog.Printf("----GdsResearchCommand----");
-        ResearchProxy.Instance.SeedGdsResearchs();
         SendNotification(new DefaultNotication("initResearchNotification"));//初始化研究
     }
 }

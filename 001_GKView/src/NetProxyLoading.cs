@@ -21,6 +21,41 @@ public partial class NetProxy {
     }
 
     /// <summary>
+    /// The player's running buffs: each is set on the buff of its sub type.
+    /// </summary>
+    public void OnGetPlayerBuffs(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<PlayerBuffsServerVO>(NetAPI.GAME_SERVER, 13112, param, (PlayerBuffsServerVO receive) => {
+            List<BuffVO> buffs = BuffProxy.Instance.getAllPlayerBuffs();
+            foreach (BuffVO buff in receive.buffs) {
+                BuffVO held = buffs.Find(b => b.subType == buff.subType);
+                if (held == null) {
+                    buffs.Add(buff);
+                } else {
+                    held.id = buff.id;
+                    held.status = buff.status;
+                    held.end_time = buff.end_time;
+                }
+            }
+            callback();
+        });
+    }
+
+    /// <summary>
+    /// The level the player has reached in each research.
+    /// </summary>
+    public void OnGetResearchList(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<ResearchListServerVO>(NetAPI.GAME_SERVER, 13113, param, (ResearchListServerVO receive) => {
+            ResearchProxy.Instance.levels.Clear();
+            foreach (KeyValuePair<string, int> kv in receive.researchs) {
+                ResearchProxy.Instance.levels[Convert.ToInt32(kv.Key)] = kv.Value;
+            }
+            callback();
+        });
+    }
+
+    /// <summary>
     /// The player's main quests.
     /// </summary>
     public void OnGetTaskList(Action callback) {
