@@ -5,4 +5,5 @@
 public enum PropertySourceConstants
 {
     DRAGON_SKILL = 1,
+    RUNE = 2,
 }

@@ -4,4 +4,5 @@
 public class UnitsGDS
 {
 	public int ID;
+	public int LOAD;
 }
