@@ -3,6 +3,7 @@
 /// </summary>
 public enum AllianceBuildingStatus
 {
+    NORMAL = 0,
     BUILDING = 1,
     REPAIRING = 2,
     BE_ATTACK = 3,

@@ -6,4 +6,13 @@ public class MonsterGDS
 	public int ID;
 	public string NAME;
 	public int AVATAR;
+	public int TYPE;
+	public int LEVEL;
+	public int HP;
+	public int LIFE_TIME;
+	public long COST_TIME;
+	public long COST_FOOD;
+	public long COST_WOOD;
+	public long COST_STONE;
+	public long COST_ORE;
 }

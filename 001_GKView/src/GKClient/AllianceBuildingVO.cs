@@ -49,6 +49,15 @@ namespace GKClient
             get { return alliance_id > 0 && alliance_id == PlayerProxy.Instance.allianceID; }
         }
 
+        /// <summary>
+        /// The text "alliance.building.status.&lt;status&gt;", the status being the
+        /// AllianceBuildingStatus name in lower case.
+        /// </summary>
+        public string statusDesc
+        {
+            get { return SELSAVIO.I18N.I18n.T("alliance.building.status." + CurrentStatus.ToString().ToLower()); }
+        }
+
         public string buildingName
         {
             get { return GetBuildingNameByTypeId(typeid); }
