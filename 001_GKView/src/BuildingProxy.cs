@@ -18,15 +18,28 @@ public class BuildingProxy : Proxy
     }
 
     /// <summary>
-    /// The sum of the property's effect over every building of the type, each at its level (the
-    /// embassy's reinforce capacity, ...).
+    /// The building table's EFFECT value for the property, times the level, summed over every
+    /// building of the type (the embassy's reinforce capacity, ...).
     /// </summary>
     public float GetBuildingsEffects(int buildingType, PropertyConstants property)
     {
+        BuildingGDS gds = GDSManager.Instance.GetBuildingGDS(buildingType);
+        if (gds == null || string.IsNullOrEmpty(gds.EFFECT))
+        {
+            return 0;
+        }
+        float perLevel = 0;
+        foreach (float[] effect in JsonUtil.ToObject<float[][]>(gds.EFFECT))
+        {
+            if ((int)effect[0] == (int)property)
+            {
+                perLevel += effect[1];
+            }
+        }
         float total = 0;
         foreach (BuildingVO building in CityProxy.Instance.City.FindBuildingsByType(buildingType))
         {
-            total += building.GetEffect(property);
+            total += perLevel * building.level;
         }
         return total;
     }

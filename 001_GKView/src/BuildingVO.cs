@@ -8,7 +8,7 @@ using GKClient;
 /// </summary>
 public class BuildingVO
 {
-    public City city;
+    public CityVO city;
     public long id;
     public int slot;
     public int type_id;
@@ -31,7 +31,7 @@ public class BuildingVO
     /// </summary>
     public int currentCheckStatus;
 
-    public BuildingVO(City city)
+    public BuildingVO(CityVO city)
     {
         this.city = city;
     }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GK.MVC;
 using GKClient;
 using GKServer;
+using SELSAVIO.Net;
 
 /// <summary>
 /// The player's city (its buildings, troops, place and defence), its workers, the alliance's
@@ -10,8 +11,9 @@ using GKServer;
 public class CityProxy : Proxy
 {
     public new const string NAME = "CityProxy";
+    public const int CMD_FREE_JOB = 17061;
 
-    public City City;
+    public CityVO City;
 
     /// <summary>
     /// Every worker (job) of the player.
@@ -43,6 +45,25 @@ public class CityProxy : Proxy
         get { return Facade.Instance.RetrieveProxy(NAME) as CityProxy; }
     }
 
+    /// <summary>
+    /// The city as the server sent it; its buildings learn their city.
+    /// </summary>
+    public void SeedCity(CityVO city)
+    {
+        City = city;
+        foreach (BuildingVO building in city.Buildings)
+        {
+            building.city = city;
+        }
+        SendNotification(new DefaultNotication("update_city_defense"));
+    }
+
+    public void SeedWorkers(List<Worker> list)
+    {
+        workers = list;
+        freeJobs.RemoveAll(id => !workers.Exists(w => w.id == id && w.isBusy));
+    }
+
     public List<Worker> GetWorkers(WorkerType type)
     {
         return workers.FindAll(w => w.type == type);
@@ -72,8 +93,8 @@ public class CityProxy : Proxy
     }
 
     /// <summary>
-    /// A building job within the free time is finished at no cost: the worker is sped up with no
-    /// item and held here until it ends.
+    /// A building job within the free time is finished at no cost; it is held here until it ends,
+    /// so a second press sends nothing. The reply holds the finished worker.
     /// </summary>
     public void PressFreeJob(Worker worker)
     {
@@ -82,7 +103,19 @@ public class CityProxy : Proxy
             return;
         }
         freeJobs.Add(worker.id);
-        NetProxy.Instance.OnJobWorkerSpeedupByItems(worker, 0, 0, 0, null, null);
+        var param = new Dictionary<string, object>();
+        param["job_id"] = worker.id;
+        GKNet.Instance.Send<Dictionary<string, Worker>>(NetAPI.GAME_SERVER, CMD_FREE_JOB, param, receive => {
+            Worker done;
+            if (receive.TryGetValue("worker", out done) && done != null)
+            {
+                int index = workers.FindIndex(w => w.id == done.id);
+                if (index >= 0)
+                {
+                    workers[index] = done;
+                }
+            }
+        });
     }
 
     public void RemoveFreeJob(Worker worker)

@@ -20,6 +20,8 @@ public class GameConfigGDS
 	public static float dragon_love_time;
 	public static string gem_composite_probability;
 	public static int helper_open_level;
+	public static float time_to_gold;
+	public static float resource_to_gold;
 
 	public static void Seed(GameConfigGDS row)
 	{

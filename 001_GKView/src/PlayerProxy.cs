@@ -372,7 +372,7 @@ public class PlayerProxy : Proxy
     public bool isNewPlayer
     {
         get{ 
-            CastleBuilding cb = CityProxy.Instance.City.getCastleBuilding();
+            BuildingVO cb = CityProxy.Instance.City.getCastleBuilding();
             // Any castle level of 5 or lower counts as new. Throws if the city has no castle
             // building.
             return  cb.level > 5?false:true;

@@ -1,7 +1,9 @@
 /// <summary>
-/// One troop or trap type (GDS_units_levels).
+/// One troop or trap type (GDS_units_levels); each troop of it adds POWER to the player's power.
 /// </summary>
 public class UnitsGDS
 {
 	public int ID;
+	public int POWER;
+	public int LOAD;
 }

@@ -92,19 +92,23 @@ public class ProxyTests
 	}
 
 	[Fact]
-	public void HelpListAndMerchantGoodsComeFromTheServerAndAreTold()
+	public void ThroneKingsHelpListAndMerchantGoodsComeFromTheServer()
 	{
 		Listener l = Fresh("update_alliance_help", "update_city_peddler_flag");
 		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
 		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17011.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
 		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17031.json"), "{\"list\":[{\"item_id\":20301}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17001.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17002.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
 		using (GameServer server = new GameServer(0, folder))
 		{
 			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
 			Facade.Instance.RegisterProxy(new AllianceHelpProxy());
 			Facade.Instance.RegisterProxy(new MapMerchantProxy());
+			Facade.Instance.RegisterProxy(new ThroneBattleProxy());
 			bool done = false;
-			AllianceHelpProxy.Instance.GetAllianceHelpList(() => done = true);
+			ThroneBattleProxy.Instance.GetKingList(() => ThroneBattleProxy.Instance.GetThroneInfo(() =>
+				AllianceHelpProxy.Instance.GetAllianceHelpList(() => done = true)));
 			MapMerchantProxy.Instance.GetMerchantItemListInCity(true);
 			Assert.True(Engine.RunUntil(() => done && l.Heard.Count == 2, 60));
 			SELSAVIO.Net.GKNet.Instance.CloseAll();
@@ -113,5 +117,67 @@ public class ProxyTests
 		Assert.Equal(2, AllianceHelpProxy.Instance.helpList.Count);
 		Assert.Equal(20301, Convert.ToInt32(MapMerchantProxy.Instance.cityItems[0]["item_id"]));
 		Assert.Contains("update_alliance_help", l.Heard);
+		ThroneVO throne = ThroneBattleProxy.Instance.GetThroneInfoByKid(1);
+		Assert.True(throne.IsPeace);
+		Assert.Equal("Ann", throne.king.playerName);
+		Assert.Equal(2, throne.historyKings.Count);
+		Assert.Null(ThroneBattleProxy.Instance.GetThroneInfoByKid(2));
+	}
+
+	static CityVO City(int kid)
+	{
+		CityVO city = new CityVO { id = 9, from_world_id = kid };
+		int[][] rows = { new[] { 1, 5 }, new[] { 10, 2 }, new[] { 10, 3 }, new[] { 18, 1 } };
+		foreach (int[] r in rows) city.Buildings.Add(new BuildingVO(null) { type_id = r[0], level = r[1], slot = r[0] * 10 + r[1] });
+		city.troops.Add(new GKClient.TroopVO { type_id = 101, count = 10 });
+		city.troops.Add(new GKClient.TroopVO { type_id = 201, count = 0 });
+		city.troops.Add(new GKClient.TroopVO { type_id = 501, count = 4 });
+		return city;
+	}
+
+	[Fact]
+	public void SeededCityAnswersItsBuildingsTroopsPowerAndWorkers()
+	{
+		Listener l = Fresh("update_city_defense");
+		LoadGds();
+		Facade.Instance.RegisterProxy(new CityProxy());
+		Facade.Instance.RegisterProxy(new BuildingProxy());
+		CityProxy.Instance.SeedCity(City(GKGameVO.kid));
+		CityVO c = CityProxy.Instance.City;
+		Assert.Same(c, c.Buildings[0].city);
+		Assert.Equal(15, c.getCastleBuilding().slot);
+		Assert.Equal(3, c.FindHighLevelBuildingByType(10).level);
+		Assert.Equal(2500f, BuildingProxy.Instance.GetBuildingsEffects(10, PropertyConstants.REINFORCE_TOTAL));
+		Assert.True(CityProxy.Instance.IsResDisplay(ResourceConstants.STONE));
+		Assert.False(CityProxy.Instance.IsResDisplay(ResourceConstants.ORE));
+		Assert.Equal(new[] { 101 }, c.FindPlayerTroops().ConvertAll(t => t.type_id));
+		Assert.Equal(20, c.troopPower());
+		Assert.Equal(5 * 20 + 5 * 8, c.buildingPower());
+		BuildingVO next = new BuildingVO(c);
+		next.cost[CostConstants.COST_TIME] = 100;
+		next.cost[CostConstants.COST_FOOD] = 1500;
+		Assert.Equal(4, c.instantBuildingCostGold(next));
+		Assert.False(CityProxy.Instance.isCrossKVK());
+		var busy = new GKClient.Worker { id = 1, type = WorkerType.BUILDING, status = WorkerStatus.BUSY, end_time = 50 };
+		CityProxy.Instance.SeedWorkers(new List<GKClient.Worker> { busy, new GKClient.Worker { id = 2, type = WorkerType.BUILDING } });
+		Assert.Null(c.IsWorkersBusy(WorkerType.BUILDING));
+		CityProxy.Instance.GetWorkers(WorkerType.BUILDING)[1].status = WorkerStatus.BUSY;
+		CityProxy.Instance.GetWorkers(WorkerType.BUILDING)[1].end_time = 20;
+		Assert.Equal(2, c.IsWorkersBusy(WorkerType.BUILDING).id);
+		Assert.Single(l.Heard);
+	}
+
+	[Fact]
+	public void CityAwayFromHomeMayNotCrossAgain()
+	{
+		Fresh();
+		Facade.Instance.RegisterProxy(new CityProxy());
+		Facade.Instance.RegisterProxy(new CrossKVKProxy());
+		CrossKVKProxy.Instance.crossData = new kvkCrossDataVO { is_open = 1, cross_world_list = { 1, 2 }, start_time = 0, end_time = int.MaxValue };
+		CityProxy.Instance.City = City(1);
+		Assert.True(CrossKVKProxy.Instance.canCross(2));
+		CityProxy.Instance.City = City(7);
+		Assert.True(CityProxy.Instance.isCrossKVK());
+		Assert.False(CrossKVKProxy.Instance.canCross(2));
 	}
 }
