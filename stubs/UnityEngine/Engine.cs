@@ -24,6 +24,7 @@ namespace UnityEngine
             Screen.Reset();
             Input.Reset();
             Random.InitState(0);
+            iOS.NotificationServices.Reset();
         }
 
         // Names the code that builds a scene's root objects (scenes are not written; the start builds them).

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using SELSAVIO.MVC;
+
+/// <summary>
+/// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
+/// it shows), off under the cloud cover when the city takes its place (the cover's callback then
+/// goes on).
+/// </summary>
+public class MapMediator : Mediator
+{
+	public new const string NAME = "MapMediator";
+
+	public MapMediator (object viewComponent) : base (NAME, viewComponent)
+	{
+	}
+
+	private Map Map {
+		get { return ViewComponent as Map; }
+	}
+
+	public override IDictionary<string, Action<INotification>> ListNotificationInterests ()
+	{
+		Dictionary<string, Action<INotification>> dict = new Dictionary<string, Action<INotification>> ();
+		dict.Add ("showMapNotification", ShowMap);
+		dict.Add ("hideMapNotification", HideMap);
+		return dict;
+	}
+
+	private void ShowMap (INotification obj)
+	{
+		SearchMapNotification notify = obj as SearchMapNotification;
+		Map.gameObject.SetActive (true);
+		if (notify.callback != null) {
+			notify.callback ();
+		}
+	}
+
+	private void HideMap (INotification obj)
+	{
+		CloudNotication notify = obj as CloudNotication;
+		Map.gameObject.SetActive (false);
+		if (notify.callback != null) {
+			notify.callback ();
+		}
+	}
+}

@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using GK.MVC;
+using GKClient;
+using GKServer;
+using UnityEngine;
+
+/// <summary>
+/// The packs on sale (the normal, daily and random lists) and the player's time cards (weekly,
+/// monthly, quarterly, yearly: each gives a reward every day until its end time), as the server
+/// last told; opens the windows that offer them.
+/// </summary>
+public class PaymentProxy : Proxy
+{
+    public new const string NAME = "PaymentProxy";
+    // PlayerPrefs key: the day (server days since 1970) the month card window last showed.
+    public const string MONTH_CARD_SHOWN_DAY = "month_card_shown_day";
+    // A player who never paid is offered the packs once in this many returns to the city.
+    public const int RANDOM_SHOW_CHANCE = 5;
+    private const int DAY = 86400;
+
+    public List<IapVO> iapList = new List<IapVO>();
+    public List<IapVO> iapDailyList = new List<IapVO>();
+    public List<IapVO> iapRandomList = new List<IapVO>();
+
+    public bool isMonthCardInited;
+    public int weekly_card_end_time;
+    public int monthly_card_end_time;
+    public int quarterly_card_end_time;
+    public int yearly_card_end_time;
+    // When the cards' reward was last claimed, and whether the player ever paid.
+    public int card_claim_time;
+    public bool paid;
+
+    public PaymentProxy() : base(NAME, null)
+    {
+    }
+
+    public static PaymentProxy Instance
+    {
+        get { return Facade.Instance.RetrieveProxy(NAME) as PaymentProxy; }
+    }
+
+    public void SeedIapList(IapListServerVO receive)
+    {
+        iapList = ToIapVOs(receive.list);
+        iapDailyList = ToIapVOs(receive.daily_list);
+        iapRandomList = ToIapVOs(receive.random_list);
+        weekly_card_end_time = receive.weekly_card_end_time;
+        monthly_card_end_time = receive.monthly_card_end_time;
+        quarterly_card_end_time = receive.quarterly_card_end_time;
+        yearly_card_end_time = receive.yearly_card_end_time;
+        card_claim_time = receive.card_claim_time;
+        paid = receive.paid;
+        isMonthCardInited = true;
+    }
+
+    private List<IapVO> ToIapVOs(List<IapItemServerVO> list)
+    {
+        List<IapVO> vos = new List<IapVO>();
+        if (list != null)
+        {
+            for (int i = 0; i < list.Count; i++)
+            {
+                vos.Add(new IapVO(list[i].gds.iap_id, list[i].buy_count, list[i].left_count, list[i].gds, i, null));
+            }
+        }
+        return vos;
+    }
+
+    /// <summary>
+    /// A card still running whose reward of today is not yet claimed.
+    /// </summary>
+    public bool isTimeCardClaim()
+    {
+        int now = Settings.ServerTime;
+        bool running = now < weekly_card_end_time || now < monthly_card_end_time || now < quarterly_card_end_time || now < yearly_card_end_time;
+        return running && card_claim_time / DAY < now / DAY;
+    }
+
+    /// <summary>
+    /// The month card window shows once a day.
+    /// </summary>
+    public bool isShowedMonthCardWindow()
+    {
+        return PlayerPrefs.GetInt(MONTH_CARD_SHOWN_DAY, -1) == Settings.ServerTime / DAY;
+    }
+
+    public void OpenMonthCard()
+    {
+        PlayerPrefs.SetInt(MONTH_CARD_SHOWN_DAY, Settings.ServerTime / DAY);
+        GKFrameManager.Instance.Show("monthcard_dialog", "monthcard_content", this, "popwindow");
+    }
+
+    /// <summary>
+    /// Back in the city, a player who never paid is sometimes offered the packs.
+    /// </summary>
+    public void randomShowPaymentDialog()
+    {
+        if (!paid && iapList.Count > 0 && Random.Range(0, RANDOM_SHOW_CHANCE) == 0)
+        {
+            Utils.ShowPaymentView(IAPViewTypeConstants.ANY);
+        }
+    }
+}
