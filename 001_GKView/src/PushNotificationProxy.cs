@@ -55,7 +55,8 @@ public class PushNotificationProxy : Proxy
     }
 
     /// <summary>
-    /// Replaces the kind's earlier notification with one due its setting's seconds from now.
+    /// Replaces the kind's earlier notification with one due its setting's seconds from now, by
+    /// the device's clock.
     /// </summary>
     private void Schedule(string kind)
     {
@@ -72,7 +73,7 @@ public class PushNotificationProxy : Proxy
             }
         }
         LocalNotification notification = new LocalNotification();
-        notification.fireDate = DateTimeOffset.FromUnixTimeSeconds(Settings.ServerTime + setting.seconds).UtcDateTime;
+        notification.fireDate = DateTime.Now.AddSeconds(setting.seconds);
         notification.alertBody = SELSAVIO.I18N.I18n.T("push." + kind, null);
         notification.userInfo[KIND] = kind;
         NotificationServices.ScheduleLocalNotification(notification);
