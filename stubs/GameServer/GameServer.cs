@@ -1,7 +1,8 @@
 // Stands in for the game's server: a WebSocket server on loopback that answers each request
 // {"header":{"no":N,"cmd":CMD},"body":{...}} with the JSON body of the file CMD.json in its reply
 // folder, as {"header":{"no":N,"cmd":CMD,"succ":true},"body":...}. A command without a file gets
-// "succ":false and an "error". It keeps the requests it got, for tests to read.
+// "succ":false and an "error". It keeps the requests it got, for tests to read; Push sends a
+// packet that answers no request.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -44,6 +45,18 @@ public class GameServer : IDisposable
         {
             foreach (var ws in clients) ws.Abort();
             clients.Clear();
+        }
+    }
+
+    // Sends every connected client a packet that answers no request (no 0), as the server does
+    // when something happens to the player.
+    public void Push(int cmd, string body)
+    {
+        var packet = new JObject { ["header"] = new JObject { ["no"] = 0, ["cmd"] = cmd, ["succ"] = true }, ["body"] = JToken.Parse(body) };
+        byte[] bytes = Encoding.UTF8.GetBytes(packet.ToString(Newtonsoft.Json.Formatting.None));
+        lock (clients)
+        {
+            foreach (var ws in clients) ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
         }
     }
 

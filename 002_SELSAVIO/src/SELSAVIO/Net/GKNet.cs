@@ -26,6 +26,7 @@ namespace SELSAVIO.Net
 
 		private readonly Dictionary<string, GKWebSocket> sockets = new Dictionary<string, GKWebSocket> ();
 		private readonly Dictionary<int, Action<ServerPacket>> waiting = new Dictionary<int, Action<ServerPacket>> ();
+		private readonly Dictionary<int, Action<ServerPacket>> pushes = new Dictionary<int, Action<ServerPacket>> ();
 		private readonly ConcurrentQueue<Action> mainThread = new ConcurrentQueue<Action> ();
 		private GKNetUpdater updater;
 		private int no;
@@ -74,6 +75,15 @@ namespace SELSAVIO.Net
 			Send<T> (srv, cmd, param, onOk, onError == null ? null : (Action<ServerPacket.Error>)(error => onError ()));
 		}
 
+		/// <summary>
+		/// What srv sends unasked (a packet answering no request) with command cmd goes to onPush.
+		/// </summary>
+		public void Listen<T> (string srv, int cmd, Action<T> onPush)
+		{
+			GetSocket (srv);
+			pushes[cmd] = packet => onPush (JsonUtil.ToObject<T> (JsonUtil.ToJson (packet.body)));
+		}
+
 		public void CloseAll ()
 		{
 			foreach (GKWebSocket socket in sockets.Values) {
@@ -81,6 +91,7 @@ namespace SELSAVIO.Net
 			}
 			sockets.Clear ();
 			waiting.Clear ();
+			pushes.Clear ();
 			mainThread.Clear ();
 		}
 
@@ -115,7 +126,10 @@ namespace SELSAVIO.Net
 			GKLog.PrintfNet (text, false);
 			ServerPacket packet = JsonUtil.ToObject<ServerPacket> (text);
 			Action<ServerPacket> handle;
-			if (!waiting.TryGetValue (packet.header.no, out handle)) return;
+			if (!waiting.TryGetValue (packet.header.no, out handle)) {
+				if (pushes.TryGetValue (packet.header.cmd, out handle)) handle (packet);
+				return;
+			}
 			waiting.Remove (packet.header.no);
 			NetIndicatorManager.Instance.HideIndicator (packet.header.cmd);
 			handle (packet);
