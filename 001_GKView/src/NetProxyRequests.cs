@@ -478,7 +478,7 @@ public partial class NetProxy : Proxy {
         var param = new Dictionary<string, object> ();
         NetIndicatorManager.Instance.ShowIndicator(13604, vo);
         GKNet.Instance.Send<ActivityListServerVO>(NetAPI.GAME_SERVER, 13604, param, (ActivityListServerVO receive) => {
-            ActivityProxy.Instance.SeedActivityList(receive.list);
+            ActivityProxy.Instance.activities = receive.list;
             if (callback != null) {
                 callback(receive.list);
             }
