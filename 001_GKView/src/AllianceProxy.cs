@@ -27,6 +27,11 @@ public class AllianceProxy : Proxy
     public int RecommendX;
     public int RecommendY;
 
+    /// <summary>
+    /// The alliance's rallies as the hall of war last listed them, each as the server sends it.
+    /// </summary>
+    public List<Dictionary<string, object>> warRallies = new List<Dictionary<string, object>>();
+
     public AllianceProxy() : base(NAME, null)
     {
     }

@@ -90,12 +90,12 @@ public partial class NetProxy : Proxy {
     }
 
     /// <summary>
-    /// Peddler goods in the city; CityProxy keeps them and the city's peddler flag follows.
+    /// The peddler's goods in the city; the city's peddler flag follows them.
     /// </summary>
     public void GetPeddlerItems() {
         var param = new Dictionary<string, object> ();
         GKNet.Instance.Send<PeddlerItemsServerVO>(NetAPI.GAME_SERVER, 13204, param, (PeddlerItemsServerVO receive) => {
-            CityProxy.Instance.SeedPeddlerItems(receive);
+            MapMerchantProxy.Instance.cityItems = receive.list ?? new List<Dictionary<string, object>>();
             SendNotification(new DefaultNotication("update_city_peddler_flag"));
         });
     }
@@ -599,7 +599,7 @@ public partial class NetProxy : Proxy {
     public void OnGetHallofwarRallyList(Action callback) {
         var param = new Dictionary<string, object> ();
         GKNet.Instance.Send<HallofwarRallyListServerVO>(NetAPI.GAME_SERVER, 16050, param, (HallofwarRallyListServerVO receive) => {
-            AllianceProxy.Instance.SeedHallofwarRallyList(receive);
+            AllianceProxy.Instance.warRallies = receive.list ?? new List<Dictionary<string, object>>();
             if (callback != null) {
                 callback();
             }
