@@ -69,7 +69,9 @@ public class StartUp : MonoBehaviour
 		Proxy[] proxies = {
 			new GDSManager (), new NetProxy (), new SocketProxy (), new AssetBundleProxy (),
 			new PlayerProxy (), new ItemProxy (), new BuffProxy (), new AllianceResearchProxy (),
-			new ResearchProxy (), new TaskProxy (), new CityProxy (), new PaymentProxy ()
+			new ResearchProxy (), new TaskProxy (), new CityProxy (), new PaymentProxy (),
+			new TutorialProxy (), new MapFogProxy (), new AllianceTipProxy (), new PushNotificationProxy (),
+			new BlockListProxy ()
 		};
 		foreach (Proxy proxy in proxies) {
 			Facade.Instance.RegisterProxy (proxy);
