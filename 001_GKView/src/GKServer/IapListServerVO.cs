@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace GKServer
 {
     /// <summary>
-    /// Reply to 13601, the packs on sale: the store's, the daily and the random ones, when each
-    /// time card runs out and was last claimed, and whether the player has ever paid.
+    /// Reply to 13601, the packs on sale; PaymentProxy takes it whole: the normal, daily and
+    /// random lists, the end time of each time card, when the cards' reward was last claimed and
+    /// whether the player ever paid.
     /// </summary>
     public class IapListServerVO
     {
