@@ -1,3 +1,4 @@
+using SELSAVIO;
 using UnityEngine;
 using Xunit;
 
@@ -35,5 +36,21 @@ public class WidgetTests
 		Assert.Equal(3, created);
 		Assert.Equal(2, list.VisibleItems.Count);
 		Assert.False(list.grid.transform.GetChild(2).gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void UtilsAndFormatterRules()
+	{
+		Assert.Equal("[[2,25],[3,50]]", Utils.ParseCSVArray("[{2,25},{3,50}]"));
+		Assert.Equal(new[] { 4, 5 }, JsonUtil.ToObject<int[][]>(Utils.ParseCSVArray("{1,2},{4,5}"))[1]);
+		Assert.Equal("01:02:05", Formatter.FormatTime(3725));
+		Assert.Equal("1d 01:01:01", Formatter.FormatTime(90061));
+		Assert.Equal("25:01:01", Formatter.FormatTime(90061, false));
+		Assert.Equal(799, Utils.NormalizeIndex(-1, 800));
+		Assert.Equal(5, Utils.NormalizeIndex(805, 800));
+		string msg = "hi&lang=fr&svr=3";
+		Assert.Equal("fr", Utils.GetTagFromContent("&lang=", ref msg));
+		Assert.Equal("hi&svr=3", msg);
+		Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", Utils.Md5Sum(""));
 	}
 }
