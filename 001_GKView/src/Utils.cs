@@ -11,6 +11,9 @@ using UnityEngine;
 /// </summary>
 public class Utils
 {
+	public const string WINDOW_PAPER = "window_paper";
+	public const string H_NAVIGATION_PAPER = "window_paper_hnavigation";
+
 	static readonly DateTime EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
 	/// <summary>
@@ -123,6 +126,32 @@ public class Utils
 		}
 		return isoCode;
 	}
+
+	/// <summary>
+	/// A window holding a horizontal tab navigation gets the paper drawn for it.
+	/// </summary>
+	public static void setHNavigationWindowPaper(GKWindow window)
+	{
+		window.bg.spriteName = H_NAVIGATION_PAPER;
+	}
+
+	/// <summary>
+	/// Gives the window its plain paper back.
+	/// </summary>
+	public static void resumeHNavigationWindowPaper(GKWindow window)
+	{
+		window.bg.spriteName = WINDOW_PAPER;
+	}
+
+	/// <summary>
+	/// Opens the store on the page of that kind (tab is the page's tab, 0 the first).
+	/// </summary>
+	public static void ShowPaymentView(IAPViewTypeConstants type, int tab = 0)
+	{
+		GKFrameManager.Instance.Show("payment_dialog", "payment_content", new Dictionary<string, object> {
+			{ "type", type }, { "tab", tab }
+		});
+	}
 	#endregion
 
 	#region numbers and text
@@ -151,6 +180,14 @@ public class Utils
 	{
 		int value;
 		return int.TryParse(text, out value);
+	}
+
+	/// <summary>
+	/// Whether cell (x, y) lies within r cells of (centerX, centerY) on the hex map.
+	/// </summary>
+	public static bool IsInViewPoint(int centerX, int centerY, int x, int y, int r)
+	{
+		return new MapCoord(centerX, centerY).Distance(new MapCoord(x, y)) <= r;
 	}
 
 	/// <summary>

@@ -39,6 +39,25 @@ public class WidgetTests
 	}
 
 	[Fact]
+	public void TabPanelOpensThePageOfTheTappedTab()
+	{
+		Engine.Reset();
+		TabPanel panel = new GameObject("panel").AddComponent<TabPanel>();
+		GameObject a = new GameObject("a"), b = new GameObject("b");
+		panel.AddPage("1", "A", a);
+		panel.AddPageWithData("2", "B", b, 7);
+		Assert.True(a.activeSelf);
+		Assert.False(b.activeSelf);
+
+		TabButton tab = panel.tab.GetTabById("2");
+		UICamera.Notify(tab.gameObject, "OnClick", null);
+		Assert.True(b.activeSelf);
+		Assert.False(a.activeSelf);
+		Assert.True(tab.toggle.value);
+		Assert.Equal("B", panel.GetPageByID("2").title);
+	}
+
+	[Fact]
 	public void UtilsAndFormatterRules()
 	{
 		Assert.Equal("[[2,25],[3,50]]", Utils.ParseCSVArray("[{2,25},{3,50}]"));
