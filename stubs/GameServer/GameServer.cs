@@ -72,10 +72,10 @@ public class GameServer : IDisposable
             string key = ReadHandshake(stream);
             if (key == null) return;
             string accept = Convert.ToBase64String(SHA1.HashData(Encoding.ASCII.GetBytes(key + "258EAFA5-E914-47DA-95CA-C5AB0DC85B11")));
-            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
-            stream.Write(answer, 0, answer.Length);
             var ws = WebSocket.CreateFromStream(stream, true, null, TimeSpan.FromSeconds(30));
             lock (clients) clients.Add(ws);
+            byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 101 Switching Protocols\r\nUpgrade: websocket\r\nConnection: Upgrade\r\nSec-WebSocket-Accept: " + accept + "\r\n\r\n");
+            stream.Write(answer, 0, answer.Length);
             var buffer = new byte[8192];
             var text = new MemoryStream();
             try

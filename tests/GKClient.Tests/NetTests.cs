@@ -46,6 +46,9 @@ public class NetTests : IDisposable
 	{
 		DragonReply got = null;
 		int thread = 0;
+		var claim = new GameObject("claim");
+		NetIndicatorManager.Instance.ShowIndicator(13408, new NetIndicatorVO { trigger = new GameObject("dialog"), mutexArray = new[] { claim } });
+		Assert.False(claim.activeSelf);
 		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, new Dictionary<string, object> { { "dragon_id", 7 } },
 			r => { got = r; thread = Environment.CurrentManagedThreadId; });
 		Assert.True(Engine.RunUntil(() => got != null, 60));
@@ -55,6 +58,8 @@ public class NetTests : IDisposable
 		Assert.Equal("ember", got.name);
 		Assert.Equal(new[] { 4, 2 }, got.skill);
 		Assert.Equal(Environment.CurrentManagedThreadId, thread);
+		Assert.True(claim.activeSelf);
+		Assert.DoesNotContain(Engine.AllGameObjects, g => g.name == "NetIndicator");
 	}
 
 	[Fact]
@@ -75,18 +80,19 @@ public class NetTests : IDisposable
 	}
 
 	[Fact]
-	public void DroppedConnectionRaisesNetErrorAndReconnects()
+	public void OpenedLinkDroppedRaisesNetErrorAndReconnects()
 	{
-		DragonReply got = null;
-		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, null, r => got = r);
-		Assert.True(Engine.RunUntil(() => got != null, 60));
+		Dictionary<string, string> head = null;
+		GKNet.Instance.Open<Dictionary<string, string>>(NetAPI.GAME_SERVER, h => head = h);
+		Assert.True(Engine.RunUntil(() => head != null, 60));
+		Assert.Equal("websocket", head["Upgrade"]);
 		server.DropClients();
 		Assert.True(Engine.RunUntil(() => Heard.All.Count > 0, 60));
 		var lost = Heard.All.Single();
 		Assert.Equal(GKWebSocketErrors.CONNECTION_ERR, lost.state);
 		lost.socket.TryToReconnect();
 		Assert.True(Engine.RunUntil(() => Heard.All.Last().state == GKWebSocketErrors.CONNECTION_RE_CONNECTED, 60));
-		got = null;
+		DragonReply got = null;
 		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, null, r => got = r);
 		Assert.True(Engine.RunUntil(() => got != null, 60));
 	}
