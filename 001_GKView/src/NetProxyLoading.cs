@@ -10,6 +10,17 @@ using GKServer;
 public partial class NetProxy {
 
     /// <summary>
+    /// The player's city with its buildings.
+    /// </summary>
+    public void OnGetCityInfo(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<CityInfoServerVO>(NetAPI.GAME_SERVER, 13001, param, (CityInfoServerVO receive) => {
+            CityProxy.Instance.SeedCity(receive.city);
+            callback();
+        });
+    }
+
+    /// <summary>
     /// The items the player owns, by id.
     /// </summary>
     public void OnGetPlayerItems(Action callback) {
