@@ -154,6 +154,61 @@ public class Utils
 	}
 	#endregion
 
+	#region reward flights
+	/// <summary>
+	/// An item won at start: its picture with "+count" rises and fades where it is.
+	/// </summary>
+	public static void collectionItems(Vector3 start, Texture2D texture, int count)
+	{
+		UITexture ico = NewFlyWidget<UITexture>("collectionItem", start, count);
+		ico.mainTexture = texture;
+		Go.to(ico.transform, 0.5f, new GoTweenConfig().localPosition(new Vector3(0f, 50f, 0f), true).onComplete(t => {
+			Go.to(ico, 0.5f, new GoTweenConfig().floatProp("alpha", 0f).onComplete(t2 => UnityEngine.Object.Destroy(ico.gameObject)));
+		}));
+	}
+
+	/// <summary>
+	/// A resource won at start: its sprite with "+count" flies to its counter at end.
+	/// </summary>
+	public static void collectionItems(Vector3 start, Vector3 end, string spriteName, int count)
+	{
+		UISprite ico = NewFlyWidget<UISprite>("collectionItem", start, count);
+		ico.spriteName = spriteName;
+		Fly(ico.gameObject, end);
+	}
+
+	/// <summary>
+	/// A heart flies from the button that won affection to the affection meter.
+	/// </summary>
+	public static void collectionLove(Vector3 from, Vector3 to, string spriteName)
+	{
+		UISprite heart = NewFlyWidget<UISprite>("collectionLove", from, 0);
+		heart.spriteName = spriteName;
+		Fly(heart.gameObject, to);
+	}
+
+	static T NewFlyWidget<T>(string name, Vector3 start, int count) where T : UIWidget
+	{
+		GameObject go = new GameObject(name);
+		if (UIRoot.list.Count > 0) {
+			go.transform.parent = UIRoot.list[0].transform;
+		}
+		go.transform.position = start;
+		if (count > 0) {
+			UILabel lbl = new GameObject("count").AddComponent<UILabel>();
+			lbl.transform.parent = go.transform;
+			lbl.transform.localPosition = Vector3.zero;
+			lbl.text = "+" + count;
+		}
+		return go.AddComponent<T>();
+	}
+
+	static void Fly(GameObject go, Vector3 end)
+	{
+		Go.to(go.transform, 0.5f, new GoTweenConfig().position(end, false).setEaseType(GoEaseType.CircOut).onComplete(t => UnityEngine.Object.Destroy(go)));
+	}
+	#endregion
+
 	#region numbers and text
 	/// <summary>
 	/// Wraps an index into 0..size-1: the map is a torus of size cells, so -1 gives size-1.
@@ -169,6 +224,15 @@ public class Utils
 	public static int NormalizeRotationIndex(int index, int count)
 	{
 		return NormalizeIndex(index, count);
+	}
+
+	/// <summary>
+	/// The gold worth of an amount: "Time" is seconds at the game config's time rate, any
+	/// resource at its resource rate.
+	/// </summary>
+	public static float res2Gold(string type, long amount)
+	{
+		return amount * (type == "Time" ? GameConfigGDS.time_to_gold : GameConfigGDS.resource_to_gold);
 	}
 
 	public static int floorToInt(float value)
