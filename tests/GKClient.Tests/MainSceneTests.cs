@@ -103,4 +103,28 @@ public class MainSceneTests : IDisposable
 		LocalNotification n = NotificationServices.scheduledLocalNotifications.Single();
 		Assert.InRange((n.fireDate - DateTime.Now).TotalSeconds, 590, 600);
 	}
+
+	[Fact]
+	public void TimeCardsMonthCardWindowAndFirstPaymentOffer()
+	{
+		var pay = new PaymentProxy();
+		Facade.Instance.RegisterProxy(pay);
+		Settings.ServerTime = 100 * 86400 + 50;
+		var packs = new List<GKServer.IapItemServerVO> { new GKServer.IapItemServerVO { gds = new IapGDS { iap_id = 31, iap_type = 5 }, left_count = 1 } };
+		pay.SeedIapList(new GKServer.IapListServerVO { list = packs, monthly_card_end_time = 101 * 86400, card_claim_time = 99 * 86400 });
+		Assert.True(pay.isMonthCardInited);
+		Assert.Equal(31, pay.iapList.Single().IapGDS.iap_id);
+		Assert.True(pay.isTimeCardClaim());
+		pay.card_claim_time = 100 * 86400 + 1;
+		Assert.False(pay.isTimeCardClaim());
+		Assert.False(pay.isShowedMonthCardWindow());
+		pay.OpenMonthCard();
+		Assert.True(pay.isShowedMonthCardWindow() && GKFrameManager.Instance.GKFrame.HasWindow("monthcard_dialog"));
+		pay.paid = true;
+		for (int i = 0; i < 30; i++) pay.randomShowPaymentDialog();
+		Assert.False(GKFrameManager.Instance.GKFrame.HasWindow("payment_dialog"));
+		pay.paid = false;
+		for (int i = 0; i < 30; i++) pay.randomShowPaymentDialog();
+		Assert.True(GKFrameManager.Instance.GKFrame.HasWindow("payment_dialog"));
+	}
 }
