@@ -17,6 +17,7 @@ public class MainSceneTests : IDisposable
 	public MainSceneTests()
 	{
 		Engine.Reset();
+		PlayerPrefs.DeleteAll();
 		GKNet.Instance.CloseAll();
 		Facade.Instance.RemoveAllMediator();
 		Facade.Instance.RemoveAllProxy();
