@@ -22,6 +22,7 @@ public class GameConfigGDS
 	public static int helper_open_level;
 	public static float time_to_gold;
 	public static float resource_to_gold;
+	public static float gold_discount;
 
 	public static void Seed(GameConfigGDS row)
 	{

@@ -235,6 +235,25 @@ public class Utils
 		return amount * (type == "Time" ? GameConfigGDS.time_to_gold : GameConfigGDS.resource_to_gold);
 	}
 
+	/// <summary>
+	/// A gold price after the game config's gold discount (percent off).
+	/// </summary>
+	public static float getDiscountGold(float gold)
+	{
+		return gold * (100f - GameConfigGDS.gold_discount) / 100f;
+	}
+
+	/// <summary>
+	/// Puts an npc figure under parent, mirrored when flip is set.
+	/// </summary>
+	public static void setNpc(GameObject npc, Transform parent, bool flip)
+	{
+		npc.transform.parent = parent;
+		Vector3 scale = npc.transform.localScale;
+		scale.x = flip ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
+		npc.transform.localScale = scale;
+	}
+
 	public static int floorToInt(float value)
 	{
 		return Mathf.FloorToInt(value);
