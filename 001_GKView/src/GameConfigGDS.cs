@@ -23,6 +23,7 @@ public class GameConfigGDS
 	public static float time_to_gold;
 	public static float resource_to_gold;
 	public static float gold_discount;
+	public static int monster_stamina_cost;
 
 	public static void Seed(GameConfigGDS row)
 	{

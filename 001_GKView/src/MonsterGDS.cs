@@ -1,5 +1,6 @@
 /// <summary>
-/// One monster (GDS_monster); NAME is the part of the key after "monster.name.".
+/// One monster (GDS_monster); NAME is the part of the key after "monster.name.". Its event drops
+/// the equipment group EQUIP_GROUP.
 /// </summary>
 public class MonsterGDS
 {
@@ -15,4 +16,5 @@ public class MonsterGDS
 	public long COST_WOOD;
 	public long COST_STONE;
 	public long COST_ORE;
+	public string EQUIP_GROUP;
 }
