@@ -71,7 +71,11 @@ public class StartUp : MonoBehaviour
 			new PlayerProxy (), new ItemProxy (), new BuffProxy (), new AllianceResearchProxy (),
 			new ResearchProxy (), new TaskProxy (), new CityProxy (), new PaymentProxy (),
 			new TutorialProxy (), new MapFogProxy (), new AllianceTipProxy (), new PushNotificationProxy (),
-			new BlockListProxy ()
+			new BlockListProxy (), new AllianceHelpProxy (), new AllianceProxy (), new BroadcastProxy (),
+			new BuildingProxy (), new CircleMenuProxy (), new CrossKVKProxy (), new EvaGiftProxy (),
+			new HelperProxy (), new HelpshiftProxy (), new MapMerchantProxy (), new MessageProxy (),
+			new PropertyProxy (), new ServerProxy (), new SevenDaysLoginProxy (), new StoreProxy (),
+			new ThroneBattleProxy (), new ToasterProxy (), new TroopProxy ()
 		};
 		foreach (Proxy proxy in proxies) {
 			Facade.Instance.RegisterProxy (proxy);
