@@ -372,8 +372,7 @@ public partial class NetProxy : Proxy {
         param ["number"] = number;
         param ["attr"] = Attr;
         param ["page"] = Page;
-        // The indicator is shown under 16041 while the request goes to 16042.
-        NetIndicatorManager.Instance.ShowIndicator (16041, vo);
+        NetIndicatorManager.Instance.ShowIndicator (16042, vo);
         GKNet.Instance.Send<AllianceCommentVO>(NetAPI.GAME_SERVER, 16042, param, (AllianceCommentVO receive) => {
             CityProxy.Instance.SeedAllianceComment(receive);
         });
