@@ -22,6 +22,21 @@ public class GKResource : MonoBehaviour
 
 	public TweenColor[] collectPowerEffects;
 
+	void Awake()
+	{
+		// As in the prefab: food and wood are toggles, each holding its icon and its amount.
+		Entry(toggleFood.transform, lblFood, "ico_food");
+		Entry(toggleWood.transform, lblWood, "ico_wood");
+	}
+
+	private void Entry(Transform toggle, UILabel label, string spriteName)
+	{
+		GameObject ico = new GameObject("ico");
+		ico.transform.SetParent(toggle, false);
+		ico.AddComponent<UISprite>().spriteName = spriteName;
+		label.transform.parent = toggle;
+	}
+
 	public void SetFood(string value, long diff)
 	{
 		Set(lblFood, value, diff);

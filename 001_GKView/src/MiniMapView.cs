@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The mini map over the map: the fog towers the player holds, of the most the player may hold.
+/// </summary>
+public class MiniMapView : MonoBehaviour
+{
+	public UILabel lblTower;
+
+	public void setData()
+	{
+		lblTower.text = MapFogProxy.Instance.viewpoints.Count + "/" + MapFogProxy.Instance.MaxTowerCount();
+	}
+}
