@@ -367,20 +367,20 @@ public partial class NetProxy : Proxy {
 
     //   equipment, gems and materials
 
+    /// <summary>
+    /// The equipment the player owns, as items.
+    /// </summary>
     public void OnEquipmentList(Action callback) {
-        var param = new Dictionary<string, object> ();
-        GKNet.Instance.Send<EquipmentListServerVO>(NetAPI.GAME_SERVER, 13501, param, (EquipmentListServerVO receive) => {
-            EquipProxy.Instance.SeedEquipmentList(receive);
-            if (callback != null) {
-                callback();
-            }
-        });
+        SendPlayerRequest(13501, new Dictionary<string, object> (), callback);
     }
 
+    /// <summary>
+    /// The equipment the player wears, for the player's power.
+    /// </summary>
     public void OnEquipmentOnList() {
         var param = new Dictionary<string, object> ();
-        GKNet.Instance.Send<EquipmentListServerVO>(NetAPI.GAME_SERVER, 13502, param, (EquipmentListServerVO receive) => {
-            EquipProxy.Instance.SeedEquipmentOnList(receive);
+        GKNet.Instance.Send<EquipmentOnListServerVO>(NetAPI.GAME_SERVER, 13502, param, (EquipmentOnListServerVO receive) => {
+            EquipProxy.Instance.onEquipmentPower = receive.power ?? new Dictionary<string, long> ();
         });
     }
 

@@ -1,9 +1,0 @@
-namespace GKServer
-{
-    /// <summary>
-    /// Reply to 13501 and 13502, the player's equipment (all of it, or what is worn); EquipProxy takes it whole.
-    /// </summary>
-    public class EquipmentListServerVO
-    {
-    }
-}
