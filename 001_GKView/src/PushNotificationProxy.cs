@@ -14,6 +14,7 @@ public class PushNotificationProxy : Proxy
     public new const string NAME = "PushNotificationProxy";
     public const int CMD_NOTIFICATION_SETTINGS = 17071;
     public const string COLLECT_RESOURCE = "collect_resource";
+    public const string DRAGON_UPGRADE = "dragon_upgrade";
     private const string KIND = "kind";
 
     public Dictionary<string, NotificationSettingVO> settings = new Dictionary<string, NotificationSettingVO>();
@@ -52,6 +53,14 @@ public class PushNotificationProxy : Proxy
     public void AddCollectResourceNotification()
     {
         Schedule(COLLECT_RESOURCE);
+    }
+
+    /// <summary>
+    /// Tells the player the dragon's upgrade is done, when that kind is on.
+    /// </summary>
+    public void AddDragonUpgradeNotification()
+    {
+        Schedule(DRAGON_UPGRADE);
     }
 
     /// <summary>
