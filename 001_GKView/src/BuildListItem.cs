@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SELSAVIO;
 using GKClient;
 
+[RequireComponent(typeof(UIButton))]
 public class BuildListItem : ViewListItem {
  public UILabel lblName;
  public UITexture imgIco;
