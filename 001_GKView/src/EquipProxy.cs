@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using GK.MVC;
 using GKClient;
+using GKServer;
 using SELSAVIO.I18N;
 using UnityEngine;
 
@@ -15,8 +16,10 @@ public class EquipProxy : Proxy
     public new const string NAME = "EquipProxy";
 
     /// <summary>
-    /// The power of each piece the player wears, by its slot, from the worn-equipment list.
+    /// All the player's equipment, and the power of each piece the player wears (by its id), as
+    /// the lists last came.
     /// </summary>
+    public EquipmentListServerVO equipmentList;
     public Dictionary<string, long> onEquipmentPower = new Dictionary<string, long>();
 
     public EquipProxy() : base(NAME, null)
@@ -26,6 +29,18 @@ public class EquipProxy : Proxy
     public static EquipProxy Instance
     {
         get { return Facade.Instance.RetrieveProxy(NAME) as EquipProxy; }
+    }
+
+    public void SeedEquipmentList(EquipmentListServerVO receive)
+    {
+        equipmentList = receive;
+        SendNotification(new DefaultNotication("update_equipment_list"));
+    }
+
+    public void SeedEquipmentOnList(EquipmentListServerVO receive)
+    {
+        onEquipmentPower = receive.power ?? new Dictionary<string, long>();
+        SendNotification(new DefaultNotication("update_equipment_on"));
     }
 
     public long equipmentsPower()

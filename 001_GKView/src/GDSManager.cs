@@ -34,6 +34,7 @@ public class GDSManager : Proxy
 	public List<DragonSkillGDS> dragonSkillGDS;
 	public List<BuffGDS> buffGDS;
 	public List<AllianceResearchGDS> allianceResearchGDS;
+	public List<RuneGDS> runeGDS;
 
 	public GDSManager() : base(GDSManager.NAME, null)
 	{
@@ -87,6 +88,7 @@ public class GDSManager : Proxy
 		dragonSkillGDS = Read<DragonSkillGDS>(GDS.GDS_dragon_skill);
 		buffGDS = Read<BuffGDS>(GDS.GDS_buffs);
 		allianceResearchGDS = Read<AllianceResearchGDS>(GDS.GDS_alliance_research);
+		runeGDS = Read<RuneGDS>(GDS.GDS_rune);
 
 		SELSAVIO.I18N.I18n.Init(JsonUtil.ToObject<Dictionary<string, string>>(Text(GDS.GDS_language)));
 

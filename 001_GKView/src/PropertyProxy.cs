@@ -26,7 +26,8 @@ public class PropertyProxy : Proxy
     /// <summary>
     /// Sets the bonus that effect id gives at this level, replacing what its earlier level gave.
     /// For a dragon skill the id is the skill and the level its star; the skill table names the
-    /// property and the percent.
+    /// property and the percent. A rune group (one active at a time) gives every bonus of its row
+    /// in the rune table and takes away the group before it.
     /// </summary>
     public void addUpdateEffect(int effectId, int level, PropertySourceConstants source)
     {
@@ -40,6 +41,20 @@ public class PropertyProxy : Proxy
                 }
                 float[] effect = JsonUtil.ToObject<float[]>(gds.SKILL_EFFECT);
                 SetEffect((PropertyConstants)(int)effect[0], source, effectId, effect[1]);
+                break;
+            case PropertySourceConstants.RUNE:
+                foreach (var bySource in effects.Values)
+                {
+                    bySource.Remove(source);
+                }
+                RuneGDS rune = GDSManager.Instance.runeGDS.Find(r => r.ID == effectId);
+                if (rune != null)
+                {
+                    foreach (float[] e in JsonUtil.ToObject<float[][]>(rune.EFFECT))
+                    {
+                        AddEffect((PropertyConstants)(int)e[0], source, effectId, e[1]);
+                    }
+                }
                 break;
         }
         SendNotification(new DefaultNotication("property_change"));
@@ -56,6 +71,11 @@ public class PropertyProxy : Proxy
                 ids.Remove(effectId);
             }
         }
+        AddEffect(property, source, effectId, percent);
+    }
+
+    private void AddEffect(PropertyConstants property, PropertySourceConstants source, int effectId, float percent)
+    {
         Dictionary<PropertySourceConstants, Dictionary<int, float>> sources;
         if (!effects.TryGetValue(property, out sources))
         {

@@ -10,9 +10,10 @@ public class ProxyTests
 	class Listener : Mediator
 	{
 		public List<string> Heard = new List<string>();
+		public List<INotification> Got = new List<INotification>();
 		public Listener(params string[] names) : base("Listener", null)
 		{
-			foreach (string n in names) interests[n] = x => Heard.Add(x.Name);
+			foreach (string n in names) interests[n] = x => { Heard.Add(x.Name); Got.Add(x); };
 		}
 		readonly Dictionary<string, Action<INotification>> interests = new Dictionary<string, Action<INotification>>();
 		public override IDictionary<string, Action<INotification>> ListNotificationInterests() { return interests; }
@@ -61,7 +62,7 @@ public class ProxyTests
 	}
 
 	[Fact]
-	public void DragonSkillBonusReplacesItsEarlierStarAndScalesBaseValues()
+	public void SkillStarsAndRuneGroupsReplaceTheirEarlierBonuses()
 	{
 		Listener l = Fresh("property_change");
 		LoadGds();
@@ -73,7 +74,13 @@ public class ProxyTests
 		PropertyProxy.Instance.addUpdateEffect(100, 2, PropertySourceConstants.DRAGON_SKILL);
 		PropertyProxy.Instance.addUpdateEffect(101, 1, PropertySourceConstants.DRAGON_SKILL);
 		Assert.Equal(30f, PropertyProxy.Instance.GetAbsBuff(p, 200));
-		Assert.Equal(3, l.Heard.Count);
+		PropertyProxy.Instance.addUpdateEffect(2, 1, PropertySourceConstants.RUNE);
+		Assert.Equal(115f, PropertyProxy.Instance.GetProperty1(PropertyConstants.RESOURCE_GETHERING_SPEED, 100));
+		PropertyProxy.Instance.addUpdateEffect(1, 1, PropertySourceConstants.RUNE);
+		Assert.Equal(100f, PropertyProxy.Instance.GetProperty1(PropertyConstants.RESOURCE_GETHERING_SPEED, 100));
+		Assert.Equal(11f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MARCH_SPEED, 10));
+		Assert.Equal(30f, PropertyProxy.Instance.GetAbsBuff(p, 200));
+		Assert.Equal(5, l.Heard.Count);
 		Assert.Equal(300, StoreProxy.Instance.getStorePrice(20311));
 		Assert.Equal(0, StoreProxy.Instance.getStorePrice(1));
 	}
@@ -179,5 +186,20 @@ public class ProxyTests
 		CityProxy.Instance.City = City(7);
 		Assert.True(CityProxy.Instance.isCrossKVK());
 		Assert.False(CrossKVKProxy.Instance.canCross(2));
+	}
+
+	[Fact]
+	public void HelperGoesToTheCastleAndAMailLinkToItsCell()
+	{
+		Listener l = Fresh(GotoSlotNotication.NAME, SearchMapNotification.NAME);
+		LoadGds();
+		foreach (Proxy p in new Proxy[] { new CityProxy(), new HelperProxy(), new MessageProxy() }) Facade.Instance.RegisterProxy(p);
+		CityProxy.Instance.SeedCity(City(GKGameVO.kid));
+		HelperProxy.Instance.Goto((int)HelperConstants.BUILDING);
+		MessageProxy.Instance.LinkToMapCoord(12, 34);
+		Assert.Equal(15, ((GotoSlotNotication)l.Got[0]).slot);
+		var map = (SearchMapNotification)l.Got[1];
+		Assert.Equal(new[] { 12, 34, GKGameVO.kid }, new[] { map.localX, map.localY, map.kid });
+		Assert.Equal(4, HelperProxy.GetOpenLevel());
 	}
 }

@@ -5,5 +5,9 @@ namespace GKServer
     /// </summary>
     public class EquipmentListServerVO
     {
+        /// <summary>
+        /// Each piece's power, by its equipment id.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, long> power;
     }
 }
