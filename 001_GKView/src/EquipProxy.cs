@@ -47,6 +47,33 @@ public class EquipProxy : Proxy
     }
 
     /// <summary>
+    /// A piece of equipment's icon, "equip_&lt;id&gt;" among the item icons.
+    /// </summary>
+    public void loadEquipIconTexture2D(EquipVO vo, Action<Texture2D> callback, UnityEngine.Object obj = null)
+    {
+        ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath("equip_" + vo.ID), callback, obj);
+    }
+
+    public Texture2D loadIcoBGTexture(EquipVO vo)
+    {
+        return ItemProxy.Instance.loadItemDefaultBGIcon();
+    }
+
+    /// <summary>
+    /// Shows the socket mark beside the icon, adding it the first time.
+    /// </summary>
+    public void setEquipInlay(EquipMainTypeConstants type, EquipVO vo, UITexture ico)
+    {
+        EquipInlay inlay = ico.transform.parent.GetComponentInChildren<EquipInlay>();
+        if (inlay == null)
+        {
+            inlay = new GameObject("inlay").AddComponent<EquipInlay>();
+            inlay.transform.parent = ico.transform.parent;
+        }
+        inlay.gameObject.SetActive(true);
+    }
+
+    /// <summary>
     /// The gem's item name; "gem.&lt;id&gt;.name" for a gem the item table lacks.
     /// </summary>
     public string getGemName(EquipGemVO vo)

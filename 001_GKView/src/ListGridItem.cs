@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using GKClient;
 
 /// <summary>
 /// A list row that is a grid of item cells (GridItem): a kind of row fills uigrid with cells
