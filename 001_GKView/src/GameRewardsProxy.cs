@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GK.MVC;
+using GKClient;
 using GKServer;
 
 /// <summary>

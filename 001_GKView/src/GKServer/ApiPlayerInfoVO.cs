@@ -14,7 +14,7 @@ namespace GKServer
         public int title;
         public long totalEXP;
         public long currentEXP;
-        public int totalStamina;
+        public long totalStamina;
         public int currentStamina;
         public int avatar;
 
