@@ -15,7 +15,7 @@ public class EquipProxy : Proxy
     public new const string NAME = "EquipProxy";
 
     /// <summary>
-    /// The power of each piece the player wears, by its slot, from the worn-equipment list.
+    /// The power of each piece the player wears, by its id, as the worn list last came.
     /// </summary>
     public Dictionary<string, long> onEquipmentPower = new Dictionary<string, long>();
 
