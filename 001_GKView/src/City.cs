@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SELSAVIO;
 using UnityEngine;
 
@@ -11,6 +12,17 @@ public class City : MonoBehaviour
 {
 	public Camera cityCamera;
 	public CityUI cityUI;
+	// The dragon's spot in the city (with its DragonPoint) and the smoke over damaged walls.
+	public GameObject dragonPoint;
+	public GameObject wallsSmokeEffect;
+
+	/// <summary>
+	/// The city's building slots.
+	/// </summary>
+	public List<Slot> Slots
+	{
+		get { return new List<Slot> (GetComponentsInChildren<Slot> (true)); }
+	}
 
 	/// <summary>
 	/// Called by name once the main scene has loaded (after the start-up requests): schedules the

@@ -101,4 +101,74 @@ public class PaymentProxy : Proxy
             Utils.ShowPaymentView(IAPViewTypeConstants.ANY);
         }
     }
+
+    // PlayerPrefs keys of a purchase on its way: its iap_id by store product, and back.
+    private const string PURCHASE_IAP = "purchase_iap_";
+    private const string PURCHASE_PRODUCT = "purchase_product_";
+
+    /// <summary>
+    /// The store's product for a pack's product id: the packs are sold under their own ids.
+    /// </summary>
+    public string getPrefabProductID(string productID)
+    {
+        return productID;
+    }
+
+    /// <summary>
+    /// Keeps which pack a purchase is for until the store delivers it.
+    /// </summary>
+    public void savePurchasePlayerPrefs(int iap_id, string productID)
+    {
+        PlayerPrefs.SetInt(PURCHASE_IAP + productID, iap_id);
+        PlayerPrefs.SetString(PURCHASE_PRODUCT + iap_id, productID);
+    }
+
+    public int getIapIDFromPlayerPrefs(string productID)
+    {
+        return PlayerPrefs.GetInt(PURCHASE_IAP + productID, 0);
+    }
+
+    public void deletePurchasePlayerPrefs(string productID)
+    {
+        PlayerPrefs.DeleteKey(PURCHASE_PRODUCT + getIapIDFromPlayerPrefs(productID));
+        PlayerPrefs.DeleteKey(PURCHASE_IAP + productID);
+    }
+
+    public void deletePurchasePlayerPrefs(int iap_id)
+    {
+        PlayerPrefs.DeleteKey(PURCHASE_IAP + PlayerPrefs.GetString(PURCHASE_PRODUCT + iap_id));
+        PlayerPrefs.DeleteKey(PURCHASE_PRODUCT + iap_id);
+    }
+
+    /// <summary>
+    /// The first pack on sale under a store product, or 0.
+    /// </summary>
+    public int getDefaultIapID(string productID)
+    {
+        IapVO iapVO = iapList.Find(i => i.IapGDS != null && getPrefabProductID(i.IapGDS.product_id) == productID);
+        return iapVO == null ? 0 : iapVO.IapId;
+    }
+
+    public IapVO getIapVOByID(int iap_id)
+    {
+        return iapList.Find(i => i.IapId == iap_id);
+    }
+
+    public void showScreenIndicator()
+    {
+        SocketProxy.Instance.ShowScreenIndicator(true);
+    }
+
+    public void hideScreenIndicator()
+    {
+        SocketProxy.Instance.ReStartScreenIndicator();
+    }
+
+    /// <summary>
+    /// The dragon's gift: its seven days of rewards, the first of them paid.
+    /// </summary>
+    public void OpenDragonGift()
+    {
+        GKFrameManager.Instance.Show("dragon_sevendays_login_dialog", "dragon_sevendays_login_content", null, "popwindow");
+    }
 }

@@ -15,6 +15,10 @@ public class PushNotificationProxy : Proxy
     public const int CMD_NOTIFICATION_SETTINGS = 17071;
     public const string COLLECT_RESOURCE = "collect_resource";
     public const string DRAGON_UPGRADE = "dragon_upgrade";
+    public const string DRAGON_BORN = "dragon_born";
+    public const string BONUS_TIMER = "bonus_timer";
+    public const string STAMINA_FINISHED = "stamina_finished";
+    public const string ACTION_FINISHED = "action_finished";
     private const string KIND = "kind";
 
     public Dictionary<string, NotificationSettingVO> settings = new Dictionary<string, NotificationSettingVO>();
@@ -61,6 +65,26 @@ public class PushNotificationProxy : Proxy
     public void AddDragonUpgradeNotification()
     {
         Schedule(DRAGON_UPGRADE);
+    }
+
+    public void AddDragonBornNotification()
+    {
+        Schedule(DRAGON_BORN);
+    }
+
+    public void AddBonusTimerNotification(BuffNotication notification)
+    {
+        Schedule(BONUS_TIMER);
+    }
+
+    public void AddStaminaFinishedTimerNotification()
+    {
+        Schedule(STAMINA_FINISHED);
+    }
+
+    public void AddActionFinishedTimerNotification()
+    {
+        Schedule(ACTION_FINISHED);
     }
 
     /// <summary>
