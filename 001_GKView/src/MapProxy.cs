@@ -22,9 +22,9 @@ public class MapProxy : Proxy
     public MapVO MapVO = new MapVO();
 
     /// <summary>
-    /// The map's hex layout, set by the map when it is made.
+    /// The map's hex layout, which the map (HexLayer) and its lines read.
     /// </summary>
-    public MapLayout Layout;
+    public MapLayout Layout = new MapLayout();
 
     /// <summary>
     /// Each texture path loaded for the map, loaded once and shared by every tile.

@@ -14,4 +14,24 @@ public class MapTests
         Assert.True(layout.PixelToMapCoord(new Vector2(p.x - 60, p.z - 250)) == new MapCoord(3, 2));
         Assert.Equal(15, new System.Collections.Generic.List<MapCoord>(MapLayout.Rhombus(-2, 2, 4, 6)).Count);
     }
+
+    [Fact]
+    public void MarchWalksThroughItsCornerAndGoesWhenRemoved()
+    {
+        Engine.Reset();
+        MarchLineContainer lines = new GameObject("lines").AddComponent<MarchLineContainer>();
+        MapLayout layout = new MapLayout();
+        var vo = new GKClient.MarchLineVO { obj_id = 7, cornerX = 1, endX = 1, endY = 2 };
+        lines.UpdateMarchLine(new System.Collections.Generic.List<GKClient.MarchLineVO> { vo }, layout);
+        MarchLine line = lines.marchLineDic[7];
+        line.speed = 1000;
+        Engine.RunFor(0.2f);
+        Assert.True(line.currentPos.x > 0 && line.currentPos.x < 346 && line.currentPos.z == 0);
+        Engine.RunFor(2);
+        Assert.Equal(layout.MapCoordToPixel(1, 2), line.currentPos);
+        lines.currentMarchLine = line;
+        lines.RemoveMarch(7);
+        Assert.Null(lines.currentMarchLine);
+        Assert.Empty(lines.marchLineDic);
+    }
 }
