@@ -32,6 +32,11 @@ public class AllianceProxy : Proxy
     /// </summary>
     public List<Dictionary<string, object>> warRallies = new List<Dictionary<string, object>>();
 
+    public int RallyCount
+    {
+        get { return warRallies.Count; }
+    }
+
     public AllianceProxy() : base(NAME, null)
     {
     }

@@ -298,7 +298,7 @@ public class HexLayer : MonoBehaviour
 		}
 	}
 
-	private int viewX, viewY;
+	public int viewX, viewY;
 	private int r;
 	private Action callback;
 	public void Explore(int x, int y, int r, Action callback = null, float delayplay = 0f)

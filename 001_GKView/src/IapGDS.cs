@@ -7,4 +7,5 @@ public class IapGDS
 	public int iap_id;
 	public int iap_type;
 	public string product_id;
+	public string iap_name;
 }

@@ -171,4 +171,9 @@ public class PaymentProxy : Proxy
     {
         GKFrameManager.Instance.Show("dragon_sevendays_login_dialog", "dragon_sevendays_login_content", null, "popwindow");
     }
+
+    public void BuyProductID(string productID, int iap_id, IapVO iapVO)
+    {
+        GKPlatform.Instance.BuyProductID(productID, iap_id, iapVO);
+    }
 }

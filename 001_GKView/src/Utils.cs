@@ -9,7 +9,7 @@ using UnityEngine;
 /// <summary>
 /// Static helpers shared by the screens, proxies and map code.
 /// </summary>
-public class Utils
+public static class Utils
 {
 	public const string WINDOW_PAPER = "window_paper";
 	public const string H_NAVIGATION_PAPER = "window_paper_hnavigation";
@@ -76,7 +76,7 @@ public class Utils
 		lbl.text = buff > 0 ? prefix + "[66FF71]+" + buff + "%[-]" : prefix;
 	}
 
-	public static string AddBrackets(string tag, string name)
+	public static string AddBrackets(this string tag, string name)
 	{
 		return string.IsNullOrEmpty(tag) ? name : "(" + tag + ")" + name;
 	}
@@ -158,7 +158,7 @@ public class Utils
 	/// <summary>
 	/// An item won at start: its picture with "+count" rises and fades where it is.
 	/// </summary>
-	public static void collectionItems(Vector3 start, Texture2D texture, int count)
+	public static void collectionItems(Vector3 start, Texture texture, int count)
 	{
 		UITexture ico = NewFlyWidget<UITexture>("collectionItem", start, count);
 		ico.mainTexture = texture;
@@ -252,6 +252,30 @@ public class Utils
 		Vector3 scale = npc.transform.localScale;
 		scale.x = flip ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
 		npc.transform.localScale = scale;
+	}
+
+	/// <summary>
+	/// The alliance button: a player in an alliance opens its window, any other the window to join
+	/// one.
+	/// </summary>
+	public static void PressAllianceButton(bool fromChrome = false)
+	{
+		if (PlayerProxy.Instance.playerVO.allianceID > 0)
+		{
+			GKFrameManager.Instance.Show("alliance_dialog", "alliance_content", fromChrome);
+		}
+		else
+		{
+			GKFrameManager.Instance.Show("joinallianceview_dialog", "joinallianceview_content", fromChrome);
+		}
+	}
+
+	/// <summary>
+	/// The items that hire the paid second builder.
+	/// </summary>
+	public static void ShowSecondBuildingJob()
+	{
+		QuickWindow.instance.Show("getanduse_item_content", ItemProxy.Instance.getSecondBuildingJobItemData());
 	}
 
 	public static int floorToInt(float value)

@@ -15,6 +15,14 @@ namespace GKClient
 
         private Dictionary<long, DrawLineVO> territory = new Dictionary<long, DrawLineVO>();
 
+        /// <summary>
+        /// Forgets every cell, so the map is read again from the server.
+        /// </summary>
+        public void Clear()
+        {
+            System.Array.Clear(cellPools, 0, cellPools.Length);
+        }
+
         public MapCellVO GetCell(int worldx, int worldy)
         {
             return cellPools[Wrap(worldx, MapConstants.CYCLE_X), Wrap(worldy, MapConstants.CYCLE_Y)];
