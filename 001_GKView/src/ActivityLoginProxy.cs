@@ -9,8 +9,8 @@ using SELSAVIO.Net;
 public class ActivityLoginProxy : Proxy
 {
     public new const string NAME = "ActivityLoginProxy";
-    public const int CMD_CHEST_LIST = 17021;
-    public const int CMD_UNLOCK_CHEST = 17022;
+    public const int CMD_CHEST_LIST = 17521;
+    public const int CMD_UNLOCK_CHEST = 17522;
 
     /// <summary>
     /// Each chest type to its state (0 locked, 1 can open, 2 opened), from "list" in the reply.

@@ -9,7 +9,7 @@ using SELSAVIO.Net;
 public class AllianceHelpProxy : Proxy
 {
     public new const string NAME = "AllianceHelpProxy";
-    public const int CMD_HELP_LIST = 17011;
+    public const int CMD_HELP_LIST = 17511;
 
     /// <summary>
     /// Each request as the server sends it (its job id, who asks, for what).

@@ -9,7 +9,7 @@ using SELSAVIO.Net;
 public class AllianceResearchProxy : Proxy
 {
     public new const string NAME = "AllianceResearchProxy";
-    public const int CMD_ALLIANCE_RESEARCH = 17051;
+    public const int CMD_ALLIANCE_RESEARCH = 17551;
 
     /// <summary>
     /// Research id to the alliance's level in it; 0 for every research while the player has no

@@ -13,8 +13,8 @@ using UnityEngine;
 public class AllianceTerritoryProxy : Proxy
 {
     public new const string NAME = "AllianceTerritoryProxy";
-    public const int CMD_BUILDING_INFO = 17041;
-    public const int CMD_PLACE_BUILDING = 17042;
+    public const int CMD_BUILDING_INFO = 17541;
+    public const int CMD_PLACE_BUILDING = 17542;
 
     public AllianceTerritoryVO territory = new AllianceTerritoryVO();
 

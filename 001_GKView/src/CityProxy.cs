@@ -11,7 +11,7 @@ using SELSAVIO.Net;
 public class CityProxy : Proxy
 {
     public new const string NAME = "CityProxy";
-    public const int CMD_FREE_JOB = 17061;
+    public const int CMD_FREE_JOB = 17561;
 
     public CityVO City;
 

@@ -8,7 +8,7 @@ using SELSAVIO.Net;
 public class MapMerchantProxy : Proxy
 {
     public new const string NAME = "MapMerchantProxy";
-    public const int CMD_MERCHANT_ITEMS = 17031;
+    public const int CMD_MERCHANT_ITEMS = 17531;
 
     /// <summary>
     /// Each item on sale as the server sends it (item id, count, price), from "list".

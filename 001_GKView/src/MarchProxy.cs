@@ -13,7 +13,7 @@ using SELSAVIO.Net;
 public class MarchProxy : Proxy
 {
     public new const string NAME = "MarchProxy";
-    public const int CMD_CREATE_MARCH = 17071;
+    public const int CMD_CREATE_MARCH = 17571;
 
     public MarchProxy() : base(NAME, null)
     {

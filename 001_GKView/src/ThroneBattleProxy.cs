@@ -9,8 +9,8 @@ using SELSAVIO.Net;
 public class ThroneBattleProxy : Proxy
 {
     public new const string NAME = "ThroneBattleProxy";
-    public const int CMD_THRONE_INFO = 17001;
-    public const int CMD_KING_LIST = 17002;
+    public const int CMD_THRONE_INFO = 17501;
+    public const int CMD_KING_LIST = 17502;
 
     private Dictionary<int, ThroneVO> thrones = new Dictionary<int, ThroneVO>();
 

@@ -103,10 +103,10 @@ public class ProxyTests
 	{
 		Listener l = Fresh("update_alliance_help", "update_city_peddler_flag");
 		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17011.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17031.json"), "{\"list\":[{\"item_id\":20301}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17001.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17002.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17511.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17531.json"), "{\"list\":[{\"item_id\":20301}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17501.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17502.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
 		using (GameServer server = new GameServer(0, folder))
 		{
 			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
