@@ -202,4 +202,20 @@ public class ProxyTests
 		Assert.Equal(new[] { 12, 34, GKGameVO.kid }, new[] { map.localX, map.localY, map.kid });
 		Assert.Equal(4, HelperProxy.GetOpenLevel());
 	}
+
+	[Fact]
+	public void TroopsListHighTiersFirstAndCellsBelongToTheKingdomAroundThem()
+	{
+		Fresh();
+		Facade.Instance.RegisterProxy(new TroopProxy());
+		Facade.Instance.RegisterProxy(new ServerProxy());
+		var troops = new List<int> { 101, 203, 102, 201 }.ConvertAll(id => new GKClient.TroopVO { type_id = id });
+		troops.Sort(TroopProxy.Instance.SortRules);
+		Assert.Equal(new[] { 203, 102, 101, 201 }, troops.ConvertAll(t => t.type_id));
+		ServerProxy.Instance.servers.Add(new GKClient.ServerVO { kid = 1, maxX = 399, maxY = 799 });
+		ServerProxy.Instance.servers.Add(new GKClient.ServerVO { kid = 2, minX = 400, maxX = 799, maxY = 799 });
+		Assert.Equal(new[] { 1, 2, 0 }, new[] { ServerProxy.Instance.GetKingDomByWorldCoord(399, 5), ServerProxy.Instance.GetKingDomByWorldCoord(new MapCoord(400, 5)), ServerProxy.Instance.GetKingDomByWorldCoord(900, 0) });
+		Assert.False(ServerProxy.Instance.HaveKingDomByWorldCoord(900, 0));
+		Assert.Equal(GKGameVO.kid, ServerProxy.Instance.GetCurrentServerVO().kid);
+	}
 }
