@@ -47,6 +47,7 @@ public class StartUp : MonoBehaviour
 		RegisterCommands ();
 		mediator = new StartUpMediator (this);
 		Facade.Instance.RegisterMediator (mediator);
+		GKPlatform.Instance.RegisterPlatform ();
 		if (GKVersion.IsDev) {
 			devLogin.Show (Connect);
 		} else {
