@@ -45,7 +45,8 @@ namespace Host
         // The scenes of the build, each by the builder of its root objects (scenes are not written).
         void RegisterScenes()
         {
-            Engine.RegisterScene(FirstScene, () => { });
+            Engine.RegisterScene(FirstScene, () => new GameObject("StartUp").AddComponent<StartUp>());
+            Engine.RegisterScene(StartUp.MAIN_SCENE, () => new GameObject("MainGame").AddComponent<MainGame>());
         }
 
         // Runs one typed line and returns what it prints.

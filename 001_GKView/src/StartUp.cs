@@ -45,6 +45,7 @@ public class StartUp : MonoBehaviour
 	{
 		RegisterProxies ();
 		RegisterCommands ();
+		GKPlatform.Instance.RegisterPlatform ();
 		mediator = new StartUpMediator (this);
 		Facade.Instance.RegisterMediator (mediator);
 		if (GKVersion.IsDev) {
@@ -90,6 +91,9 @@ public class StartUp : MonoBehaviour
 		Facade.Instance.RegisterCommand ("forbid_login", () => new NetRTSCommand ());
 		Facade.Instance.RegisterCommand ("restart_game", () => new RecoveryCommand ());
 		Facade.Instance.RegisterCommand ("reconnect_game", () => new RecoveryCommand ());
+		Facade.Instance.RegisterCommand ("main_scene_loaded", () => new MainSceneLoadedCommand ());
+		Facade.Instance.RegisterCommand ("cityCommand", () => new CityCommand ());
+		Facade.Instance.RegisterCommand (SearchMapNotification.NAME, () => new MapCommand ());
 	}
 
 	/// <summary>
