@@ -76,7 +76,10 @@ public class StartUp : MonoBehaviour
 			new BuildingProxy (), new CircleMenuProxy (), new CrossKVKProxy (), new EvaGiftProxy (),
 			new HelperProxy (), new HelpshiftProxy (), new MapMerchantProxy (), new MessageProxy (),
 			new PropertyProxy (), new ServerProxy (), new SevenDaysLoginProxy (), new StoreProxy (),
-			new ThroneBattleProxy (), new ToasterProxy (), new TroopProxy ()
+			new ThroneBattleProxy (), new ToasterProxy (), new TroopProxy (), new ActivityLoginProxy (),
+			new ActivityProxy (), new AllianceTerritoryProxy (), new DragonProxy (), new EquipProxy (),
+			new GameRewardsProxy (), new MapProxy (), new MarchProxy (), new MonsterProxy (),
+			new RuneProxy (), new SceneProxy ()
 		};
 		foreach (Proxy proxy in proxies) {
 			Facade.Instance.RegisterProxy (proxy);
