@@ -45,8 +45,22 @@ namespace Host
         // The scenes of the build, each by the builder of its root objects (scenes are not written).
         void RegisterScenes()
         {
-            Engine.RegisterScene(FirstScene, () => new GameObject("StartUp").AddComponent<StartUp>());
+            Engine.RegisterScene(FirstScene, BuildLoading);
             Engine.RegisterScene(StartUp.MAIN_SCENE, () => new GameObject("MainGame").AddComponent<MainGame>());
+        }
+
+        // "Loading": the StartUp object with its DevLogin and loading alert, whose buttons call what
+        // the scene wires them to.
+        static void BuildLoading()
+        {
+            StartUp startUp = new GameObject("StartUp").AddComponent<StartUp>();
+            DevLogin login = startUp.devLogin;
+            GameObject button = new GameObject("btnLogin");
+            button.transform.parent = login.transform;
+            EventDelegate.Add(button.AddComponent<UIButton>().onClick, login.DebugLogin);
+            Alert alert = startUp.alert;
+            EventDelegate.Add(alert.btnOk.onClick, alert.OnOK);
+            EventDelegate.Add(alert.btnCanel.onClick, alert.OnCancel);
         }
 
         // Runs one typed line and returns what it prints.

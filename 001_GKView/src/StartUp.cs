@@ -45,9 +45,9 @@ public class StartUp : MonoBehaviour
 	{
 		RegisterProxies ();
 		RegisterCommands ();
-		GKPlatform.Instance.RegisterPlatform ();
 		mediator = new StartUpMediator (this);
 		Facade.Instance.RegisterMediator (mediator);
+		GKPlatform.Instance.RegisterPlatform ();
 		if (GKVersion.IsDev) {
 			devLogin.Show (Connect);
 		} else {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
@@ -217,5 +218,60 @@ public class ProxyTests
 		Assert.Equal(new[] { 1, 2, 0 }, new[] { ServerProxy.Instance.GetKingDomByWorldCoord(399, 5), ServerProxy.Instance.GetKingDomByWorldCoord(new MapCoord(400, 5)), ServerProxy.Instance.GetKingDomByWorldCoord(900, 0) });
 		Assert.False(ServerProxy.Instance.HaveKingDomByWorldCoord(900, 0));
 		Assert.Equal(GKGameVO.kid, ServerProxy.Instance.GetCurrentServerVO().kid);
+	}
+
+	[Fact]
+	public void PlayerSeedFillsTheStateAndStaminaGrowsToItsCap()
+	{
+		Listener l = Fresh("resource_change", "init_player_status");
+		LoadGds();
+		foreach (Proxy p in new Proxy[] { new PlayerProxy(), new PropertyProxy(), new MapFogProxy() }) Facade.Instance.RegisterProxy(p);
+		Settings.ServerTime = 1000000;
+		PlayerProxy.Instance.Seed(new GKServer.ReceiveInitPlayerVO { player_name = "Ann", level = 3, food = 1000, gold = 50, stamina = 20, stamina_update = 1000000 - 10000 });
+		Assert.Equal(new object[] { "Ann", 3, 1000L, 50 }, new object[] { PlayerProxy.Instance.Name, PlayerProxy.Instance.Level, PlayerProxy.Instance.Food, PlayerProxy.Instance.Gold });
+		Assert.Equal(53, PlayerProxy.Instance.CurrentStamina);
+		PlayerProxy.Instance.playerVO.staminaTime -= 100000;
+		Assert.Equal(120, PlayerProxy.Instance.CurrentStamina);
+		PlayerProxy.Instance.SeedResource(new GKServer.ApiResourceVO { food = 1500, gold = 40 });
+		Assert.Equal(new long[] { 500, -10 }, new long[] { PlayerProxy.Instance.diffFood, PlayerProxy.Instance.diffGold });
+		Assert.True(PlayerProxy.Instance.IsEnoughRes(ResourceConstants.FOOD, 1500));
+		Assert.False(PlayerProxy.Instance.IsEnoughRes(ResourceConstants.FOOD, 1501));
+		Assert.Equal(new[] { "resource_change", "init_player_status", "resource_change" }, l.Heard);
+	}
+
+	[Fact]
+	public void ItemCountChangesAreToldAndAZeroCountRemovesTheItem()
+	{
+		Listener l = Fresh("player_item_change");
+		LoadGds();
+		Facade.Instance.RegisterProxy(new ItemProxy());
+		Facade.Instance.RegisterProxy(new PlayerProxy());
+		ItemProxy.Instance.SeedGdsItems();
+		ItemProxy.Instance.SeedPlayerItems(new Dictionary<string, int> { { "20301", 3 }, { "1", 5 } });
+		Assert.Equal(3, ItemProxy.Instance.getPlayerItemCount(20301));
+		Assert.Null(ItemProxy.Instance.getPlayerItemVO(1));
+		Assert.Empty(l.Heard);
+		ItemProxy.Instance.ChangePlayerItems(new Dictionary<string, int> { { "20301", 0 }, { "20311", 2 }, { "1", 4 } });
+		Assert.Null(ItemProxy.Instance.getPlayerItemVO(20301));
+		Assert.Equal(2, ItemProxy.Instance.getPlayerItemCount(20311));
+		var told = l.Got.ConvertAll(n => ((ItemNotication)n).item);
+		Assert.Equal(new[] { 20301, 20311 }, told.ConvertAll(i => i.id));
+		Assert.Equal(new[] { 0, 2 }, told.ConvertAll(i => i.count));
+	}
+
+	[Fact]
+	public void TaskListIsReseededInPlaceCutOrExtendedAndTold()
+	{
+		Listener l = Fresh("updateTaskListNotification");
+		Facade.Instance.RegisterProxy(new TaskProxy());
+		Func<int, GKServer.ApiTaskVO> task = id => new GKServer.ApiTaskVO { current_gds = new TaskGDS { mission_id = id } };
+		TaskProxy.Instance.initPlayerTasks(new List<GKServer.ApiTaskVO> { task(1), task(2) });
+		TaskVO first = TaskProxy.Instance.getPlayerTasks()[0];
+		TaskProxy.Instance.updatePlayerTasks(new List<GKServer.ApiTaskVO> { task(3) });
+		Assert.Same(first, TaskProxy.Instance.getPlayerTasks().Single());
+		Assert.Equal(3, first.id);
+		TaskProxy.Instance.updatePlayerTasks(new List<GKServer.ApiTaskVO> { task(4), task(5), task(6) });
+		Assert.Equal(new[] { 4, 5, 6 }, TaskProxy.Instance.getPlayerTasks().ConvertAll(t => t.id));
+		Assert.Equal(2, l.Heard.Count);
 	}
 }
