@@ -90,10 +90,19 @@ namespace UnityEngine
         // A phone opens the browser; here the address is logged.
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
 
+        [ThreadStatic] static bool s_raising;
+
+        // As in Unity, a message logged by a log handler is written but reaches no handler again.
         internal static void RaiseLog(string condition, string stackTrace, LogType type)
         {
-            Raise(logMessageReceived, condition, stackTrace, type);
-            Raise(logMessageReceivedThreaded, condition, stackTrace, type);
+            if (s_raising) return;
+            s_raising = true;
+            try
+            {
+                Raise(logMessageReceived, condition, stackTrace, type);
+                Raise(logMessageReceivedThreaded, condition, stackTrace, type);
+            }
+            finally { s_raising = false; }
         }
 
         static void Raise(LogCallback cb, string condition, string stackTrace, LogType type)
