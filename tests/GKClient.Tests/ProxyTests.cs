@@ -226,8 +226,7 @@ public class ProxyTests
 		Listener l = Fresh("resource_change", "init_player_status");
 		LoadGds();
 		foreach (Proxy p in new Proxy[] { new PlayerProxy(), new PropertyProxy(), new MapFogProxy() }) Facade.Instance.RegisterProxy(p);
-		Settings.ServerTime = 1000000;
-		PlayerProxy.Instance.Seed(new GKServer.ReceiveInitPlayerVO { player_name = "Ann", level = 3, food = 1000, gold = 50, stamina = 20, stamina_update = 1000000 - 10000 });
+		PlayerProxy.Instance.Seed(new GKServer.ReceiveInitPlayerVO { player_name = "Ann", level = 3, food = 1000, gold = 50, stamina = 20, stamina_update = Settings.ServerTime - 10000 });
 		Assert.Equal(new object[] { "Ann", 3, 1000L, 50 }, new object[] { PlayerProxy.Instance.Name, PlayerProxy.Instance.Level, PlayerProxy.Instance.Food, PlayerProxy.Instance.Gold });
 		Assert.Equal(53, PlayerProxy.Instance.CurrentStamina);
 		PlayerProxy.Instance.playerVO.staminaTime -= 100000;
