@@ -7,6 +7,7 @@ public class HostTests
     public void TapRunsTheButtonAndScreenShowsItsLabel()
     {
         var session = new Host.Session();
+        Assert.True(Engine.RunUntil(() => Settings.InitDone, 60));
         var button = new GameObject("OkButton").AddComponent<UIButton>();
         int clicks = 0;
         EventDelegate.Add(button.onClick, () => clicks++);
