@@ -15,7 +15,7 @@ public class EquipProxy : Proxy
     public new const string NAME = "EquipProxy";
 
     /// <summary>
-    /// The power of each piece the player wears, by its slot, from the worn-equipment list.
+    /// The power of each piece the player wears, by its id, as the worn list last came.
     /// </summary>
     public Dictionary<string, long> onEquipmentPower = new Dictionary<string, long>();
 
@@ -44,6 +44,33 @@ public class EquipProxy : Proxy
     public void loadGemIconTexture2D(ItemGDS itemGDS, Action<Texture2D> callback, UnityEngine.Object obj = null)
     {
         ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(itemGDS.ICON_NAME), callback, obj);
+    }
+
+    /// <summary>
+    /// A piece of equipment's icon, "equip_&lt;id&gt;" among the item icons.
+    /// </summary>
+    public void loadEquipIconTexture2D(EquipVO vo, Action<Texture2D> callback, UnityEngine.Object obj = null)
+    {
+        ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath("equip_" + vo.ID), callback, obj);
+    }
+
+    public Texture2D loadIcoBGTexture(EquipVO vo)
+    {
+        return ItemProxy.Instance.loadItemDefaultBGIcon();
+    }
+
+    /// <summary>
+    /// Shows the socket mark beside the icon, adding it the first time.
+    /// </summary>
+    public void setEquipInlay(EquipMainTypeConstants type, EquipVO vo, UITexture ico)
+    {
+        EquipInlay inlay = ico.transform.parent.GetComponentInChildren<EquipInlay>();
+        if (inlay == null)
+        {
+            inlay = new GameObject("inlay").AddComponent<EquipInlay>();
+            inlay.transform.parent = ico.transform.parent;
+        }
+        inlay.gameObject.SetActive(true);
     }
 
     /// <summary>

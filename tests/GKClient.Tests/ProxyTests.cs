@@ -10,9 +10,10 @@ public class ProxyTests
 	class Listener : Mediator
 	{
 		public List<string> Heard = new List<string>();
+		public List<INotification> Got = new List<INotification>();
 		public Listener(params string[] names) : base("Listener", null)
 		{
-			foreach (string n in names) interests[n] = x => Heard.Add(x.Name);
+			foreach (string n in names) interests[n] = x => { Heard.Add(x.Name); Got.Add(x); };
 		}
 		readonly Dictionary<string, Action<INotification>> interests = new Dictionary<string, Action<INotification>>();
 		public override IDictionary<string, Action<INotification>> ListNotificationInterests() { return interests; }
@@ -61,7 +62,7 @@ public class ProxyTests
 	}
 
 	[Fact]
-	public void DragonSkillBonusReplacesItsEarlierStarAndScalesBaseValues()
+	public void SkillStarsAndRuneGroupsReplaceTheirEarlierBonuses()
 	{
 		Listener l = Fresh("property_change");
 		LoadGds();
@@ -73,7 +74,13 @@ public class ProxyTests
 		PropertyProxy.Instance.addUpdateEffect(100, 2, PropertySourceConstants.DRAGON_SKILL);
 		PropertyProxy.Instance.addUpdateEffect(101, 1, PropertySourceConstants.DRAGON_SKILL);
 		Assert.Equal(30f, PropertyProxy.Instance.GetAbsBuff(p, 200));
-		Assert.Equal(3, l.Heard.Count);
+		PropertyProxy.Instance.addUpdateEffect(2, 1, PropertySourceConstants.RUNE);
+		Assert.Equal(115f, PropertyProxy.Instance.GetProperty1(PropertyConstants.RESOURCE_GETHERING_SPEED, 100));
+		PropertyProxy.Instance.addUpdateEffect(1, 1, PropertySourceConstants.RUNE);
+		Assert.Equal(100f, PropertyProxy.Instance.GetProperty1(PropertyConstants.RESOURCE_GETHERING_SPEED, 100));
+		Assert.Equal(11f, PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MARCH_SPEED, 10));
+		Assert.Equal(30f, PropertyProxy.Instance.GetAbsBuff(p, 200));
+		Assert.Equal(5, l.Heard.Count);
 		Assert.Equal(300, StoreProxy.Instance.getStorePrice(20311));
 		Assert.Equal(0, StoreProxy.Instance.getStorePrice(1));
 	}
@@ -96,10 +103,10 @@ public class ProxyTests
 	{
 		Listener l = Fresh("update_alliance_help", "update_city_peddler_flag");
 		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17011.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17031.json"), "{\"list\":[{\"item_id\":20301}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17001.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17002.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17511.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17531.json"), "{\"list\":[{\"item_id\":20301}]}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17501.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17502.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
 		using (GameServer server = new GameServer(0, folder))
 		{
 			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
@@ -179,5 +186,36 @@ public class ProxyTests
 		CityProxy.Instance.City = City(7);
 		Assert.True(CityProxy.Instance.isCrossKVK());
 		Assert.False(CrossKVKProxy.Instance.canCross(2));
+	}
+
+	[Fact]
+	public void HelperGoesToTheCastleAndAMailLinkToItsCell()
+	{
+		Listener l = Fresh(GotoSlotNotication.NAME, SearchMapNotification.NAME);
+		LoadGds();
+		foreach (Proxy p in new Proxy[] { new CityProxy(), new HelperProxy(), new MessageProxy() }) Facade.Instance.RegisterProxy(p);
+		CityProxy.Instance.SeedCity(City(GKGameVO.kid));
+		HelperProxy.Instance.Goto((int)HelperConstants.BUILDING);
+		MessageProxy.Instance.LinkToMapCoord(12, 34);
+		Assert.Equal(15, ((GotoSlotNotication)l.Got[0]).slot);
+		var map = (SearchMapNotification)l.Got[1];
+		Assert.Equal(new[] { 12, 34, GKGameVO.kid }, new[] { map.localX, map.localY, map.kid });
+		Assert.Equal(4, HelperProxy.GetOpenLevel());
+	}
+
+	[Fact]
+	public void TroopsListHighTiersFirstAndCellsBelongToTheKingdomAroundThem()
+	{
+		Fresh();
+		Facade.Instance.RegisterProxy(new TroopProxy());
+		Facade.Instance.RegisterProxy(new ServerProxy());
+		var troops = new List<int> { 101, 203, 102, 201 }.ConvertAll(id => new GKClient.TroopVO { type_id = id });
+		troops.Sort(TroopProxy.Instance.SortRules);
+		Assert.Equal(new[] { 203, 102, 101, 201 }, troops.ConvertAll(t => t.type_id));
+		ServerProxy.Instance.servers.Add(new GKClient.ServerVO { kid = 1, maxX = 399, maxY = 799 });
+		ServerProxy.Instance.servers.Add(new GKClient.ServerVO { kid = 2, minX = 400, maxX = 799, maxY = 799 });
+		Assert.Equal(new[] { 1, 2, 0 }, new[] { ServerProxy.Instance.GetKingDomByWorldCoord(399, 5), ServerProxy.Instance.GetKingDomByWorldCoord(new MapCoord(400, 5)), ServerProxy.Instance.GetKingDomByWorldCoord(900, 0) });
+		Assert.False(ServerProxy.Instance.HaveKingDomByWorldCoord(900, 0));
+		Assert.Equal(GKGameVO.kid, ServerProxy.Instance.GetCurrentServerVO().kid);
 	}
 }
