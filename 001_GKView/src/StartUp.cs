@@ -47,6 +47,7 @@ public class StartUp : MonoBehaviour
 		RegisterCommands ();
 		mediator = new StartUpMediator (this);
 		Facade.Instance.RegisterMediator (mediator);
+		GKPlatform.Instance.RegisterPlatform ();
 		if (GKVersion.IsDev) {
 			devLogin.Show (Connect);
 		} else {
@@ -75,7 +76,10 @@ public class StartUp : MonoBehaviour
 			new BuildingProxy (), new CircleMenuProxy (), new CrossKVKProxy (), new EvaGiftProxy (),
 			new HelperProxy (), new HelpshiftProxy (), new MapMerchantProxy (), new MessageProxy (),
 			new PropertyProxy (), new ServerProxy (), new SevenDaysLoginProxy (), new StoreProxy (),
-			new ThroneBattleProxy (), new ToasterProxy (), new TroopProxy ()
+			new ThroneBattleProxy (), new ToasterProxy (), new TroopProxy (), new ActivityLoginProxy (),
+			new ActivityProxy (), new AllianceTerritoryProxy (), new DragonProxy (), new EquipProxy (),
+			new GameRewardsProxy (), new MapProxy (), new MarchProxy (), new MonsterProxy (),
+			new RuneProxy (), new SceneProxy ()
 		};
 		foreach (Proxy proxy in proxies) {
 			Facade.Instance.RegisterProxy (proxy);
@@ -90,6 +94,9 @@ public class StartUp : MonoBehaviour
 		Facade.Instance.RegisterCommand ("forbid_login", () => new NetRTSCommand ());
 		Facade.Instance.RegisterCommand ("restart_game", () => new RecoveryCommand ());
 		Facade.Instance.RegisterCommand ("reconnect_game", () => new RecoveryCommand ());
+		Facade.Instance.RegisterCommand ("main_scene_loaded", () => new MainSceneLoadedCommand ());
+		Facade.Instance.RegisterCommand ("cityCommand", () => new CityCommand ());
+		Facade.Instance.RegisterCommand (SearchMapNotification.NAME, () => new MapCommand ());
 	}
 
 	/// <summary>
