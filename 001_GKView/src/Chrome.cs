@@ -92,6 +92,9 @@ public class Chrome : MonoBehaviour
 
 	void Awake()
 	{
+		// As in the prefab: the counts sit on their buttons (the unread mail's on the mail button).
+		left.tipIco.transform.parent = btnMail.transform;
+		lblAllianceHelp.transform.parent = btnAllianceHelp.transform;
 		UIEventListener.Get(avatar.gameObject).onClick = go => Raise(avatarEvent);
 		UIEventListener.Get(gold.gameObject).onClick = go => Raise(goldEvent);
 		UIEventListener.Get(resource.toggleFood.gameObject).onClick = go => Raise(resourceEvent, ItemTypeConstants.FOOD);

@@ -788,9 +788,9 @@ public class ChromeMediator : Mediator
 		int unreadMessage = MessageProxy.Instance.GetAllUnReadMessageCount();
 		// Counts above 99 show the overflow string, and the badge is hidden at zero.
 		if (unreadMessage > 99) {
-			Chrome.left.tipIco.gameObject.GetComponentInChildren<UILabel> ().text = Utils.OverString();
+			Chrome.left.tipIco.gameObject.GetComponentInChildren<UILabel> (true).text = Utils.OverString();
 		} else {
-			Chrome.left.tipIco.gameObject.GetComponentInChildren<UILabel> ().text = unreadMessage.ToString ();
+			Chrome.left.tipIco.gameObject.GetComponentInChildren<UILabel> (true).text = unreadMessage.ToString ();
 		}
 		Chrome.left.tipIco.gameObject.SetActive (unreadMessage > 0);
 	}

@@ -21,6 +21,12 @@ public class RightLayout : MonoBehaviour
 	public BuildingWorkerBar freeBuildingWorker;
 	public BuildingWorkerBar payBuildingWorker;
 
+	void Awake()
+	{
+		// As in the prefab: the count of packs sits on the packs button.
+		lblIap.transform.parent = btnIap.transform;
+	}
+
 	public void SetIapButtonVisible(bool visible)
 	{
 		btnIap.gameObject.SetActive(visible);

@@ -24,12 +24,15 @@ public class ThroneBattleProxy : Proxy
     }
 
     /// <summary>
-    /// Null for a kingdom the server has not told of.
+    /// A kingdom the server has not told of has a throne not open yet.
     /// </summary>
     public ThroneVO GetThroneInfoByKid(int kid)
     {
         ThroneVO throne;
-        thrones.TryGetValue(kid, out throne);
+        if (!thrones.TryGetValue(kid, out throne))
+        {
+            throne = new ThroneVO();
+        }
         return throne;
     }
 
@@ -42,11 +45,7 @@ public class ThroneBattleProxy : Proxy
             foreach (KeyValuePair<string, ThroneVO> kv in receive)
             {
                 int kid = Convert.ToInt32(kv.Key);
-                ThroneVO old = GetThroneInfoByKid(kid);
-                if (old != null)
-                {
-                    kv.Value.historyKings = old.historyKings;
-                }
+                kv.Value.historyKings = GetThroneInfoByKid(kid).historyKings;
                 thrones[kid] = kv.Value;
             }
             if (callback != null)

@@ -129,7 +129,7 @@ public class ProxyTests
 		Assert.True(throne.IsPeace);
 		Assert.Equal("Ann", throne.king.playerName);
 		Assert.Equal(2, throne.historyKings.Count);
-		Assert.Null(ThroneBattleProxy.Instance.GetThroneInfoByKid(2));
+		Assert.True(ThroneBattleProxy.Instance.GetThroneInfoByKid(2).IsNotOpen);
 	}
 
 	static CityVO City(int kid)

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GKServer;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+// The HUD over the main scene, from the host's start with the shipped replies (the dragon away
+// travelling).
+public class HudTests : IDisposable
+{
+	readonly string folder = Directory.CreateTempSubdirectory().FullName;
+	readonly Host.Session session;
+
+	public HudTests()
+	{
+		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
+			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
+		string dragon = Path.Combine(folder, "13408.json");
+		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":0", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+		Settings.InitDone = false;
+		session = new Host.Session(0, folder);
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && Quest.text != "", 60));
+		Engine.RunFrames(2);
+	}
+
+	public void Dispose()
+	{
+		session.Dispose();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+		Directory.Delete(folder, true);
+	}
+
+	static Chrome Chrome { get { return MainGame.Instance.chrome; } }
+	static UILabel Quest { get { return MainGame.Instance.chrome.leftLayout.lblQuest; } }
+
+	int Sent(int cmd) { return session.Server.Requests.Count(r => (int)r["header"]["cmd"] == cmd); }
+
+	[Fact]
+	public void HudShowsThePlayerAndItsButtonsOpenTheirWindowsSendAndSwitch()
+	{
+		string screen = session.Execute("screen");
+		foreach (string shown in new[] { "avatarIco [texture hero_ico_1]", "lblLevel \"5\"", "lblVIP \"VIP 1\"", "lblGold \"500\"",
+			"lblPower \"12,000\"", "lblFood \"50 K\"", "lblQuest \"Upgrade Castle to level 6\"", "lblTime \"Idle\"" })
+			Assert.Contains(shown, screen);
+		Assert.DoesNotContain("btnDragonTraval", screen);
+
+		session.Execute("tap btnTask");
+		Assert.True(GKFrameManager.Instance.GKFrame.HasWindow("taskview_dialog"));
+		int lists = Sent(13604);
+		session.Execute("tap btnKVK");
+		Assert.True(Engine.RunUntil(() => Sent(13604) == lists + 1, 60));
+
+		// Over the map the travelling dragon's button shows; it opens the dragon's window, whose
+		// mediator goes with it.
+		Assert.True(Engine.RunUntil(() => DragonProxy.Instance.Dragon != null, 60));
+		session.Execute("tap btnCity");
+		Assert.Equal(SceneState.MAP, MainGame.state);
+		session.Execute("tap btnDragonTraval");
+		Assert.NotNull(Facade.Instance.RetrieveMediator(DragonDialogViewMediator.NAME));
+		Assert.Contains("Ember", session.Execute("screen"));
+		GKFrameManager.Instance.Hide("dragon_dialog");
+		Engine.RunFrames(1);
+		Assert.Null(Facade.Instance.RetrieveMediator(DragonDialogViewMediator.NAME));
+		session.Execute("tap btnMap");
+		Assert.Equal(SceneState.CITY, MainGame.state);
+	}
+
+	[Fact]
+	public void ResourcesFollowTheirChangeAndAFinishedQuestIsClaimedOnceAtATime()
+	{
+		PlayerProxy.Instance.SeedResource(new ApiResourceVO { food = 123456, wood = 40000, gold = 750 });
+		Assert.Equal("123 K", Chrome.resource.lblFood.text);
+		Assert.Equal("750", Chrome.gold.lblGold.text);
+		Assert.Equal("+250", Chrome.gold.lblDiff.text);
+
+		TaskGDS gds = new TaskGDS { mission_id = 101, mission_type = 1, type_target = 1, count = 6, classification = 1, reward_food = 500, reward_gold = 10 };
+		TaskProxy.Instance.updatePlayerTasks(new List<ApiTaskVO> { new ApiTaskVO { type = 1, status = 1, current_gds = gds } });
+		UIButton title = Chrome.leftLayout.transQuestTitle.GetComponent<UIButton>();
+		UICamera.Notify(title.gameObject, "OnClick", null);
+		UICamera.Notify(title.gameObject, "OnClick", null);
+		Assert.False(title.isEnabled);
+		// The server has no answer to the claim: the title comes back for another try.
+		Assert.True(Engine.RunUntil(() => title.isEnabled, 60));
+		Assert.Equal(1, Sent(13301));
+		Assert.Equal(101, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13301)["body"]["mission_id"]);
+	}
+}
