@@ -32,6 +32,7 @@ public class ThroneBattleProxy : Proxy
         if (!thrones.TryGetValue(kid, out throne))
         {
             throne = new ThroneVO();
+            thrones[kid] = throne;
         }
         return throne;
     }
@@ -69,13 +70,7 @@ public class ThroneBattleProxy : Proxy
             NetIndicatorManager.Instance.ShowIndicator(CMD_KING_LIST, indicator);
         }
         GKNet.Instance.Send<Dictionary<string, List<KingVO>>>(NetAPI.GAME_SERVER, CMD_KING_LIST, param, receive => {
-            ThroneVO throne = GetThroneInfoByKid(kid);
-            if (throne == null)
-            {
-                throne = new ThroneVO();
-                thrones[kid] = throne;
-            }
-            throne.historyKings = receive["list"];
+            GetThroneInfoByKid(kid).historyKings = receive["list"];
             if (callback != null)
             {
                 callback();

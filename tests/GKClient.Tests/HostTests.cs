@@ -6,8 +6,8 @@ public class HostTests
     [Fact]
     public void TapRunsTheButtonAndScreenShowsItsLabel()
     {
-        var session = new Host.Session();
-        Assert.True(Engine.RunUntil(() => Settings.InitDone, 60));
+        using var session = new Host.Session();
+        Assert.True(Engine.RunUntil(() => Engine.ActiveSceneName == StartUp.MAIN_SCENE, 60));
         var button = new GameObject("OkButton").AddComponent<UIButton>();
         int clicks = 0;
         EventDelegate.Add(button.onClick, () => clicks++);

@@ -16,24 +16,31 @@ public class HudTests : IDisposable
 
 	public HudTests()
 	{
+		Clear();
 		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
 			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
 		string dragon = Path.Combine(folder, "13408.json");
 		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":0", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
 		Settings.InitDone = false;
 		session = new Host.Session(0, folder);
 		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && Quest.text != "", 60));
 		Engine.RunFrames(2);
 	}
 
+	// What the game registered goes too, so that its link's last news reaches no one.
 	public void Dispose()
 	{
 		session.Dispose();
+		Clear();
 		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
 		Directory.Delete(folder, true);
+	}
+
+	static void Clear()
+	{
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
 	}
 
 	static Chrome Chrome { get { return MainGame.Instance.chrome; } }

@@ -111,7 +111,9 @@ namespace SELSAVIO.Net
 				if (reportFailure && !closed) GKNet.Instance.Post (() => GKNet.Instance.Lost (this));
 				return null;
 			}
-			Read (socket);
+			// Read on the pool, outside any caller's synchronization context: the loop lasts as long
+			// as the link, and a context waiting for its work to end would wait for the link.
+			Task.Run (() => Read (socket));
 			return socket;
 		}
 
