@@ -90,7 +90,8 @@ public class Chrome : MonoBehaviour
 	private event Action dailyIapEvent;
 	private event Action kvkEvent;
 
-	void Awake()
+	// In Start, once every part of the HUD has woken and built its own pieces.
+	void Start()
 	{
 		// As in the prefab: the counts sit on their buttons (the unread mail's on the mail button).
 		left.tipIco.transform.parent = btnMail.transform;

@@ -17,6 +17,8 @@ namespace UnityEngine
         static readonly List<Object> s_pendingDestroy = new List<Object>();
         static readonly List<KeyValuePair<double, Object>> s_delayedDestroy = new List<KeyValuePair<double, Object>>();
         internal static int s_fillDepth;
+        static int s_filling;
+        static readonly List<MonoBehaviour> s_waking = new List<MonoBehaviour>();
         internal static bool s_inFrame;
 
         sealed class InvokeTimer
@@ -80,12 +82,20 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 main = null;
             }
-            foreach (var c in added) Filler.Fill(c, s_fillDepth);
+            // As a prefab or scene loads: its whole tree is filled before any of its scripts wakes,
+            // the outermost first.
             foreach (var c in added)
             {
                 var mb = c as MonoBehaviour;
-                if (mb != null) Refresh(mb);
+                if (mb != null) s_waking.Add(mb);
             }
+            s_filling++;
+            try { foreach (var c in added) Filler.Fill(c, s_fillDepth); }
+            finally { s_filling--; }
+            if (s_filling > 0) return main;
+            var waking = s_waking.ToArray();
+            s_waking.Clear();
+            foreach (var mb in waking) Refresh(mb);
             return main;
         }
 
@@ -430,6 +440,8 @@ namespace UnityEngine
             s_pendingDestroy.Clear();
             s_delayedDestroy.Clear();
             s_fillDepth = 0;
+            s_filling = 0;
+            s_waking.Clear();
         }
     }
 }
