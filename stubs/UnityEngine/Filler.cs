@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     internal static class Filler
     {
-        internal const int MaxDepth = 4;
+        internal const int MaxDepth = 6;
         const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         internal static bool IsStandIn(Type t) { return t.Assembly == typeof(Object).Assembly; }
