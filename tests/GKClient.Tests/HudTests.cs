@@ -23,7 +23,8 @@ public class HudTests : IDisposable
 		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":0", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
 		Settings.InitDone = false;
 		session = new Host.Session(0, folder);
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && Quest.text != "", 60));
+		// Until the main scene's last timed request (the dragon) is answered.
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && Quest.text != "" && DragonProxy.Instance.Dragon != null, 60));
 		Engine.RunFrames(2);
 	}
 
@@ -55,7 +56,7 @@ public class HudTests : IDisposable
 		foreach (string shown in new[] { "avatarIco [texture hero_ico_1]", "lblLevel \"5\"", "lblVIP \"VIP 1\"", "lblGold \"500\"",
 			"lblPower \"12,000\"", "lblFood \"50 K\"", "lblQuest \"Upgrade Castle to level 6\"", "lblTime \"Idle\"" })
 			Assert.Contains(shown, screen);
-		Assert.DoesNotContain("btnDragonTraval", screen);
+		Assert.Contains("btnDragonTraval [button]", screen);
 
 		session.Execute("tap btnTask");
 		Assert.True(GKFrameManager.Instance.GKFrame.HasWindow("taskview_dialog"));
@@ -63,9 +64,7 @@ public class HudTests : IDisposable
 		session.Execute("tap btnKVK");
 		Assert.True(Engine.RunUntil(() => Sent(13604) == lists + 1, 60));
 
-		// Over the map the travelling dragon's button shows; it opens the dragon's window, whose
-		// mediator goes with it.
-		Assert.True(Engine.RunUntil(() => DragonProxy.Instance.Dragon != null, 60));
+		// The travelling dragon's button opens the dragon's window, whose mediator goes with it.
 		session.Execute("tap btnCity");
 		Assert.Equal(SceneState.MAP, MainGame.state);
 		session.Execute("tap btnDragonTraval");

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SELSAVIO.MVC;
@@ -56,6 +57,9 @@ public class StartupTests : IDisposable
 		Assert.Single(TaskProxy.Instance.getPlayerTasks());
 		Assert.Single(TaskProxy.Instance.getPlayerVipTasks());
 		Assert.InRange(Settings.ServerTime - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -5, 5);
+		// The main scene's timed requests follow, each to its proxy.
+		Assert.True(Engine.RunUntil(() => DragonProxy.Instance.Dragon != null, 60));
+		Assert.Subset(Sent().ToHashSet(), new HashSet<int> { 13603, 17501, 13701, 13106, 17061, 13405, 17071, 13501, 13204, 17531 });
 	}
 
 	[Fact]

@@ -132,7 +132,8 @@ namespace SELSAVIO.Net
 					GKNet.Instance.Post (() => GKNet.Instance.Receive (message));
 				}
 			} catch (Exception e) {
-				GKLog.PrintfError ("read from " + url + ": " + e.Message);
+				// A link closed on purpose ends its read; that is no error.
+				if (!closed) GKLog.PrintfError ("read from " + url + ": " + e.Message);
 			}
 			if (socket == ws && !closed) GKNet.Instance.Post (() => GKNet.Instance.Lost (this));
 		}
