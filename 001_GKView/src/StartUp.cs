@@ -97,6 +97,8 @@ public class StartUp : MonoBehaviour
 		Facade.Instance.RegisterCommand ("main_scene_loaded", () => new MainSceneLoadedCommand ());
 		Facade.Instance.RegisterCommand ("cityCommand", () => new CityCommand ());
 		Facade.Instance.RegisterCommand (SearchMapNotification.NAME, () => new MapCommand ());
+		Facade.Instance.RegisterCommand (PushNoticeNotication.NAME, () => new CheckPushNoticeCommand ());
+		Facade.Instance.RegisterCommand (OpenRewardsEffectNotication.NAME, () => new CollectRewardsEffectCommand ());
 	}
 
 	/// <summary>

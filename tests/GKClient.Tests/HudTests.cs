@@ -96,4 +96,13 @@ public class HudTests : IDisposable
 		Assert.Equal(1, Sent(13301));
 		Assert.Equal(101, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13301)["body"]["mission_id"]);
 	}
+
+	[Fact]
+	public void ServerNoticesReachTheirProxyAndTheToaster()
+	{
+		session.Server.Push(14001, "{\"type\":1,\"id\":\"1\",\"args\":{}}");
+		Assert.True(Engine.RunUntil(() => Sent(AllianceHelpProxy.CMD_HELP_LIST) == 1, 60));
+		session.Server.Push(14001, "{\"type\":3,\"id\":\"alert.client.fatalerror\",\"args\":{}}");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("toaster \"Something went wrong. The game will restart.\""), 60));
+	}
 }
