@@ -56,8 +56,14 @@ public class GameServer : IDisposable
         byte[] bytes = Encoding.UTF8.GetBytes(packet.ToString(Newtonsoft.Json.Formatting.None));
         lock (clients)
         {
-            foreach (var ws in clients) ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+            foreach (var ws in clients) Send(ws, bytes);
         }
+    }
+
+    // One message at a time on a link: a push and a reply may cross.
+    static void Send(WebSocket ws, byte[] bytes)
+    {
+        lock (ws) ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
     }
 
     public void Dispose()
@@ -101,7 +107,7 @@ public class GameServer : IDisposable
                     if (!r.EndOfMessage) continue;
                     string reply = Answer(Encoding.UTF8.GetString(text.ToArray()));
                     text.SetLength(0);
-                    await ws.SendAsync(new ArraySegment<byte>(Encoding.UTF8.GetBytes(reply)), WebSocketMessageType.Text, true, CancellationToken.None);
+                    Send(ws, Encoding.UTF8.GetBytes(reply));
                 }
             }
             catch (Exception) { }
