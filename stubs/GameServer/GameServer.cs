@@ -9,6 +9,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -56,14 +57,19 @@ public class GameServer : IDisposable
         byte[] bytes = Encoding.UTF8.GetBytes(packet.ToString(Newtonsoft.Json.Formatting.None));
         lock (clients)
         {
-            foreach (var ws in clients) Send(ws, bytes);
+            foreach (var ws in clients) Send(ws, bytes).Wait();
         }
     }
 
+    static readonly ConditionalWeakTable<WebSocket, SemaphoreSlim> Gates = new ConditionalWeakTable<WebSocket, SemaphoreSlim>();
+
     // One message at a time on a link: a push and a reply may cross.
-    static void Send(WebSocket ws, byte[] bytes)
+    static async Task Send(WebSocket ws, byte[] bytes)
     {
-        lock (ws) ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+        SemaphoreSlim gate = Gates.GetValue(ws, _ => new SemaphoreSlim(1));
+        await gate.WaitAsync();
+        try { await ws.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, CancellationToken.None); }
+        finally { gate.Release(); }
     }
 
     public void Dispose()
@@ -107,7 +113,7 @@ public class GameServer : IDisposable
                     if (!r.EndOfMessage) continue;
                     string reply = Answer(Encoding.UTF8.GetString(text.ToArray()));
                     text.SetLength(0);
-                    Send(ws, Encoding.UTF8.GetBytes(reply));
+                    await Send(ws, Encoding.UTF8.GetBytes(reply));
                 }
             }
             catch (Exception) { }

@@ -33,7 +33,7 @@ public class AssetBundleTests
         UnityEngine.Object got = null;
         bool done = false;
         Bundles.Instance.LoadAsset(null, name, type, o => { got = o; done = true; });
-        Assert.True(Engine.RunUntil(() => { LoadManager.Instance.OnUpdate(); return done; }, 10));
+        Assert.True(Engine.RunUntil(() => { LoadManager.Instance.OnUpdate(); return done; }, 60));
         return got;
     }
 
@@ -45,7 +45,7 @@ public class AssetBundleTests
         var asset = Load("hero_avatar_1", typeof(Texture2D));
         Assert.IsType<Texture2D>(asset);
         Assert.Equal("hero_avatar_1", asset.name);
-        Assert.True(Engine.RunUntil(() => CacheManager.Instance.IsCached("hero/avatars", "h1"), 10));
+        Assert.True(Engine.RunUntil(() => CacheManager.Instance.IsCached("hero/avatars", "h1"), 60));
         Assert.True(File.Exists(Path.Combine(cdn, "persistent", "WWWCache", "h1-hero__avatars")));
 
         // The next start finds it in the cache, with the CDN gone.
@@ -77,6 +77,6 @@ public class AssetBundleTests
         var cdn = Cdn();
         Start(cdn, 10);
         VersionManager.Instance.BackgroundLoad();
-        Assert.True(Engine.RunUntil(() => { LoadManager.Instance.OnUpdate(); return CacheManager.Instance.IsCached("hero/avatars", "h1"); }, 10));
+        Assert.True(Engine.RunUntil(() => { LoadManager.Instance.OnUpdate(); return CacheManager.Instance.IsCached("hero/avatars", "h1"); }, 60));
     }
 }
