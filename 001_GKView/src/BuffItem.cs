@@ -12,16 +12,7 @@ public class BuffItem : GridItem {
     private ItemVO vo;
 
     public void setData (Transform parent, GKClientVO clientVO) {
-        gameObject.SetActive(true);
-        transform.parent = parent;
-        transform.Reset ();
-
-        vo = clientVO as ItemVO;
-        gameObject.name = vo.id.ToString();
-        Id = vo.id;
-        ItemProxy.Instance.loadItemIconTexture2D (vo.getIcoPath (), receive => {
-            setIco (receive);
-        }, gameObject);
+        vo = ShowItem (parent, clientVO);
         lblName.text = vo.name;
         number.text = vo.count.FormatWithComma();
     }

@@ -1,3 +1,4 @@
+using GKClient;
 using UnityEngine;
 
 /// <summary>
@@ -24,5 +25,21 @@ public class GridItem : MonoBehaviour
 	public void setIco(Texture2D texture)
 	{
 		_ico.mainTexture = texture;
+	}
+
+	/// <summary>
+	/// Shows an item on this cell under parent: named and identified by the item, with its
+	/// picture; gives the item back.
+	/// </summary>
+	protected ItemVO ShowItem(Transform parent, GKClientVO clientVO)
+	{
+		gameObject.SetActive(true);
+		transform.parent = parent;
+		transform.Reset();
+		ItemVO item = clientVO as ItemVO;
+		gameObject.name = item.id.ToString();
+		Id = item.id;
+		ItemProxy.Instance.loadItemIconTexture2D(item.getIcoPath(), setIco, gameObject);
+		return item;
 	}
 }

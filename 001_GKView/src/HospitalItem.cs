@@ -13,17 +13,8 @@ public class HospitalItem : GridItem {
     private bool isDisable;
 
     public void setData (Transform parent, GKClientVO clientVO, bool isDisable) {
-        gameObject.SetActive(true);
-        transform.parent = parent;
-        transform.Reset ();
-
-        vo = clientVO as ItemVO;
+        vo = ShowItem (parent, clientVO);
         this.isDisable = isDisable;
-        gameObject.name = vo.id.ToString();
-        Id = vo.id;
-        ItemProxy.Instance.loadItemIconTexture2D (vo.getIcoPath (), receive => {
-            setIco (receive);
-        }, gameObject);
         number.text = vo.count.FormatWithComma();
         button.isEnabled = !isDisable;
     }

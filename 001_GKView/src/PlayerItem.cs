@@ -13,16 +13,7 @@ public class PlayerItem : GridItem {
     private ItemVO vo;
 
     public void setData (Transform parent, GKClientVO clientVO) {
-        gameObject.SetActive(true);
-        transform.parent = parent;
-        transform.Reset ();
-
-        vo = clientVO as ItemVO;
-        gameObject.name = vo.id.ToString();
-        Id = vo.id;
-        ItemProxy.Instance.loadItemIconTexture2D (vo.getIcoPath (), receive => {
-            setIco (receive);
-        }, gameObject);
+        vo = ShowItem (parent, clientVO);
         qualityTexture.mainTexture = ItemProxy.Instance.loadIcoBGTexture (vo);
         qualityTexture.color = Utils.getQualityColor (vo.getIcoQuality ());
         number.text = vo.count.FormatWithComma();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SELSAVIO.MVC;
 using SELSAVIO.Net;
@@ -11,8 +10,7 @@ using Xunit;
 // The main scene's objects and the proxies its start reaches, against the server stand-in.
 public class MainSceneTests : IDisposable
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly GameServer server;
+	readonly TestServer stand = new TestServer();
 
 	public MainSceneTests()
 	{
@@ -21,19 +19,12 @@ public class MainSceneTests : IDisposable
 		GKNet.Instance.CloseAll();
 		Facade.Instance.RemoveAllMediator();
 		Facade.Instance.RemoveAllProxy();
-		server = new GameServer(0, folder);
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
 	}
 
 	public void Dispose()
 	{
-		GKNet.Instance.CloseAll();
-		server.Dispose();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
+		stand.Dispose();
 	}
-
-	void Reply(int cmd, string body) { File.WriteAllText(Path.Combine(folder, cmd + ".json"), body); }
 
 	[Fact]
 	public void CityHidesUnderTheCloudThenGoesOnAndShowsAgain()
@@ -68,17 +59,17 @@ public class MainSceneTests : IDisposable
 	[Fact]
 	public void StartRequestsSeedTheirProxies()
 	{
-		Reply(AllianceTipProxy.CMD_TIP_LIST, "{\"alliance_id\":9,\"tips\":{\"2\":3}}");
-		Reply(MapFogProxy.CMD_VIEWPOINTS, "{\"list\":[{\"x\":4,\"y\":5,\"left_time\":60}],\"max_tower\":2}");
-		Reply(BlockListProxy.CMD_BLACK_LIST, "{\"list\":[{\"id\":77,\"name\":\"rude\"}]}");
-		Reply(PushNotificationProxy.CMD_NOTIFICATION_SETTINGS, "{\"collect_resource\":{\"on\":true,\"seconds\":3600}}");
+		stand.Reply(AllianceTipProxy.CMD_TIP_LIST, "{\"alliance_id\":9,\"tips\":{\"2\":3}}");
+		stand.Reply(MapFogProxy.CMD_VIEWPOINTS, "{\"list\":[{\"x\":4,\"y\":5,\"left_time\":60}],\"max_tower\":2}");
+		stand.Reply(BlockListProxy.CMD_BLACK_LIST, "{\"list\":[{\"id\":77,\"name\":\"rude\"}]}");
+		stand.Reply(PushNotificationProxy.CMD_NOTIFICATION_SETTINGS, "{\"collect_resource\":{\"on\":true,\"seconds\":3600}}");
 		foreach (Proxy p in new Proxy[] { new AllianceTipProxy(), new MapFogProxy(), new BlockListProxy(), new PushNotificationProxy() })
 			Facade.Instance.RegisterProxy(p);
 		AllianceTipProxy.Instance.GetTipList();
 		MapFogProxy.Instance.InitViewpoints();
 		BlockListProxy.Instance.OnGetBlackList(1, 0, 5);
 		PushNotificationProxy.Instance.initNotificationsSettings();
-		Assert.True(Engine.RunUntil(() => server.Requests.Length == 4 && PushNotificationProxy.Instance.settings.Count == 1, 60));
+		Assert.True(Engine.RunUntil(() => stand.Server.Requests.Length == 4 && PushNotificationProxy.Instance.settings.Count == 1, 60));
 		Engine.RunFrames(2);
 		Assert.Equal(3, AllianceTipProxy.Instance.GetTipCountByType(9, AllianceTipConstants.HELP));
 		Assert.Equal(0, AllianceTipProxy.Instance.GetTipCountByType(8, AllianceTipConstants.HELP));
@@ -86,7 +77,7 @@ public class MainSceneTests : IDisposable
 		Assert.Equal(2, MapFogProxy.Instance.MaxTowerCount());
 		Assert.Equal(5, MapFogProxy.Instance.viewpoints.Single().y);
 		Assert.Equal("rude", BlockListProxy.Instance.blockList.Single().name);
-		Assert.Equal(5, (int)server.Requests.Single(r => (int)r["header"]["cmd"] == BlockListProxy.CMD_BLACK_LIST)["body"]["player_id"]);
+		Assert.Equal(5, (int)stand.Server.Requests.Single(r => (int)r["header"]["cmd"] == BlockListProxy.CMD_BLACK_LIST)["body"]["player_id"]);
 	}
 
 	[Fact]

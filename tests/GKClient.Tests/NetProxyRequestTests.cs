@@ -16,8 +16,7 @@ public class NetProxyRequestTests : IDisposable
 		public override void Execute(INotification n) { All.Add((PushNoticeNotication)n); }
 	}
 
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly GameServer server;
+	readonly TestServer stand = new TestServer();
 
 	public NetProxyRequestTests()
 	{
@@ -28,17 +27,12 @@ public class NetProxyRequestTests : IDisposable
 		Facade.Instance.RegisterProxy(new NetProxy());
 		Facade.Instance.RegisterCommand(PushNoticeNotication.NAME, () => new Heard());
 		Heard.All.Clear();
-		File.WriteAllText(Path.Combine(folder, "13045.json"), "{\"x\":12,\"y\":-7}");
-		server = new GameServer(0, folder);
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
+		stand.Reply(13045, "{\"x\":12,\"y\":-7}");
 	}
 
 	public void Dispose()
 	{
-		GKNet.Instance.CloseAll();
-		server.Dispose();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
+		stand.Dispose();
 	}
 
 	[Fact]
@@ -47,7 +41,7 @@ public class NetProxyRequestTests : IDisposable
 		int[] cell = null;
 		NetProxy.Instance.FindEntityCell(c => cell = c, 3, 5);
 		Assert.True(Engine.RunUntil(() => cell != null, 60));
-		var request = server.Requests.Single();
+		var request = stand.Server.Requests.Single();
 		Assert.Equal(13045, (int)request["header"]["cmd"]);
 		Assert.Equal(3, (int)request["body"]["type"]);
 		Assert.Equal(5, (int)request["body"]["level"]);
@@ -57,15 +51,15 @@ public class NetProxyRequestTests : IDisposable
 	[Fact]
 	public void FailedFindGivesNullAndAPushedNoticeBecomesANotification()
 	{
-		File.Delete(Path.Combine(folder, "13045.json"));
+		File.Delete(Path.Combine(stand.Folder, "13045.json"));
 		bool called = false;
 		int[] cell = { 0 };
 		NetProxy.Instance.ReceiveServerBroadCast(NetAPI.GAME_SERVER);
 		NetProxy.Instance.FindEntityCell(c => { called = true; cell = c; }, 3);
 		Assert.True(Engine.RunUntil(() => called, 60));
 		Assert.Null(cell);
-		server.Push(14999, "{}");
-		server.Push(14001, "{\"type\":3,\"id\":\"12\",\"args\":{\"x\":1}}");
+		stand.Server.Push(14999, "{}");
+		stand.Server.Push(14001, "{\"type\":3,\"id\":\"12\",\"args\":{\"x\":1}}");
 		Assert.True(Engine.RunUntil(() => Heard.All.Count > 0, 60));
 		var notice = Heard.All.Single();
 		Assert.Equal(3, notice.type);

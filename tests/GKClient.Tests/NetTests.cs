@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SELSAVIO.MVC;
 using SELSAVIO.Net;
@@ -18,8 +17,7 @@ public class NetTests : IDisposable
 		public override void Execute(INotification n) { All.Add((NetErrorNotication)n); }
 	}
 
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly GameServer server;
+	readonly TestServer stand = new TestServer();
 
 	public NetTests()
 	{
@@ -28,17 +26,12 @@ public class NetTests : IDisposable
 		Facade.Instance.RemoveAllCommand();
 		Facade.Instance.RegisterCommand(NetErrorNotication.NET_ERROR, () => new Heard());
 		Heard.All.Clear();
-		File.WriteAllText(Path.Combine(folder, "13408.json"), "{\"name\":\"ember\",\"skill\":[4,2]}");
-		server = new GameServer(0, folder);
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
+		stand.Reply(13408, "{\"name\":\"ember\",\"skill\":[4,2]}");
 	}
 
 	public void Dispose()
 	{
-		GKNet.Instance.CloseAll();
-		server.Dispose();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
+		stand.Dispose();
 	}
 
 	[Fact]
@@ -52,7 +45,7 @@ public class NetTests : IDisposable
 		GKNet.Instance.Send<DragonReply>(NetAPI.GAME_SERVER, 13408, new Dictionary<string, object> { { "dragon_id", 7 } },
 			r => { got = r; thread = Environment.CurrentManagedThreadId; });
 		Assert.True(Engine.RunUntil(() => got != null, 60));
-		var request = server.Requests.Single();
+		var request = stand.Server.Requests.Single();
 		Assert.Equal(13408, (int)request["header"]["cmd"]);
 		Assert.Equal(7, (int)request["body"]["dragon_id"]);
 		Assert.Equal("ember", got.name);
@@ -86,7 +79,7 @@ public class NetTests : IDisposable
 		GKNet.Instance.Open<Dictionary<string, string>>(NetAPI.GAME_SERVER, h => head = h);
 		Assert.True(Engine.RunUntil(() => head != null, 60));
 		Assert.Equal("websocket", head["Upgrade"]);
-		server.DropClients();
+		stand.Server.DropClients();
 		Assert.True(Engine.RunUntil(() => Heard.All.Count > 0, 60));
 		var lost = Heard.All.Single();
 		Assert.Equal(GKWebSocketErrors.CONNECTION_ERR, lost.state);

@@ -103,14 +103,12 @@ public class ProxyTests
 	public void ThroneKingsHelpListAndMerchantGoodsComeFromTheServer()
 	{
 		Listener l = Fresh("update_alliance_help", "update_city_peddler_flag");
-		string folder = System.IO.Directory.CreateTempSubdirectory().FullName;
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17511.json"), "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17531.json"), "{\"list\":[{\"item_id\":20301}]}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17501.json"), "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
-		System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "17502.json"), "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
-		using (GameServer server = new GameServer(0, folder))
+		using (TestServer stand = new TestServer())
 		{
-			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, server.Port.ToString());
+			stand.Reply(17511, "{\"list\":[{\"job_id\":5},{\"job_id\":6}]}");
+			stand.Reply(17531, "{\"list\":[{\"item_id\":20301}]}");
+			stand.Reply(17501, "{\"1\":{\"state\":3,\"king\":{\"playerName\":\"Ann\"}}}");
+			stand.Reply(17502, "{\"list\":[{\"playerName\":\"Ann\"},{\"playerName\":\"Bo\"}]}");
 			Facade.Instance.RegisterProxy(new AllianceHelpProxy());
 			Facade.Instance.RegisterProxy(new MapMerchantProxy());
 			Facade.Instance.RegisterProxy(new ThroneBattleProxy());
@@ -119,8 +117,6 @@ public class ProxyTests
 				AllianceHelpProxy.Instance.GetAllianceHelpList(() => done = true)));
 			MapMerchantProxy.Instance.GetMerchantItemListInCity(true);
 			Assert.True(Engine.RunUntil(() => done && l.Heard.Count == 2, 60));
-			SELSAVIO.Net.GKNet.Instance.CloseAll();
-			Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
 		}
 		Assert.Equal(2, AllianceHelpProxy.Instance.helpList.Count);
 		Assert.Equal(20301, Convert.ToInt32(MapMerchantProxy.Instance.cityItems[0]["item_id"]));
