@@ -244,12 +244,13 @@ public class Chrome : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A bar for each march, in the order given; a bar's button speeds its march up or calls it
-	/// back, and a tap on the bar goes to the march on the map.
+	/// A bar for each march under way (a free march slot has none), in the order given; a bar's
+	/// button speeds its march up or calls it back, and a tap on the bar goes to the march on the
+	/// map.
 	/// </summary>
 	public void UpdateMarch(List<Worker> workers)
 	{
-		foreach (Worker worker in workers)
+		foreach (Worker worker in workers.FindAll(w => w.isBusy))
 		{
 			WorkerBar bar = workerBars.Find(b => b.worker.uid == worker.uid);
 			if (bar == null)

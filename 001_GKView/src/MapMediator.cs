@@ -5,7 +5,7 @@ using SELSAVIO.MVC;
 /// <summary>
 /// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
 /// it shows), off under the cloud cover when the city takes its place (the cover's callback then
-/// goes on).
+/// goes on). Draws the player's marches as they set out, turn round and end.
 /// </summary>
 public class MapMediator : Mediator
 {
@@ -24,6 +24,8 @@ public class MapMediator : Mediator
 		Dictionary<string, Action<INotification>> dict = new Dictionary<string, Action<INotification>> ();
 		dict.Add ("showMapNotification", ShowMap);
 		dict.Add ("hideMapNotification", HideMap);
+		dict.Add ("worker_doing", UpdateMarch);
+		dict.Add ("finishworker", RemoveMarch);
 		return dict;
 	}
 
@@ -42,6 +44,27 @@ public class MapMediator : Mediator
 		Map.gameObject.SetActive (false);
 		if (notify.callback != null) {
 			notify.callback ();
+		}
+	}
+	/// <summary>
+	/// A march set out or turned round: its line is laid afresh from where it now sets out.
+	/// </summary>
+	private void UpdateMarch (INotification obj)
+	{
+		GKClient.Worker worker = (obj as WorkerNotication).worker;
+		if (worker.type != WorkerType.MARCH) {
+			return;
+		}
+		GKClient.MarchLineVO line = MarchProxy.Instance.GetMarchLine (worker);
+		Map.hexLayer.RemoveMarch (line);
+		Map.hexLayer.UpdateMarch (new List<GKClient.MarchLineVO> { line });
+	}
+
+	private void RemoveMarch (INotification obj)
+	{
+		GKClient.Worker worker = (obj as WorkerNotication).worker;
+		if (worker.type == WorkerType.MARCH) {
+			Map.hexLayer.RemoveMarch (MarchProxy.Instance.GetMarchLine (worker));
 		}
 	}
 }

@@ -105,8 +105,8 @@ public class MarchProxy : Proxy
     }
 
     /// <summary>
-    /// Sends the march; the reply's worker joins the player's workers and the worker bar hears
-    /// of it.
+    /// Sends the march; the reply's worker takes its march slot (a worker of the same id) among the
+    /// player's workers, and the worker bar and the map hear of it.
     /// </summary>
     public void CreateMarch(MapCellVO cell, MarchSubType type, Dictionary<int, int> troops, int do_break_peaceshield, Action callback, int rallyTime, long targetJobId)
     {
@@ -131,7 +131,16 @@ public class MarchProxy : Proxy
             Worker worker;
             if (receive.TryGetValue("worker", out worker) && worker != null)
             {
-                CityProxy.Instance.workers.Add(worker);
+                List<Worker> workers = CityProxy.Instance.workers;
+                int slot = workers.FindIndex(w => w.id == worker.id);
+                if (slot >= 0)
+                {
+                    workers[slot] = worker;
+                }
+                else
+                {
+                    workers.Add(worker);
+                }
                 SendNotification(new WorkerNotication("worker_doing", worker));
             }
             if (callback != null)
@@ -139,5 +148,45 @@ public class MarchProxy : Proxy
                 callback();
             }
         });
+    }
+    /// <summary>
+    /// A march whose time is up: one coming back is home and its slot free again; any other has
+    /// reached its target and comes back over the same time.
+    /// </summary>
+    public void EndMarch(Worker worker)
+    {
+        if (worker.sub_type == (int)MarchSubType.BACK)
+        {
+            worker.status = 0;
+            SendNotification(new WorkerNotication("finishworker", worker));
+            return;
+        }
+        MarchWorker march = worker.marchWorker;
+        int time = worker.end_time - worker.start_time;
+        worker.sub_type = (int)MarchSubType.BACK;
+        worker.start_time = worker.end_time;
+        worker.end_time = worker.start_time + time;
+        worker.marchWorker = new MarchWorker { start_x = march.end_x, start_y = march.end_y, end_x = march.start_x, end_y = march.start_y };
+        SendNotification(new WorkerNotication("worker_doing", worker));
+    }
+
+    /// <summary>
+    /// The line the march walks on the map: from its start through the path's corner to its end.
+    /// </summary>
+    public MarchLineVO GetMarchLine(Worker worker)
+    {
+        MarchWorker march = worker.marchWorker;
+        List<MapCoord> coords = MapVO.FindPath(new MapCoord(march.start_x, march.start_y), new MapCoord(march.end_x, march.end_y));
+        return new MarchLineVO
+        {
+            obj_id = worker.uid,
+            avatar = PlayerProxy.Instance.Avatar,
+            startX = coords[0].x,
+            startY = coords[0].y,
+            cornerX = coords[1].x,
+            cornerY = coords[1].y,
+            endX = coords[2].x,
+            endY = coords[2].y
+        };
     }
 }

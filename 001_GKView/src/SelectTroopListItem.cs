@@ -24,6 +24,12 @@ public class SelectTroopListItem : MonoBehaviour
     private SelectTroopList.MarchMode mode;
     private bool isSetting;
 
+    public void Awake()
+    {
+        EventDelegate.Add(slider.onChange, OnSliderChange);
+        EventDelegate.Add(input.onSubmit, OnInputSubmit);
+    }
+
     public void SetData(TroopVO troop, int selectCount, SelectTroopList.MarchMode mode)
     {
         this.troop = troop;

@@ -20,8 +20,15 @@ public class WorkerBar : MonoBehaviour
 		Update();
 	}
 
+	/// <summary>
+	/// Once the march's time is up, it has arrived (or is home).
+	/// </summary>
 	void Update()
 	{
+		if (worker.isBusy && worker.IsFinish)
+		{
+			MarchProxy.Instance.EndMarch(worker);
+		}
 		lblTime.text = Formatter.FormatTime(worker.Lefttime);
 	}
 }
