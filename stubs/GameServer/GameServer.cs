@@ -1,8 +1,12 @@
 // Stands in for the game's server: a WebSocket server on loopback that answers each request
 // {"header":{"no":N,"cmd":CMD},"body":{...}} with the JSON body of the file CMD.json in its reply
 // folder, as {"header":{"no":N,"cmd":CMD,"succ":true},"body":...}. A command without a file gets
-// "succ":false and an "error". It keeps the requests it got, for tests to read; Push sends a
-// packet that answers no request.
+// "succ":false and an "error". A request whose body has an "action" is answered from
+// CMD-ACTION.json where there is one. A reply file with a top-level "error" gives a failed reply
+// with that error; its top-level "push" list ({"cmd","body"} each) is pushed after the reply. The
+// reply folder may list several folders (joined by the path separator): the first one holding the
+// file answers. It
+// keeps the requests it got, for tests to read; Push sends a packet that answers no request.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,12 +57,17 @@ public class GameServer : IDisposable
     // when something happens to the player.
     public void Push(int cmd, string body)
     {
-        var packet = new JObject { ["header"] = new JObject { ["no"] = 0, ["cmd"] = cmd, ["succ"] = true }, ["body"] = JToken.Parse(body) };
-        byte[] bytes = Encoding.UTF8.GetBytes(packet.ToString(Newtonsoft.Json.Formatting.None));
+        byte[] bytes = Encoding.UTF8.GetBytes(Packet(cmd, JToken.Parse(body)));
         lock (clients)
         {
             foreach (var ws in clients) Send(ws, bytes).Wait();
         }
+    }
+
+    static string Packet(int cmd, JToken body)
+    {
+        var packet = new JObject { ["header"] = new JObject { ["no"] = 0, ["cmd"] = cmd, ["succ"] = true }, ["body"] = body };
+        return packet.ToString(Newtonsoft.Json.Formatting.None);
     }
 
     static readonly ConditionalWeakTable<WebSocket, SemaphoreSlim> Gates = new ConditionalWeakTable<WebSocket, SemaphoreSlim>();
@@ -111,9 +120,11 @@ public class GameServer : IDisposable
                     if (r.MessageType == WebSocketMessageType.Close) break;
                     text.Write(buffer, 0, r.Count);
                     if (!r.EndOfMessage) continue;
-                    string reply = Answer(Encoding.UTF8.GetString(text.ToArray()));
+                    var pushes = new List<JToken>();
+                    string reply = Answer(Encoding.UTF8.GetString(text.ToArray()), pushes);
                     text.SetLength(0);
                     await Send(ws, Encoding.UTF8.GetBytes(reply));
+                    foreach (var p in pushes) await Send(ws, Encoding.UTF8.GetBytes(Packet((int)p["cmd"], p["body"])));
                 }
             }
             catch (Exception) { }
@@ -138,17 +149,32 @@ public class GameServer : IDisposable
         return null;
     }
 
-    string Answer(string text)
+    string Answer(string text, List<JToken> pushes)
     {
         var request = JObject.Parse(text);
         lock (requests) requests.Add(request);
         var header = (JObject)request["header"];
         var reply = new JObject { ["header"] = new JObject { ["no"] = header["no"], ["cmd"] = header["cmd"] } };
-        string file = Path.Combine(ReplyFolder, header["cmd"] + ".json");
-        if (File.Exists(file))
+        var action = (request["body"] as JObject)?["action"];
+        string file = null;
+        foreach (string folder in ReplyFolder.Split(Path.PathSeparator))
         {
-            reply["header"]["succ"] = true;
-            reply["body"] = JToken.Parse(File.ReadAllText(file));
+            if (action != null && File.Exists(Path.Combine(folder, header["cmd"] + "-" + action + ".json"))) file = Path.Combine(folder, header["cmd"] + "-" + action + ".json");
+            else if (File.Exists(Path.Combine(folder, header["cmd"] + ".json"))) file = Path.Combine(folder, header["cmd"] + ".json");
+            if (file != null) break;
+        }
+        if (file != null)
+        {
+            var body = JToken.Parse(File.ReadAllText(file));
+            var obj = body as JObject;
+            if (obj != null && obj["push"] is JArray)
+            {
+                pushes.AddRange((JArray)obj["push"]);
+                obj.Remove("push");
+            }
+            reply["header"]["succ"] = obj == null || obj["error"] == null;
+            reply["body"] = obj != null && obj["error"] != null ? new JObject() : body;
+            if (obj != null && obj["error"] != null) reply["error"] = obj["error"];
         }
         else
         {

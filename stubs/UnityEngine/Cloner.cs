@@ -82,7 +82,8 @@ namespace UnityEngine
             return go;
         }
 
-        // Game classes keep what Unity serializes; the stand-ins' own classes keep all their fields.
+        // Game classes keep what Unity serializes; the stand-ins' own classes keep all their fields. No
+        // delegate is serialized: an EventDelegate is kept in its target-and-method form only.
         static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             var b = src as Behaviour;
@@ -92,7 +93,7 @@ namespace UnityEngine
                 bool all = Filler.IsStandIn(t);
                 foreach (var f in t.GetFields(Flags))
                 {
-                    if (f.IsStatic || f.IsLiteral || (!all && !Filler.IsSerialized(f))) continue;
+                    if (f.IsStatic || f.IsLiteral || typeof(Delegate).IsAssignableFrom(f.FieldType) || (!all && !Filler.IsSerialized(f))) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
             }
@@ -103,6 +104,8 @@ namespace UnityEngine
             if (v == null) return null;
             object mapped;
             if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
+            var ed = v as EventDelegate;
+            if (ed != null) return ed.mTarget == null ? null : new EventDelegate((MonoBehaviour)Remap(ed.mTarget, map), ed.mMethodName);
             var arr = v as Array;
             if (arr != null && arr.Rank == 1)
             {
@@ -114,7 +117,7 @@ namespace UnityEngine
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var list = (IList)Activator.CreateInstance(type);
-                foreach (var e in (IList)v) list.Add(Remap(e, map));
+                foreach (var e in (IList)v) if (!(e is EventDelegate) || ((EventDelegate)e).mTarget != null) list.Add(Remap(e, map));
                 return list;
             }
             return v;

@@ -32,16 +32,31 @@ namespace UnityEngine
 
         internal static void Fill(Component c, int depth)
         {
+            Views.ApplyArrays(c, depth);
             foreach (var f in Fields(c.GetType()))
             {
                 if (c.m_destroyed) return;
                 if (f.GetValue(c) != null) continue;
-                var v = Make(c, f.FieldType, f.Name, depth);
+                var v = Views.IsPrefabField(c.GetType(), f) ? Prefab(f.FieldType, f.Name, depth) : Make(c, f.FieldType, f.Name, depth);
                 if (v != null) f.SetValue(c, v);
             }
+            if (!c.m_destroyed) Views.ApplyJoins(c);
         }
 
-        static object Make(Component owner, Type ft, string name, int depth)
+        // A prefab asset: a root of its own that is not in the scene, so none of its scripts runs.
+        static object Prefab(Type ft, string name, int depth)
+        {
+            if (depth >= MaxDepth || !(ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) || ft.IsAbstract || ft.IsInterface) return null;
+            var go = new GameObject(name, true);
+            if (ft == typeof(GameObject)) return go;
+            if (ft == typeof(Transform)) return go.m_transform;
+            int saved = Runtime.s_fillDepth;
+            Runtime.s_fillDepth = depth + 1;
+            try { return go.AddComponent(ft); }
+            finally { Runtime.s_fillDepth = saved; }
+        }
+
+        internal static object Make(Component owner, Type ft, string name, int depth)
         {
             if (ft == typeof(string)) return "";
             if (ft.IsArray) return ft.GetArrayRank() == 1 ? Array.CreateInstance(ft.GetElementType(), 0) : null;
