@@ -86,8 +86,9 @@ public enum ItemTypeConstants
     WAR_MAR_SPUP = 201,
     WAR_MAR_CALL_BACK = 202,
     WAR_50_HP = 203,
-    TRAVEL_SHORTEN_XSMALL = 204,
-    TRAVEL_SHORTEN_SMALL = 205,
+    // The march bar offers these two items by id (ItemProxy.ID_MARCH_SPEED_UP_25, _50).
+    TRAVEL_SHORTEN_XSMALL = 20101,
+    TRAVEL_SHORTEN_SMALL = 20102,
     BUFF_DEF = 300,
     BUFF_COLLECT_ADD = 301,
     BUFF_MAR_TOP_ADD = 302,

@@ -289,7 +289,7 @@ public class SelectTroopListMediator : GKContentMediator
             }
             else
             {
-                GKAlert.Show("alert.notice.marchslot.full");
+                GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.notice.marchslot.full"));
             }
         };
 

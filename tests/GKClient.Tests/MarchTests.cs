@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using GKClient;
+using Newtonsoft.Json.Linq;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+// Marches, from the host's start with the shipped replies under the test's own.
+public class MarchTests : IDisposable
+{
+	readonly string folder = Directory.CreateTempSubdirectory().FullName;
+	Host.Session session;
+
+	void Start()
+	{
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+		Settings.InitDone = false;
+		session = new Host.Session(0, folder + Path.PathSeparator + Path.Combine(AppContext.BaseDirectory, "replies"));
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
+		Engine.RunFrames(2);
+	}
+
+	public void Dispose()
+	{
+		session.Dispose();
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+		Directory.Delete(folder, true);
+	}
+
+	void Reply(string name, string body) { File.WriteAllText(Path.Combine(folder, name + ".json"), body); }
+
+	JObject[] Sent(int cmd) { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).ToArray(); }
+
+	static void OpenTroopList()
+	{
+		MapCellVO camp = new MapCellVO { worldx = 122, worldy = 88, localX = 122, localY = 88, kid = 1, obj_type = 11, level = 1 };
+		GKFrameManager.Instance.Show("selecttroops", "selecttrooplist", new GKView.MarchVO(MarchSubType.ATTACK, camp), "popbigwindow");
+		Engine.RunFrames(2);
+	}
+
+	[Fact]
+	public void MarchWithTroopsSendsThemToTheTargetAndShowsItsBarAndLine()
+	{
+		Start();
+		OpenTroopList();
+		string screen = session.Execute("screen");
+		Assert.Contains("lblTroopNum \"1,000[-]/1,000\"", screen);
+		session.Execute("tap btnMarch");
+		// The player's peace shield: the march breaks it only once the player agrees.
+		Assert.Contains("Marching will break your peace shield. March anyway?", session.Execute("screen"));
+		Assert.Empty(Sent(17571));
+		session.Execute("tap btnOk");
+		Assert.True(Engine.RunUntil(() => MainGame.Instance.map.hexLayer.marchLine.marchLineDic.ContainsKey(9001), 60));
+		JObject body = (JObject)Sent(17571).Single()["body"];
+		Assert.Equal(122, (int)body["x"]);
+		Assert.Equal(88, (int)body["y"]);
+		Assert.Equal(1, (int)body["type"]);
+		Assert.Equal(1, (int)body["do_break_peaceshield"]);
+		Assert.Equal(600, (int)body["troops"]["101"]);
+		Assert.Equal(100, (int)body["troops"]["301"]);
+		Assert.Contains("march_9001", session.Execute("screen"));
+		Assert.False(GKFrameManager.Instance.GKFrame.HasWindow("selecttroops"));
+	}
+
+	[Fact]
+	public void MarchWithNoTroopsSelectedSendsNothingAndSaysSo()
+	{
+		Start();
+		OpenTroopList();
+		session.Execute("tap btnQuickSelect");
+		string screen = session.Execute("screen");
+		Assert.Contains("lblTroopNum \"0[-]/1,000\"", screen);
+		Assert.Contains("btnMarch [button disabled]", screen);
+		session.Execute("tap btnMarch");
+		// What the button runs, should it be pressed: the code's own check.
+		TroopList.onMarch();
+		session.Execute("tap btnOk");
+		Assert.Contains("Select troops to march.", session.Execute("screen"));
+		Assert.Empty(Sent(17571));
+	}
+
+	static SelectTroopList TroopList { get { return UnityEngine.Object.FindObjectOfType<SelectTroopList>(); } }
+}
