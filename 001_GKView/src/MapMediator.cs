@@ -52,7 +52,7 @@ public class MapMediator : Mediator
 	private void UpdateMarch (INotification obj)
 	{
 		GKClient.Worker worker = (obj as WorkerNotication).worker;
-		if (worker.type != WorkerType.MARCH) {
+		if (worker == null || worker.type != WorkerType.MARCH || !worker.isBusy) {
 			return;
 		}
 		GKClient.MarchLineVO line = MarchProxy.Instance.GetMarchLine (worker);
@@ -63,7 +63,7 @@ public class MapMediator : Mediator
 	private void RemoveMarch (INotification obj)
 	{
 		GKClient.Worker worker = (obj as WorkerNotication).worker;
-		if (worker.type == WorkerType.MARCH) {
+		if (worker != null && worker.type == WorkerType.MARCH) {
 			Map.hexLayer.RemoveMarch (MarchProxy.Instance.GetMarchLine (worker));
 		}
 	}

@@ -86,5 +86,46 @@ public class MarchTests : IDisposable
 		Assert.Empty(Sent(17571));
 	}
 
+	// A march the server answers with a worker of that kind, times and id.
+	Worker March(int uid, int subType, long start, long end)
+	{
+		Reply("17571", "{\"worker\":{\"id\":22,\"uid\":" + uid + ",\"type\":9,\"sub_type\":" + subType + ",\"status\":1,\"start_time\":" + start + ",\"end_time\":" + end
+			+ ",\"marchWorker\":{\"start_x\":120,\"start_y\":88,\"end_x\":122,\"end_y\":88}}}");
+		Start();
+		OpenTroopList();
+		session.Execute("tap btnMarch");
+		session.Execute("tap btnOk");
+		Assert.True(Engine.RunUntil(() => CityProxy.Instance.workers.Exists(w => w.uid == uid), 60));
+		return CityProxy.Instance.workers.Find(w => w.uid == uid);
+	}
+
+	static WorkerBar Bar(int uid) { return UnityEngine.Object.FindObjectsOfType<WorkerBar>().FirstOrDefault(b => b.worker.uid == uid); }
+
+	static long Now { get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); } }
+
+	[Fact]
+	public void GatheringMarchIsRecalledFromItsBarOnceConfirmed()
+	{
+		March(9002, (int)MarchSubType.GATHER, Now, Now + 3600);
+		WorkerBar bar = Bar(9002);
+		UICamera.Notify(bar.btn.gameObject, "OnClick", null);
+		Engine.RunFrames(3);
+		Assert.Contains("Call these troops back?", session.Execute("screen"));
+		Assert.Empty(Sent(13034));
+		session.Execute("tap btnOk");
+		Assert.True(Engine.RunUntil(() => Sent(13034).Length == 1, 60));
+		Assert.Equal(22, (int)Sent(13034)[0]["body"]["jw_id"]);
+	}
+
+	[Fact]
+	public void MarchWhoseTimeIsUpComesBackThenGoesFromTheBarAndTheMap()
+	{
+		Worker worker = March(9003, (int)MarchSubType.ATTACK, Now - 100, Now - 50);
+		Assert.True(Engine.RunUntil(() => Bar(9003) == null && !MainGame.Instance.map.hexLayer.marchLine.marchLineDic.ContainsKey(9003), 60));
+		Assert.Equal((int)MarchSubType.BACK, worker.sub_type);
+		Assert.False(worker.isBusy);
+		Assert.False(MarchProxy.Instance.MarchWorkerFull());
+	}
+
 	static SelectTroopList TroopList { get { return UnityEngine.Object.FindObjectOfType<SelectTroopList>(); } }
 }
