@@ -127,5 +127,28 @@ public class MarchTests : IDisposable
 		Assert.False(MarchProxy.Instance.MarchWorkerFull());
 	}
 
+	[Fact]
+	public void PresetIsLoadedThenEditedAndSaved()
+	{
+		string city = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json"));
+		Reply("13001", city.Replace("\"type_id\":1,\"level\":5", "\"type_id\":1,\"level\":15"));
+		Start();
+		OpenTroopList();
+		session.Execute("tap mode1");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("lblTroopNum \"500[-]/1,000\""), 60));
+		Assert.Single(Sent(13026));
+		// A count changed in the preset: the march button saves it.
+		session.Execute("type input 250");
+		string screen = session.Execute("screen");
+		Assert.Contains("lblMarch \"Save\"", screen);
+		Assert.Contains("lblTroopNum \"450[-]/1,000\"", screen);
+		session.Execute("tap btnMarch");
+		Assert.True(Engine.RunUntil(() => Sent(13027).Length == 1, 60));
+		JObject body = (JObject)Sent(13027)[0]["body"];
+		Assert.Equal(1, (int)body["mode"]);
+		Assert.Equal(250, (int)body["troops"]["101"]);
+		Assert.Empty(Sent(17571));
+	}
+
 	static SelectTroopList TroopList { get { return UnityEngine.Object.FindObjectOfType<SelectTroopList>(); } }
 }
