@@ -13,4 +13,17 @@ public class Map : MonoBehaviour
 	public Camera mapCamera;
 	public HexLayer hexLayer;
 	public MapUI mapUI;
+
+	/// <summary>
+	/// The layer that places an alliance building, over the cells; hidden until placing starts.
+	/// </summary>
+	public MapDragLayer dragLayer
+	{
+		get { return hexLayer.GetComponentInChildren<MapDragLayer>(true); }
+	}
+
+	void Awake()
+	{
+		dragLayer.gameObject.SetActive(false);
+	}
 }

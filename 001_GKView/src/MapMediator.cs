@@ -5,7 +5,8 @@ using SELSAVIO.MVC;
 /// <summary>
 /// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
 /// it shows), off under the cloud cover when the city takes its place (the cover's callback then
-/// goes on). Draws the player's marches as they set out, turn round and end.
+/// goes on). Draws the player's marches as they set out, turn round and end, and places alliance
+/// buildings (enter_place_mode, exit_place_mode).
 /// </summary>
 public class MapMediator : Mediator
 {
@@ -26,6 +27,8 @@ public class MapMediator : Mediator
 		dict.Add ("hideMapNotification", HideMap);
 		dict.Add ("worker_doing", UpdateMarch);
 		dict.Add ("finishworker", RemoveMarch);
+		dict.Add ("enter_place_mode", EnterPlaceMode);
+		dict.Add ("exit_place_mode", ExitPlaceMode);
 		return dict;
 	}
 
@@ -66,5 +69,21 @@ public class MapMediator : Mediator
 		if (worker != null && worker.type == WorkerType.MARCH) {
 			Map.hexLayer.RemoveMarch (MarchProxy.Instance.GetMarchLine (worker));
 		}
+	}
+	/// <summary>
+	/// Placing an alliance building starts where it stands, or at the player's city for one not yet
+	/// placed (where the map was sent).
+	/// </summary>
+	private void EnterPlaceMode (INotification obj)
+	{
+		GKClient.AllianceBuildingVO vo = obj.Body as GKClient.AllianceBuildingVO;
+		int x = vo.HavePlace ? vo.x : CityProxy.Instance.City.xCoord;
+		int y = vo.HavePlace ? vo.y : CityProxy.Instance.City.yCoord;
+		Map.dragLayer.EnterPlace (vo, x, y);
+	}
+
+	private void ExitPlaceMode (INotification obj)
+	{
+		Map.dragLayer.ExitPlace (null, 0, 0);
 	}
 }
