@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using GKClient;
+using Newtonsoft.Json.Linq;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+// The alliance's buildings placed on the map, from the host's start with the shipped alliance
+// replies (the player in an alliance with item 20006).
+public class PlaceTests : IDisposable
+{
+	readonly Host.Session session;
+
+	public PlaceTests()
+	{
+		Clear();
+		Settings.InitDone = false;
+		string replies = Path.Combine(AppContext.BaseDirectory, "replies");
+		session = new Host.Session(0, Path.Combine(replies, "alliance") + Path.PathSeparator + replies);
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null && AllianceTerritoryProxy.Instance.territory.city != null, 60));
+		Engine.RunFrames(2);
+		if (ServerProxy.Instance.servers.Count == 0)
+			ServerProxy.Instance.servers.Add(new ServerVO { kid = 1, minX = 0, maxX = 799, minY = 0, maxY = 799 });
+		// Bare cells around the alliance's buildings, as the map area read there would give.
+		for (int x = 130; x < 160; x++)
+			for (int y = 90; y < 115; y++)
+				if (MapProxy.Instance.MapVO.GetCell(x, y) == null)
+					MapProxy.Instance.MapVO.SetCell(x, y, new MapCellVO { worldx = x, worldy = y, localX = x, localY = y, kid = 1 });
+	}
+
+	public void Dispose()
+	{
+		session.Dispose();
+		Clear();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+	}
+
+	static void Clear()
+	{
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+	}
+
+	JObject[] Sent(int cmd) { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).ToArray(); }
+
+	static MapDragLayer DragLayer { get { return MainGame.Instance.map.dragLayer; } }
+
+	[Fact]
+	public void TowerPlacedByItsNotificationSendsThePlaceRequestOnOk()
+	{
+		Assert.False(DragLayer.gameObject.activeSelf);
+		AllianceTerritoryProxy.Instance.PlaceBuilding(AllianceTerritoryProxy.Instance.territory.tower);
+		Assert.True(Engine.RunUntil(() => DragLayer.gameObject.activeInHierarchy, 60));
+		Assert.Contains("btnok [button]", session.Execute("screen"));
+		session.Execute("tap btnok");
+		Assert.True(Engine.RunUntil(() => Sent(AllianceTerritoryProxy.CMD_PLACE_BUILDING).Length == 1, 60));
+		JObject body = (JObject)Sent(AllianceTerritoryProxy.CMD_PLACE_BUILDING)[0]["body"];
+		Assert.Equal(146, (int)body["x"]);
+		Assert.Equal(104, (int)body["y"]);
+		Assert.Equal(42, (int)body["id"]);
+		Assert.False(DragLayer.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AllianceCityItemEntersPlaceModeWhoseCancelLeavesIt()
+	{
+		ItemProxy.Instance.useItem(ItemProxy.ID_CROSS_ALLIANCE_CITY, 1, null);
+		Assert.True(Engine.RunUntil(() => DragLayer.gameObject.activeInHierarchy, 60));
+		// The city stands on its own cells: it must move before OK takes it.
+		Assert.Contains("btnok [button disabled]", session.Execute("screen"));
+		session.Execute("tap btnCancel");
+		Assert.False(DragLayer.gameObject.activeSelf);
+		Assert.Empty(Sent(16072));
+	}
+}
