@@ -593,6 +593,7 @@ public class ChromeMediator : Mediator
 		dic.Add("cancelWorker", CancelWork);
 		dic.Add("show_watch_tower_glow", ShowWatchGlow);
 		dic.Add("hide_watch_tower_glow", HideWatchGlow);
+		dic.Add("update_city_state", UpdateCityState);
 		dic.Add("res_quick_get", ShowResQuickGet);
 		dic.Add("SwitchSceneNotication", SwitchScene);
 		dic.Add("player_status_change", UpdatePlayerStatus);
@@ -870,6 +871,13 @@ public class ChromeMediator : Mediator
 	private void HideWatchGlow(INotification obj)
 	{
 		Chrome.floating.watchTower.Stop();
+	}
+
+	// The watch tower glows while the city is in a state, and stops in none.
+	private void UpdateCityState(INotification obj)
+	{
+		CityStateNotification curr = obj as CityStateNotification;
+		SendNotification(new CityStateNotification(curr.cityState == CityStatesConstants.NONE ? "hide_watch_tower_glow" : "show_watch_tower_glow", curr.cityState));
 	}
 
 	private void ShowResQuickGet(INotification obj)

@@ -165,4 +165,17 @@ public class CityProxy : Proxy
     {
         SendNotification(new Notification("show_city_peddler_flag", MapMerchantProxy.Instance.cityItems.Count > 0));
     }
+    /// <summary>
+    /// An enemy march towards the city set out (true) or ended: the city is under warning while it
+    /// comes, and the watch tower is told.
+    /// </summary>
+    public void SetWarning(bool on)
+    {
+        cityStates.Remove(CityStatesConstants.WARNING);
+        if (on)
+        {
+            cityStates.Add(CityStatesConstants.WARNING);
+        }
+        UpdateCityState();
+    }
 }

@@ -26,7 +26,7 @@ public class MapFogProxy : Proxy
 
     /// <summary>
     /// The reply holds the towers under "list" and the most the player may hold under
-    /// "max_tower"; the map's fog is redrawn from them.
+    /// "max_tower"; the map's fog is redrawn from them and the mini map shows them.
     /// </summary>
     public void InitViewpoints()
     {
@@ -35,6 +35,7 @@ public class MapFogProxy : Proxy
             maxTowerCount = receive.max_tower;
             inited = true;
             SendNotification(new DefaultNotication("update_map_fog"));
+            SendNotification(new DefaultNotication("update_view_point"));
         });
     }
 

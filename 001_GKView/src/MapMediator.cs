@@ -6,7 +6,7 @@ using SELSAVIO.MVC;
 /// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
 /// it shows), off under the cloud cover when the city takes its place (the cover's callback then
 /// goes on). Draws the player's marches as they set out, turn round and end, and places alliance
-/// buildings (enter_place_mode, exit_place_mode).
+/// buildings (enter_place_mode, exit_place_mode); the player's fog towers lift the fog.
 /// </summary>
 public class MapMediator : Mediator
 {
@@ -29,6 +29,7 @@ public class MapMediator : Mediator
 		dict.Add ("finishworker", RemoveMarch);
 		dict.Add ("enter_place_mode", EnterPlaceMode);
 		dict.Add ("exit_place_mode", ExitPlaceMode);
+		dict.Add ("update_map_fog", UpdateMapFog);
 		return dict;
 	}
 
@@ -85,5 +86,23 @@ public class MapMediator : Mediator
 	private void ExitPlaceMode (INotification obj)
 	{
 		Map.dragLayer.ExitPlace (null, 0, 0);
+	}
+	/// <summary>
+	/// The fog lifts from the cells within a fog tower's range of each of the player's towers; the
+	/// cells on show are drawn again.
+	/// </summary>
+	private void UpdateMapFog (INotification obj)
+	{
+		int range = new GKView.MapTowerVO ().towerRange;
+		foreach (HexCell item in Map.hexLayer.displayList) {
+			GKClient.MapCellVO cell = MapProxy.Instance.MapVO.GetCell (item.worldx, item.worldy);
+			if (cell == null) {
+				continue;
+			}
+			if (MapFogProxy.Instance.viewpoints.Exists (p => Utils.IsInViewPoint (p.x, p.y, cell.localX, cell.localY, range))) {
+				cell.IsView = true;
+			}
+			item.Show (cell, false);
+		}
 	}
 }

@@ -676,8 +676,8 @@ public partial class NetProxy : Proxy {
     //   server pushes
 
     /// <summary>
-    /// Registers what the server sends unasked on srv: notices, the player's changed state and
-    /// rally news.
+    /// Registers what the server sends unasked on srv: notices, the player's changed state, rally
+    /// news and an enemy march towards the city setting out ("start") or ending (14004).
     /// </summary>
     public void ReceiveServerBroadCast(string srv) {
         GKNet.Instance.Listen<PushNoticeServerVO>(srv, 14001, (PushNoticeServerVO receive) => {
@@ -688,6 +688,13 @@ public partial class NetProxy : Proxy {
         });
         GKNet.Instance.Listen<RallyPushServerVO>(srv, 14003, (RallyPushServerVO receive) => {
             SendNotification(new RallyStatusNotication(receive.name, receive.text, receive.res_string));
+            if (receive.name == "rally_defend_startNotification" || receive.name == "rally_defend_cancelNotification") {
+                CityProxy.Instance.SetWarning(receive.name == "rally_defend_startNotification");
+            }
+        });
+        GKNet.Instance.Listen<WatchTowerAttackVO>(srv, 14004, (WatchTowerAttackVO receive) => {
+            SendNotification(new WatchTowerNotification("update_watch_tower", receive));
+            CityProxy.Instance.SetWarning(receive.attack_phase == "start");
         });
     }
 }

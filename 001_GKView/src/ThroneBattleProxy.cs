@@ -39,6 +39,7 @@ public class ThroneBattleProxy : Proxy
 
     /// <summary>
     /// The reply holds each kingdom's throne under its kingdom id; the kings already read stay.
+    /// The mini map hears of it.
     /// </summary>
     public void GetThroneInfo(Action callback)
     {
@@ -49,6 +50,7 @@ public class ThroneBattleProxy : Proxy
                 kv.Value.historyKings = GetThroneInfoByKid(kid).historyKings;
                 thrones[kid] = kv.Value;
             }
+            SendNotification(new DefaultNotication("throne_tower_change"));
             if (callback != null)
             {
                 callback();

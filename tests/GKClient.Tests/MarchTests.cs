@@ -150,5 +150,18 @@ public class MarchTests : IDisposable
 		Assert.Empty(Sent(17571));
 	}
 
+	[Fact]
+	public void WatchTowerGlowsWhileAnEnemyMarchComesAndTheMiniMapCountsTowers()
+	{
+		Reply("17061", "{\"list\":[{\"x\":121,\"y\":88,\"left_time\":600}],\"max_tower\":2}");
+		Start();
+		session.Execute("tap btnCity");
+		Assert.Contains("lblTower \"1/2\"", session.Execute("screen"));
+		session.Server.Push(14004, "{\"attack_phase\":\"start\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("glow [sprite watchtower_warning]"), 60));
+		session.Server.Push(14004, "{\"attack_phase\":\"end\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
+		Assert.True(Engine.RunUntil(() => !session.Execute("screen").Contains("watchtower_warning"), 60));
+	}
+
 	static SelectTroopList TroopList { get { return UnityEngine.Object.FindObjectOfType<SelectTroopList>(); } }
 }
