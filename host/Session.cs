@@ -46,7 +46,22 @@ namespace Host
         void RegisterScenes()
         {
             Engine.RegisterScene(FirstScene, BuildLoading);
-            Engine.RegisterScene(StartUp.MAIN_SCENE, () => new GameObject("MainGame").AddComponent<MainGame>());
+            Engine.RegisterScene(StartUp.MAIN_SCENE, BuildMain);
+        }
+
+        // "Main": MainGame with its parts, and under its city a building slot for each slot id that
+        // TaskProxy's slot map names (0-15 within the walls, 100-114 outside), named by its id and
+        // standing at its own place.
+        static void BuildMain()
+        {
+            MainGame main = new GameObject("MainGame").AddComponent<MainGame>();
+            foreach (int id in Enumerable.Range(0, 16).Concat(Enumerable.Range(100, 15)))
+            {
+                GameObject slot = new GameObject(id.ToString());
+                slot.transform.parent = main.city.transform;
+                slot.transform.localPosition = new Vector3(id % 100 * 4f, id < 100 ? 0f : -8f, 0f);
+                slot.AddComponent<Slot>();
+            }
         }
 
         // "Loading": the StartUp object with its DevLogin and loading alert, whose buttons call what

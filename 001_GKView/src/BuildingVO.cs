@@ -14,18 +14,101 @@ public class BuildingVO
     public int type_id;
     public int level;
     public int status;
-    public int maxLevel;
-    public int maxCount;
-    public int order;
-    public string picPath;
-    public Dictionary<CostConstants, long> cost = new Dictionary<CostConstants, long>();
+    /// <summary>
+    /// The level that building this VO reaches: its next level, unless set (the detail's
+    /// next-level VO names its own).
+    /// </summary>
+    public int buildLevel;
+
+    private BuildingGDS Gds
+    {
+        get { return GDSManager.Instance.GetBuildingGDS(type_id); }
+    }
+
+    private int BuildLevel
+    {
+        get { return buildLevel > 0 ? buildLevel : level + 1; }
+    }
+
+    public int maxLevel
+    {
+        get { return Gds != null ? Gds.MAX_LEVEL : 0; }
+    }
+
+    public int maxCount
+    {
+        get { return Gds != null ? Gds.MAX_COUNT : 0; }
+    }
+
+    public int order
+    {
+        get { return Gds != null ? Gds.ORDER : 0; }
+    }
+
+    public string picPath
+    {
+        get { return Gds != null ? Gds.ICON : string.Empty; }
+    }
+
+    /// <summary>
+    /// What building BuildLevel takes: its time and resources (none past the table's levels).
+    /// </summary>
+    public Dictionary<CostConstants, long> cost
+    {
+        get
+        {
+            Dictionary<CostConstants, long> dict = new Dictionary<CostConstants, long>();
+            long[][] levels = Gds == null || string.IsNullOrEmpty(Gds.COST) ? new long[0][] : JsonUtil.ToObject<long[][]>(Gds.COST);
+            long[] row = BuildLevel <= levels.Length ? levels[BuildLevel - 1] : new long[5];
+            for (int i = 0; i < row.Length; i++)
+            {
+                dict[(CostConstants)i] = row[i];
+            }
+            return dict;
+        }
+    }
+
     public int needItemID;
     public int needItemID2;
-    public BuildingRequireVO require = new BuildingRequireVO();
+
     /// <summary>
-    /// What the building gives at its level, per property.
+    /// The buildings that BuildLevel needs.
     /// </summary>
-    public Dictionary<PropertyConstants, float> effects = new Dictionary<PropertyConstants, float>();
+    public BuildingRequireVO require
+    {
+        get
+        {
+            BuildingRequireVO vo = new BuildingRequireVO();
+            int[][][] levels = Gds == null || string.IsNullOrEmpty(Gds.REQUIRE) ? new int[0][][] : JsonUtil.ToObject<int[][][]>(Gds.REQUIRE);
+            if (BuildLevel <= levels.Length)
+            {
+                foreach (int[] pair in levels[BuildLevel - 1])
+                {
+                    vo.buildings[pair[0]] = pair[1];
+                }
+            }
+            return vo;
+        }
+    }
+
+    /// <summary>
+    /// What the building gives at its level, per property: the table's EFFECT times the level.
+    /// </summary>
+    public Dictionary<PropertyConstants, float> effects
+    {
+        get
+        {
+            Dictionary<PropertyConstants, float> dict = new Dictionary<PropertyConstants, float>();
+            if (Gds != null && !string.IsNullOrEmpty(Gds.EFFECT))
+            {
+                foreach (float[] effect in JsonUtil.ToObject<float[][]>(Gds.EFFECT))
+                {
+                    dict[(PropertyConstants)(int)effect[0]] = effect[1] * level;
+                }
+            }
+            return dict;
+        }
+    }
 
     public bool CanBuild;
     public string BuildTip;

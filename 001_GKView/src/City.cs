@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using UnityEngine;
@@ -17,11 +18,28 @@ public class City : MonoBehaviour
 	public GameObject wallsSmokeEffect;
 
 	/// <summary>
+	/// A tapped slot (its id) tells the city through SendMessageUpwards; the mediator answers.
+	/// </summary>
+	public event Action<int> OnClickSlot;
+
+	/// <summary>
 	/// The city's building slots.
 	/// </summary>
 	public List<Slot> Slots
 	{
 		get { return new List<Slot> (GetComponentsInChildren<Slot> (true)); }
+	}
+
+	private void ClickSlot (int id)
+	{
+		if (OnClickSlot != null) {
+			OnClickSlot (id);
+		}
+	}
+
+	private void ClickSlotCenter (int id)
+	{
+		ClickSlot (id);
 	}
 
 	/// <summary>

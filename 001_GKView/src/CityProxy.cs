@@ -58,10 +58,65 @@ public class CityProxy : Proxy
         SendNotification(new DefaultNotication("update_city_defense"));
     }
 
+    /// <summary>
+    /// The workers as the server sent them. The second builder is the paid one: the HUD is told of
+    /// it ("worker_pay"), then of the busy jobs ("worker_doing").
+    /// </summary>
     public void SeedWorkers(List<Worker> list)
     {
-        workers = list;
+        workers = list ?? new List<Worker>();
         freeJobs.RemoveAll(id => !workers.Exists(w => w.id == id && w.isBusy));
+        List<Worker> builders = GetWorkers(WorkerType.BUILDING);
+        if (builders.Count > 1)
+        {
+            SendNotification(new WorkerNotication("worker_pay", builders[1]));
+        }
+        SendNotification(new WorkerNotication("worker_doing", null));
+    }
+
+    /// <summary>
+    /// A worker that a reply changed takes the place of the one with its id.
+    /// </summary>
+    public void SeedWorker(Worker worker)
+    {
+        if (worker == null)
+        {
+            return;
+        }
+        List<Worker> list = new List<Worker>(workers);
+        int index = list.FindIndex(w => w.id == worker.id);
+        if (index >= 0)
+        {
+            list[index] = worker;
+        }
+        else
+        {
+            list.Add(worker);
+        }
+        SeedWorkers(list);
+    }
+
+    /// <summary>
+    /// A building that a reply changed (built, upgraded) takes the place of the one with its id
+    /// and is shown again.
+    /// </summary>
+    public void SeedBuilding(BuildingVO building)
+    {
+        if (building == null)
+        {
+            return;
+        }
+        building.city = City;
+        int index = City.Buildings.FindIndex(b => b.id == building.id);
+        if (index >= 0)
+        {
+            City.Buildings[index] = building;
+        }
+        else
+        {
+            City.Buildings.Add(building);
+        }
+        SendNotification(new UpdateBuildingNotication(building));
     }
 
     public List<Worker> GetWorkers(WorkerType type)

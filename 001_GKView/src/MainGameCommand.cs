@@ -3,7 +3,8 @@ using GKClient;
 
 /// <summary>
 /// Last loading step: every command before it has loaded its data, so the game is in. The main
-/// scene waits for InitDone before it shows.
+/// scene waits for InitDone before it shows. From now on a change of the buildings or of the
+/// player's resources checks which buildings can be upgraded.
 /// </summary>
 public class MainGameCommand : SimpleCommand
 {
@@ -11,6 +12,8 @@ public class MainGameCommand : SimpleCommand
     {
         base.Execute(notification);
         GKLog.Printf("----MainGameCommand---- loaded in " + Settings.Instance.timeWatch.ElapsedMilliseconds + " ms");
+        Facade.RegisterCommand(UpdateBuildingNotication.NAME, () => new CheckUpgradeCommand());
+        Facade.RegisterCommand("resource_change", () => new CheckUpgradeCommand());
         Settings.InitDone = true;
     }
 }

@@ -10,12 +10,13 @@ using GKServer;
 public partial class NetProxy {
 
     /// <summary>
-    /// The player's city with its buildings.
+    /// The player's city with its buildings, and the player's workers.
     /// </summary>
     public void OnGetCityInfo(Action callback) {
         var param = new Dictionary<string, object> ();
         GKNet.Instance.Send<CityInfoServerVO>(NetAPI.GAME_SERVER, 13001, param, (CityInfoServerVO receive) => {
             CityProxy.Instance.SeedCity(receive.city);
+            CityProxy.Instance.SeedWorkers(receive.workers);
             callback();
         });
     }

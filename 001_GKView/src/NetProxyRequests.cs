@@ -236,6 +236,36 @@ public partial class NetProxy : Proxy {
     }
 
     /// <summary>
+    /// Builds a new building (level 0) on its slot, or upgrades one (13037), with the resources,
+    /// or at once when gold is above 0. The building and its builder's job come back and are
+    /// shown.
+    /// </summary>
+    public void OnBuildingCreate(BuildingVO building, int gold, Action callback = null) {
+        var param = new Dictionary<string, object> ();
+        param ["slot"] = building.slot;
+        param ["type_id"] = building.type_id;
+        SendBuildingRequest(13036, param, gold, callback);
+    }
+
+    public void OnBuildingUpgrade(BuildingVO building, int gold, Action callback = null) {
+        var param = new Dictionary<string, object> ();
+        param ["building_id"] = building.id;
+        SendBuildingRequest(13037, param, gold, callback);
+    }
+
+    private void SendBuildingRequest(int cmd, Dictionary<string, object> param, int gold, Action callback) {
+        param ["gold"] = gold;
+        GKNet.Instance.Send<BuildingServerVO>(NetAPI.GAME_SERVER, cmd, param, (BuildingServerVO receive) => {
+            SeedItemReply(receive);
+            CityProxy.Instance.SeedWorker(receive.worker);
+            CityProxy.Instance.SeedBuilding(receive.building);
+            if (callback != null) {
+                callback();
+            }
+        });
+    }
+
+    /// <summary>
     /// jw_id is the job to replace, 0 for none.
     /// </summary>
     public void OnBuildingDestruct(long jw_id, BuildingVO building) {

@@ -1,10 +1,13 @@
+using System.Collections.Generic;
+
 namespace GKServer
 {
     /// <summary>
-    /// Reply to 13001: the player's city, its buildings and troops.
+    /// Reply to 13001: the player's city, its buildings and troops, and the player's workers.
     /// </summary>
     public class CityInfoServerVO
     {
         public CityVO city;
+        public List<GKClient.Worker> workers;
     }
 }
