@@ -49,12 +49,15 @@ namespace Host
             Engine.RegisterScene(StartUp.MAIN_SCENE, BuildMain);
         }
 
-        // "Main": MainGame with its parts, and under its city a building slot for each slot id that
-        // TaskProxy's slot map names (0-15 within the walls, 100-114 outside), named by its id and
-        // standing at its own place.
+        // "Main": MainGame with its parts and the quest hint (QuestTutorialMonitor), and under its
+        // city a building slot for each slot id that TaskProxy's slot map names (0-15 within the
+        // walls, 100-114 outside), named by its id and standing at its own place.
         static void BuildMain()
         {
             MainGame main = new GameObject("MainGame").AddComponent<MainGame>();
+            GameObject monitor = new GameObject("questTutorialMonitor");
+            monitor.transform.parent = main.transform;
+            monitor.AddComponent<QuestTutorialMonitor>();
             foreach (int id in Enumerable.Range(0, 16).Concat(Enumerable.Range(100, 15)))
             {
                 GameObject slot = new GameObject(id.ToString());

@@ -75,7 +75,8 @@ public class CityProxy : Proxy
     }
 
     /// <summary>
-    /// A worker that a reply changed takes the place of the one with its id.
+    /// A worker that a reply changed: the one with its id takes its job and times (the HUD's bars
+    /// hold it), or it joins the workers.
     /// </summary>
     public void SeedWorker(Worker worker)
     {
@@ -84,10 +85,13 @@ public class CityProxy : Proxy
             return;
         }
         List<Worker> list = new List<Worker>(workers);
-        int index = list.FindIndex(w => w.id == worker.id);
-        if (index >= 0)
+        Worker held = list.Find(w => w.id == worker.id);
+        if (held != null)
         {
-            list[index] = worker;
+            held.status = worker.status;
+            held.start_time = worker.start_time;
+            held.end_time = worker.end_time;
+            held.buildingWorker = worker.buildingWorker;
         }
         else
         {
@@ -162,13 +166,9 @@ public class CityProxy : Proxy
         param["job_id"] = worker.id;
         GKNet.Instance.Send<Dictionary<string, Worker>>(NetAPI.GAME_SERVER, CMD_FREE_JOB, param, receive => {
             Worker done;
-            if (receive.TryGetValue("worker", out done) && done != null)
+            if (receive.TryGetValue("worker", out done))
             {
-                int index = workers.FindIndex(w => w.id == done.id);
-                if (index >= 0)
-                {
-                    workers[index] = done;
-                }
+                SeedWorker(done);
             }
         });
     }
