@@ -157,10 +157,8 @@ public class ProxyTests
 		Assert.Equal(new[] { 101 }, c.FindPlayerTroops().ConvertAll(t => t.type_id));
 		Assert.Equal(20, c.troopPower());
 		Assert.Equal(5 * 20 + 5 * 8, c.buildingPower());
-		BuildingVO next = new BuildingVO(c);
-		next.cost[CostConstants.COST_TIME] = 100;
-		next.cost[CostConstants.COST_FOOD] = 1500;
-		Assert.Equal(4, c.instantBuildingCostGold(next));
+		// A first castle level: 60 s and 200 resources, at the game config's rates, rounded up.
+		Assert.Equal(2, c.instantBuildingCostGold(new BuildingVO(c) { type_id = 1 }));
 		Assert.False(CityProxy.Instance.isCrossKVK());
 		var busy = new GKClient.Worker { id = 1, type = WorkerType.BUILDING, status = WorkerStatus.BUSY, end_time = 50 };
 		CityProxy.Instance.SeedWorkers(new List<GKClient.Worker> { busy, new GKClient.Worker { id = 2, type = WorkerType.BUILDING } });

@@ -30,8 +30,9 @@ public class ScreenTests
 		GKFrameManager.Instance.Show("buildinglist", "buildinglist", 3, "popbigwindow");
 		BuildList view = View<BuildList>("BuildListMediator");
 		var rows = view.list.VisibleItems.Cast<BuildListItem>().ToList();
-		// Inside the walls: no second castle, nothing a builder is already building, no wonder.
-		Assert.Equal(new[] { 2, 10, 15 }, rows.Select(r => r._BuildingVO.type_id));
+		// Inside the walls: no second castle, nothing a builder is already building, no wonder; in
+		// the building table's order.
+		Assert.Equal(new[] { 2, 15, 10, 11 }, rows.Select(r => r._BuildingVO.type_id));
 
 		rows[1].OnBuild();
 		Assert.True(GameObject.Find("buildingdetail").activeSelf);
