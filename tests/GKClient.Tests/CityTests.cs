@@ -60,6 +60,8 @@ public class CityTests : IDisposable
 		Assert.Equal("embassy", Slot(13).Building.name);
 		Assert.Equal("farm", Slot(100).Building.name);
 		Assert.True(Slot(2).isGround);
+		// The castle can be upgraded (walls 4 stand), so it carries the upgrade arrow.
+		Assert.True(Slot(0).Building.transform.Find("upgradeArrow").gameObject.activeSelf);
 		Tap("ground");
 		Engine.RunFor(1);
 		Assert.True(Window("buildingList"));
@@ -169,5 +171,9 @@ public class CityTests : IDisposable
 		Tap("btnOk");
 		Assert.True(Engine.RunUntil(() => Sent(13034).Length == 1 && !session.Execute("screen").Contains("lblName \"Ally\""), 30));
 		Assert.Equal(801, (int)Sent(13034)[0]["body"]["jw_id"]);
+
+		// The reinforce push asks for the list again.
+		session.Server.Push(14001, "{\"type\":1,\"id\":\"2\",\"args\":{}}");
+		Assert.True(Engine.RunUntil(() => Sent(13033).Length == 2, 30));
 	}
 }
