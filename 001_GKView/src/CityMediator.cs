@@ -48,7 +48,9 @@ public class CityMediator : Mediator
 	}
 
 	/// <summary>
-	/// The slot holds its building, named after its type, or bare ground (type -1).
+	/// The slot holds its building, named after its type, or bare ground (type -1). NGUI's camera
+	/// over the city sends a finger's tap on it as a click: the slot plays the tap, which tells the
+	/// city.
 	/// </summary>
 	private void ShowSlot (Slot slot)
 	{
@@ -61,6 +63,7 @@ public class CityMediator : Mediator
 		BaseBuilding building = new GameObject (vo != null ? vo.type_name : "ground").AddComponent<BaseBuilding> ();
 		building.type_id = type;
 		slot.AddBuilding (building);
+		UIEventListener.Get (building.gameObject).onClick = go => slot.AddHitEffect (go);
 	}
 
 	private void UpdateBuilding (INotification obj)

@@ -96,6 +96,17 @@ public class CityTests : IDisposable
 	}
 
 	[Fact]
+	public void BuildNowPaysTheInstantGold()
+	{
+		Start();
+		Tap("castle", "ico_upgrade", "btnBuildNow");
+		Assert.True(Engine.RunUntil(() => Sent(13037).Length == 1, 30));
+		Assert.Equal(1, (int)Sent(13037)[0]["body"]["building_id"]);
+		// An hour at 0.02 gold a second and 40,000 resources at 0.001.
+		Assert.Equal(112, (int)Sent(13037)[0]["body"]["gold"]);
+	}
+
+	[Fact]
 	public void TooFewResourcesOpenTheQuickShopAndSendNothing()
 	{
 		Reply(13110, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13110.json")).Replace("\"food\":50000", "\"food\":500"));
@@ -140,6 +151,10 @@ public class CityTests : IDisposable
 			.Replace("\"status\":0,\"start_time\":0,\"end_time\":0}", "\"status\":1,\"start_time\":0,\"end_time\":" + (end + 100) + ",\"buildingWorker\":{\"b_type\":2,\"slot\":1}}"));
 		Start();
 		Assert.NotEqual("Idle", FreeBuilder);
+		// With the builder busy, destroying goes through the quick shop, which sends nothing itself.
+		Tap("farm", "ico_building_info", "lblDestory", "btnOk");
+		Assert.True(Window(QuickWindow.ID));
+		Assert.Empty(Sent(13040));
 		Tap("freeBuildingWorker");
 		Assert.True(Engine.RunUntil(() => Sent(17561).Length == 1 && FreeBuilder == "Idle", 30));
 		Assert.Equal(501, (int)Sent(17561)[0]["body"]["job_id"]);
