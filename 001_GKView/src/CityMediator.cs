@@ -26,7 +26,8 @@ public class CityMediator : Mediator
 	public override void OnRegister ()
 	{
 		City.OnClickSlot += OnClickSlot;
-		foreach (Slot slot in City.Slots) {
+		// Only the building slots, named by their ids (the dragon's point has its own slot).
+		foreach (Slot slot in City.Slots.FindAll (s => Utils.IsInt (s.name))) {
 			ShowSlot (slot);
 		}
 		CityProxy.Instance.SeedWorkers (CityProxy.Instance.workers);
