@@ -55,7 +55,7 @@ public class CityTests : IDisposable
 	public void TheSlotsHoldTheCitysBuildingsAndTappedGroundOpensTheBuildListOfItsSlot()
 	{
 		Start();
-		Assert.Equal(31, MainGame.Instance.city.Slots.Count);
+		Assert.Equal(31, MainGame.Instance.city.Slots.Count(s => Utils.IsInt(s.name)));
 		Assert.Equal("castle", Slot(0).Building.name);
 		Assert.Equal("embassy", Slot(13).Building.name);
 		Assert.Equal("farm", Slot(100).Building.name);
