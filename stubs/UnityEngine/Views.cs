@@ -6,7 +6,7 @@
 //   listView +BoxCollider       object listView carries that component
 //   itemPrefab prefab           field itemPrefab holds a prefab asset (not in the scene)
 //   bgs/npc                     the object path exists
-// An object is the field of that name, else the child path, else a new child.
+// An object is the field of that name, else the child path ("." the component's own), else a new child.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -107,6 +107,7 @@ namespace UnityEngine
                 if (v is Component) return ((Component)v).m_gameObject;
             }
             var t = c.transform;
+            if (path == ".") return c.m_gameObject;
             foreach (var part in path.Split('/'))
             {
                 var next = t.Find(part);
