@@ -58,10 +58,69 @@ public class CityProxy : Proxy
         SendNotification(new DefaultNotication("update_city_defense"));
     }
 
+    /// <summary>
+    /// The workers as the server sent them. The second builder is the paid one: the HUD is told of
+    /// it ("worker_pay"), then of the busy jobs ("worker_doing").
+    /// </summary>
     public void SeedWorkers(List<Worker> list)
     {
-        workers = list;
+        workers = list ?? new List<Worker>();
         freeJobs.RemoveAll(id => !workers.Exists(w => w.id == id && w.isBusy));
+        List<Worker> builders = GetWorkers(WorkerType.BUILDING);
+        if (builders.Count > 1)
+        {
+            SendNotification(new WorkerNotication("worker_pay", builders[1]));
+        }
+        SendNotification(new WorkerNotication("worker_doing", null));
+    }
+
+    /// <summary>
+    /// A worker that a reply changed: the one with its id takes its job and times (the HUD's bars
+    /// hold it), or it joins the workers.
+    /// </summary>
+    public void SeedWorker(Worker worker)
+    {
+        if (worker == null)
+        {
+            return;
+        }
+        List<Worker> list = new List<Worker>(workers);
+        Worker held = list.Find(w => w.id == worker.id);
+        if (held != null)
+        {
+            held.status = worker.status;
+            held.start_time = worker.start_time;
+            held.end_time = worker.end_time;
+            held.buildingWorker = worker.buildingWorker;
+        }
+        else
+        {
+            list.Add(worker);
+        }
+        SeedWorkers(list);
+    }
+
+    /// <summary>
+    /// A building that a reply changed (built, upgraded) takes the place of the one with its id
+    /// and is shown again.
+    /// </summary>
+    public void SeedBuilding(BuildingVO building)
+    {
+        if (building == null)
+        {
+            return;
+        }
+        building.city = City;
+        int index = City.Buildings.FindIndex(b => b.id == building.id);
+        if (index >= 0)
+        {
+            City.Buildings[index] = building;
+        }
+        else
+        {
+            City.Buildings.Add(building);
+        }
+        SendNotification(new UpdateBuildingNotication(building));
     }
 
     public List<Worker> GetWorkers(WorkerType type)
@@ -107,13 +166,9 @@ public class CityProxy : Proxy
         param["job_id"] = worker.id;
         GKNet.Instance.Send<Dictionary<string, Worker>>(NetAPI.GAME_SERVER, CMD_FREE_JOB, param, receive => {
             Worker done;
-            if (receive.TryGetValue("worker", out done) && done != null)
+            if (receive.TryGetValue("worker", out done))
             {
-                int index = workers.FindIndex(w => w.id == done.id);
-                if (index >= 0)
-                {
-                    workers[index] = done;
-                }
+                SeedWorker(done);
             }
         });
     }
@@ -165,6 +220,7 @@ public class CityProxy : Proxy
     {
         SendNotification(new Notification("show_city_peddler_flag", MapMerchantProxy.Instance.cityItems.Count > 0));
     }
+
     /// <summary>
     /// An enemy march towards the city set out (true) or ended: the city is under warning while it
     /// comes, and the watch tower is told.

@@ -16,7 +16,7 @@ public partial class NetProxy {
         var param = new Dictionary<string, object> ();
         GKNet.Instance.Send<CityInfoServerVO>(NetAPI.GAME_SERVER, 13001, param, (CityInfoServerVO receive) => {
             CityProxy.Instance.SeedCity(receive.city);
-            CityProxy.Instance.SeedWorkers(receive.workers ?? new List<GKClient.Worker>());
+            CityProxy.Instance.SeedWorkers(receive.workers);
             callback();
         });
     }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GKClient;
 
 namespace GKServer
 {
@@ -9,6 +8,6 @@ namespace GKServer
     public class CityInfoServerVO
     {
         public CityVO city;
-        public List<Worker> workers;
+        public List<GKClient.Worker> workers;
     }
 }
