@@ -46,7 +46,12 @@ namespace Host
         void RegisterScenes()
         {
             Engine.RegisterScene(FirstScene, BuildLoading);
-            Engine.RegisterScene(StartUp.MAIN_SCENE, () => new GameObject("MainGame").AddComponent<MainGame>());
+            Engine.RegisterScene(StartUp.MAIN_SCENE, () =>
+            {
+                // NGUI's camera, which the map asks before it takes a finger (HexLayer.Hit).
+                new GameObject("UICamera").AddComponent<Camera>().gameObject.AddComponent<UICamera>();
+                new GameObject("MainGame").AddComponent<MainGame>();
+            });
         }
 
         // "Loading": the StartUp object with its DevLogin and loading alert, whose buttons call what
@@ -95,11 +100,19 @@ namespace Host
             return output;
         }
 
-        // The click NGUI's camera sends to the object under the finger.
+        // The click NGUI's camera sends to the object under the finger; on a world object (a map
+        // cell), the finger put down where its camera shows it, for the gesture that reads it.
         string Tap(string name)
         {
             GameObject go = Find(name);
             if (go == null) return "no active object named " + name + "\n";
+            Camera camera = WorldCamera(go);
+            if (camera != null)
+            {
+                Input.Press(camera.WorldToScreenPoint(go.transform.position));
+                Engine.RunFrames(2);
+                return "";
+            }
             UICamera.Notify(go, "OnClick", null);
             Engine.Step();
             return "";
@@ -137,6 +150,20 @@ namespace Host
             if (button != null) sb.Append(button.isEnabled ? " [button]" : " [button disabled]");
             sb.Append('\n');
             for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
+        }
+
+        // A world object carries a collider and no widget; its camera is the nearest one beside it
+        // or beside one of its parents.
+        static Camera WorldCamera(GameObject go)
+        {
+            if (go.GetComponent<Collider>() == null || go.GetComponent<UIWidget>() != null || go.GetComponent<UIButton>() != null) return null;
+            for (Transform t = go.transform.parent; t != null; t = t.parent)
+                for (int i = 0; i < t.childCount; i++)
+                {
+                    Camera c = t.GetChild(i).GetComponent<Camera>();
+                    if (c != null && c.enabled && c.gameObject.activeInHierarchy) return c;
+                }
+            return null;
         }
 
         static IEnumerable<GameObject> Roots()

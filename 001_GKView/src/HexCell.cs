@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// One shown cell of the map (HexLayer keeps a pool of them): the terrain tile, its decoration,
 /// the fog over an unexplored cell, and the one object that stands on it by its type (city,
-/// residence, monster, resource, king castle, alliance building). A cell shown for moving
+/// residence, monster, resource, king castle, alliance building, barbarian camp). A cell shown for moving
 /// (alliance-building placement) lifts its tiles, and lowers them again when shown still.
 /// </summary>
 public class HexCell : MonoBehaviour {
@@ -19,6 +19,7 @@ public class HexCell : MonoBehaviour {
 	public MapResObj res;
 	public MapKingCastleObj kingCastle;
 	public MapBuildingObj building;
+	public MapCampsiteObj campsite;
 	public CityTeleportAnimation teleportAnim;
 	public GameObject allianceBuildingAnim;
 	public GameObject invokeAllianceBuildingAnim;
@@ -26,6 +27,7 @@ public class HexCell : MonoBehaviour {
 	private MapCellVO vo;
 	private MapCoord worldCoord = new MapCoord ();
 	private bool isMove;
+	private bool campsiteShown;
 
 	public Vector3 worldPos { get; set; }
 
@@ -89,11 +91,15 @@ public class HexCell : MonoBehaviour {
 		if (obj != null) {
 			shown.Add (obj);
 		}
-		foreach (IMapBaseObj item in new IMapBaseObj[] { deco, fog, castle, reside, monster, res, kingCastle, building }) {
-			if (!shown.Contains (item)) {
+		foreach (IMapBaseObj item in new IMapBaseObj[] { deco, fog, castle, reside, monster, res, kingCastle, building, campsite }) {
+			// A camp never shown has no cell to hide by: its object is only put away.
+			if (item == (IMapBaseObj)campsite && !campsiteShown) {
+				campsite.gameObject.SetActive (false);
+			} else if (!shown.Contains (item)) {
 				item.Hide ();
 			}
 		}
+		campsiteShown |= obj == (IMapBaseObj)campsite;
 		foreach (IMapBaseObj item in shown) {
 			item.Show (vo, state);
 			if (isMove != this.isMove) {
@@ -121,6 +127,8 @@ public class HexCell : MonoBehaviour {
 			return kingCastle;
 		case MapTypeConstants.ALLIANCE_BUILDING:
 			return building;
+		case (MapTypeConstants)MapSceneEntityType.CAMP:
+			return campsite;
 		}
 		return null;
 	}

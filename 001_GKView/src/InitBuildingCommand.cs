@@ -2,7 +2,8 @@ using GK.MVC;
 using GKClient;
 
 /// <summary>
-/// Loads the player's city with its buildings into CityProxy; item and buff data come next.
+/// Loads the player's city with its buildings into CityProxy, then the kingdoms of the world map
+/// (ServerProxy); item and buff data come next.
 /// </summary>
 public class InitBuildingCommand : SimpleCommand
 {
@@ -12,7 +13,10 @@ public class InitBuildingCommand : SimpleCommand
         GKLog.Printf("----InitBuildingCommand----");
         NetProxy.Instance.OnGetCityInfo(() =>
         {
-            SendNotification(new DefaultNotication("gdsItemNotification"));//加载GdsItem
+            NetProxy.Instance.OnGetServerList(() =>
+            {
+                SendNotification(new DefaultNotication("gdsItemNotification"));//加载GdsItem
+            });
         });
     }
 }

@@ -1,15 +1,23 @@
 using System;
 using System.Collections.Generic;
+using GKClient;
+using GKView;
+using SELSAVIO.I18N;
 using SELSAVIO.MVC;
 
 /// <summary>
 /// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
 /// it shows), off under the cloud cover when the city takes its place (the cover's callback then
-/// goes on).
+/// goes on). It hands the map's events on: an area of cells coming into view is asked of the
+/// server once (again after the map is shown anew), the cells read are drawn, and a tapped cell
+/// shows the circle menu of its kind.
 /// </summary>
 public class MapMediator : Mediator
 {
 	public new const string NAME = "MapMediator";
+
+	private HashSet<string> askedAreas = new HashSet<string> ();
+	private bool shown;
 
 	public MapMediator (object viewComponent) : base (NAME, viewComponent)
 	{
@@ -19,18 +27,46 @@ public class MapMediator : Mediator
 		get { return ViewComponent as Map; }
 	}
 
+	public override void OnRegister ()
+	{
+		Map.hexLayer.requestMapDataHandler += RequestMapData;
+		Map.hexLayer.moveHandler += MoveMap;
+		Map.hexLayer.clickTerrainHandler += ClickTerrain;
+	}
+
+	public override void OnRemove ()
+	{
+		Map.hexLayer.requestMapDataHandler -= RequestMapData;
+		Map.hexLayer.moveHandler -= MoveMap;
+		Map.hexLayer.clickTerrainHandler -= ClickTerrain;
+	}
+
 	public override IDictionary<string, Action<INotification>> ListNotificationInterests ()
 	{
 		Dictionary<string, Action<INotification>> dict = new Dictionary<string, Action<INotification>> ();
 		dict.Add ("showMapNotification", ShowMap);
 		dict.Add ("hideMapNotification", HideMap);
+		dict.Add ("update_map_data", UpdateMapData);
 		return dict;
 	}
 
+	/// <summary>
+	/// Goes to the cell of the notification's kingdom (the current one when it names none); -1
+	/// keeps the map where it was, or shows the player's castle the first time.
+	/// </summary>
 	private void ShowMap (INotification obj)
 	{
 		SearchMapNotification notify = obj as SearchMapNotification;
 		Map.gameObject.SetActive (true);
+		int x = notify.localX, y = notify.localY;
+		if (x < 0 || y < 0) {
+			x = shown ? Map.hexLayer.center.x : CityProxy.Instance.City.xCoord;
+			y = shown ? Map.hexLayer.center.y : CityProxy.Instance.City.yCoord;
+		}
+		MapCellVO cell = new MapCellVO (x, y, notify.kid > 0 ? notify.kid : GKGameVO.kid);
+		shown = true;
+		askedAreas.Clear ();
+		Map.hexLayer.RecenterMap (cell.worldx, cell.worldy);
 		if (notify.callback != null) {
 			notify.callback ();
 		}
@@ -43,5 +79,72 @@ public class MapMediator : Mediator
 		if (notify.callback != null) {
 			notify.callback ();
 		}
+	}
+
+	private void RequestMapData (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		RequestArea (data.worldX, data.worldY);
+	}
+
+	/// <summary>
+	/// The view moved: the areas of the cells now on screen are asked for, the middle one first.
+	/// </summary>
+	private void MoveMap (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		RequestArea (data.worldX, data.worldY);
+		foreach (MapCoord coord in data.visibleList) {
+			RequestArea (coord.x, coord.y);
+		}
+	}
+
+	private void RequestArea (int worldX, int worldY)
+	{
+		int kid = ServerProxy.Instance.GetKingDomByWorldCoord (worldX, worldY);
+		ServerVO server = ServerProxy.Instance.servers.Find (s => s.kid == kid);
+		if (server == null) {
+			return;
+		}
+		int x = worldX - server.minX, y = worldY - server.minY;
+		x -= x % MapConstants.CHUNK_X;
+		y -= y % MapConstants.CHUNK_Y;
+		if (askedAreas.Add (kid + "_" + x + "_" + y)) {
+			NetProxy.Instance.OnGetMapArea (x, y, kid);
+		}
+	}
+
+	private void UpdateMapData (INotification obj)
+	{
+		Map.hexLayer.UpdateMapData ((obj as UpdateMapNotication).updateList);
+	}
+
+	/// <summary>
+	/// The circle menu of the tapped cell's kind, over the cell.
+	/// </summary>
+	private void ClickTerrain (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		MapCellVO cell = data.vo;
+		MenuListItemVO menu = new MenuListItemVO ();
+		menu.x = cell.localX;
+		menu.y = cell.localY;
+		menu.obj = cell;
+		if (cell.obj_type == (int)MapSceneEntityType.CAMP) {
+			menu.Add (Item ("common.attack", MenuItemIcoConstants.ATTACK, () => Show ("map_barbarian_camp_content", cell)));
+		} else if (cell.obj_type == (int)MapTypeConstants.NONE) {
+			menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("map_dialog", cell, "popsmallwindow")));
+		}
+		SendNotification (new ShowMenuListNotification (menu, data.worldPos, cell));
+	}
+
+	private static MenuItemVO Item (string title, string spriteName, Action action)
+	{
+		return new MenuItemVO (I18n.T (title), string.Empty, spriteName, action);
+	}
+
+	private static void Show (string contentId, object data, string module = "popbigwindow")
+	{
+		GKFrameManager.Instance.Show (contentId, contentId, data, module);
 	}
 }

@@ -111,6 +111,30 @@ public class MapProxy : Proxy
     }
 
     /// <summary>
+    /// The reply to a map area (MapConstants.CHUNK_X by CHUNK_Y cells from x, y of kingdom kid):
+    /// its cells are bare ground but those the reply lists; the map is told they changed.
+    /// </summary>
+    public void SeedMapArea(int x, int y, int kid, List<MapCellVO> list)
+    {
+        List<MapCellVO> updated = new List<MapCellVO>();
+        for (int i = x; i < x + MapConstants.CHUNK_X; i++)
+        {
+            for (int j = y; j < y + MapConstants.CHUNK_Y; j++)
+            {
+                MapCellVO cell = new MapCellVO(i, j, kid);
+                MapVO.SetCell(cell.worldx, cell.worldy, cell);
+                updated.Add(cell);
+            }
+        }
+        foreach (MapCellVO cell in list)
+        {
+            MapVO.SetCell(cell.worldx, cell.worldy, cell);
+            updated[(cell.localX - x) * MapConstants.CHUNK_Y + cell.localY - y] = cell;
+        }
+        SendNotification(new UpdateMapNotication("update_map_data", updated));
+    }
+
+    /// <summary>
     /// Ends placing the alliance building at the cell; the map leaves placement mode.
     /// </summary>
     public void ExitPlaceMode(AllianceBuildingVO vo, int x, int y)

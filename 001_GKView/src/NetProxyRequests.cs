@@ -554,6 +554,33 @@ public partial class NetProxy : Proxy {
         GKNet.Instance.Send<object>(NetAPI.GAME_SERVER, 13704, param, null);
     }
 
+    //   world map
+
+    /// <summary>
+    /// The kingdoms of the world map, which ServerProxy keeps.
+    /// </summary>
+    public void OnGetServerList(Action callback) {
+        var param = new Dictionary<string, object> ();
+        GKNet.Instance.Send<ServerListServerVO>(NetAPI.GAME_SERVER, 13047, param, (ServerListServerVO receive) => {
+            ServerProxy.Instance.servers = receive.list;
+            callback();
+        });
+    }
+
+    /// <summary>
+    /// What stands on the cells of the map area (MapProxy.AREA_SIZE cells a side) at x, y of
+    /// kingdom kid; MapProxy keeps them.
+    /// </summary>
+    public void OnGetMapArea(int x, int y, int kid) {
+        var param = new Dictionary<string, object> ();
+        param ["x"] = x;
+        param ["y"] = y;
+        param ["kid"] = kid;
+        GKNet.Instance.Send<MapAreaServerVO>(NetAPI.GAME_SERVER, 13048, param, (MapAreaServerVO receive) => {
+            MapProxy.Instance.SeedMapArea(x, y, kid, receive.list);
+        });
+    }
+
     //   other kingdoms
 
     /// <summary>
