@@ -64,6 +64,9 @@ public class MapMediator : Mediator
 			y = shown ? Map.hexLayer.center.y : CityProxy.Instance.City.yCoord;
 		}
 		MapCellVO cell = new MapCellVO (x, y, notify.kid > 0 ? notify.kid : GKGameVO.kid);
+		if (!shown) {
+			Map.hexLayer.waterManager.play (Map.hexLayer.ScaleMax);
+		}
 		shown = true;
 		askedAreas.Clear ();
 		Map.hexLayer.RecenterMap (cell.worldx, cell.worldy);

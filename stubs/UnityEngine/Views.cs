@@ -3,6 +3,7 @@
 //   btnStroke OnStrokeDragon    a click on object btnStroke runs that public method of the component
 //   cells 7                     array or list field cells holds 7 elements (children cells0...)
 //   cells0 tag=1                a serialized value of a component on object cells0
+//   water localScale=800,1,800  the scale of object water
 //   listView +BoxCollider       object listView carries that component
 //   itemPrefab prefab           field itemPrefab holds a prefab asset (not in the scene)
 //   bgs/npc                     the object path exists
@@ -76,6 +77,12 @@ namespace UnityEngine
                 var go = Object(c, l[0]);
                 if (go == null || l.Length < 2) continue;
                 int eq = l[1].IndexOf('=');
+                if (eq > 0 && l[1].StartsWith("localScale="))
+                {
+                    var v = Array.ConvertAll(l[1].Substring(eq + 1).Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+                    go.transform.localScale = new Vector3(v[0], v[1], v[2]);
+                    continue;
+                }
                 if (eq > 0)
                 {
                     foreach (var comp in go.m_components)
