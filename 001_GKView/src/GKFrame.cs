@@ -37,7 +37,8 @@ public class GKFrame : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The window goes with its contents, and so do their mediators. A window not open is left alone.
+	/// The window goes with its contents, and so do their mediators; then CloseWindowNotication
+	/// tells its id. A window not open is left alone.
 	/// </summary>
 	internal void CloseWindow(string id)
 	{
@@ -52,5 +53,6 @@ public class GKFrame : MonoBehaviour
 		{
 			window.onClose();
 		}
+		Facade.Instance.SendNotification(new CloseWindowNotication(id));
 	}
 }

@@ -77,8 +77,16 @@ public partial class NetProxy : Proxy {
         SendItemRequest(13203, new Dictionary<string, object> (), itemId, count, 0, callback, error);
     }
 
+    /// <summary>
+    /// "update_equipment_slot" tells the storage box to show its slots again.
+    /// </summary>
     public void OnUnLockEquipmentSlot(int itemId, int count, int gold, Action callback) {
-        SendItemRequest(13205, new Dictionary<string, object> (), itemId, count, gold, callback);
+        SendItemRequest(13205, new Dictionary<string, object> (), itemId, count, gold, () => {
+            SendNotification(new DefaultNotication("update_equipment_slot"));
+            if (callback != null) {
+                callback();
+            }
+        });
     }
 
     public void OnVIPPointItem(int itemId, int gold, int count, Action callback) {
@@ -399,26 +407,40 @@ public partial class NetProxy : Proxy {
     }
 
     /// <summary>
-    /// Fuses count gems of gemId, with a lucky item when itemId is set.
+    /// Fuses count gems of gemId, with a lucky item when itemId is set. The reply's changed items
+    /// go with "gem_combine_update", which plays the fuse on the open view.
     /// </summary>
     public void OnGemCombine(int gemId, int count, int itemId, int gold, NetIndicatorVO vo = null, Action callback = null, Action error = null) {
         var param = new Dictionary<string, object> ();
         param ["gem_id"] = gemId;
         param ["count"] = count;
-        NetIndicatorManager.Instance.ShowIndicator(13505, vo);
-        SendItemRequest(13505, param, itemId, 1, gold, callback, error);
+        param ["item_type"] = itemId;
+        param ["item_count"] = 1;
+        param ["item_gold"] = gold;
+        NetIndicatorManager.Instance.ShowIndicator(13506, vo);
+        GKNet.Instance.Send1<ItemServerVO>(NetAPI.GAME_SERVER, 13506, param, (ItemServerVO receive) => {
+            SeedItemReply(receive);
+            SendNotification(new ItemNotication("gem_combine_update", receive.item));
+            if (callback != null) {
+                callback();
+            }
+        }, error);
     }
 
     public void OnMaterialCombine(int itemId, NetIndicatorVO vo = null) {
         var param = new Dictionary<string, object> ();
-        NetIndicatorManager.Instance.ShowIndicator(13506, vo);
-        SendItemRequest(13506, param, itemId, 1, 0, null);
+        NetIndicatorManager.Instance.ShowIndicator(13505, vo);
+        SendItemRequest(13505, param, itemId, 1, 0, () => {
+            SendNotification(new DefaultNotication("material_combine_update"));
+        });
     }
 
     public void OnMaterialDecompose(int itemId, NetIndicatorVO vo = null) {
         var param = new Dictionary<string, object> ();
         NetIndicatorManager.Instance.ShowIndicator(13507, vo);
-        SendItemRequest(13507, param, itemId, 1, 0, null);
+        SendItemRequest(13507, param, itemId, 1, 0, () => {
+            SendNotification(new DefaultNotication("material_decompose_update"));
+        });
     }
 
     //   payment and activities

@@ -4,7 +4,8 @@ using GKClient;
 
 /// <summary>
 /// The player's level-up: the level reached, the power and skill points it gives and its reward
-/// items; closing it lets the next level-up show.
+/// items. The level shown is saved as the player's, so it shows once; closing it lets the next
+/// level-up show.
 /// </summary>
 public class PlayerLevelup : MonoBehaviour
 {
@@ -25,6 +26,7 @@ public class PlayerLevelup : MonoBehaviour
 			rewards.Add(ItemProxy.Instance.getItemName(item.id) + " x" + item.count);
 		}
 		lblRewards.text = string.Join("\n", rewards.ToArray());
+		PlayerProxy.Instance.savePlayerLevel(level);
 		gameObject.SetActive(true);
 	}
 }

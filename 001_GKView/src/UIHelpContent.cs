@@ -2,7 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A screen's help panel: a title, a text and a close button whose callback the screen gives.
+/// A screen's help panel: a title (which a screen may hide), a text and a close button whose
+/// callback the screen gives, and what to run when it shows.
 /// </summary>
 public class UIHelpContent : MonoBehaviour
 {
@@ -11,22 +12,28 @@ public class UIHelpContent : MonoBehaviour
 	public UIButton btnClose;
 
 	private Action closeCallback;
+	private Action showCallback;
 
 	public void Awake()
 	{
 		EventDelegate.Add(btnClose.onClick, OnClose);
 	}
 
-	public void SetAttr(string title, string content, Action onClose)
+	public void SetAttr(string title, string content, Action onClose, bool hideTitle = false, Action onShow = null)
 	{
 		lblTitle.text = title;
+		lblTitle.gameObject.SetActive(!hideTitle);
 		lblContent.text = content;
 		closeCallback = onClose;
+		showCallback = onShow;
 	}
 
 	public void Show()
 	{
 		gameObject.SetActive(true);
+		if (showCallback != null) {
+			showCallback();
+		}
 	}
 
 	public void Hide()
