@@ -74,6 +74,8 @@ public class MaterialsCombineView : GKContent
         btnSubs = objSub.GetComponentsInChildren<UIButton>();
         btnFreeCombine = lblFreeCombine.transform.parent.GetComponent<UIButton>();
         btnSaftyCombine = lblSaftyCombine.transform.parent.GetComponent<UIButton>();
+        // The slots' move ends the combine's step effect.
+        EventDelegate.Add(cellIco[0].GetComponent<TweenPosition>().onFinished, StepEffectFinish);
     }
 
     public void InitHelpContent()

@@ -38,6 +38,8 @@ public class MaterialsDecomposeView : GKContent {
 
     private void Awake() {
         lblCombine.text = I18n.T("common.breakitem");
+        // The fly-in's end plays the results and refreshes the counts.
+        EventDelegate.Add(flyicons[0].GetComponent<TweenPosition>().onFinished, OnFlyComplete);
         InitHelpContent();
     }
     public void InitHelpContent()
