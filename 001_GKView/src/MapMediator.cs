@@ -123,7 +123,10 @@ public class MapMediator : Mediator
 	}
 
 	/// <summary>
-	/// The circle menu of the tapped cell's kind, over the cell.
+	/// The circle menu of the tapped cell's kind, over the cell: a camp's attack, the throne's
+	/// details, the player's own gathering, troops stationed (on a residence or the throne), an
+	/// ally's castle or alliance building to reinforce, a resource's guarding monster, an empty
+	/// cell's details.
 	/// </summary>
 	private void ClickTerrain (object sender, EventArgs e)
 	{
@@ -133,12 +136,45 @@ public class MapMediator : Mediator
 		menu.x = cell.localX;
 		menu.y = cell.localY;
 		menu.obj = cell;
-		if (cell.obj_type == (int)MapSceneEntityType.CAMP) {
+		bool stationed = cell.extraInfo != null && cell.extraInfo.troops != null && cell.IsOccupy;
+		switch ((MapTypeConstants)cell.obj_type) {
+		case (MapTypeConstants)MapSceneEntityType.CAMP:
 			menu.Add (Item ("common.attack", MenuItemIcoConstants.ATTACK, () => Show ("map_barbarian_camp_content", cell)));
-		} else if (cell.obj_type == (int)MapTypeConstants.NONE) {
+			break;
+		case MapTypeConstants.THRONE:
+			menu.Add (Item ("dialogs.throneinfo.title", MenuItemIcoConstants.THRONE_DETAILS, () => Show ("throne_info_content", cell)));
+			if (stationed) {
+				menu.Add (Item ("common.troopinfo", MenuItemIcoConstants.TROOP_INFO, () => Show ("map_resize_info", cell)));
+			}
+			break;
+		case MapTypeConstants.RESIDE:
+			if (stationed) {
+				menu.Add (Item ("common.troopinfo", MenuItemIcoConstants.TROOP_INFO, () => Show ("map_resize_info", cell)));
+			}
+			break;
+		case MapTypeConstants.CITY:
+		case MapTypeConstants.ALLIANCE_BUILDING:
+			if (cell.IsSameAlliance && !cell.IsBySelfOccupy) {
+				int total = cell.extraInfo != null ? cell.extraInfo.total : 0;
+				int used = cell.extraInfo != null ? cell.extraInfo.load : 0;
+				EmbassyCapacityVO capacity = new EmbassyCapacityVO (total, used, cell.localX, cell.localY, cell.obj_id, cell.obj_type, cell.obj_typeid);
+				menu.Add (Item ("common.reinforce", MenuItemIcoConstants.REINFORCE, () => Show ("reinforce_confirm", capacity, "popsmallwindow")));
+			}
+			break;
+		case MapTypeConstants.NONE:
 			menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("map_dialog", cell, "popsmallwindow")));
+			break;
+		default:
+			if (cell.isResource && cell.IsBySelfOccupy) {
+				menu.Add (Item ("common.gathering", MenuItemIcoConstants.MARCH_GATHERING, () => Show ("map_gather_info", cell)));
+			} else if (cell.isResource && !cell.IsOccupy && cell.kind > 0) {
+				menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("fte_monster_res_alert", cell, "popsmallwindow")));
+			}
+			break;
 		}
-		SendNotification (new ShowMenuListNotification (menu, data.worldPos, cell));
+		if (menu.menuList.Count > 0) {
+			SendNotification (new ShowMenuListNotification (menu, data.worldPos, cell));
+		}
 	}
 
 	private static MenuItemVO Item (string title, string spriteName, Action action)

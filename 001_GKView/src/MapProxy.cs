@@ -112,7 +112,7 @@ public class MapProxy : Proxy
 
     /// <summary>
     /// The reply to a map area (MapConstants.CHUNK_X by CHUNK_Y cells from x, y of kingdom kid):
-    /// its cells are bare ground but those the reply lists; the map is told they changed.
+    /// its cells are bare ground but those the reply lists in it; the map is told they changed.
     /// </summary>
     public void SeedMapArea(int x, int y, int kid, List<MapCellVO> list)
     {
@@ -126,7 +126,7 @@ public class MapProxy : Proxy
                 updated.Add(cell);
             }
         }
-        foreach (MapCellVO cell in list)
+        foreach (MapCellVO cell in list.FindAll(c => c.kid == kid && c.localX >= x && c.localX < x + MapConstants.CHUNK_X && c.localY >= y && c.localY < y + MapConstants.CHUNK_Y))
         {
             MapVO.SetCell(cell.worldx, cell.worldy, cell);
             updated[(cell.localX - x) * MapConstants.CHUNK_Y + cell.localY - y] = cell;

@@ -5,7 +5,8 @@ using SELSAVIO;
 using SELSAVIO.MVC;
 
 /// <summary>
-/// Shows the players stationed on a tile (data: a MapResideVO) and the troops of the one picked.
+/// Shows the players stationed on a tile or the throne (data: the map cell, whose occupant's troops
+/// are in its extra info) and the troops of the one picked.
 /// </summary>
 public class MapResideInfoMediator : GKContentMediator
 {
@@ -18,7 +19,17 @@ public class MapResideInfoMediator : GKContentMediator
 
 	protected override void OnCreate (object data)
 	{
-		MapResideInfo.UpdateData (data as GKView.MapResideVO);
+		GKClient.MapCellVO cell = data as GKClient.MapCellVO;
+		GKView.MapResideVO vo = new GKView.MapResideVO ();
+		List<GKClient.TroopVO> troops = new List<GKClient.TroopVO> ();
+		int total = 0;
+		foreach (KeyValuePair<string, int> troop in cell.extraInfo.troops) {
+			troops.Add (new GKClient.TroopVO { type_id = int.Parse (troop.Key), count = troop.Value });
+			total += troop.Value;
+		}
+		vo.players.Add (new PlayerVO { id = cell.playerId, name = cell.playerName });
+		vo.troopDic [cell.playerId] = new GKView.MapResideVO.MapTroopInfo (cell.playerId, cell.playerName, total, troops);
+		MapResideInfo.UpdateData (vo, cell.obj_type == (int)MapTypeConstants.THRONE);
 	}
 
 	override public IDictionary<string, Action<INotification>> ListNotificationInterests ()
