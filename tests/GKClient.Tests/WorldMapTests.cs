@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+// The world map from the host's start with the shipped replies: cells drawn around the castle, a
+// finger's tap on a cell, its circle menu and the screens its items open.
+public class WorldMapTests : IDisposable
+{
+	readonly string folder = Directory.CreateTempSubdirectory().FullName;
+	readonly Host.Session session;
+
+	public WorldMapTests()
+	{
+		Clear();
+		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
+			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
+		Settings.InitDone = false;
+		session = new Host.Session(0, folder);
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
+		Engine.RunFrames(2);
+		session.Execute("tap backButton");
+		session.Execute("tap btnCity");
+		Assert.True(Engine.RunUntil(() => Screen().Contains("levelBG"), 10));
+	}
+
+	public void Dispose()
+	{
+		session.Dispose();
+		Clear();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+		Directory.Delete(folder, true);
+	}
+
+	static void Clear()
+	{
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+	}
+
+	string Screen() { return session.Execute("screen"); }
+
+	string[] Areas() { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == 13048).Select(r => r["body"]["x"] + "," + r["body"]["y"]).ToArray(); }
+
+	static bool Open(string window) { return GKFrameManager.Instance.GKFrame.HasWindow(window); }
+
+	void Tap(string name) { Assert.Equal("", session.Execute("tap " + name)); }
+
+	[Fact]
+	public void TappedCampShowsItsMenuWhoseAttackOpensTheCampWithItsLevel()
+	{
+		Assert.Contains("lblName \"Tester\"", Screen());
+		Tap("122_88");
+		Assert.Single(MainGame.Instance.map.mapUI.circleMenu.itemVO.menuList);
+		Tap("ico_attack");
+		Assert.True(Open("map_barbarian_camp_content"));
+		MapBarbarianCampView camp = UnityEngine.Object.FindObjectOfType<MapBarbarianCampView>();
+		Assert.Equal("1", camp.lblLv.text);
+		Assert.Equal("800", camp.lblTroops.text);
+	}
+
+	[Fact]
+	public void AreaIsAskedOnceWhenTheViewMovesIntoIt()
+	{
+		Assert.Contains("80,80", Areas());
+		int asked = Areas().Length;
+		HexLayer map = MainGame.Instance.map.hexLayer;
+		map.MoveWorldPos(map.ConvertHexToWorldPos(new MapCoord(121, 90)), Vector3.zero);
+		Assert.Equal(asked, Areas().Length);
+		map.MoveWorldPos(map.ConvertHexToWorldPos(new MapCoord(250, 250)), Vector3.zero);
+		Engine.RunFrames(3);
+		Assert.True(Engine.RunUntil(() => Areas().Contains("240,240"), 10));
+		Assert.True(Engine.RunUntil(() => MapProxy.Instance.MapVO.GetCell(250, 250) != null && MapProxy.Instance.MapVO.GetCell(250, 250).localX == 250, 10));
+	}
+
+	[Fact]
+	public void EachKindOfCellHasItsOwnMenuAndScreen()
+	{
+		Tap("121_86");
+		Assert.Contains("ico_tile_details", Screen());
+		Assert.DoesNotContain("ico_attack", Screen());
+		Tap("ico_tile_details");
+		Assert.True(Open("fte_monster_res_alert"));
+		Assert.Contains("Goblin guards this place.", Screen());
+		Tap("119_88");
+		Tap("ico_tile_details");
+		Assert.Contains("lblCoord \"X: 119 Y: 88\"", Screen());
+		Tap("123_90");
+		Tap("ico_reinforce");
+		Assert.Contains("lblCapacityNumber \"1,500/5,000\"", Screen());
+		Tap("btnReinforce");
+		Assert.True(Open("selecttroops"));
+		Tap("120_88");
+		Assert.False(MainGame.Instance.map.mapUI.circleMenu.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void BuyAndUseWithTooLittleGoldOpensPaymentAndSendsNothing()
+	{
+		Tap("122_88");
+		Tap("ico_attack");
+		Tap("btnAddAction");
+		Assert.Contains("lblProgress \"0/100", Screen());
+		Tap("20313");
+		Tap("getUse");
+		Assert.True(Open("payment_dialog"));
+		Assert.DoesNotContain(session.Server.Requests, r => (int)r["header"]["cmd"] == 13203);
+	}
+}
