@@ -46,8 +46,8 @@ public class StartupTests : IDisposable
 		session.Execute("tap btnLogin");
 		Assert.Equal("dev-7", Settings.testMobileId);
 		Assert.True(Engine.RunUntil(() => Settings.InitDone, 60));
-		Assert.Equal(new[] { 13110, 13001, 13206, 13112, 13601, 13113, 13303, 13302, 13302, 13302 }, Sent().Take(10));
-		Assert.Equal(new[] { (int)TaskType.ALLIANCE, (int)TaskType.USER, (int)TaskType.VIP }, session.Server.Requests.Skip(7).Take(3).Select(r => (int)r["body"]["type"]));
+		Assert.Equal(new[] { 13110, 13001, 13047, 13206, 13112, 13601, 13113, 13303, 13302, 13302, 13302 }, Sent().Take(11));
+		Assert.Equal(new[] { (int)TaskType.ALLIANCE, (int)TaskType.USER, (int)TaskType.VIP }, session.Server.Requests.Skip(8).Take(3).Select(r => (int)r["body"]["type"]));
 		Assert.Equal(StartUp.MAIN_SCENE, Engine.ActiveSceneName);
 		Assert.Equal("Tester", PlayerProxy.Instance.playerVO.name);
 		Assert.Equal(5, CityProxy.Instance.City.getCastleBuilding().level);
