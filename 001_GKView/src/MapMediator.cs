@@ -18,6 +18,7 @@ public class MapMediator : Mediator
 
 	private HashSet<string> askedAreas = new HashSet<string> ();
 	private bool shown;
+	private MapCellVO menuCell;
 
 	public MapMediator (object viewComponent) : base (NAME, viewComponent)
 	{
@@ -51,8 +52,9 @@ public class MapMediator : Mediator
 	}
 
 	/// <summary>
-	/// Goes to the cell of the notification's kingdom (the current one when it names none); -1
-	/// keeps the map where it was, or shows the player's castle the first time.
+	/// Goes to the cell of the notification's kingdom (the current one when it names none), whose
+	/// menu shows once its area is read when the notification asks for it; -1 keeps the map where
+	/// it was, or shows the player's castle the first time.
 	/// </summary>
 	private void ShowMap (INotification obj)
 	{
@@ -68,6 +70,7 @@ public class MapMediator : Mediator
 			Map.hexLayer.waterManager.play (Map.hexLayer.ScaleMax);
 		}
 		shown = true;
+		menuCell = notify.isShowMenu && notify.localX >= 0 && notify.localY >= 0 ? cell : null;
 		askedAreas.Clear ();
 		Map.hexLayer.RecenterMap (cell.worldx, cell.worldy);
 		if (notify.callback != null) {
@@ -119,7 +122,16 @@ public class MapMediator : Mediator
 
 	private void UpdateMapData (INotification obj)
 	{
-		Map.hexLayer.UpdateMapData ((obj as UpdateMapNotication).updateList);
+		List<MapCellVO> updateList = (obj as UpdateMapNotication).updateList;
+		Map.hexLayer.UpdateMapData (updateList);
+		HexCell hex = menuCell == null ? null : Map.hexLayer.FindCell (menuCell.localX, menuCell.localY);
+		MapCellVO cell = menuCell == null ? null : updateList.Find (c => c.worldx == menuCell.worldx && c.worldy == menuCell.worldy);
+		if (hex != null && cell != null) {
+			menuCell = null;
+			HexLayer.UpdateMapEvent data = new HexLayer.UpdateMapEvent (cell.worldx, cell.worldy, cell.kid, null, cell);
+			data.worldPos = hex.transform.position;
+			ClickTerrain (Map.hexLayer, data);
+		}
 	}
 
 	/// <summary>
