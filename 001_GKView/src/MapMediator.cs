@@ -178,7 +178,7 @@ public class MapMediator : Mediator
 			break;
 		default:
 			if (cell.isResource && cell.IsBySelfOccupy) {
-				menu.Add (Item ("common.gathering", MenuItemIcoConstants.MARCH_GATHERING, () => Show ("map_gather_info", cell)));
+				menu.Add (Item ("common.gathering", MenuItemIcoConstants.MARCH_GATHERING, () => Show ("mapgatherinfo", "map_gather_info", cell)));
 			} else if (cell.isResource && !cell.IsOccupy && cell.kind > 0) {
 				menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("fte_monster_res_alert", cell, "popsmallwindow")));
 			}
@@ -194,8 +194,16 @@ public class MapMediator : Mediator
 		return new MenuItemVO (I18n.T (title), string.Empty, spriteName, action);
 	}
 
+	/// <summary>
+	/// A window named as its content, or as the content's code names it where it hides itself.
+	/// </summary>
 	private static void Show (string contentId, object data, string module = "popbigwindow")
 	{
-		GKFrameManager.Instance.Show (contentId, contentId, data, module);
+		Show (contentId, contentId, data, module);
+	}
+
+	private static void Show (string windowId, string contentId, object data, string module = "popbigwindow")
+	{
+		GKFrameManager.Instance.Show (windowId, contentId, data, module);
 	}
 }

@@ -109,4 +109,26 @@ public class WorldMapTests : IDisposable
 		Assert.True(Open("payment_dialog"));
 		Assert.DoesNotContain(session.Server.Requests, r => (int)r["header"]["cmd"] == 13203);
 	}
+
+	[Fact]
+	public void ThroneShownWithItsMenuOpensItsKingsAndItsNumberedGarrison()
+	{
+		Tap("118_87");
+		Tap("ico_march_gathering");
+		Assert.True(Open("mapgatherinfo"));
+		Assert.Contains("lblTotal \"400\"", Screen());
+		MapProxy.Instance.GoToMap(400, 400, -1, true);
+		Assert.True(Engine.RunUntil(() => Screen().Contains("ico_throne_info"), 10));
+		Tap("ico_throne_info");
+		Assert.True(Engine.RunUntil(() => Screen().Contains("lblPlayerName \"Ally\""), 10));
+		Tap("icoPlayer");
+		Assert.True(Engine.RunUntil(() => session.Server.Requests.Any(r => (int)r["header"]["cmd"] == 13105), 10));
+		Tap("tabKingList");
+		Assert.True(Engine.RunUntil(() => Screen().Contains("lblPlayerName \"(ALY)Ally\""), 10));
+		Tap("400_400");
+		Tap("ico_troop_info");
+		PlayerInfoItem player = UnityEngine.Object.FindObjectOfType<PlayerInfoItem>();
+		Assert.Equal("1", player.lblIndex.text);
+		Assert.Contains("lblTotal \"Total troops: 3,000\"", Screen());
+	}
 }
