@@ -1,16 +1,26 @@
 using System;
 using System.Collections.Generic;
+using GKClient;
+using GKView;
+using SELSAVIO.I18N;
 using SELSAVIO.MVC;
 
 /// <summary>
 /// Switches the map view: on at the cell asked for (showMapNotification, whose callback runs once
 /// it shows), off under the cloud cover when the city takes its place (the cover's callback then
-/// goes on). Draws the player's marches as they set out, turn round and end, and places alliance
-/// buildings (enter_place_mode, exit_place_mode); the player's fog towers lift the fog.
+/// goes on). It hands the map's events on: an area of cells coming into view is asked of the
+/// server once (again after the map is shown anew), the cells read are drawn, and a tapped cell
+/// shows the circle menu of its kind. Draws the player's marches as they set out, turn round and
+/// end, places alliance buildings (enter_place_mode, exit_place_mode), and lets the player's fog
+/// towers lift the fog.
 /// </summary>
 public class MapMediator : Mediator
 {
 	public new const string NAME = "MapMediator";
+
+	private HashSet<string> askedAreas = new HashSet<string> ();
+	private bool shown;
+	private MapCellVO menuCell;
 
 	public MapMediator (object viewComponent) : base (NAME, viewComponent)
 	{
@@ -20,11 +30,26 @@ public class MapMediator : Mediator
 		get { return ViewComponent as Map; }
 	}
 
+	public override void OnRegister ()
+	{
+		Map.hexLayer.requestMapDataHandler += RequestMapData;
+		Map.hexLayer.moveHandler += MoveMap;
+		Map.hexLayer.clickTerrainHandler += ClickTerrain;
+	}
+
+	public override void OnRemove ()
+	{
+		Map.hexLayer.requestMapDataHandler -= RequestMapData;
+		Map.hexLayer.moveHandler -= MoveMap;
+		Map.hexLayer.clickTerrainHandler -= ClickTerrain;
+	}
+
 	public override IDictionary<string, Action<INotification>> ListNotificationInterests ()
 	{
 		Dictionary<string, Action<INotification>> dict = new Dictionary<string, Action<INotification>> ();
 		dict.Add ("showMapNotification", ShowMap);
 		dict.Add ("hideMapNotification", HideMap);
+		dict.Add ("update_map_data", UpdateMapData);
 		dict.Add ("worker_doing", UpdateMarch);
 		dict.Add ("finishworker", RemoveMarch);
 		dict.Add ("enter_place_mode", EnterPlaceMode);
@@ -33,10 +58,28 @@ public class MapMediator : Mediator
 		return dict;
 	}
 
+	/// <summary>
+	/// Goes to the cell of the notification's kingdom (the current one when it names none), whose
+	/// menu shows once its area is read when the notification asks for it; -1 keeps the map where
+	/// it was, or shows the player's castle the first time.
+	/// </summary>
 	private void ShowMap (INotification obj)
 	{
 		SearchMapNotification notify = obj as SearchMapNotification;
 		Map.gameObject.SetActive (true);
+		int x = notify.localX, y = notify.localY;
+		if (x < 0 || y < 0) {
+			x = shown ? Map.hexLayer.center.x : CityProxy.Instance.City.xCoord;
+			y = shown ? Map.hexLayer.center.y : CityProxy.Instance.City.yCoord;
+		}
+		MapCellVO cell = new MapCellVO (x, y, notify.kid > 0 ? notify.kid : GKGameVO.kid);
+		if (!shown) {
+			Map.hexLayer.waterManager.play (Map.hexLayer.ScaleMax);
+		}
+		shown = true;
+		menuCell = notify.isShowMenu && notify.localX >= 0 && notify.localY >= 0 ? cell : null;
+		askedAreas.Clear ();
+		Map.hexLayer.RecenterMap (cell.worldx, cell.worldy);
 		if (notify.callback != null) {
 			notify.callback ();
 		}
@@ -50,6 +93,127 @@ public class MapMediator : Mediator
 			notify.callback ();
 		}
 	}
+
+	private void RequestMapData (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		RequestArea (data.worldX, data.worldY);
+	}
+
+	/// <summary>
+	/// The view moved: the areas of the cells now on screen are asked for, the middle one first.
+	/// </summary>
+	private void MoveMap (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		RequestArea (data.worldX, data.worldY);
+		foreach (MapCoord coord in data.visibleList) {
+			RequestArea (coord.x, coord.y);
+		}
+	}
+
+	private void RequestArea (int worldX, int worldY)
+	{
+		int kid = ServerProxy.Instance.GetKingDomByWorldCoord (worldX, worldY);
+		ServerVO server = ServerProxy.Instance.servers.Find (s => s.kid == kid);
+		if (server == null) {
+			return;
+		}
+		int x = worldX - server.minX, y = worldY - server.minY;
+		x -= x % MapConstants.CHUNK_X;
+		y -= y % MapConstants.CHUNK_Y;
+		if (askedAreas.Add (kid + "_" + x + "_" + y)) {
+			NetProxy.Instance.OnGetMapArea (x, y, kid);
+		}
+	}
+
+	private void UpdateMapData (INotification obj)
+	{
+		List<MapCellVO> updateList = (obj as UpdateMapNotication).updateList;
+		Map.hexLayer.UpdateMapData (updateList);
+		HexCell hex = menuCell == null ? null : Map.hexLayer.FindCell (menuCell.localX, menuCell.localY);
+		MapCellVO cell = menuCell == null ? null : updateList.Find (c => c.worldx == menuCell.worldx && c.worldy == menuCell.worldy);
+		if (hex != null && cell != null) {
+			menuCell = null;
+			HexLayer.UpdateMapEvent data = new HexLayer.UpdateMapEvent (cell.worldx, cell.worldy, cell.kid, null, cell);
+			data.worldPos = hex.transform.position;
+			ClickTerrain (Map.hexLayer, data);
+		}
+	}
+
+	/// <summary>
+	/// The circle menu of the tapped cell's kind, over the cell: a camp's attack, the throne's
+	/// details, the player's own gathering, troops stationed (on a residence or the throne), an
+	/// ally's castle or alliance building to reinforce, a resource's guarding monster, an empty
+	/// cell's details.
+	/// </summary>
+	private void ClickTerrain (object sender, EventArgs e)
+	{
+		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
+		MapCellVO cell = data.vo;
+		MenuListItemVO menu = new MenuListItemVO ();
+		menu.x = cell.localX;
+		menu.y = cell.localY;
+		menu.obj = cell;
+		bool stationed = cell.extraInfo != null && cell.extraInfo.troops != null && cell.IsOccupy;
+		switch ((MapTypeConstants)cell.obj_type) {
+		case (MapTypeConstants)MapSceneEntityType.CAMP:
+			menu.Add (Item ("common.attack", MenuItemIcoConstants.ATTACK, () => Show ("map_barbarian_camp_content", cell)));
+			break;
+		case MapTypeConstants.THRONE:
+			menu.Add (Item ("dialogs.throneinfo.title", MenuItemIcoConstants.THRONE_DETAILS, () => Show ("throne_info_content", cell)));
+			if (stationed) {
+				menu.Add (Item ("common.troopinfo", MenuItemIcoConstants.TROOP_INFO, () => Show ("map_resize_info", cell)));
+			}
+			break;
+		case MapTypeConstants.RESIDE:
+			if (stationed) {
+				menu.Add (Item ("common.troopinfo", MenuItemIcoConstants.TROOP_INFO, () => Show ("map_resize_info", cell)));
+			}
+			break;
+		case MapTypeConstants.CITY:
+		case MapTypeConstants.ALLIANCE_BUILDING:
+			if (cell.IsSameAlliance && !cell.IsBySelfOccupy) {
+				int total = cell.extraInfo != null ? cell.extraInfo.total : 0;
+				int used = cell.extraInfo != null ? cell.extraInfo.load : 0;
+				EmbassyCapacityVO capacity = new EmbassyCapacityVO (total, used, cell.localX, cell.localY, cell.obj_id, cell.obj_type, cell.obj_typeid);
+				menu.Add (Item ("common.reinforce", MenuItemIcoConstants.REINFORCE, () => Show ("reinforce_confirm", capacity, "popsmallwindow")));
+			}
+			break;
+		case MapTypeConstants.NONE:
+			menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("map_dialog", cell, "popsmallwindow")));
+			break;
+		default:
+			if (cell.isResource && cell.IsBySelfOccupy) {
+				menu.Add (Item ("common.gathering", MenuItemIcoConstants.MARCH_GATHERING, () => Show ("mapgatherinfo", "map_gather_info", cell)));
+			} else if (cell.isResource && !cell.IsOccupy && cell.kind > 0) {
+				menu.Add (Item ("common.details", MenuItemIcoConstants.TILE_DETAILS, () => Show ("fte_monster_res_alert", cell, "popsmallwindow")));
+			}
+			break;
+		}
+		if (menu.menuList.Count > 0) {
+			SendNotification (new ShowMenuListNotification (menu, data.worldPos, cell));
+		}
+	}
+
+	private static MenuItemVO Item (string title, string spriteName, Action action)
+	{
+		return new MenuItemVO (I18n.T (title), string.Empty, spriteName, action);
+	}
+
+	/// <summary>
+	/// A window named as its content, or as the content's code names it where it hides itself.
+	/// </summary>
+	private static void Show (string contentId, object data, string module = "popbigwindow")
+	{
+		Show (contentId, contentId, data, module);
+	}
+
+	private static void Show (string windowId, string contentId, object data, string module = "popbigwindow")
+	{
+		GKFrameManager.Instance.Show (windowId, contentId, data, module);
+	}
+
 	/// <summary>
 	/// A march set out or turned round: its line is laid afresh from where it now sets out.
 	/// </summary>
@@ -71,6 +235,7 @@ public class MapMediator : Mediator
 			Map.hexLayer.RemoveMarch (MarchProxy.Instance.GetMarchLine (worker));
 		}
 	}
+
 	/// <summary>
 	/// Placing an alliance building starts where it stands, or at the player's city for one not yet
 	/// placed (where the map was sent).
@@ -87,6 +252,7 @@ public class MapMediator : Mediator
 	{
 		Map.dragLayer.ExitPlace (null, 0, 0);
 	}
+
 	/// <summary>
 	/// The fog lifts from the cells within a fog tower's range of each of the player's towers; the
 	/// cells on show are drawn again.
