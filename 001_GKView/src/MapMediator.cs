@@ -21,6 +21,8 @@ public class MapMediator : Mediator
 	private HashSet<string> askedAreas = new HashSet<string> ();
 	private bool shown;
 	private MapCellVO menuCell;
+	private MapCellVO callbackCell;
+	private Action callback;
 
 	public MapMediator (object viewComponent) : base (NAME, viewComponent)
 	{
@@ -60,8 +62,8 @@ public class MapMediator : Mediator
 
 	/// <summary>
 	/// Goes to the cell of the notification's kingdom (the current one when it names none), whose
-	/// menu shows once its area is read when the notification asks for it; -1 keeps the map where
-	/// it was, or shows the player's castle the first time.
+	/// menu shows (and whose callback runs) once its area is read when the notification asks for
+	/// it; -1 keeps the map where it was, or shows the player's castle the first time.
 	/// </summary>
 	private void ShowMap (INotification obj)
 	{
@@ -80,9 +82,9 @@ public class MapMediator : Mediator
 		menuCell = notify.isShowMenu && notify.localX >= 0 && notify.localY >= 0 ? cell : null;
 		askedAreas.Clear ();
 		Map.hexLayer.RecenterMap (cell.worldx, cell.worldy);
-		if (notify.callback != null) {
-			notify.callback ();
-		}
+		// What waits for the map there runs once its cell is read.
+		callbackCell = cell;
+		callback = notify.callback;
 	}
 
 	private void HideMap (INotification obj)
@@ -131,6 +133,11 @@ public class MapMediator : Mediator
 	{
 		List<MapCellVO> updateList = (obj as UpdateMapNotication).updateList;
 		Map.hexLayer.UpdateMapData (updateList);
+		if (callback != null && updateList.Exists (c => c.worldx == callbackCell.worldx && c.worldy == callbackCell.worldy)) {
+			Action run = callback;
+			callback = null;
+			run ();
+		}
 		HexCell hex = menuCell == null ? null : Map.hexLayer.FindCell (menuCell.localX, menuCell.localY);
 		MapCellVO cell = menuCell == null ? null : updateList.Find (c => c.worldx == menuCell.worldx && c.worldy == menuCell.worldy);
 		if (hex != null && cell != null) {

@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // The alliance's buildings placed on the map, from the host's start with the shipped alliance
-// replies (the player in an alliance with item 20006).
+// replies (the player's alliance's territory, and item 20006).
 public class PlaceTests : IDisposable
 {
 	readonly Host.Session session;
@@ -21,13 +21,6 @@ public class PlaceTests : IDisposable
 		session = new Host.Session(0, Path.Combine(replies, "alliance") + Path.PathSeparator + replies);
 		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null && AllianceTerritoryProxy.Instance.territory.city != null, 60));
 		Engine.RunFrames(2);
-		if (ServerProxy.Instance.servers.Count == 0)
-			ServerProxy.Instance.servers.Add(new ServerVO { kid = 1, minX = 0, maxX = 799, minY = 0, maxY = 799 });
-		// Bare cells around the alliance's buildings, as the map area read there would give.
-		for (int x = 130; x < 160; x++)
-			for (int y = 90; y < 115; y++)
-				if (MapProxy.Instance.MapVO.GetCell(x, y) == null)
-					MapProxy.Instance.MapVO.SetCell(x, y, new MapCellVO { worldx = x, worldy = y, localX = x, localY = y, kid = 1 });
 	}
 
 	public void Dispose()
@@ -58,8 +51,8 @@ public class PlaceTests : IDisposable
 		session.Execute("tap btnok");
 		Assert.True(Engine.RunUntil(() => Sent(AllianceTerritoryProxy.CMD_PLACE_BUILDING).Length == 1, 60));
 		JObject body = (JObject)Sent(AllianceTerritoryProxy.CMD_PLACE_BUILDING)[0]["body"];
-		Assert.Equal(146, (int)body["x"]);
-		Assert.Equal(104, (int)body["y"]);
+		Assert.Equal(125, (int)body["x"]);
+		Assert.Equal(84, (int)body["y"]);
 		Assert.Equal(42, (int)body["id"]);
 		Assert.False(DragLayer.gameObject.activeSelf);
 	}
