@@ -46,10 +46,12 @@ public class MarchTests : IDisposable
 	}
 
 	[Fact]
-	public void MarchWithTroopsSendsThemToTheTargetAndShowsItsBarAndLine()
+	public void CampsAttackWithTroopsSendsThemToTheCampAndShowsTheMarchsBarAndLine()
 	{
 		Start();
-		OpenTroopList();
+		// The camp's Attack, once an action item has filled the action it costs.
+		foreach (string line in new[] { "tap btnCity", "wait 1", "tap 122_88", "tap ico_attack", "tap btnAddAction", "tap use", "wait 1", "tap btnAttack" })
+			session.Execute(line);
 		string screen = session.Execute("screen");
 		Assert.Contains("lblTroopNum \"1,000[-]/1,000\"", screen);
 		session.Execute("tap btnMarch");
