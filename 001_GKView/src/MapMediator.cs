@@ -11,8 +11,8 @@ using SELSAVIO.MVC;
 /// goes on). It hands the map's events on: an area of cells coming into view is asked of the
 /// server once (again after the map is shown anew), the cells read are drawn, and a tapped cell
 /// shows the circle menu of its kind. Draws the player's marches as they set out, turn round and
-/// end, places alliance buildings (enter_place_mode, exit_place_mode), and lets the player's fog
-/// towers lift the fog.
+/// end, places alliance buildings (enter_place_mode, exit_place_mode), lets the player's fog
+/// towers lift the fog, and offers the city's move to a cell chosen for it.
 /// </summary>
 public class MapMediator : Mediator
 {
@@ -57,6 +57,7 @@ public class MapMediator : Mediator
 		dict.Add ("enter_place_mode", EnterPlaceMode);
 		dict.Add ("exit_place_mode", ExitPlaceMode);
 		dict.Add ("update_map_fog", UpdateMapFog);
+		dict.Add ("relocate_city_select", RelocateCitySelect);
 		return dict;
 	}
 
@@ -277,5 +278,21 @@ public class MapMediator : Mediator
 			}
 			item.Show (cell, false);
 		}
+	}
+
+	/// <summary>
+	/// The city may move to the cell: the cell's menu offers the move with the item.
+	/// </summary>
+	private void RelocateCitySelect (INotification obj)
+	{
+		object[] args = obj.Body as object[];
+		MapCellVO cell = args [0] as MapCellVO;
+		int itemId = (int)args [1];
+		MenuListItemVO menu = new MenuListItemVO ();
+		menu.x = cell.localX;
+		menu.y = cell.localY;
+		menu.obj = cell;
+		menu.Add (Item ("common.relocate", MenuItemIcoConstants.TELEPORT, () => ItemProxy.Instance.useItem (itemId, 1, new int[] { cell.localX, cell.localY, 0 })));
+		SendNotification (new ShowMenuListNotification (menu, Map.hexLayer.ConvertHexToWorldPos (new MapCoord (cell.worldx, cell.worldy)), cell));
 	}
 }

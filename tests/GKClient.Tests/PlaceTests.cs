@@ -68,4 +68,17 @@ public class PlaceTests : IDisposable
 		Assert.False(DragLayer.gameObject.activeSelf);
 		Assert.Empty(Sent(16072));
 	}
+	[Fact]
+	public void AllianceRegionItemOffersTheMoveNearTheLeaderWhoseMenuMovesTheCity()
+	{
+		ItemProxy.Instance.useItem(ItemProxy.ID_ALLIANCE_REGION_RELOCATE, 1, null);
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("ico_relocatecity"), 60));
+		session.Execute("tap ico_relocatecity");
+		session.Execute("tap btnOk");
+		Assert.True(Engine.RunUntil(() => Sent(13043).Length == 1, 60));
+		JObject body = (JObject)Sent(13043)[0]["body"];
+		Assert.Equal(119, (int)body["x"]);
+		Assert.Equal(88, (int)body["y"]);
+		Assert.Equal(ItemProxy.ID_ALLIANCE_REGION_RELOCATE, (int)body["item_type"]);
+	}
 }
