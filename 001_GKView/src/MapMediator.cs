@@ -134,6 +134,7 @@ public class MapMediator : Mediator
 	{
 		List<MapCellVO> updateList = (obj as UpdateMapNotication).updateList;
 		Map.hexLayer.UpdateMapData (updateList);
+		UpdateMapFog (obj);
 		if (callback != null && updateList.Exists (c => c.worldx == callbackCell.worldx && c.worldy == callbackCell.worldy)) {
 			Action run = callback;
 			callback = null;
@@ -262,8 +263,8 @@ public class MapMediator : Mediator
 	}
 
 	/// <summary>
-	/// The fog lifts from the cells within a fog tower's range of each of the player's towers; the
-	/// cells on show are drawn again.
+	/// The fog lifts from the cells within a fog tower's range of each of the player's towers (as
+	/// they are told, and as cells are read); the cells on show are drawn again.
 	/// </summary>
 	private void UpdateMapFog (INotification obj)
 	{

@@ -153,12 +153,18 @@ public class MarchTests : IDisposable
 	}
 
 	[Fact]
-	public void WatchTowerGlowsWhileAnEnemyMarchComesAndTheMiniMapCountsTowers()
+	public void TowersLiftTheFogAndCountOnTheMiniMapAndTheWatchTowerGlowsWhileAnEnemyMarchComes()
 	{
-		Reply("17061", "{\"list\":[{\"x\":121,\"y\":88,\"left_time\":600}],\"max_tower\":2}");
+		Reply("17061", "{\"list\":[{\"x\":121,\"y\":89,\"left_time\":600}],\"max_tower\":2}");
 		Start();
 		session.Execute("tap btnCity");
+		session.Execute("wait 1");
 		Assert.Contains("lblTower \"1/2\"", session.Execute("screen"));
+		// The tower lifts the fog from the bare ground it sees, not beyond.
+		Assert.True(MapProxy.Instance.MapVO.GetCell(120, 90).IsView);
+		Assert.False(MapProxy.Instance.MapVO.GetCell(116, 88).IsView);
+		Assert.False(MainGame.Instance.map.hexLayer.FindCell(120, 90).fog.gameObject.activeSelf);
+		Assert.True(MainGame.Instance.map.hexLayer.FindCell(116, 88).fog.gameObject.activeSelf);
 		session.Server.Push(14004, "{\"attack_phase\":\"start\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
 		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("glow [sprite watchtower_warning]"), 60));
 		session.Server.Push(14004, "{\"attack_phase\":\"end\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
