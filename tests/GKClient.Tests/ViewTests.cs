@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
@@ -60,8 +61,7 @@ public class ViewTests : IDisposable
 		session.Execute("tap btnDragonTraval");
 		session.Execute("tap btnStroke");
 		Assert.True(Engine.RunUntil(() => Actions(13409).Contains(1), 30));
-		Engine.RunFrames(3);
-		Assert.Matches("lblStokeTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\"", session.Execute("screen"));
+		Assert.True(Engine.RunUntil(() => Regex.IsMatch(session.Execute("screen"), "lblStokeTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\""), 30));
 	}
 
 	[Fact]
