@@ -58,4 +58,71 @@ public class ItemTests : IDisposable
 		Assert.Equal(42001, (int)Sent(13202).Single()["item_type"]);
 		Assert.Null(ItemProxy.Instance.getPlayerItemVO(42001));
 	}
+
+	[Fact]
+	public void WithTooLittleGoldBuyAndUseSendsNothingAndOpensThePayment()
+	{
+		GKFrameManager.Instance.Hide("payment_dialog");
+		session.Execute("tap payBuildingWorker");
+		session.Execute("tap 42002");
+		Assert.Contains("goldNumber \"1200\"", session.Execute("screen"));
+		session.Execute("tap btnGetUse");
+		Engine.RunFor(1);
+		Assert.True(Open("payment_dialog"));
+		Assert.Empty(Sent(13203));
+		Assert.Empty(Sent(13202));
+	}
+
+	[Fact]
+	public void AClosedWindowSaysSoAndTheQueuedLevelupThenShowsOnce()
+	{
+		var closed = new List<string>();
+		Facade.Instance.RegisterMediator(new Listener(n => closed.Add(((CloseWindowNotication)n).ID)));
+		PlayerProxy.Instance.savePlayerLevel(5);
+		GKFrameManager.Instance.Show("dragon_upgrade_success_dialog", "no_content");
+		PlayerProxy.Instance.playerVO.level = 6;
+		PlayerProxy.Instance.playerLevelup(6);
+		PlayerLevelup popup = MainGame.Instance.chrome.floating.playerLevelup;
+		Engine.RunFor(2);
+		Assert.False(popup.gameObject.activeSelf);
+
+		GKFrameManager.Instance.Hide("dragon_upgrade_success_dialog");
+		Assert.Equal(new[] { "dragon_upgrade_success_dialog" }, closed);
+		Engine.RunFor(2);
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal("6", popup.lblLevel.text);
+		session.Execute("tap btnClose");
+		Engine.RunFor(2);
+		Assert.False(popup.gameObject.activeSelf);
+	}
+
+	class Listener : Mediator
+	{
+		readonly Action<INotification> heard;
+		public Listener(Action<INotification> heard) : base("ItemTestsListener", null) { this.heard = heard; }
+		public override IDictionary<string, Action<INotification>> ListNotificationInterests()
+		{
+			return new Dictionary<string, Action<INotification>> { { CloseWindowNotication.NAME, heard } };
+		}
+	}
+
+	[Fact]
+	public void TheStorageBoxListsMaterialsAndGemsAndItsLockedSlotOffersTheKey()
+	{
+		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
+		string screen = session.Execute("screen");
+		Assert.Contains("_ico [texture material_11]", screen);
+		Assert.Contains("number \"9\"", screen);
+		session.Execute("tap btnGem");
+		screen = session.Execute("screen");
+		Assert.Contains("_ico [texture gem_60101]", screen);
+		Assert.Contains("gemLevel \"+2\"", screen);
+		session.Execute("tap btnEquip");
+		StorageBoxItem locked = UnityEngine.Object.FindObjectsOfType<StorageBoxItem>().Single(c => c.locked.gameObject.activeSelf);
+		UICamera.Notify(locked.body, "OnClick", null);
+		Assert.Contains("40501", session.Execute("screen"));
+		session.Execute("tap btnMaterial");
+		session.Execute("tap body");
+		Assert.NotNull(Facade.Instance.RetrieveMediator(MaterialsTabViewMediator.NAME));
+	}
 }
