@@ -125,4 +125,35 @@ public class ItemTests : IDisposable
 		session.Execute("tap body");
 		Assert.NotNull(Facade.Instance.RetrieveMediator(MaterialsTabViewMediator.NAME));
 	}
+
+	static UILabel Cell(string view, int tier)
+	{
+		return GameObject.Find(view + "(Clone)").transform.Find("grid/gridcells" + tier).GetComponent<MaterialsCombineGridCell>().lblCount;
+	}
+
+	// Waits for the Unity stand-in to place a field's object at a view's path ("notEnoughBg/notEnough"):
+	// the combine and break views reach their parts through their parents.
+	[Fact(Skip = "waits for the views' field placement in the Unity stand-in")]
+	public void CombiningAndBreakingAMaterialSendItAndTheRepliesPlayOnTheOpenTab()
+	{
+		Reply(13505, "{\"item\":{\"12\":0,\"13\":1}}");
+		Reply(13507, "{\"item\":{\"12\":4,\"13\":0}}");
+		GKFrameManager.Instance.Hide("payment_dialog");
+		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
+		session.Execute("tap body");
+		Assert.Equal("4", Cell("combineViewTemp", 1).text);
+		session.Execute("tap combineButton");
+		Assert.True(Engine.RunUntil(() => Cell("combineViewTemp", 2).text == "1", 60));
+		Assert.Equal(12, (int)Sent(13505).Single()["item_type"]);
+		Assert.Equal("0", Cell("combineViewTemp", 1).text);
+		Assert.Contains("lblEffect \"+1\"", session.Execute("screen"));
+
+		TabButton tab = UnityEngine.Object.FindObjectsOfType<TabButton>().Single(b => b.lblTitle.text == "Break");
+		UICamera.Notify(tab.gameObject, "OnClick", null);
+		UICamera.Notify(Cell("decomposeViewTemp", 2).transform.parent.gameObject, "OnClick", null);
+		session.Execute("tap combineButton");
+		Assert.True(Engine.RunUntil(() => Cell("decomposeViewTemp", 1).text == "4", 60));
+		Assert.Equal(13, (int)Sent(13507).Single()["item_type"]);
+		Assert.Equal("0", Cell("decomposeViewTemp", 2).text);
+	}
 }
