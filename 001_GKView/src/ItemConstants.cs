@@ -86,8 +86,10 @@ public enum ItemTypeConstants
     WAR_MAR_SPUP = 201,
     WAR_MAR_CALL_BACK = 202,
     WAR_50_HP = 203,
-    TRAVEL_SHORTEN_XSMALL = 204,
-    TRAVEL_SHORTEN_SMALL = 205,
+    // Item ids, not types: the march bar offers them to speed up its march (ItemProxy's
+    // ID_MARCH_SPEED_UP_25 and ID_MARCH_SPEED_UP_50).
+    TRAVEL_SHORTEN_XSMALL = 20101,
+    TRAVEL_SHORTEN_SMALL = 20102,
     BUFF_DEF = 300,
     BUFF_COLLECT_ADD = 301,
     BUFF_MAR_TOP_ADD = 302,
