@@ -87,8 +87,12 @@ namespace UnityEngine
 
         static GameObject Child(Component owner, string name)
         {
+            // A bare object that a view's path already made there is the field's.
+            var parent = Views.ParentOf(owner, name);
+            var made = parent.Find(name);
+            if (made != null && made.m_gameObject.m_components.Count == 1) return made.m_gameObject;
             var go = new GameObject(name);
-            go.m_transform.SetParent(owner.transform, false);
+            go.m_transform.SetParent(parent, false);
             return go;
         }
     }

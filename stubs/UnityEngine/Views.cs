@@ -6,7 +6,8 @@
 //   water localScale=800,1,800  the scale of object water
 //   listView +BoxCollider       object listView carries that component
 //   itemPrefab prefab           field itemPrefab holds a prefab asset (not in the scene)
-//   bgs/npc                     the object path exists
+//   bgs/npc                     the object path exists; where npc is a field (or an array's
+//                               element), its object is placed there
 // An object is the field of that name, else the child path ("." the component's own), else a new child.
 using System;
 using System.Collections.Generic;
@@ -127,6 +128,19 @@ namespace UnityEngine
                 t = next;
             }
             return t.m_gameObject;
+        }
+
+        // Where a field's object (or an array's element) goes: under the path of a line
+        // "a/b/name", else under the component's object.
+        internal static Transform ParentOf(Component c, string name)
+        {
+            foreach (var l in Lines(c.GetType()))
+            {
+                int slash = l[0].LastIndexOf('/');
+                if (l.Length != 1 || slash < 0 || l[0].Substring(slash + 1) != name) continue;
+                return Object(c, l[0].Substring(0, slash)).m_transform;
+            }
+            return c.transform;
         }
 
         static FieldInfo Field(Type type, string name)
