@@ -13,21 +13,34 @@ public class AccountProxy
     const string ORG_MOBILE_ID = "GK_ACCOUNT_ORG_MOBILE_ID";
 
     /// <summary>
-    /// 0 while the device has no account yet.
+    /// 0 while the device has no account yet. A developer's test account (DevLogin) comes first.
     /// </summary>
     public static int UserID
     {
-        get { return PlayerPrefs.GetInt(USER_ID, 0); }
+        get
+        {
+            int test;
+            if (int.TryParse(Settings.testUserId, out test))
+            {
+                return test;
+            }
+            return PlayerPrefs.GetInt(USER_ID, 0);
+        }
         set { PlayerPrefs.SetInt(USER_ID, value); }
     }
 
     /// <summary>
-    /// This device's id, made on first use and kept from then on.
+    /// This device's id, made on first use and kept from then on; a developer's test account's id
+    /// (DevLogin) comes first.
     /// </summary>
     public static string MobileID
     {
         get
         {
+            if (!string.IsNullOrEmpty(Settings.testMobileId))
+            {
+                return Settings.testMobileId;
+            }
             if (!PlayerPrefs.HasKey(MOBILE_ID))
             {
                 PlayerPrefs.SetString(MOBILE_ID, Guid.NewGuid().ToString("N"));

@@ -119,8 +119,9 @@ public class DevLogin : MonoBehaviour
 			LanguageManager.currentLanguage = lc;
 			I18n.lang = LanguageManager.currentLanguage.ToString ();
 			NetAPI.SetPort (popServer.value);
-			// Saved so InitServerPort restores this server next time.
+			// Saved so InitServerPort restores this server, and the start this language, next time.
 			PlayerPrefs.SetString ("port", popServer.value);
+			PlayerPrefs.SetString ("lan", lan);
 			callback ();
 		}
 	}

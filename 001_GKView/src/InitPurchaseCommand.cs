@@ -2,7 +2,7 @@ using GK.MVC;
 using GKClient;
 
 /// <summary>
-/// The top-up store's packs are asked for by InitIaplistCommand: nothing to load in this step.
+/// Sets the platform's billing up; the top-up store's packs are asked for by InitIaplistCommand.
 /// </summary>
 public class InitPurchaseCommand : SimpleCommand
 {
@@ -10,6 +10,7 @@ public class InitPurchaseCommand : SimpleCommand
     {
         base.Execute(notification);
         GKLog.Printf("----InitPurchaseCommand----");
+        GKPlatform.Instance.InitIAPForLogic();
         SendNotification(new DefaultNotication("initIapListNotification"));//卖装备页面需求数据
     }
 }

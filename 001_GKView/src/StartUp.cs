@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using SELSAVIO.MVC;
+using SELSAVIO.I18N;
 using SELSAVIO.Net;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -9,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The start, on the root of the Loading scene: registers the proxies and the commands, lets a
 /// developer pick the server and test account (DevLogin, in dev builds), connects to the game
-/// server and starts the loading chain. It is kept through the main scene's load until MainGame
+/// server and starts the loading chain, whose steps move the loading bar (StartUpMediator). It is kept through the main scene's load until MainGame
 /// removes it.
 /// </summary>
 public class StartUp : MonoBehaviour
@@ -21,6 +22,8 @@ public class StartUp : MonoBehaviour
 
 	public DevLogin devLogin;
 	public Alert alert;
+	public LoadingBG loadingBG;
+	public ProgressBar progressBar;
 
 	private StartUpMediator mediator;
 
@@ -33,6 +36,11 @@ public class StartUp : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 		Settings.Instance.timeWatch = Stopwatch.StartNew ();
+		// The language chosen on DevLogin at an earlier start.
+		if (PlayerPrefs.HasKey ("lan")) {
+			LanguageManager.currentLanguage = (LanguageConstants)Enum.Parse (typeof (LanguageConstants), PlayerPrefs.GetString ("lan"));
+		}
+		I18n.lang = LanguageManager.currentLanguage.ToString ();
 		devLogin.gameObject.SetActive (false);
 		alert.gameObject.SetActive (false);
 	}
@@ -107,6 +115,7 @@ public class StartUp : MonoBehaviour
 	/// </summary>
 	private void Connect ()
 	{
+		progressBar.StartDummyPercent ();
 		GKNet.Instance.Open<Dictionary<string, string>> (NetAPI.GAME_SERVER, headers => {
 			string date;
 			if (headers.TryGetValue ("Date", out date)) {
@@ -117,6 +126,14 @@ public class StartUp : MonoBehaviour
 			Facade.Instance.SendNotification (new DefaultNotication (AFTER_NET_CONNECT));
 			Facade.Instance.SendNotification (new DefaultNotication ("loadGDSNotification"));
 		});
+	}
+
+	/// <summary>
+	/// The bar is full (ProgressBar.oncomplete at the chain's end): the main scene may show.
+	/// </summary>
+	public void progressComplete ()
+	{
+		Settings.InitDone = true;
 	}
 
 	public void LoadMainScene ()

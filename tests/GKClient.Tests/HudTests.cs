@@ -91,7 +91,7 @@ public class HudTests : IDisposable
 		UICamera.Notify(title.gameObject, "OnClick", null);
 		UICamera.Notify(title.gameObject, "OnClick", null);
 		Assert.False(title.isEnabled);
-		// The server has no answer to the claim: the title comes back for another try.
+		// Once the claim is answered, the title comes back.
 		Assert.True(Engine.RunUntil(() => title.isEnabled, 60));
 		Assert.Equal(1, Sent(13301));
 		Assert.Equal(101, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13301)["body"]["mission_id"]);

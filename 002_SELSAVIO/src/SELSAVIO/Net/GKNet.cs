@@ -12,6 +12,13 @@ namespace SELSAVIO.Net
 	/// </summary>
 	public class GKNet
 	{
+		/// <summary>
+		/// The server's failed replies that say it is closed for maintenance, or that the account may
+		/// not log in (until the time in the error's args).
+		/// </summary>
+		public const int SERVER_MAINTENANCE = 10001;
+		public const int FORBID_LOGIN = 10002;
+
 		private static GKNet _instance;
 
 		public static GKNet Instance
@@ -52,6 +59,7 @@ namespace SELSAVIO.Net
 			waiting[no] = packet => {
 				if (packet.header.succ) {
 					if (onOk != null) onOk (JsonUtil.ToObject<T> (JsonUtil.ToJson (packet.body)));
+				} else if (Refused (packet.error)) {
 				} else if (onErr != null) {
 					onErr (packet.error);
 				} else if (flag) {
@@ -65,6 +73,21 @@ namespace SELSAVIO.Net
 			string text = JsonUtil.ToJson (request);
 			GKLog.PrintfNet (text, true);
 			socket.Send (text);
+		}
+
+		/// <summary>
+		/// Maintenance and a login ban go to the game as "server_maintance" and "forbid_login",
+		/// whatever the request.
+		/// </summary>
+		private static bool Refused (ServerPacket.Error error)
+		{
+			string name = error == null ? null : error.error_no == SERVER_MAINTENANCE ? "server_maintance" : error.error_no == FORBID_LOGIN ? "forbid_login" : null;
+			if (name == null) return false;
+			var notification = new NetErrorNotication (name);
+			object time;
+			if (error.args != null && error.args.TryGetValue ("time", out time)) notification.time = Convert.ToInt32 (time);
+			Facade.Instance.SendNotification (notification);
+			return true;
 		}
 
 		/// <summary>

@@ -79,7 +79,11 @@ namespace SELSAVIO.Net
 				Task<ClientWebSocket> next = Connect (false);
 				old.Abort ();
 				if (await next != null) {
-					GKNet.Instance.Post (() => GKNet.Instance.Notify (GKWebSocketErrors.CONNECTION_RE_CONNECTED, this));
+					GKNet.Instance.Post (() => {
+						GKNet.Instance.Notify (GKWebSocketErrors.CONNECTION_RE_CONNECTED, this);
+						// The game picks up where it was.
+						SELSAVIO.MVC.Facade.Instance.SendNotification (new SELSAVIO.MVC.DefaultNotication ("reconnect_game"));
+					});
 					return;
 				}
 				await Task.Delay (RECONNECT_DELAY_MS);

@@ -18,13 +18,15 @@ namespace SELSAVIO.Net
 		}
 
 		/// <summary>
-		/// error_type is the alert level; the message doubles as a localisation key.
+		/// error_type is the alert level; the message doubles as a localisation key; args carry
+		/// the error's values (a ban's end time).
 		/// </summary>
 		public class Error
 		{
 			public int error_no;
 			public string error_msg;
 			public int error_type;
+			public System.Collections.Generic.Dictionary<string, object> args;
 
 			public string errStr
 			{
