@@ -15,6 +15,9 @@ public abstract class UITweener : MonoBehaviour
 
     bool mForward = true;
 
+    // The direction it last played in.
+    public AnimationOrTween.Direction direction { get { return mForward ? AnimationOrTween.Direction.Forward : AnimationOrTween.Direction.Reverse; } }
+
     public void Play() { Play(true); }
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
