@@ -676,8 +676,8 @@ public partial class NetProxy : Proxy {
     //   server pushes
 
     /// <summary>
-    /// Registers what the server sends unasked on srv: notices, the player's changed state and
-    /// rally news.
+    /// Registers what the server sends unasked on srv: notices, the player's changed state, rally
+    /// news and a timed quest's change (its completion shows the quest toaster).
     /// </summary>
     public void ReceiveServerBroadCast(string srv) {
         GKNet.Instance.Listen<PushNoticeServerVO>(srv, 14001, (PushNoticeServerVO receive) => {
@@ -688,6 +688,15 @@ public partial class NetProxy : Proxy {
         });
         GKNet.Instance.Listen<RallyPushServerVO>(srv, 14003, (RallyPushServerVO receive) => {
             SendNotification(new RallyStatusNotication(receive.name, receive.text, receive.res_string));
+        });
+        GKNet.Instance.Listen<TimeTaskPushServerVO>(srv, 14004, (TimeTaskPushServerVO receive) => {
+            TaskProxy.Instance.updatePlayerTimeTask(receive.task, receive.gds, receive.type);
+            if (receive.task.status == (int)TaskStatus.COMPLETED) {
+                AllianceTaskVO task = TaskProxy.Instance.getTimeTaskList(receive.type).Find(t => t.pos == receive.task.pos);
+                // 0: no main quest; the toaster names the timed quest's kind.
+                TaskProxy.Instance.showTaskCompleteToaster(0, task.isSpecialTask(), task.Gds.type);
+            }
+            SendNotification(new DefaultNotication("updateAllianceTaskListNotification"));
         });
     }
 }

@@ -81,13 +81,17 @@ public class PlayerTests : IDisposable
 	}
 
 	[Fact]
-	public void TheDoneQuestsClaimBringsItsGold()
+	public void TheDoneQuestsClaimBringsItsGoldAndADoneTimedQuestIsToasted()
 	{
 		Start();
 		session.Execute("tap transQuestTitle");
 		Assert.True(Engine.RunUntil(() => Chrome.gold.lblGold.text == "510", 30));
 		Assert.Equal(101, (int)Body(13301)["mission_id"]);
 		Assert.Equal("Upgrade Castle to level 7", Chrome.leftLayout.lblQuest.text);
+		// A timed quest is done.
+		session.Server.Push(14004, "{\"type\":" + (int)TaskType.USER + ",\"task\":{\"status\":1,\"pos\":0},\"gds\":{\"type\":1,\"limit_help\":0}}");
+		Assert.True(Engine.RunUntil(() => Shows("\"Base quest completed\""), 30));
+		Assert.True(TaskProxy.Instance.getPlayerPersonalTasks().Single().isTaskCompleted());
 	}
 
 	[Fact]
