@@ -137,11 +137,14 @@ public class PlayerTests : IDisposable
 	[Fact]
 	public void MaintenanceAtTheLoginShowsTheMaintenanceAlert()
 	{
-		Reply(13110, "{\"error\":{\"error_no\":10001,\"error_msg\":\"\",\"error_type\":0}}");
-		Start(null, false);
+		Start("maintenance", false);
 		Alert alert = StartUp.instance.alert;
 		Assert.True(Engine.RunUntil(() => alert.gameObject.activeSelf, 30));
 		Assert.Equal("The server is under maintenance.", alert.lblContent.text);
+		// The server refuses the loading chain's first request too: the alert stays.
+		session.Execute("wait 2");
+		Assert.True(alert.gameObject.activeSelf);
+		Assert.False(Settings.InitDone);
 	}
 
 	[Fact]
