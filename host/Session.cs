@@ -49,11 +49,12 @@ namespace Host
             Engine.RegisterScene(StartUp.MAIN_SCENE, () => new GameObject("MainGame").AddComponent<MainGame>());
         }
 
-        // "Loading": the StartUp object with its DevLogin and loading alert, whose buttons call what
-        // the scene wires them to.
+        // "Loading": the StartUp object with its DevLogin, loading alert and loading bar, whose
+        // buttons call what the scene wires them to, and the loading screen's background.
         static void BuildLoading()
         {
             StartUp startUp = new GameObject("StartUp").AddComponent<StartUp>();
+            new GameObject("loadingBG").AddComponent<LoadingBG>().transform.parent = startUp.transform;
             DevLogin login = startUp.devLogin;
             GameObject button = new GameObject("btnLogin");
             button.transform.parent = login.transform;

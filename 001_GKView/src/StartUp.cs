@@ -22,7 +22,6 @@ public class StartUp : MonoBehaviour
 
 	public DevLogin devLogin;
 	public Alert alert;
-	public LoadingBG loadingBG;
 	public ProgressBar progressBar;
 
 	private StartUpMediator mediator;
