@@ -174,7 +174,7 @@ public class DragonProxy : Proxy {
     }
 
     public void OnClaimDragonSevenDaysItem(int day, Action<ApiReceiveRewardsVO> callback, NetIndicatorVO vo = null) {
-        NetIndicatorManager.Instance.ShowIndicator(13801, vo);
+        NetIndicatorManager.Instance.ShowIndicator(13411, vo);
         NetProxy.Instance.OnClaimDragonSevenDaysItem(day, (ApiReceiveRewardsVO rewards) => {
             // Invoked without a null check, so callback must not be null.
             callback(rewards);

@@ -82,7 +82,7 @@ public class DragonSevenDaysLoginView : GKContent
         {
             IapGDS gds = gift.iapList == null ? null : gift.iapList.Find(g => g.iap_id == DragonGiftVO.IAP_ID);
             IapVO iapVO = new IapVO(DragonGiftVO.IAP_ID, 0, 1, gds, 0, gift.iapList);
-            OnBuyDragonRewardHandler(DragonGiftVO.IAP_ID.ToString(), DragonGiftVO.IAP_ID, iapVO);
+            OnBuyDragonRewardHandler(gds.product_id, DragonGiftVO.IAP_ID, iapVO);
         }
     }
 
