@@ -62,6 +62,33 @@ namespace Host
                 slot.transform.localPosition = new Vector3(id % 100 * 4f, id < 100 ? 0f : -8f, 0f);
                 slot.AddComponent<Slot>();
             }
+            BuildDragon(main.city);
+        }
+
+        // The city's dragon point: the egg (DragonBuilding), the gift chest (DragonChest) and the
+        // grown dragon (the point's DragonPoint), each tapped on its own object: "egg", "chest",
+        // "dragon".
+        static void BuildDragon(City city)
+        {
+            GameObject point = city.dragonPoint;
+            point.transform.localPosition = new Vector3(-12f, 4f, 0f);
+            point.AddComponent<TweenScale>();
+            GameObject dragon = point.AddComponent<DragonPoint>().dragonSlot;
+            dragon.name = "dragon";
+            dragon.AddComponent<BoxCollider>();
+            DragonBuilding building = new GameObject("dragonBuilding").AddComponent<DragonBuilding>();
+            building.transform.parent = city.transform;
+            building.transform.localPosition = point.transform.localPosition;
+            building.mesh.name = "egg";
+            building.mesh.gameObject.AddComponent<BoxCollider>();
+            building.mesh.gameObject.AddComponent<TweenAlpha>();
+            EventDelegate.Add(building.mesh.gameObject.AddComponent<UIButton>().onClick, building.onClick);
+            EventDelegate.Add(dragon.AddComponent<UIButton>().onClick, building.onClick);
+            DragonChest chest = new GameObject("dragonChest").AddComponent<DragonChest>();
+            chest.transform.parent = city.transform;
+            chest.transform.localPosition = point.transform.localPosition + new Vector3(2f, 0f, 0f);
+            chest.mesh.name = "chest";
+            EventDelegate.Add(chest.mesh.gameObject.AddComponent<UIButton>().onClick, chest.onClick);
         }
 
         // "Loading": the StartUp object with its DevLogin and loading alert, whose buttons call what
