@@ -20,7 +20,7 @@ public class HudTests : IDisposable
 		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
 			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
 		string dragon = Path.Combine(folder, "13408.json");
-		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":0", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
+		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":2", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
 		Settings.InitDone = false;
 		session = new Host.Session(0, folder);
 		// Until the main scene's last timed request (the dragon) is answered.
