@@ -40,7 +40,10 @@ public class DragonPropView : GKContent
 			});
 		}
 		tabPage.AddPage(((int)DRAGON_PROP.SKILL).ToString(), I18n.T("common.skills"), skillGrid.gameObject);
-		tabPage.AddPage(((int)DRAGON_PROP.TALENT).ToString(), I18n.T("common.talent"), Instantiate(dragonTalentViewPrefab).gameObject);
+		DragonTalentView talentView = Instantiate(dragonTalentViewPrefab);
+		// Its mediator reads the dragon now, so a refresh before its tab opens finds it.
+		talentView.Show(null);
+		tabPage.AddPage(((int)DRAGON_PROP.TALENT).ToString(), I18n.T("common.talent"), talentView.gameObject);
 		tabPage.OpenPageAt((int)type);
 	}
 
