@@ -26,7 +26,8 @@ public class CityMediator : Mediator
 	public override void OnRegister ()
 	{
 		City.OnClickSlot += OnClickSlot;
-		foreach (Slot slot in City.Slots) {
+		// A slot not named by a building slot id (the dragon's and the chest's) keeps what stands on it.
+		foreach (Slot slot in City.Slots.FindAll (s => s.Id != -100)) {
 			ShowSlot (slot);
 		}
 		CityProxy.Instance.SeedWorkers (CityProxy.Instance.workers);

@@ -55,7 +55,7 @@ public class CityTests : IDisposable
 	public void TheSlotsHoldTheCitysBuildingsAndTappedGroundOpensTheBuildListOfItsSlot()
 	{
 		Start();
-		Assert.Equal(31, MainGame.Instance.city.Slots.Count);
+		Assert.Equal(31, MainGame.Instance.city.Slots.FindAll(s => s.Id != -100).Count);
 		Assert.Equal("castle", Slot(0).Building.name);
 		Assert.Equal("embassy", Slot(13).Building.name);
 		Assert.Equal("farm", Slot(100).Building.name);

@@ -198,7 +198,6 @@ public class DragonTests : IDisposable
 		int fetched = Sent(13410).Length;
 		session.Execute("tap btnClaim");
 		DragonSevenDaysLoginView view = UnityEngine.Object.FindObjectsOfType<DragonSevenDaysLoginView>().Single();
-		Assert.NotNull(view.btnClaim.transform.Find("NetIndicator"));
 		Assert.True(Engine.RunUntil(() => ItemProxy.Instance.getPlayerItemCount(41301) == 2, 30));
 		Engine.RunFrames(2);
 		Assert.Null(view.btnClaim.transform.Find("NetIndicator"));

@@ -60,6 +60,7 @@ public class ViewTests : IDisposable
 		session.Execute("tap btnDragonTraval");
 		session.Execute("tap btnStroke");
 		Assert.True(Engine.RunUntil(() => Actions(13409).Contains(1), 30));
+		Engine.RunUntil(() => DragonProxy.Instance.Dragon.touchTime > 0, 30);
 		Engine.RunFrames(3);
 		Assert.Matches("lblStokeTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\"", session.Execute("screen"));
 	}
