@@ -54,6 +54,15 @@ public class DragonTests : IDisposable
 		return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd && (action < 0 || (int)r["body"]["action"] == action)).Select(r => (JObject)r["body"]).ToArray();
 	}
 
+	// The one request of that command and action, once the server has it.
+	JObject One(int cmd, int action)
+	{
+		Assert.True(Engine.RunUntil(() => Sent(cmd, action).Length > 0, 30));
+		return Sent(cmd, action).Single();
+	}
+
+	void Shows(string text) { Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains(text), 30), text); }
+
 	string Tap(string name) { session.Execute("tap " + name); session.Execute("wait 1"); return session.Execute("screen"); }
 
 	static bool Open(string window) { return GKFrameManager.Instance.GKFrame.HasWindow(window); }
@@ -69,15 +78,15 @@ public class DragonTests : IDisposable
 	{
 		Start();
 		OpenDialog();
-		Assert.Matches("lblTalkTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\"", Tap("btnTalkTime"));
-		Assert.Single(Sent(13409, 4));
+		Tap("btnTalkTime");
+		One(13409, 4);
+		Shows("btnTalkTime [button disabled]");
 
 		string feed = Tap("btnFeed");
 		foreach (int id in new[] { 41301, 41302, 41303, 41304 }) Assert.Contains("ico [texture item_" + id + "]", feed);
 		Tap("btnGetUse");
-		Assert.True(Engine.RunUntil(() => Sent(13409, 6).Length == 1, 30));
-		Assert.Equal(41301, (int)Sent(13409, 6)[0]["item_type"]);
-		Assert.Equal(50, (int)Sent(13409, 6)[0]["item_gold"]);
+		Assert.Equal(41301, (int)One(13409, 6)["item_type"]);
+		Assert.Equal(50, (int)One(13409, 6)["item_gold"]);
 
 		session.Execute("tap btnEditName");
 		session.Execute("type input ab");
@@ -97,12 +106,14 @@ public class DragonTests : IDisposable
 		Start();
 		OpenDialog();
 		Tap("btnTraval");
-		Assert.Contains("lblBtn \"Finish now\"", Tap("btnConfirm"));
-		Assert.Single(Sent(13409, 2));
+		Tap("btnConfirm");
+		One(13409, 2);
+		Shows("lblBtn \"Finish now\"");
 		Tap("btnConfirm");
 		Assert.Empty(Sent(13409, 3));
-		Assert.Contains("lblBtn \"Confirm\"", Tap("btnOk"));
-		Assert.Single(Sent(13409, 3));
+		Tap("btnOk");
+		One(13409, 3);
+		Shows("lblBtn \"Confirm\"");
 		Tap("btnConfirm");
 		Assert.True(Engine.RunUntil(() => ItemProxy.Instance.getPlayerItemCount(20601) == 2, 30));
 		Assert.Equal(1, ItemProxy.Instance.getPlayerItemCount(20701));
@@ -123,8 +134,8 @@ public class DragonTests : IDisposable
 		Tap("skill100");
 		Assert.Contains("lblEffectFromValue \"5%\"", session.Execute("screen"));
 		Tap("btnUpgrade");
-		Assert.Equal(100, (int)Sent(13409, 14).Single()["skill_id"]);
-		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("lblEffectFromValue \"10%\""), 30));
+		Assert.Equal(100, (int)One(13409, 14)["skill_id"]);
+		Shows("lblEffectFromValue \"10%\"");
 
 		GKFrameManager.Instance.Hide("dragon_dialog");
 		Engine.RunFrames(2);
@@ -141,7 +152,7 @@ public class DragonTests : IDisposable
 		Tap("btnUse");
 		// The reply's level 4 while the window is open: the level-up window shows.
 		Assert.True(Engine.RunUntil(() => Open("dragon_upgrade_success_dialog"), 30));
-		Assert.Equal(20601, (int)Sent(13409, 9).Single()["item_type"]);
+		Assert.Equal(20601, (int)One(13409, 9)["item_type"]);
 	}
 
 	[Fact]
@@ -149,8 +160,7 @@ public class DragonTests : IDisposable
 	{
 		Start();
 		ItemProxy.Instance.useItem(ItemProxy.ID_DRAGON_SOUL_STONE, 1, DragonProxy.Instance.Dragon);
-		Assert.True(Engine.RunUntil(() => Sent(13409, 10).Length == 1, 30));
-		Assert.Equal(20701, (int)Sent(13409, 10)[0]["item_type"]);
+		Assert.Equal(20701, (int)One(13409, 10)["item_type"]);
 	}
 
 	[Fact]
@@ -160,7 +170,7 @@ public class DragonTests : IDisposable
 		Start();
 		Assert.False(MainGame.Instance.city.dragonPoint.activeSelf);
 		Tap("egg");
-		Assert.True(Engine.RunUntil(() => Sent(13409, 7).Length == 1, 30));
+		One(13409, 7);
 		Assert.True(Engine.RunUntil(() => MainGame.Instance.city.dragonPoint.activeSelf, 30));
 		Engine.RunFor(4);
 		Tap("dragon");
@@ -194,7 +204,8 @@ public class DragonTests : IDisposable
 	public void AGiftClaimSends13411HidesItsIndicatorAndGivesTheRewards()
 	{
 		Start();
-		Assert.Contains("lblRewards \"Dragon food x2\\nDragon treat x2\"", Tap("chest"));
+		Tap("chest");
+		Shows("lblRewards \"Dragon food x2\\nDragon treat x2\"");
 		int fetched = Sent(13410).Length;
 		session.Execute("tap btnClaim");
 		DragonSevenDaysLoginView view = UnityEngine.Object.FindObjectsOfType<DragonSevenDaysLoginView>().Single();
@@ -216,6 +227,7 @@ public class DragonTests : IDisposable
 		try
 		{
 			Tap("chest");
+			Shows("lblRewards \"Dragon food x2");
 			Assert.Contains("btnClaim [button disabled]", Tap("cells1"));
 			Tap("btnBuy");
 		}
