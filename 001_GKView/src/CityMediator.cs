@@ -26,8 +26,8 @@ public class CityMediator : Mediator
 	public override void OnRegister ()
 	{
 		City.OnClickSlot += OnClickSlot;
-		// A slot not named by a building slot id (the dragon's and the chest's) keeps what stands on it.
-		foreach (Slot slot in City.Slots.FindAll (s => s.Id != -100)) {
+		// Only the building slots, named by their ids (the dragon's point has its own slot).
+		foreach (Slot slot in City.Slots.FindAll (s => Utils.IsInt (s.name))) {
 			ShowSlot (slot);
 		}
 		CityProxy.Instance.SeedWorkers (CityProxy.Instance.workers);
@@ -131,15 +131,6 @@ public class CityMediator : Mediator
 		}
 	}
 
-	/// <summary>
-	/// The camera comes over the dragon's spot, where the egg waits for the player's tap.
-	/// </summary>
-	private void GotoDragon (INotification obj)
-	{
-		Vector3 pos = City.dragonPoint.transform.position;
-		City.cityCamera.transform.position = new Vector3 (pos.x, pos.y, City.cityCamera.transform.position.z);
-	}
-
 	private void MoveSlot (INotification obj)
 	{
 		MoveSlotNotication notify = obj as MoveSlotNotication;
@@ -176,7 +167,6 @@ public class CityMediator : Mediator
 		dict.Add ("hideCityNotification", HideCity);
 		dict.Add (UpdateBuildingNotication.NAME, UpdateBuilding);
 		dict.Add (GotoSlotNotication.NAME, GotoSlot);
-		dict.Add ("goto_dragon_position_fte", GotoDragon);
 		dict.Add (MoveSlotNotication.NAME, MoveSlot);
 		dict.Add (CheckBuildingUpgradeNotification.NAME, CheckBuildingUpgrade);
 		return dict;
