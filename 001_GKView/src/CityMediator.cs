@@ -131,6 +131,15 @@ public class CityMediator : Mediator
 		}
 	}
 
+	/// <summary>
+	/// The camera comes over the dragon's spot, where the egg waits for the player's tap.
+	/// </summary>
+	private void GotoDragon (INotification obj)
+	{
+		Vector3 pos = City.dragonPoint.transform.position;
+		City.cityCamera.transform.position = new Vector3 (pos.x, pos.y, City.cityCamera.transform.position.z);
+	}
+
 	private void MoveSlot (INotification obj)
 	{
 		MoveSlotNotication notify = obj as MoveSlotNotication;
@@ -167,6 +176,7 @@ public class CityMediator : Mediator
 		dict.Add ("hideCityNotification", HideCity);
 		dict.Add (UpdateBuildingNotication.NAME, UpdateBuilding);
 		dict.Add (GotoSlotNotication.NAME, GotoSlot);
+		dict.Add ("goto_dragon_position_fte", GotoDragon);
 		dict.Add (MoveSlotNotication.NAME, MoveSlot);
 		dict.Add (CheckBuildingUpgradeNotification.NAME, CheckBuildingUpgrade);
 		return dict;
