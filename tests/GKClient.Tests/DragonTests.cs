@@ -90,7 +90,7 @@ public class DragonTests : IDisposable
 
 		session.Execute("tap btnEditName");
 		session.Execute("type input ab");
-		Assert.Contains("lblContent \"A name has 3 to 16 letters\"", Tap("btnGetUse"));
+		Assert.Contains("lblContent \"A name has 3 to 16 letters.\"", Tap("btnGetUse"));
 		Assert.Empty(Sent(13409, 8));
 		Tap("btnOk");
 		session.Execute("type input Blaze");

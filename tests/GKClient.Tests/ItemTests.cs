@@ -119,10 +119,10 @@ public class ItemTests : IDisposable
 		Assert.Contains("gemLevel \"+2\"", screen);
 		session.Execute("tap btnEquip");
 		StorageBoxItem locked = UnityEngine.Object.FindObjectsOfType<StorageBoxItem>().Single(c => c.locked.gameObject.activeSelf);
-		UICamera.Notify(locked.body, "OnClick", null);
+		UICamera.Notify(locked.gameObject, "OnClick", null);
 		Assert.Contains("40501", session.Execute("screen"));
 		session.Execute("tap btnMaterial");
-		session.Execute("tap body");
+		session.Execute("tap 12");
 		Assert.NotNull(Facade.Instance.RetrieveMediator(MaterialsTabViewMediator.NAME));
 	}
 
@@ -140,7 +140,7 @@ public class ItemTests : IDisposable
 		Reply(13507, "{\"item\":{\"12\":4,\"13\":0}}");
 		GKFrameManager.Instance.Hide("payment_dialog");
 		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
-		session.Execute("tap body");
+		session.Execute("tap 12");
 		Assert.Equal("4", Cell("combineViewTemp", 1).text);
 		session.Execute("tap combineButton");
 		Assert.True(Engine.RunUntil(() => Cell("combineViewTemp", 2).text == "1", 60));
