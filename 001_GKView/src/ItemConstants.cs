@@ -86,7 +86,8 @@ public enum ItemTypeConstants
     WAR_MAR_SPUP = 201,
     WAR_MAR_CALL_BACK = 202,
     WAR_50_HP = 203,
-    // The march bar offers these two items by id (ItemProxy.ID_MARCH_SPEED_UP_25, _50).
+    // Item ids, not types: the march bar offers them to speed up its march (ItemProxy's
+    // ID_MARCH_SPEED_UP_25 and ID_MARCH_SPEED_UP_50).
     TRAVEL_SHORTEN_XSMALL = 20101,
     TRAVEL_SHORTEN_SMALL = 20102,
     BUFF_DEF = 300,

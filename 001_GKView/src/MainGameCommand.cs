@@ -2,9 +2,10 @@ using GK.MVC;
 using GKClient;
 
 /// <summary>
-/// Last loading step: every command before it has loaded its data, so the game is in. The main
-/// scene waits for InitDone before it shows. From now on a change of the buildings or of the
-/// player's resources checks which buildings can be upgraded.
+/// Last loading step: every command before it has loaded its data, so the game is in. The loading
+/// bar fills at this step (StartUpMediator) and its end sets InitDone, which the main scene waits
+/// for. From now on a change of the buildings or of the player's resources checks which buildings
+/// can be upgraded.
 /// </summary>
 public class MainGameCommand : SimpleCommand
 {
@@ -14,6 +15,5 @@ public class MainGameCommand : SimpleCommand
         GKLog.Printf("----MainGameCommand---- loaded in " + Settings.Instance.timeWatch.ElapsedMilliseconds + " ms");
         Facade.RegisterCommand(UpdateBuildingNotication.NAME, () => new CheckUpgradeCommand());
         Facade.RegisterCommand("resource_change", () => new CheckUpgradeCommand());
-        Settings.InitDone = true;
     }
 }

@@ -756,7 +756,8 @@ public partial class NetProxy : Proxy {
 
     /// <summary>
     /// Registers what the server sends unasked on srv: notices, the player's changed state, rally
-    /// news and an enemy march towards the city setting out ("start") or ending (14004).
+    /// news, a timed quest's change (its completion shows the quest toaster) and an enemy march
+    /// towards the city setting out ("start") or ending (14005).
     /// </summary>
     public void ReceiveServerBroadCast(string srv) {
         GKNet.Instance.Listen<PushNoticeServerVO>(srv, 14001, (PushNoticeServerVO receive) => {
@@ -771,7 +772,16 @@ public partial class NetProxy : Proxy {
                 CityProxy.Instance.SetWarning(receive.name == "rally_defend_startNotification");
             }
         });
-        GKNet.Instance.Listen<WatchTowerAttackVO>(srv, 14004, (WatchTowerAttackVO receive) => {
+        GKNet.Instance.Listen<TimeTaskPushServerVO>(srv, 14004, (TimeTaskPushServerVO receive) => {
+            TaskProxy.Instance.updatePlayerTimeTask(receive.task, receive.gds, receive.type);
+            if (receive.task.status == (int)TaskStatus.COMPLETED) {
+                AllianceTaskVO task = TaskProxy.Instance.getTimeTaskList(receive.type).Find(t => t.pos == receive.task.pos);
+                // 0: no main quest; the toaster names the timed quest's kind.
+                TaskProxy.Instance.showTaskCompleteToaster(0, task.isSpecialTask(), task.Gds.type);
+            }
+            SendNotification(new DefaultNotication("updateAllianceTaskListNotification"));
+        });
+        GKNet.Instance.Listen<WatchTowerAttackVO>(srv, 14005, (WatchTowerAttackVO receive) => {
             SendNotification(new WatchTowerNotification("update_watch_tower", receive));
             CityProxy.Instance.SetWarning(receive.attack_phase == "start");
         });

@@ -20,7 +20,7 @@ public class HudTests : IDisposable
 		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
 			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
 		string dragon = Path.Combine(folder, "13408.json");
-		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":0", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
+		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":2", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
 		Settings.InitDone = false;
 		session = new Host.Session(0, folder);
 		// Until the main scene's last timed request (the dragon) is answered.
@@ -91,7 +91,7 @@ public class HudTests : IDisposable
 		UICamera.Notify(title.gameObject, "OnClick", null);
 		UICamera.Notify(title.gameObject, "OnClick", null);
 		Assert.False(title.isEnabled);
-		// The server has no answer to the claim: the title comes back for another try.
+		// Once the claim is answered, the title comes back.
 		Assert.True(Engine.RunUntil(() => title.isEnabled, 60));
 		Assert.Equal(1, Sent(13301));
 		Assert.Equal(101, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13301)["body"]["mission_id"]);

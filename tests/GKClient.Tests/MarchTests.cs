@@ -165,9 +165,9 @@ public class MarchTests : IDisposable
 		Assert.False(MapProxy.Instance.MapVO.GetCell(116, 88).IsView);
 		Assert.False(MainGame.Instance.map.hexLayer.FindCell(120, 90).fog.gameObject.activeSelf);
 		Assert.True(MainGame.Instance.map.hexLayer.FindCell(116, 88).fog.gameObject.activeSelf);
-		session.Server.Push(14004, "{\"attack_phase\":\"start\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
+		session.Server.Push(14005, "{\"attack_phase\":\"start\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
 		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("glow [sprite watchtower_warning]"), 60));
-		session.Server.Push(14004, "{\"attack_phase\":\"end\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
+		session.Server.Push(14005, "{\"attack_phase\":\"end\",\"attack_type\":1,\"attacker_name\":\"Raider\"}");
 		Assert.True(Engine.RunUntil(() => !session.Execute("screen").Contains("watchtower_warning"), 60));
 	}
 
