@@ -68,6 +68,7 @@ public class PlaceTests : IDisposable
 		Assert.False(DragLayer.gameObject.activeSelf);
 		Assert.Empty(Sent(16072));
 	}
+
 	[Fact]
 	public void AllianceRegionItemOffersTheMoveNearTheLeaderWhoseMenuMovesTheCity()
 	{
