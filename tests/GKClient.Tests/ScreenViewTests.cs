@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SELSAVIO.MVC;
+using UnityEngine;
+using Xunit;
+
+// Joins of the screens that only their view files give, from the host's start.
+public class ScreenViewTests : IDisposable
+{
+	readonly Host.Session session;
+	readonly List<string> errors = new List<string>();
+
+	public ScreenViewTests()
+	{
+		Clear();
+		Settings.InitDone = false;
+		session = new Host.Session(0, Path.Combine(AppContext.BaseDirectory, "replies"));
+		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
+		Engine.RunFrames(2);
+		GKFrameManager.Instance.Hide("payment_dialog");
+		Application.logMessageReceived += Log;
+	}
+
+	void Log(string message, string stack, LogType type)
+	{
+		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= Log;
+		session.Dispose();
+		Clear();
+		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
+	}
+
+	static void Clear()
+	{
+		Facade.Instance.RemoveAllMediator();
+		Facade.Instance.RemoveAllCommand();
+		Facade.Instance.RemoveAllProxy();
+	}
+
+	// The gem fuse's slot buttons are named by their slot; a material's combine hides them.
+	[Fact]
+	public void TheFusesSlotButtonsEmptyAndFillTheClickedSlotAndTheFuseSendsTheFilledCount()
+	{
+		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
+		session.Execute("tap btnGem");
+		session.Execute("tap 60101");
+		MaterialsCombineView fuse = UnityEngine.Object.FindObjectOfType<MaterialsCombineView>();
+		session.Execute("tap 0");
+		Assert.False(fuse.cellBg[0].gameObject.activeSelf);
+		session.Execute("tap 3");
+		Assert.True(fuse.cellBg[3].gameObject.activeSelf);
+		session.Execute("tap 1");
+		session.Execute("tap btnFreeCombine");
+		Assert.True(Engine.RunUntil(() => fuse.gridcells[0].lblCount.text == "1", 30));
+		Assert.Equal(2, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13506)["body"]["count"]);
+
+		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
+		session.Execute("tap 12");
+		MaterialsCombineView combine = GameObject.Find("combineViewTemp(Clone)").GetComponent<MaterialsCombineView>();
+		Assert.False(combine.objAdd.activeInHierarchy || combine.objSub.activeInHierarchy);
+		Assert.Empty(errors);
+	}
+}
