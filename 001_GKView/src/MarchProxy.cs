@@ -149,6 +149,7 @@ public class MarchProxy : Proxy
             }
         });
     }
+
     /// <summary>
     /// A march whose time is up: one coming back is home and its slot free again; any other has
     /// reached its target and comes back over the same time.
