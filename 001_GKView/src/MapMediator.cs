@@ -247,19 +247,21 @@ public class MapMediator : Mediator
 
 	/// <summary>
 	/// Placing an alliance building starts where it stands, or at the player's city for one not yet
-	/// placed (where the map was sent).
+	/// placed (where the map was sent); meanwhile a finger drags the building, not the map.
 	/// </summary>
 	private void EnterPlaceMode (INotification obj)
 	{
 		GKClient.AllianceBuildingVO vo = obj.Body as GKClient.AllianceBuildingVO;
 		int x = vo.HavePlace ? vo.x : CityProxy.Instance.City.xCoord;
 		int y = vo.HavePlace ? vo.y : CityProxy.Instance.City.yCoord;
+		Map.hexLayer.SetGestureEnabled (false);
 		Map.dragLayer.EnterPlace (vo, x, y);
 	}
 
 	private void ExitPlaceMode (INotification obj)
 	{
 		Map.dragLayer.ExitPlace (null, 0, 0);
+		Map.hexLayer.SetGestureEnabled (true);
 	}
 
 	/// <summary>

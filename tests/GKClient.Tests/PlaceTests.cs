@@ -58,15 +58,25 @@ public class PlaceTests : IDisposable
 	}
 
 	[Fact]
-	public void AllianceCityItemEntersPlaceModeWhoseCancelLeavesIt()
+	public void AllianceCityItemEntersPlaceModeAndTheCityDraggedToBareGroundMovesOnOk()
 	{
 		ItemProxy.Instance.useItem(ItemProxy.ID_CROSS_ALLIANCE_CITY, 1, null);
 		Assert.True(Engine.RunUntil(() => DragLayer.gameObject.activeInHierarchy, 60));
 		// The city stands on its own cells: it must move before OK takes it.
 		Assert.Contains("btnok [button disabled]", session.Execute("screen"));
-		session.Execute("tap btnCancel");
+		HexLayer map = MainGame.Instance.map.hexLayer;
+		Input.Drag(map.curCamera.WorldToScreenPoint(map.FindCell(117, 90).transform.position), map.curCamera.WorldToScreenPoint(map.FindCell(119, 92).transform.position));
+		Engine.RunFrames(4);
+		Assert.Contains("btnok [button]", session.Execute("screen"));
+		session.Execute("tap btnok");
+		Assert.Contains("Move the alliance city here?", session.Execute("screen"));
+		session.Execute("tap btnOk");
+		Assert.True(Engine.RunUntil(() => Sent(16072).Length == 1, 60));
+		JObject body = (JObject)Sent(16072)[0]["body"];
+		Assert.Equal(119, (int)body["x"]);
+		Assert.Equal(92, (int)body["y"]);
+		Assert.Equal(20006, (int)body["item_type"]);
 		Assert.False(DragLayer.gameObject.activeSelf);
-		Assert.Empty(Sent(16072));
 	}
 
 	[Fact]
