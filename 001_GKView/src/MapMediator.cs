@@ -11,8 +11,9 @@ using SELSAVIO.MVC;
 /// goes on). It hands the map's events on: an area of cells coming into view is asked of the
 /// server once (again after the map is shown anew), the cells read are drawn, and a tapped cell
 /// shows the circle menu of its kind. Draws the player's marches as they set out, turn round and
-/// end, places alliance buildings (enter_place_mode, exit_place_mode), lets the player's fog
-/// towers lift the fog, and offers the city's move to a cell chosen for it.
+/// end (and follows one whose bar is tapped), places alliance buildings (enter_place_mode,
+/// exit_place_mode), lets the player's fog towers lift the fog, and offers the city's move to a cell
+/// chosen for it.
 /// </summary>
 public class MapMediator : Mediator
 {
@@ -54,6 +55,7 @@ public class MapMediator : Mediator
 		dict.Add ("update_map_data", UpdateMapData);
 		dict.Add ("worker_doing", UpdateMarch);
 		dict.Add ("finishworker", RemoveMarch);
+		dict.Add (ClickMarchLineNotication.NAME, FollowMarch);
 		dict.Add ("enter_place_mode", EnterPlaceMode);
 		dict.Add ("exit_place_mode", ExitPlaceMode);
 		dict.Add ("update_map_fog", UpdateMapFog);
@@ -243,6 +245,14 @@ public class MapMediator : Mediator
 		if (worker != null && worker.type == WorkerType.MARCH) {
 			Map.hexLayer.RemoveMarch (MarchProxy.Instance.GetMarchLine (worker));
 		}
+	}
+
+	/// <summary>
+	/// A tap on the bar of a march on its way: the map follows its line.
+	/// </summary>
+	private void FollowMarch (INotification obj)
+	{
+		Map.hexLayer.StartMarchLine (Map.hexLayer.marchLine.marchLineDic [(obj as ClickMarchLineNotication).worker.uid]);
 	}
 
 	/// <summary>

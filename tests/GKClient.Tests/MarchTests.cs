@@ -68,6 +68,9 @@ public class MarchTests : IDisposable
 		Assert.Equal(600, (int)body["troops"]["101"]);
 		Assert.Equal(100, (int)body["troops"]["301"]);
 		Assert.Contains("march_9001", session.Execute("screen"));
+		// A tap on its bar: the map follows the march.
+		session.Execute("tap march_9001");
+		Assert.True(MainGame.Instance.map.hexLayer.isFollowingLine);
 		Assert.False(GKFrameManager.Instance.GKFrame.HasWindow("selecttroops"));
 	}
 
