@@ -91,6 +91,19 @@ public class MarchTests : IDisposable
 		Assert.Empty(Sent(17571));
 	}
 
+	[Fact]
+	public void MarchWithNoFreeSlotSendsNothingAndSaysSo()
+	{
+		string city = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json"));
+		Reply("13001", city.Replace("\"type\":9,\"status\":0", "\"type\":9,\"sub_type\":6,\"status\":1,\"end_time\":2000000000,\"marchWorker\":{}"));
+		Start();
+		OpenTroopList();
+		session.Execute("tap btnMarch");
+		session.Execute("tap btnOk");
+		Assert.Contains("All your march slots are in use.", session.Execute("screen"));
+		Assert.Empty(Sent(17571));
+	}
+
 	// A march the server answers with a worker of that kind, times and id.
 	Worker March(int uid, int subType, long start, long end)
 	{
