@@ -264,7 +264,7 @@ public class Chrome : MonoBehaviour
 			}
 			bar.SetWorker(worker);
 		}
-		UpdateWorkerBarTable();
+		workerBarTable.Reposition();
 	}
 
 	public void RemoveMarch(long uid)
@@ -276,7 +276,7 @@ public class Chrome : MonoBehaviour
 			bar.transform.parent = null;
 			Destroy(bar.gameObject);
 		}
-		UpdateWorkerBarTable();
+		workerBarTable.Reposition();
 	}
 
 	/// <summary>
@@ -301,9 +301,12 @@ public class Chrome : MonoBehaviour
 		workerBarTable.gameObject.SetActive(show);
 	}
 
+	/// <summary>
+	/// The bars of the player's marches as they now stand (those the start read among them).
+	/// </summary>
 	public void UpdateWorkerBarTable()
 	{
-		workerBarTable.Reposition();
+		UpdateMarch(CityProxy.Instance.GetWorkers(WorkerType.MARCH));
 	}
 
 	public void SetAllianceHelpNumber(int count)

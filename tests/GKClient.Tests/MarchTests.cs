@@ -107,7 +107,7 @@ public class MarchTests : IDisposable
 	// A march the server answers with a worker of that kind, times and id.
 	Worker March(int uid, int subType, long start, long end)
 	{
-		Reply("17571", "{\"worker\":{\"id\":22,\"uid\":" + uid + ",\"type\":9,\"sub_type\":" + subType + ",\"status\":1,\"start_time\":" + start + ",\"end_time\":" + end
+		Reply("17571", "{\"worker\":{\"id\":21,\"uid\":" + uid + ",\"type\":9,\"sub_type\":" + subType + ",\"status\":1,\"start_time\":" + start + ",\"end_time\":" + end
 			+ ",\"marchWorker\":{\"start_x\":120,\"start_y\":88,\"end_x\":122,\"end_y\":88}}}");
 		Start();
 		OpenTroopList();
@@ -124,9 +124,11 @@ public class MarchTests : IDisposable
 	[Fact]
 	public void GatheringMarchIsRecalledFromItsBarOnceConfirmed()
 	{
-		March(9002, (int)MarchSubType.GATHER, Now, Now + 3600);
-		WorkerBar bar = Bar(9002);
-		UICamera.Notify(bar.btn.gameObject, "OnClick", null);
+		// The start's gathering march has reached its cell: its bar goes there, its button recalls it.
+		Start();
+		session.Execute("tap march_502");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("ico_march_gathering"), 60));
+		UICamera.Notify(Bar(502).btn.gameObject, "OnClick", null);
 		Engine.RunFrames(3);
 		Assert.Contains("Call these troops back?", session.Execute("screen"));
 		Assert.Empty(Sent(13034));
