@@ -137,6 +137,9 @@ public class CityTests : IDisposable
 	public void TheQuestLabelsGotoShowsTheCastleAndItsMenu()
 	{
 		Start();
+		// The shipped quest is done: its claim brings the castle's next one.
+		Tap("transQuestTitle");
+		Assert.True(Engine.RunUntil(() => MainGame.Instance.chrome.leftLayout.lblQuest.text == "Upgrade Castle to level 7", 30));
 		Tap("transQuestTitle");
 		Assert.Same(Slot(0), Menu.target);
 		Assert.Equal(Slot(0).transform.position.x, MainGame.Instance.city.cityCamera.transform.position.x);

@@ -83,7 +83,7 @@ public class PlayerTests : IDisposable
 	[Fact]
 	public void TheDoneQuestsClaimBringsItsGoldAndADoneTimedQuestIsToasted()
 	{
-		Start("quest-done");
+		Start();
 		session.Execute("tap transQuestTitle");
 		Assert.True(Engine.RunUntil(() => Chrome.gold.lblGold.text == "510", 30));
 		Assert.Equal(101, (int)Body(13301)["mission_id"]);
