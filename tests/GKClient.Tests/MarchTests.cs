@@ -71,6 +71,13 @@ public class MarchTests : IDisposable
 		// A tap on its bar: the map follows the march.
 		session.Execute("tap march_9001");
 		Assert.True(MainGame.Instance.map.hexLayer.isFollowingLine);
+		// Its button offers the march speed-up items, bought and used on it.
+		UICamera.Notify(Bar(9001).btn.gameObject, "OnClick", null);
+		Assert.Contains("lblName \"March speed-up 25%\"", session.Execute("screen"));
+		session.Execute("tap btnGetUse");
+		Assert.True(Engine.RunUntil(() => Sent(13035).Length == 1, 60));
+		Assert.Equal(21, (int)Sent(13035)[0]["body"]["jw_id"]);
+		Assert.Equal(20101, (int)Sent(13035)[0]["body"]["item_type"]);
 		Assert.False(GKFrameManager.Instance.GKFrame.HasWindow("selecttroops"));
 	}
 
