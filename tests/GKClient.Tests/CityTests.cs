@@ -8,43 +8,14 @@ using Xunit;
 
 // The city from the host's start: its slots, a tapped building's menu, building and upgrading,
 // the builders, going to a slot and the embassy; the test's own replies answer first.
-public class CityTests : IDisposable
+public class CityTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	Host.Session session;
-
-	void Start()
-	{
-		Clear();
-		Settings.InitDone = false;
-		session = new Host.Session(0, folder + Path.PathSeparator + Path.Combine(AppContext.BaseDirectory, "replies"));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && MainGame.Instance.chrome.leftLayout.lblQuest.text != "" && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	void Reply(int cmd, string body) { File.WriteAllText(Path.Combine(folder, cmd + ".json"), body); }
+	void Start() { Start(until: () => MainGame.Instance.chrome.leftLayout.lblQuest.text != ""); }
 
 	void Tap(params string[] names)
 	{
 		foreach (string name in names) Assert.Equal("", session.Execute("tap " + name));
 	}
-
-	JObject[] Sent(int cmd) { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).ToArray(); }
 
 	static Slot Slot(int id) { return MainGame.Instance.city.Slots.Find(s => s.Id == id); }
 	static MenuList Menu { get { return MainGame.Instance.currentMenuList; } }
@@ -109,7 +80,7 @@ public class CityTests : IDisposable
 	[Fact]
 	public void TooFewResourcesOpenTheQuickShopAndSendNothing()
 	{
-		Reply(13110, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13110.json")).Replace("\"food\":50000", "\"food\":500"));
+		Reply("13110", File.ReadAllText(Path.Combine(Replies, "13110.json")).Replace("\"food\":50000", "\"food\":500"));
 		Start();
 		Tap("ground");
 		Engine.RunFor(1);
@@ -122,7 +93,7 @@ public class CityTests : IDisposable
 	[Fact]
 	public void AnUnmetRequirementShowsTheNoteAndGotoReachesTheBuildingItNames()
 	{
-		Reply(13001, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json")).Replace("\"type_id\":1,\"level\":5", "\"type_id\":1,\"level\":2"));
+		Reply("13001", File.ReadAllText(Path.Combine(Replies, "13001.json")).Replace("\"type_id\":1,\"level\":5", "\"type_id\":1,\"level\":2"));
 		Start();
 		Tap("walls", "ico_upgrade");
 		string screen = session.Execute("screen");
@@ -150,7 +121,7 @@ public class CityTests : IDisposable
 	public void TheBuildersBarsSpeedUpAShortJobAndOfferTheSecondBuilder()
 	{
 		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-		Reply(13001, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json"))
+		Reply("13001", File.ReadAllText(Path.Combine(Replies, "13001.json"))
 			.Replace("\"status\":0,\"start_time\":0,\"end_time\":0}", "\"status\":1,\"start_time\":0,\"end_time\":" + (end + 100) + ",\"buildingWorker\":{\"b_type\":2,\"slot\":1}}"));
 		Start();
 		Assert.NotEqual("Idle", FreeBuilder);

@@ -3,62 +3,28 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The dragon from the host's start: its dialog, travel, property pages, the city's egg and chest
 // and the seven-day gift, with the shipped replies and the test's own answering first.
-public class DragonTests : IDisposable
+public class DragonTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	Host.Session session;
-
-	void Start()
-	{
-		Clear();
-		Settings.InitDone = false;
-		session = new Host.Session(0, folder + Path.PathSeparator + Path.Combine(AppContext.BaseDirectory, "replies"));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Assert.True(Engine.RunUntil(() => DragonProxy.Instance.Dragon.IsNotOpen || DragonProxy.Instance.DragonGift != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	void Reply(string file, string body) { File.WriteAllText(Path.Combine(folder, file + ".json"), body); }
+	void Start() { Start(until: () => DragonProxy.Instance.Dragon.IsNotOpen || DragonProxy.Instance.DragonGift != null); }
 
 	// The shipped reply of that file with texts replaced (from, to, from, to...).
 	void ReplyChanged(string file, params string[] pairs)
 	{
-		string body = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", file + ".json"));
+		string body = File.ReadAllText(Path.Combine(Replies, file + ".json"));
 		for (int i = 0; i < pairs.Length; i += 2) body = body.Replace(pairs[i], pairs[i + 1]);
 		Reply(file, body);
-	}
-
-	JObject[] Sent(int cmd, int action = -1)
-	{
-		return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd && (action < 0 || (int)r["body"]["action"] == action)).Select(r => (JObject)r["body"]).ToArray();
 	}
 
 	// The one request of that command and action, once the server has it.
 	JObject One(int cmd, int action)
 	{
 		Assert.True(Engine.RunUntil(() => Sent(cmd, action).Length > 0, 30));
-		return Sent(cmd, action).Single();
+		return (JObject)Sent(cmd, action).Single()["body"];
 	}
 
 	void Shows(string text) { Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains(text), 30), text); }
@@ -96,7 +62,7 @@ public class DragonTests : IDisposable
 		session.Execute("type input Blaze");
 		session.Execute("tap btnGetUse");
 		Assert.True(Engine.RunUntil(() => DragonProxy.Instance.Dragon.name == "Blaze", 30));
-		Assert.Equal("Blaze", (string)Sent(13409, 8).Single()["dragon_name"]);
+		Assert.Equal("Blaze", (string)Sent(13409, 8).Single()["body"]["dragon_name"]);
 		Assert.Contains("lblDragonName \"Blaze\"", session.Execute("screen"));
 	}
 
@@ -212,7 +178,7 @@ public class DragonTests : IDisposable
 		Assert.True(Engine.RunUntil(() => ItemProxy.Instance.getPlayerItemCount(41301) == 2, 30));
 		Engine.RunFrames(2);
 		Assert.Null(view.btnClaim.transform.Find("NetIndicator"));
-		Assert.Equal(1, (int)Sent(13411).Single()["index"]);
+		Assert.Equal(1, (int)Sent(13411).Single()["body"]["index"]);
 		Assert.True(Engine.RunUntil(() => Sent(13410).Length == fetched + 1, 30));
 	}
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -9,45 +8,17 @@ using Xunit;
 
 // The HUD over the main scene, from the host's start with the shipped replies (the dragon away
 // travelling).
-public class HudTests : IDisposable
+public class HudTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly Host.Session session;
-
 	public HudTests()
 	{
-		Clear();
-		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
-			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
-		string dragon = Path.Combine(folder, "13408.json");
-		File.WriteAllText(dragon, File.ReadAllText(dragon).Replace("\"state\":2", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
-		Settings.InitDone = false;
-		session = new Host.Session(0, folder);
+		Reply("13408", File.ReadAllText(Path.Combine(Replies, "13408.json")).Replace("\"state\":2", "\"state\":3").Replace("\"job_end_time\":0", "\"job_end_time\":2000000000"));
 		// Until the main scene's last timed request (the dragon) is answered.
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && Quest.text != "" && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	// What the game registered goes too, so that its link's last news reaches no one.
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
+		Start(until: () => Quest.text != "");
 	}
 
 	static Chrome Chrome { get { return MainGame.Instance.chrome; } }
 	static UILabel Quest { get { return MainGame.Instance.chrome.leftLayout.lblQuest; } }
-
-	int Sent(int cmd) { return session.Server.Requests.Count(r => (int)r["header"]["cmd"] == cmd); }
 
 	[Fact]
 	public void HudShowsThePlayerAndItsButtonsOpenTheirWindowsSendAndSwitch()
@@ -60,9 +31,9 @@ public class HudTests : IDisposable
 
 		session.Execute("tap btnTask");
 		Assert.True(GKFrameManager.Instance.GKFrame.HasWindow("taskview_dialog"));
-		int lists = Sent(13604);
+		int lists = Sent(13604).Length;
 		session.Execute("tap btnKVK");
-		Assert.True(Engine.RunUntil(() => Sent(13604) == lists + 1, 60));
+		Assert.True(Engine.RunUntil(() => Sent(13604).Length == lists + 1, 60));
 
 		// The travelling dragon's button opens the dragon's window, whose mediator goes with it.
 		session.Execute("tap btnCity");
@@ -93,15 +64,15 @@ public class HudTests : IDisposable
 		Assert.False(title.isEnabled);
 		// Once the claim is answered, the title comes back.
 		Assert.True(Engine.RunUntil(() => title.isEnabled, 60));
-		Assert.Equal(1, Sent(13301));
-		Assert.Equal(101, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13301)["body"]["mission_id"]);
+		Assert.Single(Sent(13301));
+		Assert.Equal(101, (int)Sent(13301).Single()["body"]["mission_id"]);
 	}
 
 	[Fact]
 	public void ServerNoticesReachTheirProxyAndTheToaster()
 	{
 		session.Server.Push(14001, "{\"type\":1,\"id\":\"1\",\"args\":{}}");
-		Assert.True(Engine.RunUntil(() => Sent(AllianceHelpProxy.CMD_HELP_LIST) == 1, 60));
+		Assert.True(Engine.RunUntil(() => Sent(AllianceHelpProxy.CMD_HELP_LIST).Length == 1, 60));
 		session.Server.Push(14001, "{\"type\":3,\"id\":\"alert.client.fatalerror\",\"args\":{}}");
 		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("toaster \"Something went wrong. The game will restart.\""), 60));
 	}

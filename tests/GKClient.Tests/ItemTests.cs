@@ -1,47 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The item screens from the host's start, with the test's own replies answering first.
-public class ItemTests : IDisposable
+public class ItemTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly Host.Session session;
-
-	public ItemTests()
-	{
-		Clear();
-		Settings.InitDone = false;
-		session = new Host.Session(0, string.Join(Path.PathSeparator, folder, Path.Combine(AppContext.BaseDirectory, "replies")));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	void Reply(int cmd, string body) { File.WriteAllText(Path.Combine(folder, cmd + ".json"), body); }
-
-	List<Newtonsoft.Json.Linq.JToken> Sent(int cmd)
-	{
-		return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).Select(r => r["body"]).ToList();
-	}
+	public ItemTests() { Start(); }
 
 	static bool Open(string window) { return GKFrameManager.Instance.GKFrame.HasWindow(window); }
 
@@ -55,7 +22,7 @@ public class ItemTests : IDisposable
 		Assert.Contains("lblPrice \"1,200\"", screen);
 		session.Execute("tap btnUse");
 		Assert.True(Engine.RunUntil(() => !Open(QuickWindow.ID), 60));
-		Assert.Equal(42001, (int)Sent(13202).Single()["item_type"]);
+		Assert.Equal(42001, (int)Sent(13202).Single()["body"]["item_type"]);
 		Assert.Null(ItemProxy.Instance.getPlayerItemVO(42001));
 	}
 
@@ -136,15 +103,15 @@ public class ItemTests : IDisposable
 	[Fact]
 	public void CombiningAndBreakingAMaterialSendItAndTheRepliesPlayOnTheOpenTab()
 	{
-		Reply(13505, "{\"item\":{\"12\":0,\"13\":1}}");
-		Reply(13507, "{\"item\":{\"12\":4,\"13\":0}}");
+		Reply("13505", "{\"item\":{\"12\":0,\"13\":1}}");
+		Reply("13507", "{\"item\":{\"12\":4,\"13\":0}}");
 		GKFrameManager.Instance.Hide("payment_dialog");
 		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
 		session.Execute("tap 12");
 		Assert.Equal("4", Cell("combineViewTemp", 1).text);
 		session.Execute("tap combineButton");
 		Assert.True(Engine.RunUntil(() => Cell("combineViewTemp", 2).text == "1", 60));
-		Assert.Equal(12, (int)Sent(13505).Single()["item_type"]);
+		Assert.Equal(12, (int)Sent(13505).Single()["body"]["item_type"]);
 		Assert.Equal("0", Cell("combineViewTemp", 1).text);
 		Assert.Contains("lblEffect \"+1\"", session.Execute("screen"));
 
@@ -153,7 +120,7 @@ public class ItemTests : IDisposable
 		UICamera.Notify(Cell("decomposeViewTemp", 2).transform.parent.gameObject, "OnClick", null);
 		session.Execute("tap combineButton");
 		Assert.True(Engine.RunUntil(() => Cell("decomposeViewTemp", 1).text == "4", 60));
-		Assert.Equal(13, (int)Sent(13507).Single()["item_type"]);
+		Assert.Equal(13, (int)Sent(13507).Single()["body"]["item_type"]);
 		Assert.Equal("0", Cell("decomposeViewTemp", 2).text);
 	}
 }

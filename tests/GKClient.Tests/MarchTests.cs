@@ -3,41 +3,12 @@ using System.IO;
 using System.Linq;
 using GKClient;
 using Newtonsoft.Json.Linq;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // Marches, from the host's start with the shipped replies under the test's own.
-public class MarchTests : IDisposable
+public class MarchTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	Host.Session session;
-
-	void Start()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-		Settings.InitDone = false;
-		session = new Host.Session(0, folder + Path.PathSeparator + Path.Combine(AppContext.BaseDirectory, "replies"));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	void Reply(string name, string body) { File.WriteAllText(Path.Combine(folder, name + ".json"), body); }
-
-	JObject[] Sent(int cmd) { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).ToArray(); }
-
 	static void OpenTroopList()
 	{
 		MapCellVO camp = new MapCellVO { worldx = 122, worldy = 88, localX = 122, localY = 88, kid = 1, obj_type = 11, level = 1 };
@@ -101,7 +72,7 @@ public class MarchTests : IDisposable
 	[Fact]
 	public void MarchWithNoFreeSlotSendsNothingAndSaysSo()
 	{
-		string city = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json"));
+		string city = File.ReadAllText(Path.Combine(Replies, "13001.json"));
 		Reply("13001", city.Replace("\"type\":9,\"status\":0", "\"type\":9,\"sub_type\":6,\"status\":1,\"end_time\":2000000000,\"marchWorker\":{}"));
 		Start();
 		OpenTroopList();
@@ -157,7 +128,7 @@ public class MarchTests : IDisposable
 	[Fact]
 	public void PresetIsLoadedThenEditedAndSaved()
 	{
-		string city = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies", "13001.json"));
+		string city = File.ReadAllText(Path.Combine(Replies, "13001.json"));
 		Reply("13001", city.Replace("\"type_id\":1,\"level\":5", "\"type_id\":1,\"level\":15"));
 		Start();
 		OpenTroopList();

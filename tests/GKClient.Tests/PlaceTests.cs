@@ -1,43 +1,13 @@
-using System;
-using System.IO;
-using System.Linq;
 using GKClient;
 using Newtonsoft.Json.Linq;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The alliance's buildings placed on the map, from the host's start with the shipped alliance
 // replies (the player's alliance's territory, and item 20006).
-public class PlaceTests : IDisposable
+public class PlaceTests : GameStart
 {
-	readonly Host.Session session;
-
-	public PlaceTests()
-	{
-		Clear();
-		Settings.InitDone = false;
-		string replies = Path.Combine(AppContext.BaseDirectory, "replies");
-		session = new Host.Session(0, Path.Combine(replies, "alliance") + Path.PathSeparator + replies);
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null && AllianceTerritoryProxy.Instance.territory.city != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	JObject[] Sent(int cmd) { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).ToArray(); }
+	public PlaceTests() { Start("alliance", until: () => AllianceTerritoryProxy.Instance.territory.city != null); }
 
 	static MapDragLayer DragLayer { get { return MainGame.Instance.map.dragLayer; } }
 

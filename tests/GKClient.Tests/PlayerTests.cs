@@ -3,53 +3,24 @@ using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using SELSAVIO.I18N;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The player's jobs from the host's start: the profile, the seven-day reward, the quest claim, the
 // loading bar, the development login, the server's errors and its dropped link, and billing. The
 // test's own replies answer first, then a shipped folder's, then the shipped ones.
-public class PlayerTests : IDisposable
+public class PlayerTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	Host.Session session;
-
-	void Start(string shipped = null, bool inGame = true)
+	public override void Dispose()
 	{
-		Clear();
-		string replies = Path.Combine(AppContext.BaseDirectory, "replies");
-		Settings.InitDone = false;
-		session = new Host.Session(0, string.Join(Path.PathSeparator, new[] { folder, shipped == null ? null : Path.Combine(replies, shipped), replies }.Where(f => f != null)));
-		if (!inGame) return;
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
-	}
-
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
+		base.Dispose();
 		Settings.testUserId = Settings.testMobileId = null;
 		PlayerPrefs.DeleteKey("lan");
 		LanguageManager.currentLanguage = LanguageConstants.en;
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
 		Environment.SetEnvironmentVariable("GK_DEBUG_BUILD", null);
-		Directory.Delete(folder, true);
 	}
 
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	void Reply(int cmd, string body) { File.WriteAllText(Path.Combine(folder, cmd + ".json"), body); }
-
-	int Sent(int cmd) { return session.Server.Requests.Count(r => (int)r["header"]["cmd"] == cmd); }
-
-	JToken Body(int cmd) { return session.Server.Requests.Last(r => (int)r["header"]["cmd"] == cmd)["body"]; }
+	JToken Body(int cmd) { return Sent(cmd).Last()["body"]; }
 
 	bool Shows(string text) { return session.Execute("screen").Contains(text); }
 
@@ -114,7 +85,7 @@ public class PlayerTests : IDisposable
 		session.Execute("type lblUser 42");
 		StartUp.instance.devLogin.popLan.value = LanguageManager.GetEscapeLang("ar");
 		session.Execute("tap btnLogin");
-		Assert.True(Engine.RunUntil(() => Sent(13110) == 1, 30));
+		Assert.True(Engine.RunUntil(() => Sent(13110).Length == 1, 30));
 		Assert.Equal(42, (int)Body(13110)["user_id"]);
 		Assert.Equal("dev-7", (string)Body(13110)["mobile_id"]);
 		session.Dispose();
@@ -129,7 +100,7 @@ public class PlayerTests : IDisposable
 	public void AnotherLoginsErrorShowsItsAlert()
 	{
 		// The main scene's seven-day request is refused.
-		Reply(13405, "{\"error\":{\"error_no\":11004,\"error_msg\":\"\",\"error_type\":0}}");
+		Reply("13405", "{\"error\":{\"error_no\":11004,\"error_msg\":\"\",\"error_type\":0}}");
 		Start();
 		Assert.True(Engine.RunUntil(() => Shows("lblContent \"Your account has logged in on another device.\""), 30));
 	}
@@ -151,10 +122,10 @@ public class PlayerTests : IDisposable
 	public void ADroppedLinkComesBackAndTheGameLogsInAndReconnects()
 	{
 		Start();
-		File.Copy(Path.Combine(AppContext.BaseDirectory, "replies", "13110.json"), Path.Combine(folder, "13111.json"));
+		File.Copy(Path.Combine(Replies, "13110.json"), Path.Combine(folder, "13111.json"));
 		session.Server.DropClients();
-		Assert.True(Engine.RunUntil(() => Sent(13111) == 1, 30));
-		Assert.Equal(2, Sent(13110));
+		Assert.True(Engine.RunUntil(() => Sent(13111).Length == 1, 30));
+		Assert.Equal(2, Sent(13110).Length);
 	}
 
 	[Fact]
@@ -165,7 +136,7 @@ public class PlayerTests : IDisposable
 		Assert.True(Soomla.Store.GK.SoomlaManager.Instance.initialized);
 		PaymentProxy.Instance.BuyProductID(product, 1, null);
 		Engine.RunFrames(3);
-		Assert.Equal(0, Sent(13602));
+		Assert.Empty(Sent(13602));
 		Assert.Equal(0, PaymentProxy.Instance.getIapIDFromPlayerPrefs(product));
 		Assert.Equal("500", Chrome.gold.lblGold.text);
 

@@ -1,24 +1,16 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // Joins of the screens that only their view files give, from the host's start.
-public class ScreenViewTests : IDisposable
+public class ScreenViewTests : GameStart
 {
-	readonly Host.Session session;
 	readonly List<string> errors = new List<string>();
 
 	public ScreenViewTests()
 	{
-		Clear();
-		Settings.InitDone = false;
-		session = new Host.Session(0, Path.Combine(AppContext.BaseDirectory, "replies"));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
+		Start();
 		GKFrameManager.Instance.Hide("payment_dialog");
 		Application.logMessageReceived += Log;
 	}
@@ -28,19 +20,10 @@ public class ScreenViewTests : IDisposable
 		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Application.logMessageReceived -= Log;
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
+		base.Dispose();
 	}
 
 	// The gem fuse's slot buttons are named by their slot; a material's combine hides them.
@@ -58,7 +41,7 @@ public class ScreenViewTests : IDisposable
 		session.Execute("tap 1");
 		session.Execute("tap btnFreeCombine");
 		Assert.True(Engine.RunUntil(() => fuse.gridcells[0].lblCount.text == "1", 30));
-		Assert.Equal(2, (int)session.Server.Requests.Single(r => (int)r["header"]["cmd"] == 13506)["body"]["count"]);
+		Assert.Equal(2, (int)Sent(13506).Single()["body"]["count"]);
 
 		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
 		session.Execute("tap 12");

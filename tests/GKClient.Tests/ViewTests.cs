@@ -1,28 +1,18 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The prefabs' joins (view files) from the host's start, with the dragon away travelling and the
 // test's own replies answering first.
-public class ViewTests : IDisposable
+public class ViewTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	readonly List<string> errors = new List<string>();
-	Host.Session session;
 
 	void Start()
 	{
-		Clear();
-		string replies = Path.Combine(AppContext.BaseDirectory, "replies");
-		Settings.InitDone = false;
-		session = new Host.Session(0, string.Join(Path.PathSeparator, folder, Path.Combine(replies, "dragon-travelling"), replies));
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
+		Start("dragon-travelling");
 		Application.logMessageReceived += Log;
 	}
 
@@ -31,27 +21,15 @@ public class ViewTests : IDisposable
 		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Application.logMessageReceived -= Log;
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
+		base.Dispose();
 	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
-	void Reply(string file, string body) { File.WriteAllText(Path.Combine(folder, file + ".json"), body); }
 
 	IEnumerable<int> Actions(int cmd)
 	{
-		return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == cmd).Select(r => (int)r["body"]["action"]);
+		return Sent(cmd).Select(r => (int)r["body"]["action"]);
 	}
 
 	[Fact]

@@ -1,49 +1,22 @@
-using System;
-using System.IO;
 using System.Linq;
-using SELSAVIO.MVC;
 using UnityEngine;
 using Xunit;
 
 // The world map from the host's start with the shipped replies: cells drawn around the castle, a
 // finger's tap on a cell, its circle menu and the screens its items open.
-public class WorldMapTests : IDisposable
+public class WorldMapTests : GameStart
 {
-	readonly string folder = Directory.CreateTempSubdirectory().FullName;
-	readonly Host.Session session;
-
 	public WorldMapTests()
 	{
-		Clear();
-		foreach (string f in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "replies")))
-			File.Copy(f, Path.Combine(folder, Path.GetFileName(f)));
-		Settings.InitDone = false;
-		session = new Host.Session(0, folder);
-		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
-		Engine.RunFrames(2);
+		Start();
 		session.Execute("tap backButton");
 		session.Execute("tap btnCity");
 		Assert.True(Engine.RunUntil(() => Screen().Contains("levelBG"), 10));
 	}
 
-	public void Dispose()
-	{
-		session.Dispose();
-		Clear();
-		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);
-		Directory.Delete(folder, true);
-	}
-
-	static void Clear()
-	{
-		Facade.Instance.RemoveAllMediator();
-		Facade.Instance.RemoveAllCommand();
-		Facade.Instance.RemoveAllProxy();
-	}
-
 	string Screen() { return session.Execute("screen"); }
 
-	string[] Areas() { return session.Server.Requests.Where(r => (int)r["header"]["cmd"] == 13048).Select(r => r["body"]["x"] + "," + r["body"]["y"]).ToArray(); }
+	string[] Areas() { return Sent(13048).Select(r => r["body"]["x"] + "," + r["body"]["y"]).ToArray(); }
 
 	static bool Open(string window) { return GKFrameManager.Instance.GKFrame.HasWindow(window); }
 
