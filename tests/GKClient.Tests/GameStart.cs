@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -13,6 +14,8 @@ public abstract class GameStart : IDisposable
 	protected static readonly string Replies = Path.Combine(AppContext.BaseDirectory, "replies");
 	protected readonly string folder = Directory.CreateTempSubdirectory().FullName;
 	protected Host.Session session;
+	// The errors and exceptions logged once the game is in.
+	protected readonly List<string> errors = new List<string>();
 
 	// In game: once the main scene and the dragon are there, then until() if given, and two frames.
 	protected void Start(string shipped = null, bool inGame = true, Func<bool> until = null)
@@ -24,11 +27,18 @@ public abstract class GameStart : IDisposable
 		Assert.True(Engine.RunUntil(() => MainGame.Instance != null && DragonProxy.Instance.Dragon != null, 60));
 		if (until != null) Assert.True(Engine.RunUntil(until, 60));
 		Engine.RunFrames(2);
+		Application.logMessageReceived += Log;
+	}
+
+	void Log(string message, string stack, LogType type)
+	{
+		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
 	}
 
 	// What the game registered goes too, so that its link's last news reaches no one.
 	public virtual void Dispose()
 	{
+		Application.logMessageReceived -= Log;
 		session.Dispose();
 		Clear();
 		Environment.SetEnvironmentVariable(NetAPI.PORT_VARIABLE, null);

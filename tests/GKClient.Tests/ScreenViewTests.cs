@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,24 +5,10 @@ using Xunit;
 // Joins of the screens that only their view files give, from the host's start.
 public class ScreenViewTests : GameStart
 {
-	readonly List<string> errors = new List<string>();
-
 	public ScreenViewTests()
 	{
 		Start();
 		GKFrameManager.Instance.Hide("payment_dialog");
-		Application.logMessageReceived += Log;
-	}
-
-	void Log(string message, string stack, LogType type)
-	{
-		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
-	}
-
-	public override void Dispose()
-	{
-		Application.logMessageReceived -= Log;
-		base.Dispose();
 	}
 
 	// The gem fuse's slot buttons are named by their slot; a material's combine hides them.

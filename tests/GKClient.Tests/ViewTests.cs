@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -8,28 +7,9 @@ using Xunit;
 // test's own replies answering first.
 public class ViewTests : GameStart
 {
-	readonly List<string> errors = new List<string>();
-
 	void Start()
 	{
 		Start("dragon-travelling");
-		Application.logMessageReceived += Log;
-	}
-
-	void Log(string message, string stack, LogType type)
-	{
-		if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
-	}
-
-	public override void Dispose()
-	{
-		Application.logMessageReceived -= Log;
-		base.Dispose();
-	}
-
-	IEnumerable<int> Actions(int cmd)
-	{
-		return Sent(cmd).Select(r => (int)r["body"]["action"]);
 	}
 
 	[Fact]
@@ -38,7 +18,7 @@ public class ViewTests : GameStart
 		Start();
 		session.Execute("tap btnDragonTraval");
 		session.Execute("tap btnStroke");
-		Assert.True(Engine.RunUntil(() => Actions(13409).Contains(1), 30));
+		Assert.True(Engine.RunUntil(() => Sent(13409, 1).Length > 0, 30));
 		Assert.True(Engine.RunUntil(() => Regex.IsMatch(session.Execute("screen"), "lblStokeTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\""), 30));
 	}
 
@@ -73,7 +53,7 @@ public class ViewTests : GameStart
 		var items = UnityEngine.Object.FindObjectsOfType<DragonTalentViewItem>();
 		Assert.NotEmpty(items);
 		UICamera.Notify(items.First().btnUse.gameObject, "OnClick", null);
-		Assert.True(Engine.RunUntil(() => Actions(13409).Contains(12), 30));
+		Assert.True(Engine.RunUntil(() => Sent(13409, 12).Length > 0, 30));
 		Assert.Empty(errors);
 	}
 }
