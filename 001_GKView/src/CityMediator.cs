@@ -114,10 +114,14 @@ public class CityMediator : Mediator
 	{
 		Slot slot = FindSlot (slotId);
 		if (slot != null) {
-			Vector3 pos = slot.transform.position;
-			City.cityCamera.transform.position = new Vector3 (pos.x, pos.y, City.cityCamera.transform.position.z);
+			LookAt (slot.transform.position);
 		}
 		return slot;
+	}
+
+	private void LookAt (Vector3 pos)
+	{
+		City.cityCamera.transform.position = new Vector3 (pos.x, pos.y, City.cityCamera.transform.position.z);
 	}
 
 	/// <summary>
@@ -136,8 +140,7 @@ public class CityMediator : Mediator
 	/// </summary>
 	private void GotoDragon (INotification obj)
 	{
-		Vector3 pos = City.dragonPoint.transform.position;
-		City.cityCamera.transform.position = new Vector3 (pos.x, pos.y, City.cityCamera.transform.position.z);
+		LookAt (City.dragonPoint.transform.position);
 	}
 
 	private void MoveSlot (INotification obj)

@@ -162,10 +162,7 @@ public class MapMediator : Mediator
 	{
 		HexLayer.UpdateMapEvent data = e as HexLayer.UpdateMapEvent;
 		MapCellVO cell = data.vo;
-		MenuListItemVO menu = new MenuListItemVO ();
-		menu.x = cell.localX;
-		menu.y = cell.localY;
-		menu.obj = cell;
+		MenuListItemVO menu = CellMenu (cell);
 		bool stationed = cell.extraInfo != null && cell.extraInfo.troops != null && cell.IsOccupy;
 		switch ((MapTypeConstants)cell.obj_type) {
 		case (MapTypeConstants)MapSceneEntityType.CAMP:
@@ -205,6 +202,15 @@ public class MapMediator : Mediator
 		if (menu.menuList.Count > 0) {
 			SendNotification (new ShowMenuListNotification (menu, data.worldPos, cell));
 		}
+	}
+
+	private static MenuListItemVO CellMenu (MapCellVO cell)
+	{
+		MenuListItemVO menu = new MenuListItemVO ();
+		menu.x = cell.localX;
+		menu.y = cell.localY;
+		menu.obj = cell;
+		return menu;
 	}
 
 	private static MenuItemVO Item (string title, string spriteName, Action action)
@@ -301,10 +307,7 @@ public class MapMediator : Mediator
 		object[] args = obj.Body as object[];
 		MapCellVO cell = args [0] as MapCellVO;
 		int itemId = (int)args [1];
-		MenuListItemVO menu = new MenuListItemVO ();
-		menu.x = cell.localX;
-		menu.y = cell.localY;
-		menu.obj = cell;
+		MenuListItemVO menu = CellMenu (cell);
 		menu.Add (Item ("common.relocate", MenuItemIcoConstants.TELEPORT, () => ItemProxy.Instance.useItem (itemId, 1, new int[] { cell.localX, cell.localY, 0 })));
 		SendNotification (new ShowMenuListNotification (menu, Map.hexLayer.ConvertHexToWorldPos (new MapCoord (cell.worldx, cell.worldy)), cell));
 	}

@@ -73,11 +73,10 @@ namespace UnityEngine
             var file = Path.Combine(Folder, path.Replace('\\', '/') + ".prefab");
             if (!File.Exists(file)) return go;
             foreach (var line in File.ReadAllLines(file))
-                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    var t = line.Trim().Length > 0 ? asm.GetType(line.Trim()) : null;
-                    if (t != null) { go.AddComponent(t); break; }
-                }
+            {
+                var t = line.Trim().Length > 0 ? Views.FindType(line.Trim()) : null;
+                if (t != null) go.AddComponent(t);
+            }
             return go;
         }
 

@@ -114,8 +114,8 @@ namespace UnityEngine
                 if (v is GameObject) return (GameObject)v;
                 if (v is Component) return ((Component)v).m_gameObject;
             }
-            var t = c.transform;
             if (path == ".") return c.m_gameObject;
+            var t = c.transform;
             foreach (var part in path.Split('/'))
             {
                 var next = t.Find(part);
@@ -153,7 +153,7 @@ namespace UnityEngine
             return null;
         }
 
-        static Type FindType(string name)
+        internal static Type FindType(string name)
         {
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
