@@ -5,17 +5,20 @@
 // CMD-ACTION.json where there is one. A reply file with a top-level "error" gives a failed reply
 // with that error; its top-level "push" list ({"cmd","body"} each) is pushed after the reply. The
 // reply folder may list several folders (joined by the path separator): the first one holding the
-// file answers. It
-// keeps the requests it got, for tests to read; Push sends a packet that answers no request.
+// file answers. A string "now", "now+N" or "now-N" (N seconds) anywhere in a reply file is sent as
+// that unix time, a number, from the server's clock. It keeps the requests it got, for tests to
+// read; Push sends a packet that answers no request.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -166,6 +169,7 @@ public class GameServer : IDisposable
         if (file != null)
         {
             var body = JToken.Parse(File.ReadAllText(file));
+            Clock(body);
             var obj = body as JObject;
             if (obj != null && obj["push"] is JArray)
             {
@@ -183,5 +187,16 @@ public class GameServer : IDisposable
             reply["error"] = new JObject { ["error_no"] = NO_REPLY_ERROR, ["error_msg"] = "no reply for " + header["cmd"], ["error_type"] = 0 };
         }
         return reply.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    // Writes the server's clock where a reply file says "now", "now+N" or "now-N".
+    static void Clock(JToken token)
+    {
+        if (!(token is JContainer container)) return;
+        foreach (var value in container.Descendants().OfType<JValue>().ToList())
+        {
+            var m = value.Type == JTokenType.String ? Regex.Match((string)value, @"^now([+-]\d+)?$") : Match.Empty;
+            if (m.Success) value.Value = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (m.Groups[1].Success ? long.Parse(m.Groups[1].Value) : 0);
+        }
     }
 }
