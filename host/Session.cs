@@ -161,11 +161,22 @@ namespace Host
             return "";
         }
 
+        // A popup list's item of that text (or else of that data) chosen as a finger does; an
+        // input field's text typed and submitted.
         string Type(string name, string text)
         {
             GameObject go = Find(name);
+            UIPopupList list = go != null ? go.GetComponent<UIPopupList>() : null;
+            if (list != null)
+            {
+                int i = list.items.IndexOf(text);
+                if (i < 0) i = list.itemData.FindIndex(data => data != null && data.ToString() == text);
+                if (i < 0) return "no item " + text + " in " + name + "\n";
+                list.value = list.items[i];
+                return "";
+            }
             UIInput input = go != null ? go.GetComponent<UIInput>() : null;
-            if (input == null) return "no active input field named " + name + "\n";
+            if (input == null) return "no active input field or popup list named " + name + "\n";
             input.value = text;
             input.Submit();
             return "";
@@ -191,6 +202,8 @@ namespace Host
             if (texture != null) sb.Append(" [texture ").Append(texture.mainTexture != null ? texture.mainTexture.name : "none").Append(']');
             UIButton button = t.GetComponent<UIButton>();
             if (button != null) sb.Append(button.isEnabled ? " [button]" : " [button disabled]");
+            UIProgressBar bar = t.GetComponent<UIProgressBar>();
+            if (bar != null) sb.Append(" [slider ").Append(bar.value.ToString("0.##", CultureInfo.InvariantCulture)).Append(']');
             sb.Append('\n');
             for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
         }
@@ -214,27 +227,35 @@ namespace Host
             return Engine.AllGameObjects.Where(go => go != null && go.transform.parent == null);
         }
 
-        // The first active object of that name, in hierarchy order.
+        // The active object of that name that a finger reaches: the first in hierarchy order, or
+        // what is drawn on top of it at its place, as NGUI's camera picks it (the higher panel
+        // depth, widget depth, the later in hierarchy); NAME#N is the Nth in hierarchy order.
         static GameObject Find(string name)
         {
-            foreach (GameObject root in Roots())
-            {
-                GameObject found = Find(root.transform, name);
-                if (found != null) return found;
-            }
-            return null;
+            List<GameObject> found = new List<GameObject>();
+            int hash = name.LastIndexOf('#'), n = 0;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+            foreach (GameObject root in Roots()) Find(root.transform, name, found);
+            if (n != 0) return n > 0 && n <= found.Count ? found[n - 1] : null;
+            GameObject top = found.FirstOrDefault();
+            foreach (GameObject go in found)
+                if (go.transform.position == top.transform.position && Depth(go) >= Depth(top)) top = go;
+            return top;
         }
 
-        static GameObject Find(Transform t, string name)
+        // NGUI's raycast depth: the depth of the widget's panel by a thousand, plus its own.
+        static int Depth(GameObject go)
         {
-            if (!t.gameObject.activeSelf) return null;
-            if (t.name == name) return t.gameObject;
-            for (int i = 0; i < t.childCount; i++)
-            {
-                GameObject found = Find(t.GetChild(i), name);
-                if (found != null) return found;
-            }
-            return null;
+            UIPanel panel = go.GetComponentInParent<UIPanel>();
+            UIWidget widget = go.GetComponent<UIWidget>();
+            return (panel != null ? panel.depth * 1000 : 0) + (widget != null ? widget.depth : 0);
+        }
+
+        static void Find(Transform t, string name, List<GameObject> found)
+        {
+            if (!t.gameObject.activeSelf) return;
+            if (t.name == name) found.Add(t.gameObject);
+            for (int i = 0; i < t.childCount; i++) Find(t.GetChild(i), name, found);
         }
     }
 }

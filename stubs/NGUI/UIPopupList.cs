@@ -1,14 +1,25 @@
-// Stands in for NGUI's UIPopupList: a drop-down list of items, each with optional data.
+// Stands in for NGUI's UIPopupList: a drop-down list of items, each with optional data; a change
+// of the selected item runs onChange.
 using System.Collections.Generic;
 
 public class UIPopupList : UnityEngine.MonoBehaviour
 {
     public List<string> items = new List<string>();
     public List<object> itemData = new List<object>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     string mSelectedItem;
 
-    public string value { get { return mSelectedItem; } set { mSelectedItem = value; } }
+    public string value
+    {
+        get { return mSelectedItem; }
+        set
+        {
+            if (mSelectedItem == value) return;
+            mSelectedItem = value;
+            EventDelegate.Execute(onChange);
+        }
+    }
 
     // The data of the selected item.
     public object data
