@@ -227,9 +227,8 @@ namespace Host
             return Engine.AllGameObjects.Where(go => go != null && go.transform.parent == null);
         }
 
-        // The active object of that name that a finger reaches: the first in hierarchy order, or
-        // what is drawn on top of it at its place, as NGUI's camera picks it (the higher panel
-        // depth, widget depth, the later in hierarchy); NAME#N is the Nth in hierarchy order.
+        // The active object of that name that a finger reaches: the one drawn on top, the first
+        // in hierarchy order of those drawn highest (see Order); NAME#N is the Nth in hierarchy order.
         static GameObject Find(string name)
         {
             List<GameObject> found = new List<GameObject>();
@@ -237,18 +236,21 @@ namespace Host
             if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
             foreach (GameObject root in Roots()) Find(root.transform, name, found);
             if (n != 0) return n > 0 && n <= found.Count ? found[n - 1] : null;
-            GameObject top = found.FirstOrDefault();
+            GameObject top = null;
             foreach (GameObject go in found)
-                if (go.transform.position == top.transform.position && Depth(go) >= Depth(top)) top = go;
+                if (top == null || Order(go) > Order(top)) top = go;
             return top;
         }
 
-        // NGUI's raycast depth: the depth of the widget's panel by a thousand, plus its own.
-        static int Depth(GameObject go)
+        // How high NGUI draws the object: its raycast depth (the depth of its widget's panel by a
+        // thousand, plus its widget's), then the frame's window holding it (a window opened later
+        // over those before it; outside the windows, beneath them).
+        static long Order(GameObject go)
         {
             UIPanel panel = go.GetComponentInParent<UIPanel>();
             UIWidget widget = go.GetComponent<UIWidget>();
-            return (panel != null ? panel.depth * 1000 : 0) + (widget != null ? widget.depth : 0);
+            GKWindow window = go.GetComponentInParent<GKWindow>();
+            return ((panel != null ? panel.depth * 1000L : 0) + (widget != null ? widget.depth : 0)) * 1000 + (window != null ? window.transform.GetSiblingIndex() : -1);
         }
 
         static void Find(Transform t, string name, List<GameObject> found)
