@@ -91,8 +91,8 @@ public class BuildDetail : GKContent {
     }
 
     /// <summary>
-    /// At max level only the button labels change. Everything else is filled in only while an
-    /// upgrade is possible.
+    /// At max level only the checks (the busy label, the max-level note) and the button labels
+    /// change. Everything else is filled in only while an upgrade is possible.
     /// </summary>
     public void SetData(BuildingVO buildVO, BuildingVO nextBuildVO)
     {
@@ -106,8 +106,8 @@ public class BuildDetail : GKContent {
             SetCost();
             SetEffect();
             SetReward();
-            CheckRequiremnts();
         }
+        CheckRequiremnts();
         // Runs after InitUI, so these texts override the defaults it sets.
         if (this.buildVO.level > 0)
         {
@@ -273,12 +273,13 @@ public class BuildDetail : GKContent {
         
         
         // Max level, or an unbuilt building already at its max count, ends the check with a note
-        // and no build buttons.
+        // and no build or Goto buttons.
         if (buildVO.level >= buildVO.maxLevel || (buildVO.ReachMaxCount && buildVO.level <= 0))
         {
             group.gameObject.SetActive(false);
             noBuildGroup.gameObject.SetActive(true);
             lblNote.gameObject.SetActive(true);
+            btnGoTo.gameObject.SetActive(false);
             lblNote.text =buildVO.level >= buildVO.maxLevel
                 ? SELSAVIO.I18N.I18n.T("common.maxlevel")
                 : SELSAVIO.I18N.I18n.T("common.reachmaxcount");

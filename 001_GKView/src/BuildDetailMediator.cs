@@ -36,7 +36,7 @@ public class BuildDetailMediator : GKContentMediator {
  protected override void OnCreate (object data)
  {
   buildVO = data as BuildingVO;
-  SetTitle(SELSAVIO.I18N.I18n.T("building." + buildVO.type_name + ".name") + " " + SELSAVIO.I18N.I18n.T("common.lv") + (buildVO.level + 1));
+  SetTitle(SELSAVIO.I18N.I18n.T("building." + buildVO.type_name + ".name") + " " + SELSAVIO.I18N.I18n.T("common.lv") + Math.Min(buildVO.level + 1, buildVO.maxLevel));
   BuildingVO next = new BuildingVO(buildVO.city) { id = buildVO.id, slot = buildVO.slot, type_id = buildVO.type_id, level = buildVO.level + 1, buildLevel = buildVO.level + 1 };
   BuildDetail.SetData(buildVO, next);
  }

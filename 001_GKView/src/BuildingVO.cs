@@ -190,11 +190,15 @@ public class BuildingVO
     }
 
     /// <summary>
-    /// True when the city has, for each required type, a building of that type at the required
-    /// level or higher.
+    /// True when the building has a next level and the city has, for each required type, a
+    /// building of that type at the required level or higher.
     /// </summary>
     public bool CheckRequirements()
     {
+        if (level >= maxLevel)
+        {
+            return false;
+        }
         foreach (KeyValuePair<int, int> kv in require.buildings)
         {
             List<BuildingVO> list = city.FindBuildingsByType(kv.Key);

@@ -23,8 +23,15 @@ public class BuildingWorkerBar : MonoBehaviour
 		SetWorker(worker);
 	}
 
+	/// <summary>
+	/// Once the job's time is up, it ends.
+	/// </summary>
 	void Update()
 	{
+		if (worker != null && worker.isBusy && worker.IsFinish)
+		{
+			CityProxy.Instance.EndJob(worker, null);
+		}
 		if (worker != null && worker.isBusy && !worker.IsFinish)
 		{
 			lblTime.text = Formatter.FormatTime(worker.Lefttime);

@@ -114,6 +114,7 @@ public class CityProxy : Proxy
         int index = City.Buildings.FindIndex(b => b.id == building.id);
         if (index >= 0)
         {
+            building.currentCheckStatus = City.Buildings[index].currentCheckStatus;
             City.Buildings[index] = building;
         }
         else
@@ -153,7 +154,8 @@ public class CityProxy : Proxy
 
     /// <summary>
     /// A building job within the free time is finished at no cost; it is held here until it ends,
-    /// so a second press sends nothing. The reply holds the finished worker.
+    /// so a second press sends nothing. The reply holds the finished worker, and may hold the
+    /// building; the job ends unless its time ended it meanwhile.
     /// </summary>
     public void PressFreeJob(Worker worker)
     {
@@ -164,13 +166,40 @@ public class CityProxy : Proxy
         freeJobs.Add(worker.id);
         var param = new Dictionary<string, object>();
         param["job_id"] = worker.id;
-        GKNet.Instance.Send<Dictionary<string, Worker>>(NetAPI.GAME_SERVER, CMD_FREE_JOB, param, receive => {
-            Worker done;
-            if (receive.TryGetValue("worker", out done))
+        GKNet.Instance.Send<BuildingServerVO>(NetAPI.GAME_SERVER, CMD_FREE_JOB, param, receive => {
+            if (worker.isBusy)
             {
-                SeedWorker(done);
+                EndJob(worker, receive.building);
             }
+            SeedWorker(receive.worker);
         });
+    }
+
+    /// <summary>
+    /// A building job that ended (its time is up, or it was finished free): a destroy (a job
+    /// building ground) leaves bare ground on its slot; otherwise the building on the slot takes
+    /// the reply's building where one came, else its next level. The builder is idle again.
+    /// </summary>
+    public void EndJob(Worker worker, BuildingVO done)
+    {
+        BuildingVO building = City.Buildings.Find(b => b.slot == worker.buildingWorker.slot);
+        worker.status = 0;
+        if (worker.buildingWorker.b_type == (int)BuildingConstants.GROUND)
+        {
+            City.Buildings.Remove(building);
+            SendNotification(new UpdateBuildingNotication(building));
+        }
+        else if (done != null)
+        {
+            SeedBuilding(done);
+        }
+        else
+        {
+            building.level++;
+            building.status = 0;
+            SeedBuilding(building);
+        }
+        SendNotification(new WorkerNotication("finishworker", worker));
     }
 
     public void RemoveFreeJob(Worker worker)

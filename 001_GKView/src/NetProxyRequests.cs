@@ -274,13 +274,17 @@ public partial class NetProxy : Proxy {
     }
 
     /// <summary>
-    /// jw_id is the job to replace, 0 for none.
+    /// jw_id is the job to replace, 0 for none. The reply's builder job takes the building down
+    /// (it builds ground on the slot).
     /// </summary>
     public void OnBuildingDestruct(long jw_id, BuildingVO building) {
         var param = new Dictionary<string, object> ();
         param ["jw_id"] = jw_id;
         param ["building_id"] = building.id;
-        SendPlayerRequest(13040, param, null);
+        GKNet.Instance.Send<BuildingServerVO>(NetAPI.GAME_SERVER, 13040, param, (BuildingServerVO receive) => {
+            SeedItemReply(receive);
+            CityProxy.Instance.SeedWorker(receive.worker);
+        });
     }
 
     public void OnFillUpDurability(long cityId, int gold, Action callback) {

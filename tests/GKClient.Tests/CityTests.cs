@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 // The city from the host's start: its slots, a tapped building's menu, building and upgrading,
-// the builders, going to a slot and the embassy; the test's own replies answer first.
+// the builders and the jobs' ends, going to a slot and the embassy; the test's own replies answer first.
 public class CityTests : GameStart
 {
 	void Start() { Start(until: () => MainGame.Instance.chrome.leftLayout.lblQuest.text != ""); }
@@ -23,7 +23,7 @@ public class CityTests : GameStart
 	static bool Window(string id) { return GKFrameManager.Instance.GKFrame.HasWindow(id); }
 
 	[Fact]
-	public void TheSlotsHoldTheCitysBuildingsAndTappedGroundOpensTheBuildListOfItsSlot()
+	public void TheSlotsHoldTheCitysBuildingsAndTappedGroundBuildsABarracksThatTheFreeBuilderFinishes()
 	{
 		Start();
 		Assert.Equal(31, MainGame.Instance.city.Slots.Count(s => Utils.IsInt(s.name)));
@@ -48,6 +48,13 @@ public class CityTests : GameStart
 		Assert.Equal(5, (int)body["type_id"]);
 		Assert.Equal(0, (int)body["gold"]);
 		Assert.NotEqual("Idle", FreeBuilder);
+
+		// The free builder finishes it (17561): the barracks is level 1 and its panel the next level's.
+		Tap("freeBuildingWorker");
+		Assert.True(Engine.RunUntil(() => FreeBuilder == "Idle", 30));
+		Assert.Equal(1, CityProxy.Instance.City.Buildings.Find(b => b.slot == 2).level);
+		Tap("barracks", "ico_upgrade");
+		Assert.Contains("lblTitle \"Barracks Lv 2\"", session.Execute("screen"));
 	}
 
 	[Fact]
@@ -99,9 +106,26 @@ public class CityTests : GameStart
 		string screen = session.Execute("screen");
 		Assert.Contains("lblNote \"Needs Castle level 5\"", screen);
 		Assert.Contains("btnGoTo [button]", screen);
+		Assert.DoesNotContain("btnBuild", screen);
 		Tap("btnGoTo");
 		Assert.False(Window("buildingDetail"));
 		Assert.Same(Slot(0), Menu.target);
+	}
+
+	[Fact]
+	public void AMaxLevelBuildingShowsTheNoteAndNoArrowAndItsBuildSendsNothing()
+	{
+		Reply("13001", File.ReadAllText(Path.Combine(Replies, "13001.json")).Replace("\"type_id\":2,\"level\":4", "\"type_id\":2,\"level\":5"));
+		Start();
+		Assert.Null(Slot(1).Building.transform.Find("upgradeArrow"));
+		Tap("walls", "ico_upgrade");
+		string screen = session.Execute("screen");
+		Assert.Contains("lblNote \"Highest level reached\"", screen);
+		Assert.DoesNotContain("labelbusy", screen);
+		Assert.NotEqual("", session.Execute("tap btnBuild") + session.Execute("tap btnBuildNow"));
+		Engine.RunFrames(10);
+		Assert.Empty(Sent(13037));
+		Assert.Empty(errors);
 	}
 
 	[Fact]
@@ -138,15 +162,16 @@ public class CityTests : GameStart
 	}
 
 	[Fact]
-	public void DestroyAsksThenSendsAndHidesTheInfo()
+	public void DestroyAsksThenSendsAndItsJobEndsWithGroundOnTheSlot()
 	{
 		Start();
 		Tap("farm", "ico_building_info", "lblDestory");
 		Assert.Empty(Sent(13040));
 		Tap("btnOk");
-		Assert.True(Engine.RunUntil(() => Sent(13040).Length == 1, 30));
+		Assert.True(Engine.RunUntil(() => Sent(13040).Length == 1 && FreeBuilder != "Idle", 30));
 		Assert.Equal(3, (int)Sent(13040)[0]["body"]["building_id"]);
 		Assert.False(Window("buildingInfo"));
+		Assert.True(Engine.RunUntil(() => Slot(100).isGround && FreeBuilder == "Idle", 300));
 	}
 
 	[Fact]
