@@ -122,7 +122,7 @@ public class CityTests : GameStart
 		string screen = session.Execute("screen");
 		Assert.Contains("lblNote \"Highest level reached\"", screen);
 		Assert.DoesNotContain("labelbusy", screen);
-		Assert.NotEqual("", session.Execute("tap btnBuild") + session.Execute("tap btnBuildNow"));
+		Assert.StartsWith("no active", session.Execute("tap btnBuild"));
 		Engine.RunFrames(10);
 		Assert.Empty(Sent(13037));
 		Assert.Empty(errors);
