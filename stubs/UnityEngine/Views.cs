@@ -4,6 +4,7 @@
 //   cells 7                     array or list field cells holds 7 elements (children cells0...)
 //   cells0 tag=1                a serialized value of a component on object cells0
 //   water localScale=800,1,800  the scale of object water
+//   selected active=false       object selected starts inactive
 //   listView +BoxCollider       object listView carries that component
 //   itemPrefab prefab           field itemPrefab holds a prefab asset (not in the scene)
 //   bgs/npc                     the object path exists; where npc is a field (or an array's
@@ -82,6 +83,11 @@ namespace UnityEngine
                 {
                     var v = Array.ConvertAll(l[1].Substring(eq + 1).Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
                     go.transform.localScale = new Vector3(v[0], v[1], v[2]);
+                    continue;
+                }
+                if (l[1] == "active=false")
+                {
+                    go.SetActive(false);
                     continue;
                 }
                 if (eq > 0)
