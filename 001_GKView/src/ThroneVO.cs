@@ -14,8 +14,23 @@ public class ThroneVO
     public int state;
     public KingVO king;
     public List<KingVO> historyKings = new List<KingVO>();
-    public int nextBattleTime;
-    public int occupyTime;
+    int nextBattleAt;
+    int occupyEndAt;
+
+    /// <summary>
+    /// The reply's seconds are kept as the server time they end at, so they count down as read.
+    /// </summary>
+    public int nextBattleTime
+    {
+        get { return nextBattleAt - Settings.ServerTime; }
+        set { nextBattleAt = Settings.ServerTime + value; }
+    }
+
+    public int occupyTime
+    {
+        get { return occupyEndAt - Settings.ServerTime; }
+        set { occupyEndAt = Settings.ServerTime + value; }
+    }
 
     public bool IsNotOpen
     {
@@ -27,8 +42,11 @@ public class ThroneVO
         get { return state == STATE_PREPARE; }
     }
 
+    /// <summary>
+    /// No war on: at peace, or preparing the next battle (its callers read IsPrepare inside it).
+    /// </summary>
     public bool IsPeace
     {
-        get { return state == STATE_PEACE; }
+        get { return state == STATE_PEACE || state == STATE_PREPARE; }
     }
 }

@@ -104,4 +104,14 @@ public class WorldMapTests : GameStart
 		Assert.Equal("1", player.lblIndex.text);
 		Assert.Contains("lblTotal \"Total troops: 3,000\"", Screen());
 	}
+
+	[Fact]
+	public void ThroneInItsPrepareStateShowsTheCountdownToItsBattle()
+	{
+		MapProxy.Instance.GoToMap(400, 400, -1, true);
+		Assert.True(Engine.RunUntil(() => Screen().Contains("lblDesc \"The throne war is coming\""), 10));
+		Tap("ico_throne_info");
+		Assert.True(Engine.RunUntil(() => Screen().Contains("lblTitle \"The throne war is coming\""), 10));
+		Assert.Matches("lblTime \"Time left: (24:00:00|23:59:5)", Screen());
+	}
 }
