@@ -30,6 +30,7 @@ public class MapResideInfoMediator : GKContentMediator
 		vo.players.Add (new PlayerVO { id = cell.playerId, name = cell.playerName });
 		vo.troopDic [cell.playerId] = new GKView.MapResideVO.MapTroopInfo (cell.playerId, cell.playerName, total, troops);
 		MapResideInfo.UpdateData (vo, cell.obj_type == (int)MapTypeConstants.THRONE);
+		SetTitle (SELSAVIO.I18N.I18n.T ("common.troopinfo") + " (" + cell.localX + "," + cell.localY + ")");
 	}
 
 	override public IDictionary<string, Action<INotification>> ListNotificationInterests ()
