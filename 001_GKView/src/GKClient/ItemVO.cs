@@ -103,9 +103,12 @@ namespace GKClient
             get { return id / 10; }
         }
 
+        /// <summary>
+        /// The text "material.&lt;materialType&gt;.name", the same for each quality of the type.
+        /// </summary>
         public string MaterialTypeName
         {
-            get { return name; }
+            get { return SELSAVIO.I18N.I18n.T("material." + materialType + ".name"); }
         }
 
         /// <summary>
