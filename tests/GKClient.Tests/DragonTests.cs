@@ -144,13 +144,15 @@ public class DragonTests : GameStart
 	}
 
 	[Fact]
-	public void AnEggStillHatchingOpensTheDialogWhoseCallButtonOpensTheGift()
+	public void AnEggStillHatchingOpensTheDialogWithNoStrokeWhoseCallButtonOpensTheGift()
 	{
 		ReplyChanged("13408", "\"state\":2", "\"state\":1", "\"job_end_time\":0", "\"job_end_time\":2000000000");
 		Start();
 		Tap("egg");
 		Assert.Empty(Sent(13409, 7));
-		Assert.Contains("lblCountDown \"Hatching: ", session.Execute("screen"));
+		string dialog = session.Execute("screen");
+		Assert.Contains("lblCountDown \"Hatching: ", dialog);
+		Assert.DoesNotContain("btnStroke", dialog);
 		Tap("btnCallDragon");
 		Assert.True(Open("dragon_sevendays_login_dialog"));
 	}
