@@ -19,7 +19,7 @@ public class ViewTests : GameStart
 		session.Execute("tap btnDragonTraval");
 		session.Execute("tap btnStroke");
 		Assert.True(Engine.RunUntil(() => Sent(13409, 1).Length > 0, 30));
-		Assert.True(Engine.RunUntil(() => Regex.IsMatch(session.Execute("screen"), "lblStokeTime \"\\d+d \\d\\d:\\d\\d:\\d\\d\""), 30));
+		Assert.True(Engine.RunUntil(() => Regex.IsMatch(session.Execute("screen"), "lblStokeTime \"\\d\\d:\\d\\d:\\d\\d\""), 30));
 	}
 
 	[Fact]
