@@ -60,9 +60,9 @@ public class CityProxy : Proxy
 
     /// <summary>
     /// The workers as the server sent them. The second builder is the paid one: the HUD is told of
-    /// it ("worker_pay"), then of the busy jobs ("worker_doing").
+    /// it ("worker_pay"), then of the busy jobs ("worker_doing", with the job that changed, if given).
     /// </summary>
-    public void SeedWorkers(List<Worker> list)
+    public void SeedWorkers(List<Worker> list, Worker changed = null)
     {
         workers = list ?? new List<Worker>();
         freeJobs.RemoveAll(id => !workers.Exists(w => w.id == id && w.isBusy));
@@ -71,7 +71,7 @@ public class CityProxy : Proxy
         {
             SendNotification(new WorkerNotication("worker_pay", builders[1]));
         }
-        SendNotification(new WorkerNotication("worker_doing", null));
+        SendNotification(new WorkerNotication("worker_doing", changed));
     }
 
     /// <summary>
@@ -89,15 +89,17 @@ public class CityProxy : Proxy
         if (held != null)
         {
             held.status = worker.status;
+            held.sub_type = worker.sub_type;
             held.start_time = worker.start_time;
             held.end_time = worker.end_time;
             held.buildingWorker = worker.buildingWorker;
+            held.marchWorker = worker.marchWorker;
         }
         else
         {
             list.Add(worker);
         }
-        SeedWorkers(list);
+        SeedWorkers(list, held ?? worker);
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public partial class NetProxy : Proxy {
 
     /// <summary>
     /// Applies what an item, gold or reward request changed: the items, then the rewards' items,
-    /// then resources and the player's state.
+    /// then resources, the player's state and the job.
     /// </summary>
     private void SeedItemReply(ItemServerVO receive) {
         ItemProxy.Instance.ChangePlayerItems(receive.item);
@@ -38,6 +38,7 @@ public partial class NetProxy : Proxy {
         }
         PlayerProxy.Instance.SeedResource(receive.player_resource);
         PlayerProxy.Instance.SeedConfig(receive.player_config);
+        CityProxy.Instance.SeedWorker(receive.worker);
     }
 
     /// <summary>
@@ -265,7 +266,6 @@ public partial class NetProxy : Proxy {
         param ["gold"] = gold;
         GKNet.Instance.Send<BuildingServerVO>(NetAPI.GAME_SERVER, cmd, param, (BuildingServerVO receive) => {
             SeedItemReply(receive);
-            CityProxy.Instance.SeedWorker(receive.worker);
             CityProxy.Instance.SeedBuilding(receive.building);
             if (callback != null) {
                 callback();

@@ -7,6 +7,5 @@ namespace GKServer
     public class BuildingServerVO : ItemServerVO
     {
         public BuildingVO building;
-        public GKClient.Worker worker;
     }
 }
