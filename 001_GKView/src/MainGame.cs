@@ -64,8 +64,8 @@ public class MainGame : MonoBehaviour
 			GKNet.Instance.AppRestore (false);
 		} else {
 			// After a pause longer than restart_time minutes the game restarts instead of
-			// restoring the network link.
-			if (DateTime.UtcNow - m_pauseTime > TimeSpan.FromMinutes (restart_time)) {
+			// restoring the network link; a resume with no pause before it restores.
+			if (m_pauseTime != DateTime.MinValue && DateTime.UtcNow - m_pauseTime > TimeSpan.FromMinutes (restart_time)) {
 				if (OnRestartGameHandler != null) {
 					OnRestartGameHandler ();
 				}
@@ -118,6 +118,7 @@ public class MainGame : MonoBehaviour
 
     public void OnDisable()
     {
+		EasyTouch.On_SimpleTap -= On_SimpleTap;
 		Application.logMessageReceivedThreaded -= HandleLogCallback;
 	}
 	
@@ -136,7 +137,7 @@ public class MainGame : MonoBehaviour
 			case LogType.Exception:
 				if (GKVersion.IsDev) {
 					GKAlert.Show(stackTrace, "Fatal Error", GKClient.ALERT_LEVEL.ERROR, 2);
-					Debug.LogError(stackTrace);
+					Debug.Log(stackTrace);
 
 				} else {
 					GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.client.fatalerror", null),

@@ -39,6 +39,16 @@ public class MainSceneTests : IDisposable
 	}
 
 	[Fact]
+	public void AResumeWithNoPauseBeforeItRestoresTheLinkAndRestartsNothing()
+	{
+		MainGame game = new GameObject("game").AddComponent<MainGame>();
+		int restarts = 0;
+		game.OnRestartGameHandler += () => restarts++;
+		game.OnApplicationPause(false);
+		Assert.Equal(0, restarts);
+	}
+
+	[Fact]
 	public void MenuShowsItsItemsAndATapRunsTheActionAndHidesIt()
 	{
 		MenuList menu = new GameObject("menu").AddComponent<MenuList>();
