@@ -60,7 +60,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
     }
 
     /// <summary>
-    /// Unlike onClickUse, this path has no silence check and sends the displayed gold price.
+    /// Like onClickUse, a silenced player cannot rename; this path sends the displayed gold price.
     /// </summary>
     public override void onClickGetUse()
     {
@@ -70,6 +70,8 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
         {
             if (itemId == 40101)
             {
+                if (PlayerProxy.Instance.CheckIsSilence())
+                    return;
                 // Throws if the gold label is not a plain integer, such as one with thousands
                 // separators.
                 NetProxy.Instance.OnChangePlayerName(playerName, System.Convert.ToInt32(goldNumber.text));

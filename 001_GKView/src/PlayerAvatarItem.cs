@@ -1,8 +1,7 @@
 using GKClient;
 using UnityEngine;
 /// <summary>
-/// List row showing a portrait; initData ignores its argument and always loads the player's own
-/// avatar.
+/// List row showing a portrait; initData loads the avatar it is given.
 /// </summary>
 public class PlayerAvatarItem : ViewListItem
 {
@@ -38,15 +37,16 @@ public class PlayerAvatarItem : ViewListItem
     public void initData(PlayerAvatarVO playerAvatar)
     {
 
-        avatar = PlayerProxy.Instance.Avatar;
+        avatar = playerAvatar.avatar;
+        id = playerAvatar.avatar;
 
-        PlayerProxy.Instance.loadHeroAvatar(PlayerProxy.Instance.Avatar, this, null, _ico, null, "hero_avatar", true);
+        PlayerProxy.Instance.loadHeroAvatar(avatar, this, null, _ico, null, "hero_avatar", true);
 
     }
 
     public void onItemUse()
     {
-        // id is never assigned here, so these messages carry "0" unless a subclass sets it.
+        // id is the row's avatar.
         SendMessageUpwards("clickItemUse", id.ToString());
     }
 

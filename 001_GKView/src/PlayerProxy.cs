@@ -133,9 +133,8 @@ public class PlayerProxy : Proxy
     public float StaminaRecovery
     {
         get{
-            // The property multiplier is rounded to a whole number before scaling the base rate,
-            // so fractional buffs below 0.5 have no effect.
-            return Mathf.Round(PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_STAMINA_RECOVERY, 1)) *
+            // The property multiplier (1.2 with a +20% buff) scales the base rate.
+            return PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_STAMINA_RECOVERY, 1) *
                    getBaseStaminaRecovery();
         }
     }

@@ -39,6 +39,26 @@ public class PlayerTests : GameStart
 		Assert.Equal(2, (int)Body(13102)["avatar"]);
 		Assert.Equal(300, (int)Body(13102)["item_gold"]);
 		Assert.True(Shows("Avatar_avatar [texture hero_avatar_2]"));
+		// A picker's row shows the avatar it is given, not the player's.
+		PlayerAvatarItem row = new GameObject("row").AddComponent<PlayerAvatarItem>();
+		row.initData(new PlayerAvatarVO { avatar = 3 });
+		Assert.True(Engine.RunUntil(() => row._ico.mainTexture != null, 30));
+		Assert.Equal("hero_avatar_3", row._ico.mainTexture.name);
+	}
+
+	[Fact]
+	public void ASilencedPlayerBuyingTheRenameCardSendsNoRename()
+	{
+		// Muted, and owning no rename card.
+		Reply("13206", "{\"items\":{}}");
+		Reply("13110", File.ReadAllText(Path.Combine(Replies, "13110.json")).Replace("\"forbid_chat_endtime\":0", "\"forbid_chat_endtime\":\"now+3600\""));
+		Start();
+		QuickWindow.instance.Show("player_changename_content", new GetAndUseItemData(new[] { 40101 }, null, "", null, null, null, true), () => { });
+		session.Execute("type input Blaze");
+		session.Execute("tap btnGetUse");
+		Assert.True(Engine.RunUntil(() => Shows("\"You are muted until"), 30));
+		session.Execute("wait 1");
+		Assert.Empty(Sent(13101));
 	}
 
 	[Fact]

@@ -223,6 +223,10 @@ public class ProxyTests
 		PlayerProxy.Instance.Seed(new GKServer.ReceiveInitPlayerVO { player_name = "Ann", level = 3, food = 1000, gold = 50, stamina = 20, stamina_update = Settings.ServerTime - 10000 });
 		Assert.Equal(new object[] { "Ann", 3, 1000L, 50 }, new object[] { PlayerProxy.Instance.Name, PlayerProxy.Instance.Level, PlayerProxy.Instance.Food, PlayerProxy.Instance.Gold });
 		Assert.Equal(53, PlayerProxy.Instance.CurrentStamina);
+		// A +20% recovery buff: 20 + 10000 s * 0.0033 * 1.2.
+		GDSManager.Instance.runeGDS.Add(new RuneGDS { ID = 9, EFFECT = "[[8,20]]" });
+		PropertyProxy.Instance.addUpdateEffect(9, 0, PropertySourceConstants.RUNE);
+		Assert.Equal(59, PlayerProxy.Instance.CurrentStamina);
 		PlayerProxy.Instance.playerVO.staminaTime -= 100000;
 		Assert.Equal(120, PlayerProxy.Instance.CurrentStamina);
 		PlayerProxy.Instance.SeedResource(new GKServer.ApiResourceVO { food = 1500, gold = 40 });
