@@ -83,11 +83,13 @@ public class ChromeMediator : Mediator
 		Chrome.UnRegisterThroneWarEvent(ClickThroneWarHandler);
 		Chrome.UnRegisterChestEvent(ClickChestHandler);
 		Chrome.UnRegisterIapRandomEvent(ClickIapRandomHandler);
+		Chrome.ShowSettingsHandler -= ShowSettingsHandler;
 		Chrome.ShowTroopInfoHandler -= ShowTroopInfoHandler;
 		Chrome.ShowCityRssHandler -= ShowCityRssHandler;
 		Chrome.ShowHospitalHandler -= ShowHospitalHandler;
 		Chrome.levelupFinishCheckHandler -= levelupViewFinishCheck;
 		Chrome.UpdateChromeDepthHandler -= UpdateChromeDepth;
+		Chrome.OnHelpAllianceHandler -= OnHelpAllianceHandler;
 		Chrome.UnRegisterEvaGiftEvent (ClickEvaGiftHandler);
 		Chrome.UnRegisterActivityEvent (ClickActivityEventHandler);
 		Chrome.UnRegisterDragonTraval (ClickDragonTraval);

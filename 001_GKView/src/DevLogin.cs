@@ -159,8 +159,8 @@ public class DevLogin : MonoBehaviour
 		bool skipBool = (skipInt == 0) ? false : true;
 		skipFTE.value = skipBool;
 		FTECommand.SkipFTE = skipBool;
-		// Adds a handler on every Show, so repeated Show calls stack duplicate handlers.
-		skipFTE.onChange.Add (new EventDelegate (SwitchSkipFTE));
+		// Added once, however often Show runs.
+		EventDelegate.Add (skipFTE.onChange, SwitchSkipFTE);
 	}
 	
 	public void SwitchSkipFTE ()

@@ -37,7 +37,9 @@ public class KingListItem : ViewListItem
         {
             PlayerProxy.Instance.loadIconTexture(vo.avatar, delegate(Texture2D obj)
             {
-                hero_ico.mainTexture = obj;
+                // A late load for a king this row no longer shows is dropped.
+                if (this.vo == vo)
+                    hero_ico.mainTexture = obj;
             });
 
             lblPlayerName.text = Utils.AddBrackets(vo.allianceTag, vo.playerName);

@@ -38,7 +38,8 @@ public class MerchantStationItem : ViewListItem
 
         lblResType.text = content.summary;
         linkCoord.SetLinkText(content.x, content.y);
-        // The handler is added on every SetData call and removed in OnDestroy.
+        // Removed first, so that repeated SetData calls keep one handler; removed in OnDestroy.
+        linkCoord.OnLinkHandler -= OnLinkHandler;
         linkCoord.OnLinkHandler += OnLinkHandler;
 
         lblTime.text = content.formatTime();

@@ -87,7 +87,8 @@ public class PlayerInfoReport : MonoBehaviour
             });
             lblName.text = report.attackername;
             linkCoord.SetLinkText(report.aCityX, report.aCityY);
-            // The handler is added on every SetData call and never removed here.
+            // Removed first, so that repeated SetData calls keep one handler.
+            linkCoord.OnLinkHandler -= LinkHandler;
             linkCoord.OnLinkHandler += LinkHandler;
 
             lblPower.text = I18n.T("common.power") + ": " + report.aLostPower.FormatWithComma();
@@ -135,6 +136,7 @@ public class PlayerInfoReport : MonoBehaviour
                 });
                 linkCoord.SetLinkText(report.dCityX, report.dCityY);
             }
+            linkCoord.OnLinkHandler -= LinkHandler;
             linkCoord.OnLinkHandler += LinkHandler;
 
             // If an attack on a player, not a camp, failed completely, the defender figures are
