@@ -86,8 +86,11 @@ public class EmbassyViewItem : ViewListItem
         embassyVo = data;
         refreshUI();
         setGrid();
-        setGridBG();
-        setButton();
+        if (isOpen)
+        {
+            setGridBG();
+            setButton();
+        }
         SendMessageUpwards("adjusPosition");
     }
 

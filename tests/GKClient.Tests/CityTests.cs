@@ -190,4 +190,18 @@ public class CityTests : GameStart
 		session.Server.Push(14001, "{\"type\":1,\"id\":\"2\",\"args\":{}}");
 		Assert.True(Engine.RunUntil(() => Sent(13033).Length == 2, 30));
 	}
+
+	[Fact]
+	public void TheEmbassysRefreshedListKeepsAClosedEntrysBackgroundClosed()
+	{
+		Start();
+		Tap("embassy", "ico_reinforce");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("lblName \"Friend\""), 30));
+		EmbassyViewItem[] items = UnityEngine.Object.FindObjectsOfType<EmbassyViewItem>();
+		int[] heights = items.Select(i => i.gridBG.height).ToArray();
+		session.Server.Push(14001, "{\"type\":1,\"id\":\"2\",\"args\":{}}");
+		Assert.True(Engine.RunUntil(() => Sent(13033).Length == 2, 30));
+		Engine.RunFor(1);
+		Assert.Equal(heights, items.Select(i => i.gridBG.height));
+	}
 }
