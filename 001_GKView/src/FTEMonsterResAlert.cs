@@ -36,6 +36,7 @@ public class FTEMonsterResAlert : GKContent
 			r => r.ID == objTypeId
 			&& r.RESOURCE_TYPE == (int)mapCell.kind
 			&& r.LEVEL == mapCell.level);
+		items.Clear();
 		foreach(var itemId in resLevelGDSValue.itemIds)
 		{
 			var itemGDS = ItemProxy.Instance.getGdsItemVO(itemId);

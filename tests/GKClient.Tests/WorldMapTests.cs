@@ -58,6 +58,11 @@ public class WorldMapTests : GameStart
 		Tap("ico_tile_details");
 		Assert.True(Open("fte_monster_res_alert"));
 		Assert.Contains("Goblin guards this place.", Screen());
+		// Set again (another cell, or reopened), it lists that cell's drops alone.
+		FTEMonsterResAlert alert = UnityEngine.Object.FindObjectOfType<FTEMonsterResAlert>();
+		int drops = alert.listView.VisibleItems.Count;
+		alert.SetData(MapProxy.Instance.MapVO.GetCell(121, 86));
+		Assert.Equal(drops, alert.listView.VisibleItems.Count);
 		Tap("119_88");
 		Tap("ico_tile_details");
 		Assert.Contains("lblCoord \"X: 119 Y: 88\"", Screen());
