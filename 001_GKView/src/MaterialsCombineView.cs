@@ -98,10 +98,10 @@ public class MaterialsCombineView : GKContent
     }
 
     /// <summary>
-    /// index is a 1-based tier (quality or gem level), so clickGridCell receives index - 1. With
-    /// the default 0 the index becomes -1, which is outside gridcells.
+    /// index is a 1-based tier (quality or gem level), so clickGridCell receives index - 1. The
+    /// default 1 selects the first cell.
     /// </summary>
-    public void InitUI(List<GKClientVO> itemList, int type, int index = 0)
+    public void InitUI(List<GKClientVO> itemList, int type, int index = 1)
     {
         this.itemList  = itemList;
         this.type = type;

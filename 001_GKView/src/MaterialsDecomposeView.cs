@@ -60,9 +60,9 @@ public class MaterialsDecomposeView : GKContent {
 
     /// <summary>
     /// index is a quality (1-based), so the grid cell picked is index-1; curQuality then maps back
-    /// as curIndex+1.
+    /// as curIndex+1. The default 2 is the lowest quality a break takes from.
     /// </summary>
-    public void InitUI(List<ItemVO> itemList,int index = 0) {
+    public void InitUI(List<ItemVO> itemList,int index = 2) {
         this.materialList = itemList;
         RefreshGridCells();
         foreach (var item in this.cellEffect)

@@ -123,4 +123,14 @@ public class ItemTests : GameStart
 		Assert.Equal(13, (int)Sent(13507).Single()["body"]["item_type"]);
 		Assert.Equal("0", Cell("decomposeViewTemp", 2).text);
 	}
+
+	[Fact]
+	public void CombineSetUpWithNoTierSelectsTheFirst()
+	{
+		GKFrameManager.Instance.Show("storagebox_dialog", "storagebox_content");
+		session.Execute("tap 12");
+		MaterialsCombineView combine = UnityEngine.Object.FindObjectOfType<MaterialsCombineView>();
+		combine.InitUI(combine.GetMaterials(((GKClient.ItemVO)combine.curItemVO).materialType), 1);
+		Assert.Equal(1, ((GKClient.ItemVO)combine.curItemVO).quality);
+	}
 }
