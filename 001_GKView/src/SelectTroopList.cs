@@ -118,8 +118,8 @@ public class SelectTroopList : GKContent
         else
             total = troops.Sum(t => t.settingCount);
 
-        // Placed last so it overrides the enable that UpdateTroopInfo applies whenever selectTotal
-        // > 0.
+        // Placed last so it overrides the enable that UpdateTroopInfo applies to a selection within
+        // the cap and the troops owned.
         if (!isEnough || total > maxCapacity)
         {
             Utils.disabledButton(btnMarch);
@@ -274,7 +274,7 @@ public class SelectTroopList : GKContent
         lblTime.text = Formatter.FormatTime(GetMarchTime(), false);
         Utils.ConnectLabelAndIco(timeContainer.width, icoTime, lblTime);
 
-        if (selectTotal > 0)
+        if (selectTotal > 0 && selectTotal <= maxCapacity && troops.All(t => selectTroop[t.type_id] <= t.count))
         {
             Utils.enabledButton(btnMarch);
         }

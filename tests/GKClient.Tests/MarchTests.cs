@@ -149,6 +149,22 @@ public class MarchTests : GameStart
 	}
 
 	[Fact]
+	public void PresetBeyondTheTroopsOwnedStaysUnsavableWhenOneCountIsEdited()
+	{
+		string city = File.ReadAllText(Path.Combine(Replies, "13001.json"));
+		Reply("13001", city.Replace("\"type_id\":1,\"level\":5", "\"type_id\":1,\"level\":15"));
+		Reply("13026", "{\"troop_setting\":{\"setting_1\":{\"101\":900,\"201\":600},\"setting_2\":{}}}");
+		Start();
+		OpenTroopList();
+		session.Execute("tap mode1");
+		Assert.True(Engine.RunUntil(() => session.Execute("screen").Contains("btnMarch [button disabled]"), 60));
+		session.Execute("type input 250");
+		string screen = session.Execute("screen");
+		Assert.Contains("lblMarch \"Save\"", screen);
+		Assert.Contains("btnMarch [button disabled]", screen);
+	}
+
+	[Fact]
 	public void TowersLiftTheFogAndCountOnTheMiniMapAndTheWatchTowerGlowsWhileAnEnemyMarchComes()
 	{
 		Reply("17061", "{\"list\":[{\"x\":121,\"y\":89,\"left_time\":600}],\"max_tower\":2}");
