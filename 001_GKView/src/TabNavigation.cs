@@ -199,7 +199,16 @@ public class TabNavigation : GKPageViewContainer {
 	}
 
 	public override void RemovePageAt (int index) {
+		if (GetTabById(pages[index].id) == tabs[index]) {
+			tabLib.Remove(pages[index].id);
+		}
 		base.RemovePageAt(index);
+		if (currentId == index) {
+			currentId = -1;
+		}
+		else if (currentId > index) {
+			currentId--;
+		}
 
 		var tabGO = tabs[index].gameObject;
 		tabs.RemoveAt(index);

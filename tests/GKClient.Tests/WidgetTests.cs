@@ -55,6 +55,19 @@ public class WidgetTests
 		Assert.False(a.activeSelf);
 		Assert.True(tab.toggle.value);
 		Assert.Equal("B", panel.GetPageByID("2").title);
+
+		// A page before the open one removed: the tab now where the open one was opens its page,
+		// and the removed id added again takes its title on its new tab.
+		GameObject c = new GameObject("c");
+		panel.AddPage("3", "C", c);
+		panel.RemovePageAt(0);
+		UICamera.Notify(panel.tab.GetTabById("3").gameObject, "OnClick", null);
+		Assert.True(c.activeSelf);
+		Engine.RunFrames(1);
+		panel.AddPage("1", "A", a);
+		panel.setTitle("1", "D");
+		Assert.True(panel.tab.GetTabById("1") != null);
+		Assert.Equal("D", panel.tab.GetTabById("1").lblTitle.text);
 	}
 
 	[Fact]
