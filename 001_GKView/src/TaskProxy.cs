@@ -1087,8 +1087,7 @@ public class TaskProxy : Proxy
 	/// <summary>
 	/// Orders a timed list so opened tasks come before closing ones. Among opened tasks, completed
 	/// ones come first, then lower pos. Among closing tasks, special ones come first, then higher
-	/// Gds.limit_help, then lower pos. Tasks with different statuses that are not an opened/closing
-	/// pair compare as equal, so their relative order is left to List.Sort, which is not stable.
+	/// Gds.limit_help, then lower pos.
 	/// </summary>
 	public void sortPlayerTimeTasks(List<AllianceTaskVO> timeTaskList)
 	{
@@ -1102,12 +1101,9 @@ public class TaskProxy : Proxy
             {
                 return 1;
             }
-            else if (t1.Api.status == t2.Api.status)
+            else
             {
                 #region open
-                // Two opened tasks that are both incomplete always return 1, whatever their pos.
-                // Both Sort(a,b) and Sort(b,a) then give 1, so their order among themselves is not
-                // fixed by pos.
                 if (t1.isTaskOpened() && t2.isTaskOpened())
                 {
                     //(已领取)优先于(未领取)
@@ -1115,7 +1111,7 @@ public class TaskProxy : Proxy
                     {
                         return -1;
                     }
-                    else if (!t1.isTaskCompleted() && !t2.isTaskCompleted())
+                    else if (!t1.isTaskCompleted() && t2.isTaskCompleted())
                     {
                         return 1;
                     }

@@ -267,4 +267,14 @@ public class ProxyTests
 		Assert.Equal(new[] { 4, 5, 6 }, TaskProxy.Instance.getPlayerTasks().ConvertAll(t => t.id));
 		Assert.Equal(2, l.Heard.Count);
 	}
+
+	[Fact]
+	public void TimedTasksSortCompletedFirstThenByPlace()
+	{
+		Fresh();
+		Facade.Instance.RegisterProxy(new TaskProxy());
+		foreach (int[] t in new[] { new[] { 0, 1 }, new[] { 0, 2 }, new[] { 1, 3 } })
+			TaskProxy.Instance.updatePlayerTimeTask(new GKServer.ApiAllianceTaskVO { status = t[0], pos = t[1] }, null, (int)TaskType.USER);
+		Assert.Equal(new[] { 3, 1, 2 }, TaskProxy.Instance.getTimeTaskList((int)TaskType.USER).ConvertAll(t => t.pos));
+	}
 }
