@@ -33,6 +33,8 @@ public class BuildListMediator : GKContentMediator {
  public override void OnRemove ()
  {
   base.OnRemove ();
+  BuildList.OnInfoHandler-= OnInfoHandler;
+  BuildList.OnBuildHandler-= OnBuildHandler;
  }
  public List<BuildingVO> BuildingVOList {
   get { 

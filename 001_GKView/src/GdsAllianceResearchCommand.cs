@@ -9,14 +9,7 @@ public class GdsAllianceResearchCommand : SimpleCommand
     {
         base.Execute(notification);
         GKLog.Printf("----InitGdsAllianceResearchCommand----");
-        // Errors are swallowed so the loading chain always goes on to the next step.
-        try
-        {
-            AllianceResearchProxy.Instance.SeedGdsResearchs();
-        }
-        catch (Exception)
-        {
-        }
+        AllianceResearchProxy.Instance.SeedGdsResearchs();
         SendNotification(new DefaultNotication("gdsResearchNotification"));//Next:Load resource:GdsResearch(gds)→InitResearchCommand
 
     }

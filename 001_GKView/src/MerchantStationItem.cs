@@ -38,7 +38,8 @@ public class MerchantStationItem : ViewListItem
 
         lblResType.text = content.summary;
         linkCoord.SetLinkText(content.x, content.y);
-        // The handler is added on every SetData call and removed in OnDestroy.
+        // Taken off before it is added, so a reused row holds the handler once; OnDestroy removes it.
+        linkCoord.OnLinkHandler -= OnLinkHandler;
         linkCoord.OnLinkHandler += OnLinkHandler;
 
         lblTime.text = content.formatTime();

@@ -84,6 +84,7 @@ public class StorageBoxItem: GridItem {
             gemLevel.gameObject.SetActive(false);
             if (isLocked) {
                 locked.gameObject.SetActive (true);
+                number.gameObject.SetActive (false);
                 empty ();
             } else {
                 locked.gameObject.SetActive (false);
