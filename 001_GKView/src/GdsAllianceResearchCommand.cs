@@ -9,7 +9,16 @@ public class GdsAllianceResearchCommand : SimpleCommand
     {
         base.Execute(notification);
         GKLog.Printf("----InitGdsAllianceResearchCommand----");
-        AllianceResearchProxy.Instance.SeedGdsResearchs();
+        // A failed seed is logged and stops the loading here, with no partial research data.
+        try
+        {
+            AllianceResearchProxy.Instance.SeedGdsResearchs();
+        }
+        catch (Exception e)
+        {
+            UnityEngine.Debug.LogException(e);
+            return;
+        }
         SendNotification(new DefaultNotication("gdsResearchNotification"));//Next:Load resource:GdsResearch(gds)→InitResearchCommand
 
     }
