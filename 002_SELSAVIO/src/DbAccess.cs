@@ -9,7 +9,7 @@ public class DbAccess
 {
     /// <summary>
     /// One instance per type key. GetInstance builds a new one when the key is missing, maps to
-    /// null, or maps to an instance whose connection was closed.
+    /// null, or maps to an instance whose connection was closed or could not be opened.
     /// </summary>
     public static Dictionary<string, DbAccess > _instanceTable = new Dictionary<string, DbAccess>();
     private SqliteConnection dbConnection;
@@ -50,8 +50,9 @@ public class DbAccess
 		catch (System.Exception ex)
 		{
 			// The exception is logged and not rethrown, so the constructor still returns an
-			// instance.
+			// instance; its connection is dropped, so the next GetInstance tries again.
 			Debug.LogError("DbAccess Exception: "+ex);
+			dbConnection = null;
 		}
     }
 
@@ -112,10 +113,12 @@ public class DbAccess
 	/// exequte insert/update trans
 	/// </summary>
 	/// <param name="sqlList"></param>
-	public void ExecuteSqlTrans(List<string> sqlList)
+	/// <returns>1 when all were committed, 0 when they were rolled back</returns>
+	public int ExecuteSqlTrans(List<string> sqlList)
 	{
 		// Every statement runs on one command inside one transaction; the first failure rolls back
 		// all of them and later statements are not run.
+		if (queryCommand != null) queryCommand.Dispose();
 		queryCommand = new SqliteCommand (dbConnection);
 
 		using (SqliteTransaction trans = this.BeginTransaction ()) {
@@ -125,9 +128,11 @@ public class DbAccess
 					queryCommand.ExecuteNonQuery ();
 				}
 				trans.Commit ();
+				return 1;
 			} catch (System.Exception e) {
                 Debug.Log("error " + e.Message);
 				trans.Rollback ();
+				return 0;
 			}
 		}
 	}
@@ -147,6 +152,7 @@ public class DbAccess
 	/// <returns></returns>
 	public SqliteDataReader ExecuteQuery(string sqlQuery)
 	{
+		if (queryCommand != null) queryCommand.Dispose();
 		queryCommand = new SqliteCommand (dbConnection);
 		queryCommand.CommandText = sqlQuery;
 		// The reader is returned open and the caller must close it. A reader left open on this
@@ -163,6 +169,7 @@ public class DbAccess
 	/// <returns></returns>
 	public int ExecuteNonQuery(string sqlQuery, SqliteParameter[] parameters)
 	{
+		if (queryCommand != null) queryCommand.Dispose();
 		queryCommand = new SqliteCommand(dbConnection);
 		int successCode = 1;
 		try
@@ -190,6 +197,7 @@ public class DbAccess
     public object ExecuteScalar(string sqlQuery, SqliteParameter[] parameters)
     {
         object result = null;
+        if (queryCommand != null) queryCommand.Dispose();
         queryCommand = new SqliteCommand(dbConnection);
 
         try

@@ -55,7 +55,7 @@ public class SelsavioTests
     }
 
     [Fact]
-    public void DbAccessBuildsItsStatementsAndRollsBackAFailedTransaction()
+    public void DbAccessBuildsItsStatementsReportsAFailedTransactionAndReopens()
     {
         var db = DbAccess.GetInstance(Path.Combine(TempDir(), "chat.db"), DBType.CHAT);
         Assert.Same(db, DbAccess.GetInstance("elsewhere.db", DBType.CHAT));
@@ -66,8 +66,8 @@ public class SelsavioTests
         db.ReplaceSpecific("m", cols, new[] { "2", "b" });
         db.UpdateIntoSpecific("m", new[] { "text" }, new[] { "c" }, "id = 2");
         db.DeleteIntoSpecific("m", new[] { "id" }, new[] { "1" });
-        db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (3, 'x')", "INSERT INTO m VALUES (3, 'y')" });
-        db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (4, 'd')" });
+        Assert.Equal(0, db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (3, 'x')", "INSERT INTO m VALUES (3, 'y')" }));
+        Assert.Equal(1, db.ExecuteSqlTrans(new List<string> { "INSERT INTO m VALUES (4, 'd')" }));
 
         var reader = db.ExecuteQuery("SELECT text FROM m ORDER BY id");
         var texts = new List<object>();
@@ -75,6 +75,12 @@ public class SelsavioTests
         reader.Close();
         Assert.Equal(new object[] { "c", "d" }, texts);
         Assert.Throws<SqliteException>(() => db.InsertIntoSpecific("m", cols, new[] { "5" }));
+
+        // A file that cannot be opened yet is opened at the next GetInstance.
+        var later = Path.Combine(TempDir(), "later", "msg.db");
+        DbAccess.GetInstance(later, "later");
+        Directory.CreateDirectory(Path.GetDirectoryName(later));
+        Assert.Equal(1, DbAccess.GetInstance(later, "later").CreateTable("t", new[] { "id" }, new[] { "INTEGER" }));
         DbAccess.Clear();
     }
 
