@@ -7,7 +7,7 @@ using Xunit;
 public class AssetBundleTests
 {
     // A start: the CDN folder holds one 10-byte bundle; the version list names it with that size.
-    static void Start(string cdn, long size)
+    static void Start(string cdn, long size, string more = "", string server = null)
     {
         Engine.Reset();
         Application.persistentDataPath = Path.Combine(cdn, "persistent");
@@ -15,8 +15,8 @@ public class AssetBundleTests
         LoadManager.Instance.Clear();
         PostProcessor.Instance.ClearBundleCache();
         LoadProcessor.CurrentLoadCDNFailCount = 0;
-        VersionManager.Instance.Init(JsonUtil.ToObject<BundleVO>("{\"cdn_url\":\"file://" + cdn + "\",\"server_url\":\"file://" + cdn +
-            "\",\"bundles\":[{\"name\":\"hero/avatars\",\"hash\":\"h1\",\"size\":" + size + ",\"assets\":[{\"name\":\"hero_avatar_1\",\"type\":\"Texture2D\"}]}]}"));
+        VersionManager.Instance.Init(JsonUtil.ToObject<BundleVO>("{\"cdn_url\":\"file://" + cdn + "\",\"server_url\":\"file://" + (server ?? cdn) +
+            "\",\"bundles\":[{\"name\":\"hero/avatars\",\"hash\":\"h1\",\"size\":" + size + more + ",\"assets\":[{\"name\":\"hero_avatar_1\",\"type\":\"Texture2D\"}]}]}"));
     }
 
     static string Cdn()
@@ -65,6 +65,32 @@ public class AssetBundleTests
 
         Assert.IsType<TextAsset>(Load("Json/i18n", typeof(TextAsset)));
         Assert.Equal("monster_level_1", Load("monster_level_1", typeof(GameObject)).name);
+    }
+
+    [Fact]
+    public void LoadCacheVariantAndBackupServerLoadsEndWithTheAssetOrOneFailure()
+    {
+        var cdn = Cdn();
+        UnityEngine.Object got = null;
+        for (int i = 0; i < 2; i++) // downloaded, then from the cache
+        {
+            Start(cdn, 10);
+            got = null;
+            LoadManager.Instance.Load("hero_avatar_1", typeof(Texture2D), o => got = o, LoadManager.LoadType.LoadCache);
+            Assert.True(Engine.RunUntil(() => { LoadManager.Instance.OnUpdate(); return got != null && CacheManager.Instance.IsCached("hero/avatars", "h1"); }, 60));
+        }
+        Start(cdn, 10, ",\"variant\":true");
+        Assert.Equal("hero_avatar_1", Assert.IsType<Texture2D>(Load("hero_avatar_1", typeof(Texture2D))).name);
+
+        // Missing on the CDN and the backup server: the load fails once, and the CDN stays in use.
+        cdn = Cdn();
+        var bundle = Path.Combine(cdn, "hero", "avatars");
+        File.Move(bundle, bundle + ".away");
+        Start(cdn, 10, "", Path.Combine(cdn, "none"));
+        Assert.Null(Load("hero_avatar_1", typeof(Texture2D)));
+        File.Move(bundle + ".away", bundle);
+        Assert.NotNull(Load("hero_avatar_1", typeof(Texture2D)));
+        Assert.True(Engine.RunUntil(() => CacheManager.Instance.IsCached("hero/avatars", "h1"), 60));
     }
 
     [Fact]

@@ -18,7 +18,7 @@ namespace SELSAVIO.AssetBundles
             public string name;
             public string hash;
             public long size;
-            // A variant bundle hands over its mainAsset only
+            // A variant bundle hands over its mainAsset for a GameObject, else the asset asked for
             public bool variant;
             public List<Asset> assets = new List<Asset>();
         }

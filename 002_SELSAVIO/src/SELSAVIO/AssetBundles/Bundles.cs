@@ -158,7 +158,7 @@ namespace SELSAVIO.AssetBundles
                 {
                     asset.asset = Resources.Load("Textures/localbundle/" + asset.name, asset.type);
                 }
-                asset.status = AssetRef.Status.Loaded;
+                asset.status = asset.asset ? AssetRef.Status.Loaded : AssetRef.Status.Error;
             }
         }
 

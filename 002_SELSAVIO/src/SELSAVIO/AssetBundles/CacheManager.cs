@@ -35,7 +35,8 @@ namespace SELSAVIO.AssetBundles
             if (vo == null)
                 return;
 
-            cacheMap.Clear();
+            lock (cacheMap)
+                cacheMap.Clear();
             if (Directory.Exists(cacheDir))
             {
                 var dir = new DirectoryInfo(cacheDir);
@@ -66,16 +67,19 @@ namespace SELSAVIO.AssetBundles
                     var bundle = vo.bundles.Find((BundleVO.Bundle b) => b.name == bundleName);
                     if (bundle == null) continue;
 
-                    if (cacheMap.ContainsKey(bundleName))
+                    lock (cacheMap)
                     {
-                        if (cacheMap[bundleName] != bundle.hash)
+                        if (cacheMap.ContainsKey(bundleName))
                         {
-                            cacheMap.Remove(bundleName);
+                            if (cacheMap[bundleName] != bundle.hash)
+                            {
+                                cacheMap.Remove(bundleName);
+                            }
                         }
-                    }
-                    else if (hash == bundle.hash)
-                    {
-                        cacheMap.Add(bundleName, hash);
+                        else if (hash == bundle.hash)
+                        {
+                            cacheMap.Add(bundleName, hash);
+                        }
                     }
                 }
             }
@@ -107,16 +111,26 @@ namespace SELSAVIO.AssetBundles
         {
             States sts = (States)asynResult.AsyncState;
             FileStream fs = sts.fs;
-            fs.EndWrite(asynResult);
-            fs.Close();
-            fs = null;
-            if (cacheMap.ContainsKey(sts.fileName))
+            try
             {
-                cacheMap[sts.fileName] = sts.hash;
+                fs.EndWrite(asynResult);
             }
-            else
+            finally
             {
-                cacheMap.Add(sts.fileName, sts.hash);
+                fs.Close();
+            }
+            fs = null;
+            // Called on a worker thread while the main thread reads the map
+            lock (cacheMap)
+            {
+                if (cacheMap.ContainsKey(sts.fileName))
+                {
+                    cacheMap[sts.fileName] = sts.hash;
+                }
+                else
+                {
+                    cacheMap.Add(sts.fileName, sts.hash);
+                }
             }
         }
 
@@ -136,13 +150,16 @@ namespace SELSAVIO.AssetBundles
                 Debug.LogWarning("CacheManager: save file error " + e);
             }
             //资源版本信息记录到字典中
-            if (cacheMap.ContainsKey(st.fileName))
+            lock (cacheMap)
             {
-                cacheMap[st.fileName] = st.hash;
-            }
-            else
-            {
-                cacheMap.Add(st.fileName, st.hash);
+                if (cacheMap.ContainsKey(st.fileName))
+                {
+                    cacheMap[st.fileName] = st.hash;
+                }
+                else
+                {
+                    cacheMap.Add(st.fileName, st.hash);
+                }
             }
         }
 
@@ -152,9 +169,12 @@ namespace SELSAVIO.AssetBundles
         public bool IsCached(string bundleName, string hash)
         {
             var ret = false;
-            if (cacheMap.ContainsKey(bundleName))
+            lock (cacheMap)
             {
-                ret = cacheMap[bundleName] == hash;
+                if (cacheMap.ContainsKey(bundleName))
+                {
+                    ret = cacheMap[bundleName] == hash;
+                }
             }
             return ret;
         }

@@ -195,6 +195,7 @@ namespace SELSAVIO.AssetBundles
                             case LoadType.StreamingAssets:
                                 Singleton<PostProcessor>.Instance.Process(running.www, running.set);
                                 break;
+                            case LoadType.LoadCache:
                             case LoadType.Load:
                                 Singleton<PostProcessor>.Instance.Process(running.www, running.set);
                                 break;
@@ -243,7 +244,7 @@ namespace SELSAVIO.AssetBundles
                             {
                                 StartTimer();
                             }
-                            else
+                            else if (continueFlag)
                             {
                                 running.set.loadFlag = 0;
                             }
@@ -366,7 +367,7 @@ namespace SELSAVIO.AssetBundles
         private bool IsCached(LoadType loadType, string bundleName, string hash)
         {
             bool cached = false;
-            if (loadType == LoadType.Cache || loadType == LoadType.LoadCache)
+            if (loadType == LoadType.Cache)
             {
                 cached = Singleton<CacheManager>.Instance.IsCached(bundleName, hash);
             }

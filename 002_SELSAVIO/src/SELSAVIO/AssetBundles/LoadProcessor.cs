@@ -77,7 +77,7 @@ namespace SELSAVIO.AssetBundles
             {
                 remote = true;
             }
-            www = new WWW(loadSet.loadFlag != 0 ? server_url : url);
+            www = new WWW(loadSet.loadFlag != 0 && remote ? server_url : url);
             set = loadSet;
             editorLoadTime = 0f;
         }

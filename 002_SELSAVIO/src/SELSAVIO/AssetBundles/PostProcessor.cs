@@ -44,7 +44,7 @@ namespace SELSAVIO.AssetBundles
             public bool UnloadAsset()
             {
                 refCount--;
-                if (refCount == 0)
+                if (refCount <= 0)
                 {
                     UnloadBundle();
                     return true;
@@ -102,6 +102,8 @@ namespace SELSAVIO.AssetBundles
 
                 if (asset.type == typeof(GameObject))
                     mainInstance = assetBundle.mainAsset;
+                else
+                    mainInstance = assetBundle.LoadAsset(asset.assetName, asset.type);
 
                 if (asset.callback != null)
                 {
