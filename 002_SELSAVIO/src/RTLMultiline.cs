@@ -61,21 +61,22 @@ public class RTLMultiline
             foreach (string line in arrayList)
             {
                 string text5 = ReverseWords(line);
-                output.AppendLine(text5);
+                output.Append(text5).Append('\n');
             }
         }
         string text6 = output.ToString();
-        // AppendLine adds a break after every line; the last one is dropped unless the original
-        // text ended with "\n".
+        // A "\n" follows every line; the last one is dropped unless the original text ended
+        // with "\n".
         if (!originalText.EndsWith("\n") && text6.EndsWith("\n"))
         {
             text6 = text6.Substring(0, text6.Length - 1);
         }
         return text6;
         }
-        catch
+        catch (Exception e)
         {
-            // Any failure yields an empty string instead of throwing into the UI.
+            // Any failure is logged and yields an empty string instead of throwing into the UI.
+            Debug.LogWarning("RTLMultiline: " + e);
             return string.Empty;
         }
     }
