@@ -134,6 +134,7 @@ public class HexLayer : MonoBehaviour
 	{
 		if (isClear) {
 			ClearDisplay();			
+			resumeLastCenter();
 		}
 		this.curCamera.transform.localRotation = Quaternion.Euler((float)this.cameraAngle, 0, 0);
         
@@ -321,10 +322,10 @@ public class HexLayer : MonoBehaviour
 		iTween.ValueTo(this.gameObject, args);
 	}
 
-	private void ontweenupdate(int r)
+	private void ontweenupdate(float r)
 	{
 		foreach (var item in this.displayList) {
-			if (Utils.IsInViewPoint(this.viewX, this.viewY, item.localX, item.localY, r)) {
+			if (Utils.IsInViewPoint(this.viewX, this.viewY, item.localX, item.localY, (int)r)) {
 				var cell = this.mapvo.GetCell(item.worldx, item.worldy);
 				item.Show(cell, false);
 			}

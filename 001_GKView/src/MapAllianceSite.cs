@@ -52,6 +52,9 @@ public class MapAllianceSite : MonoBehaviour
 		sawmill.SetActive (false);
 		quarry.SetActive (false);
 		mine.SetActive (false);
+		if (gold != null) {
+			gold.SetActive (false);
+		}
 
 		gameObject.SetActive (false);
 	}

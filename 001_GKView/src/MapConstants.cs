@@ -20,11 +20,10 @@ public class MapConstants
 	};
 	
 	/// <summary>
-	/// Rotation in degrees per mask; lookups by key need it present, and this table has key 80
-	/// where tileLib has 8.
+	/// Rotation in degrees per mask, one for each mask of tileLib.
 	/// </summary>
 	public static Dictionary<int, int> tileRotateLib = new Dictionary<int, int>() {
-		{1,-120},{2,-60},{4,0},{80,60},{16,120},{32,180},
+		{1,-120},{2,-60},{4,0},{8,60},{16,120},{32,180},
 		{3,-120},{6,-60},{12,0},{24,60},{48,120},{33,180},
 		{5,-180},{10,-120},{20,-60},{40,0},{17,60},{34,120},
 		{7,-60},{14,0},{28,60},{56,120},{49,180},{35,-120},

@@ -13,4 +13,7 @@ public class MapSelectAnim : MonoBehaviour {
 		Go.to (transform, time, new GoTweenConfig ().scale (scale).materialColor (new Color (1, 1, 1, alpha), "_Color").setEaseType (GoEaseType.Linear).setIterations (-1));
 	}
 
+	void OnDisable () {
+		Go.killAllTweensWithTarget (transform);
+	}
 }

@@ -13,6 +13,23 @@ public class MapTests
         Assert.True(layout.PixelToMapCoord(new Vector2(p.x + 150, p.z - 80)) == new MapCoord(3, 1));
         Assert.True(layout.PixelToMapCoord(new Vector2(p.x - 60, p.z - 250)) == new MapCoord(3, 2));
         Assert.Equal(15, new System.Collections.Generic.List<MapCoord>(MapLayout.Rhombus(-2, 2, 4, 6)).Count);
+        Assert.All(MapConstants.tileLib.Keys, k => Assert.True(MapConstants.tileRotateLib.ContainsKey(k), "mask " + k));
+    }
+
+    [Fact]
+    public void HiddenMarkerStopsPulsingAndASiteShownAgainShowsOnlyItsKind()
+    {
+        Engine.Reset();
+        MapSelectAnim mark = new GameObject("mark").AddComponent<MapSelectAnim>();
+        mark.gameObject.SetActive(false);
+        mark.transform.localScale = Vector3.one;
+        Engine.RunFrames(2);
+        Assert.Equal(Vector3.one, mark.transform.localScale);
+        MapAllianceSite site = new GameObject("site").AddComponent<MapAllianceSite>();
+        site.ShowSite((int)MapTypeConstants.GOLD);
+        site.ShowSite((int)MapTypeConstants.FOOD);
+        Assert.True(site.farm.activeSelf);
+        Assert.False(site.gold.activeSelf);
     }
 
     [Fact]
