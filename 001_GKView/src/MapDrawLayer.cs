@@ -12,6 +12,9 @@ public class MapDrawLayer : MonoBehaviour {
 
     private Dictionary<long, DrawLineVO> territoryLib;
 
+    // Territories an earlier city of the same draw already merged or grouped.
+    private HashSet<DrawLineVO> takenSet = new HashSet<DrawLineVO>();
+
     public Dictionary<long,DrawLine> drawLineDic = new Dictionary<long,DrawLine>();
 
     /// <summary>
@@ -23,6 +26,7 @@ public class MapDrawLayer : MonoBehaviour {
     {
         MapVO mapVO = MapProxy.Instance.MapVO;
         territoryLib = mapVO.UpdateTerritory();
+        takenSet.Clear();
 
         List<DrawLineVO> drawList = new List<DrawLineVO>();
         foreach (KeyValuePair<long, DrawLineVO> item in territoryLib)
@@ -63,7 +67,8 @@ public class MapDrawLayer : MonoBehaviour {
     }
 
     /// <summary>
-    /// Absorbs same-alliance territories that border the city and groups the rest by contact. This
+    /// Absorbs same-alliance territories that border the city and groups the rest by contact; a
+    /// territory an earlier city took is left to that city. This
     /// method appends to vo.mergeList and to the lists of other entries, so the shared data in
     /// territoryLib changes in place.
     /// </summary>
@@ -73,7 +78,7 @@ public class MapDrawLayer : MonoBehaviour {
         List<DrawLineVO> newList = new List<DrawLineVO>();
         foreach (KeyValuePair<long, DrawLineVO> item in territoryLib)
         {
-            if (!item.Value.vo.building.IsCity && item.Value.vo.alliance_id == vo.vo.alliance_id)
+            if (!item.Value.vo.building.IsCity && item.Value.vo.alliance_id == vo.vo.alliance_id && takenSet.Add(item.Value))
             {
                 if (IsIntersect(vo.mergeList, item.Value.mergeList))
                 {

@@ -50,6 +50,19 @@ public class PlaceTests : GameStart
 	}
 
 	[Fact]
+	public void TerritoryMergedIntoOneCityIsNotDrawnAgainForTheOther()
+	{
+		MapVO map = MapProxy.Instance.MapVO;
+		map.Clear();
+		foreach (int[] b in new[] { new[] { 1, 100, 1 }, new[] { 2, 103, 3 }, new[] { 3, 200, 1 } })
+			map.SetCell(b[1], 100, new MapCellVO { worldx = b[1], worldy = 100, localX = b[1], localY = 100, obj_type = 10, obj_id = b[0], alliance_id = 301, building = new AllianceBuildingVO { typeid = b[2], alliance_id = 301, r = 1 } });
+		Resources.Load<GameObject>("Prefabs/Map/DrawLine").AddComponent<DrawLine>();
+		MapDrawLayer layer = new GameObject("draw").AddComponent<MapDrawLayer>();
+		layer.DrawData();
+		Assert.Equal(new long[] { 1, 3 }, layer.drawLineDic.Keys);
+	}
+
+	[Fact]
 	public void AllianceRegionItemOffersTheMoveNearTheLeaderWhoseMenuMovesTheCity()
 	{
 		ItemProxy.Instance.useItem(ItemProxy.ID_ALLIANCE_REGION_RELOCATE, 1, null);
