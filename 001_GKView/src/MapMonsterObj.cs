@@ -113,17 +113,20 @@ public class MapMonsterObj : MonoBehaviour, IMapBaseObj, IMoveObj
     }
 
     /// <summary>
-    /// While a killed monster is still waiting for its delayed removal, nothing is rebuilt;
-    /// delayDestroyMonster calls this again once the model is gone.
+    /// A killed monster still waiting for its delayed removal is removed at once, so the cell now
+    /// shown gets its own model and bars.
     /// </summary>
     protected virtual void initAddMonster()
     {
-        if (!isDelayRemoveMonster)
+        if (isDelayRemoveMonster)
         {
-            AddMonster();
-            showMonsterProgress();
-            setMonsterProgress();
+            CancelInvoke("delayDestroyMonster");
+            DestroyMonster();
+            isDelayRemoveMonster = false;
         }
+        AddMonster();
+        showMonsterProgress();
+        setMonsterProgress();
     }
 
     protected virtual void AddMonster()

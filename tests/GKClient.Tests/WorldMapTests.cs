@@ -36,6 +36,29 @@ public class WorldMapTests : GameStart
 	}
 
 	[Fact]
+	public void MapShownAgainDrawsItsCells()
+	{
+		Tap("btnMap");
+		Tap("btnCity");
+		Assert.True(Engine.RunUntil(() => Screen().Contains("122_88"), 10));
+	}
+
+	[Fact]
+	public void CellShownAfterAKillGetsItsOwnMonster()
+	{
+		Resources.Load<GameObject>("Textures/localbundle/monster_level_2").AddComponent<Monster>();
+		MapMonsterObj obj = MainGame.Instance.map.hexLayer.FindCell(121, 86).monster;
+		GKClient.MapCellVO cell = new GKClient.MapCellVO { obj_type = 3, obj_id = 1, obj_typeid = 1001, extraInfo = new GKClient.MapCellExtraInfoVO { hp = 5 } };
+		obj.Show(cell);
+		Assert.True(Engine.RunUntil(() => obj.GetComponentInChildren<Monster>() != null, 10));
+		Monster dead = obj.GetComponentInChildren<Monster>();
+		cell.extraInfo.hp = 0;
+		obj.Hide();
+		obj.Show(new GKClient.MapCellVO { obj_type = 3, obj_id = 2, obj_typeid = 1001, extraInfo = new GKClient.MapCellExtraInfoVO { hp = 5 } });
+		Assert.True(Engine.RunUntil(() => dead == null && obj.GetComponentInChildren<Monster>() != null, 1));
+	}
+
+	[Fact]
 	public void AreaIsAskedOnceWhenTheViewMovesIntoIt()
 	{
 		Assert.Contains("80,80", Areas());
