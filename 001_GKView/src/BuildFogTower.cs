@@ -34,8 +34,7 @@ public class BuildFogTowerMediator : SELSAVIO.MVC.Mediator {
 		BuildFogTower.OnMarchHandler -= OnMarchHandler;
 
 		base.OnRemove();
-		// Passing null reaches InitUI, which reads towerVO.count, so this call relies on SetData
-		// handling a null value.
+		// Passing null clears the tower; SetData stops before filling the view.
 		BuildFogTower.SetData (null);
 	}
 
@@ -115,6 +114,10 @@ public class BuildFogTower : GKContent {
 	public void SetData(GKView.MapTowerVO vo)
 	{
 		towerVO = vo;
+		if(towerVO == null)
+		{
+			return;
+		}
 		InitUI();
 		
 		Utils.ConnectLabelAndIco(timeContainer.width, icoTime, lblMarchTime);

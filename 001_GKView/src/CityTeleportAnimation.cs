@@ -7,6 +7,7 @@ public class CityTeleportAnimation : MonoBehaviour {
     private bool isCity = false;
 
 	public void play(){
+		this.CancelInvoke("hideAlliedCity");
         
 		TweenPosition tweenPos = GetComponent<TweenPosition> ();
         // Snaps to the tween start before playing so no frame shows the old position.
@@ -99,9 +100,11 @@ public class CityTeleportAnimation : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Cancels every pending step and restores the end state; does nothing when not playing.
+	/// Cancels every pending step and restores the end state; when not playing, only a pending
+	/// hide of the allied city is cancelled.
 	/// </summary>
 	public void reset(){
+		this.CancelInvoke("hideAlliedCity");
 		if(this.isPlaying){
 			if(this.IsInvoking("cityTrailStop")){
 				this.CancelInvoke("cityTrailStop");
@@ -128,6 +131,7 @@ public class CityTeleportAnimation : MonoBehaviour {
 	}
 
 	public void AlliedCityPlay(){
+		this.CancelInvoke("hideAlliedCity");
 		this.showAlliedCity();
 		this.AlliedCityTweenPositionStart ();
 		this.cityTrailStart ();

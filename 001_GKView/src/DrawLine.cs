@@ -31,6 +31,7 @@ public class DrawLine : MonoBehaviour
         index = 0;
         foreach (LineRenderer lineRenderer in lineCacheList)
         {
+            Destroy(lineRenderer.material);
             Destroy(lineRenderer.gameObject);
         }
         lineCacheList.Clear();

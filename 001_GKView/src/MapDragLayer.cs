@@ -701,9 +701,12 @@ public partial class MapDragLayer : MonoBehaviour {
                                 vo.apply_resource_site_count = shengyuSite;
                             }
                             EnterPlace(vo, localX, localY);
+                            return;
                         }
                     }
                 }
+                // The run ends here, so the next one counts its sites from one again.
+                aleadysiteCount = 0;
             }, 0, vo.typeid);
             //退出放置模式
             MapProxy.Instance.ExitPlaceMode(vo, localX, localY);
@@ -731,7 +734,7 @@ public partial class MapDragLayer : MonoBehaviour {
         {
             HideFog();
         }
-        // Resets the per-session count of placed sites shown in the success toaster.
+        // Resets the per-run count of placed sites shown in the success toaster.
         aleadysiteCount = 0;
     }
 

@@ -75,13 +75,18 @@ public class MapExploreEffect : MonoBehaviour
             CancelInvoke("LoopAnimation");
         }
 
+        if (IsInvoking("PlayFlyAnimation"))
+        {
+            CancelInvoke("PlayFlyAnimation");
+        }
+
         if (exploreEffect.activeSelf)
         {
             exploreEffect.SetActive(false);
         }
 
-        // Returns this object to the MapCache pool after stopping the loop; a pending
-        // PlayFlyAnimation call is not cancelled here.
+        // Returns this object to the MapCache pool after stopping the loop and the pending
+        // PlayFlyAnimation call.
         MapCache.Instance.DeSpawn(transform);
     }
 }

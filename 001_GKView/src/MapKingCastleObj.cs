@@ -71,9 +71,10 @@ public class MapKingCastleObj : MapRenderObj
 				lblTime.text = string.Empty;
 			}else
 			{
-				// Runs once straight away so the label is filled before the first repeat.
-				UpdateTime();
+				// Runs once straight away so the label is filled before the first repeat; the repeat
+				// starts first, so a countdown already at zero cancels it there.
 				InvokeRepeating("UpdateTime", 0, 1);
+				UpdateTime();
 			}
 		}else
 		{
