@@ -183,7 +183,8 @@ public class DragonDialog : GKContent {
             {
                 lblStokeTime.text = Formatter.FormatTime(dragon.touchTime);
                 flags = true;
-                Utils.disabledButton(btnStroke);
+                // Full affection keeps stroke and talk enabled, as SetData leaves them.
+                if (!dragon.LoveFull) Utils.disabledButton(btnStroke);
             }
             else
             {
@@ -195,7 +196,7 @@ public class DragonDialog : GKContent {
             {
                 lblTalkTime.text = Formatter.FormatTime(dragon.talkTime);
                 flags = true;
-                Utils.disabledButton(btnTalkTime);
+                if (!dragon.LoveFull) Utils.disabledButton(btnTalkTime);
             }
             else
             {

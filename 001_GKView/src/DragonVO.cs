@@ -81,8 +81,6 @@ public class DragonVO : GKClientVO
         endTime = info.job_end_time;
         _have_summon_rewards = info.have_summon_rewards;
         _loveValue = info.friendship;
-        // Affection is counted down from the job end time, the same value endTime holds, so
-        // loveValue reaches zero when the current job ends.
         loveEndTime = info.job_end_time;
         dragon_type = info.dragon_type;
         dragon_id = info.dragon_id;
@@ -546,11 +544,8 @@ public class DragonVO : GKClientVO
     {
         get
         {
-            float speed = IsTravaling ? GameConfigGDS.dragon_traval_love_time : GameConfigGDS.dragon_love_time;
-            // Clamped so a finished job yields zero affection instead of a negative value; e.g.
-            // 100 seconds left at speed 0.5 gives 50.
-            int time = Mathf.Max(loveEndTime - Settings.ServerTime, 0);
-            return Mathf.RoundToInt(time * speed);
+            // The server's friendship value, as the last reply gave it.
+            return _loveValue;
         }
     }
 

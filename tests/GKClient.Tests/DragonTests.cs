@@ -67,6 +67,17 @@ public class DragonTests : GameStart
 	}
 
 	[Fact]
+	public void TheServersFullAffectionShowsAndKeepsStrokeAndTalkEnabledDuringTheirCooldowns()
+	{
+		ReplyChanged("13408", "\"friendship\":0", "\"friendship\":100", "\"touch_cd_end_time\":0", "\"touch_cd_end_time\":\"now+600\"", "\"talk_cd_end_time\":0", "\"talk_cd_end_time\":\"now+600\"");
+		Start();
+		string dialog = Tap("dragon");
+		Assert.Contains("lblLoveValue \"100/100\"", dialog);
+		Assert.Contains("btnStroke [button]", dialog);
+		Assert.Contains("btnTalkTime [button]", dialog);
+	}
+
+	[Fact]
 	public void TravelStartsFinishesEarlyAfterTheConfirmAndItsRewardIsAdded()
 	{
 		Start();
