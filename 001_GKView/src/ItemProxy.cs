@@ -817,9 +817,16 @@ public class ItemProxy : Proxy
             break;
 
         case ID_ALLIANCE_REGION_RELOCATE:
-            // A null obj means "go to the alliance leader's area first". checkUse returns OK for
-            // that, so no confirm is shown. With coordinates, it relocates like a teleport.
-            if (obj == null)
+            // A plain buy only buys it. A null obj means "go to the alliance leader's area first".
+            // checkUse returns OK for that, so no confirm is shown. With coordinates, it relocates
+            // like a teleport.
+            if (!use)
+            {
+                NetProxy.Instance.OnBuyItem(currentItemID, currCount, delegate {
+                    setItemCallback(callback);
+                }, error);
+            }
+            else if (obj == null)
             {
                 RelocateAllianceLeaderRegion();
             }
@@ -970,7 +977,7 @@ public class ItemProxy : Proxy
                 int slot = -1;
                 if (rallyVO.checkbox1 != null && rallyVO.checkbox1.value)
                 {
-                    if (rallyVO.rallyVO.cantUnlockSelf())
+                    if (rallyVO.rallyVO != null && rallyVO.rallyVO.cantUnlockSelf())
                     {
                         GKAlert.Show(I18n.T("alert.notice.occupied.war.slot"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, 2);
                         if(callback != null)
@@ -999,7 +1006,7 @@ public class ItemProxy : Proxy
                     // USE_STATE_OVER_ALLIANCE_BUILDING_WARNING (13) is compared with d_objtype
                     // here, so the territory warrant takes the alliance building unlock path only
                     // for that object type.
-                    if (rallyVO.rallyVO.d_objtype == USE_STATE_OVER_ALLIANCE_BUILDING_WARNING && currentItemID == ID_TERRITORY_WARRANT)
+                    if (rallyVO.rallyVO != null && rallyVO.rallyVO.d_objtype == USE_STATE_OVER_ALLIANCE_BUILDING_WARNING && currentItemID == ID_TERRITORY_WARRANT)
                     {
                         NetProxy.Instance.OnAllianceBuildingUnlockSlot(currentItemID, 
                          currCount, 
@@ -2189,8 +2196,8 @@ public class ItemProxy : Proxy
     /// <summary>
     /// With no list, the item is picked by thresholds in seconds. Example: 100,000 s is over 86400,
     /// so it gives ID_SPEED_UP_7. With a list, it picks the item whose single-use time is closest
-    /// to Lefttime. The first item always wins the first pass, because minTimeDif starts at 0. The
-    /// list must hold ItemVOs and must not be empty.
+    /// to Lefttime; of equally close items the first one wins. The list must hold ItemVOs and must
+    /// not be empty.
     /// </summary>
     public int getNearSpeedupItemID(int Lefttime, List<GKClientVO> datas = null)
     {
@@ -2225,7 +2232,7 @@ public class ItemProxy : Proxy
             {
                 res = ID_SPEED_UP_11;
             }
-            else if (Lefttime > 300)
+            else if (Lefttime > 10800)
             {
                 res = ID_SPEED_UP_4;
             }
@@ -2250,8 +2257,7 @@ public class ItemProxy : Proxy
             {
                 ItemVO item = (ItemVO)data;
                 int itemTime = getSpeedupItemConvertTime(item.id, 1);
-                // An exact match sets minTimeDif to 0, which lets the next item replace it.
-                if (minTimeDif == 0 || Math.Abs(Lefttime - itemTime) < minTimeDif)
+                if (minTimeDifItem == null || Math.Abs(Lefttime - itemTime) < minTimeDif)
                 {
                     minTimeDif = Math.Abs(Lefttime - itemTime);
                     minTimeDifItem = item;

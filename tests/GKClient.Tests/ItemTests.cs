@@ -93,6 +93,25 @@ public class ItemTests : GameStart
 		Assert.NotNull(Facade.Instance.RetrieveMediator(MaterialsTabViewMediator.NAME));
 	}
 
+	[Fact]
+	public void TheNearestSpeedupBuyingTheRegionItemAndAWarrantWithoutItsRallyGoAsAsked()
+	{
+		Assert.Equal(ItemProxy.ID_SPEED_UP_2, ItemProxy.Instance.getNearSpeedupItemID(1200));
+		Assert.Equal(ItemProxy.ID_SPEED_UP_3, ItemProxy.Instance.getNearSpeedupItemID(5000));
+
+		ItemProxy.Instance.buyItem(ItemProxy.ID_ALLIANCE_REGION_RELOCATE, 1, null);
+		Assert.True(Engine.RunUntil(() => Sent(13201).Length == 1, 30));
+		Assert.Equal(ItemProxy.ID_ALLIANCE_REGION_RELOCATE, (int)Sent(13201).Single()["body"]["item_type"]);
+		Assert.Empty(Sent(16060));
+
+		RallyAttackLockedItem warrant = new GameObject("warrant").AddComponent<RallyAttackLockedItem>();
+		int done = 0;
+		ItemProxy.Instance.useItem(ItemProxy.ID_RALLY_WARRANT, 1, warrant, true, () => done++);
+		warrant.checkbox1.value = true;
+		ItemProxy.Instance.useItem(ItemProxy.ID_RALLY_WARRANT, 1, warrant, true, () => done++);
+		Assert.Equal(2, done);
+	}
+
 	static UILabel Cell(string view, int tier)
 	{
 		return GameObject.Find(view + "(Clone)").transform.Find("grid/gridcells" + tier).GetComponent<MaterialsCombineGridCell>().lblCount;
