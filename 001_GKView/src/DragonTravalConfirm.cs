@@ -127,7 +127,7 @@ public class DragonTravalConfirm : GKContent
       //设置背景框大小
       if (count <= 5) {
         // With five items or fewer the list may be narrower than the frame, so the clip area and
-        // collider are shrunk and centred; with more the panel is left as it is and scrolls.
+        // collider are shrunk and centred; with more the saved full layout is restored and scrolls.
         Vector4 baseClipRegion = listView.dragPanel.panel.baseClipRegion;
         float itemLen = count * listView.cellWidth;
         // When the items fill the saved width, the captured layout is restored, which undoes an
@@ -152,6 +152,12 @@ public class DragonTravalConfirm : GKContent
           c.center = new Vector3(w, baseClipRegion.y, 0);
           c.size = new Vector3(itemLen, baseClipRegion.w, 1);
         }
+      } else {
+        listView.transform.localPosition = clipPosition;
+        listView.dragPanel.panel.baseClipRegion = clipRegion;
+        BoxCollider c = listView.GetComponent<BoxCollider>();
+        c.center = new Vector3(clipRegion.z * 0.5f, clipRegion.y, 0);
+        c.size = new Vector3(clipRegion.z, clipRegion.w, 1);
       }
 
       listView.ReloadData();

@@ -115,7 +115,8 @@ public class DragonUpgradeSkill : GKContent
       }
     }
     // A new star since the last render: upgrading is locked during the effect, and the star stays
-    // dark until the coroutine lights it.
+    // dark until the coroutine lights it. A render without a new star plays no effects.
+    isEffectPlaying = false;
     if (isEffectInit && lastStar + 1 > resStarCount)
     {
       Utils.disabledButton(btnUpgrade);

@@ -196,14 +196,13 @@ public class FastUseItemWindow : GKContent
 	
 	public void GetAndUse(){
 		
-		// The use button is the one disabled here, not getUse.
-		Utils.disabledButton(use);
+		Utils.disabledButton(getUse);
 		ItemProxy.Instance.getAndUseItem(preItemID, 1, null, true, () => {
-			if(this != null && use.gameObject != null)
-				Utils.enabledButton(use);
+			if(this != null && getUse.gameObject != null)
+				Utils.enabledButton(getUse);
 		},()=>{
-			if(this != null && use.gameObject != null)
-				Utils.enabledButton(use);
+			if(this != null && getUse.gameObject != null)
+				Utils.enabledButton(getUse);
 		});
 		setWindowHide ();
 	}
