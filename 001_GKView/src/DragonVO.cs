@@ -19,7 +19,6 @@ public class DragonVO : GKClientVO
     private int _loveValue;
     private int _maxLoveValue;
     private int _power;
-    private int loveEndTime;
     private List<int[]> ids;
     private int[][] travelRewards;
     private int _have_summon_rewards;
@@ -81,7 +80,6 @@ public class DragonVO : GKClientVO
         endTime = info.job_end_time;
         _have_summon_rewards = info.have_summon_rewards;
         _loveValue = info.friendship;
-        loveEndTime = info.job_end_time;
         dragon_type = info.dragon_type;
         dragon_id = info.dragon_id;
         xp = info.exp;
