@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The activities (events) running now, as the activity list last came.

@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Registers the loading-chain commands once the network is up; each step notifies the next by

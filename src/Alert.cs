@@ -1,5 +1,4 @@
 using SELSAVIO;
-using SELSAVIO.Pool;
 using SELSAVIO.I18N;
 using UnityEngine;
 using System;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 public class BuildFogTowerMediator : SELSAVIO.MVC.Mediator {
 	public new const string NAME = "BuildFogTowerMediator";

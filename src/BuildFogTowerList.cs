@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 public class BuildFogTowerListMediator : SELSAVIO.MVC.Mediator {
 	public new const string NAME = "BuildFogTowerListMediator";

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
 
 [ContentIDAttribute("buildinglist")]

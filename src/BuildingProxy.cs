@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// What the city's buildings give: a building type's effect on a property, over all its

@@ -1,5 +1,5 @@
 using System;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Routes a server push notice by display position, then by notice id.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
 
 /// <summary>

@@ -7,7 +7,6 @@ using GKServer;
 using System.Collections;
 using System.Collections.Generic;
 using SELSAVIO.I18N;
-using GKProxy.NetSender;
 using System;
 
 public class ChromeMediator : Mediator

@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The round menu over a building or map cell; the scene's mediator owns the menu itself.

@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Switches to the city view; from the map it waits for the cloud transition first.

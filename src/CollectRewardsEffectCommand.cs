@@ -1,6 +1,6 @@
 using System;
 
-using GK.MVC;
+using SELSAVIO.MVC;
 using UnityEngine;
 
 /// <summary>

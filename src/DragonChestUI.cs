@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 
 /// <summary>

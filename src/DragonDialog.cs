@@ -1,6 +1,4 @@
 using UnityEngine;
-using AssetBundles;
-using Mogo.Util;
 
 using SELSAVIO;
 using SELSAVIO.I18N;

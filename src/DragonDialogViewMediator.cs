@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Mogo.Util;
 using SELSAVIO.I18N;
-using GK.MVC;
+using SELSAVIO.MVC;
 using SELSAVIO;
 using GKI18N = SELSAVIO.I18N.I18n;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Hands the dragon and the page to open to DragonPropView, refreshes its evolve page on

@@ -1,5 +1,5 @@
 using System;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKServer;
 
 public class DragonProxy : Proxy {

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SELSAVIO;
-using GK.MVC;
-using RTL;
+using SELSAVIO.MVC;
 using UnityEngine;
 using GKServer;
 using GKClient;

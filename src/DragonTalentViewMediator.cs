@@ -1,6 +1,6 @@
 using System;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 using System.Collections.Generic;
 
 public class DragonTalentViewMediator : GKContentMediator

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using SELSAVIO;
 using SELSAVIO.I18N;
-using GK.MVC;
+using SELSAVIO.MVC;
 using UnityEngine;
 
 //升级成功

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using SELSAVIO.I18N;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Mediator for the dragon upgrade screen; the data passed on creation must be a DragonVO.

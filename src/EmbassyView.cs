@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using SELSAVIO.I18N;
-using GK.MVC;
+using SELSAVIO.MVC;
 using UnityEngine;
 
 //驻防界面

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 //驻防界面
 public class EmbassyViewMediator : GKContentMediator

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
 using SELSAVIO.I18N;
 using UnityEngine;

@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The first-time experience (the tutorial). A developer may skip it from DevLogin.

@@ -1,4 +1,3 @@
-using GameDataStore;
 using UnityEngine;
 
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The game's static data: Load reads each table the code uses from Resources/GDS/&lt;table

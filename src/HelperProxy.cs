@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The helper, who takes the player to the next thing to do for an idle worker; it opens once the

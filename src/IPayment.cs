@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using GKClient;
-using GKClient.Logo;
 using System.Collections.Generic;
 using SELSAVIO.MVC;
 

@@ -2,8 +2,7 @@ using UnityEngine;
 using GKClient;
 using System.Collections.Generic;
 using SELSAVIO.I18N;
-using GK.MVC;
-using RTL;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// 接口调用 Soomla 来进行登陆和支付

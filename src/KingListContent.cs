@@ -1,5 +1,4 @@
 using UnityEngine;
-using RTL;
 using SELSAVIO;
 using GKClient;
 

@@ -2,14 +2,11 @@ using System;
 using System.Collections;
 using SELSAVIO;
 using SELSAVIO.MVC;
-using CDETOOLs;
 using UnityEngine;
 using System.Collections.Generic;
 using SELSAVIO.APP_VERSION;
-using Tacticsoft;
 using SELSAVIO.Net;
 using SELSAVIO.AssetBundles;
-using CustomisedMiniJson;
 
 /// <summary>
 /// Main scene root. City, map and chrome start inactive until ShowChrome runs.

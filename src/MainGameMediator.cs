@@ -1,5 +1,4 @@
 using System;
-using SELSAVIO.Net.RTL;
 using SELSAVIO.MVC;
 using SELSAVIO;
 

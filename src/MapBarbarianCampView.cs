@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using SELSAVIO.MVC;
-using SELSAVIO.GDS;
 using SELSAVIO.I18N;
 
 [SELSAVIO.MVC.Register(typeof (MapBarbarianCampViewMediator))]

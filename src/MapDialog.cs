@@ -2,7 +2,6 @@ using UnityEngine;
 using System;	
 using SELSAVIO;
 using SELSAVIO.MVC;
-using SELSAVIO.GDS;
 using SELSAVIO.I18N;
 
 [SELSAVIO.MVC.Register( typeof( MapDialogMediator ) )]

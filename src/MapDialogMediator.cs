@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using SELSAVIO.MVC;
-using SELSAVIO.GDS;
 using SELSAVIO.I18N;
 
 public class MapDialogMediator : GKContentMediator

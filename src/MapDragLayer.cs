@@ -3,10 +3,7 @@ using SELSAVIO.I18N;
 using GKClient;
 using UnityEngine;
 using System.Collections.Generic;
-using GK.StaticData;
-using UI.Tween;
 using System;
-using Stores;
 /// <summary>
 /// 地图拖拽层，处理建筑拖动过程中相关逻辑
 /// </summary>

@@ -1,4 +1,3 @@
-using GameFramework;
 using SELSAVIO;
 using GKClient;
 using UnityEngine;

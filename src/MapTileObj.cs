@@ -1,12 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameEngine.Core;
-using GameEngine.DataAccess;
-using GameEngine.Enum;
-using GameEngine.Model;
-using GameEngine.Source.Model;
-using GameEngine.Source.Model.Entity.WorldEntity;
-using GameEngine.Source.Model.Value;
 
 
 /// <summary>

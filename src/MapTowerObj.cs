@@ -1,11 +1,4 @@
 using UnityEngine;
-using GameEngine.Core;
-using GameEngine.DataAccess;
-using GameEngine.Enum;
-using GameEngine.Model;
-using GameEngine.Source.Model;
-using GameEngine.Source.Model.Entity.WorldEntity;
-using GameEngine.Source.Model.Value;
 using GKClient;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
 using GKView;
 using SELSAVIO.I18N;

@@ -2,12 +2,9 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using SELSAVIO;
-using GK.MVC;
-using GK.MVC.Events;
+using SELSAVIO.MVC;
 using SELSAVIO.I18N;
-using GK.Guide;
 using GKClient;
-using GameDefine;
 
 [RequireComponent(typeof(__RegisterMediator))]
 [ContentID("equip_materials_combine_content")]

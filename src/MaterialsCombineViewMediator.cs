@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 using SELSAVIO.I18N;
-using GameDefine;
 using GKClient;
 
 public class MaterialsCombineViewMediator : GKContentMediator

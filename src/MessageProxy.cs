@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The player's mail: how many are unread, and the links in a message to a place on the map.

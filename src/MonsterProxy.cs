@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 using GKClient;
-using GK.MVC;
+using SELSAVIO.MVC;
 using SELSAVIO.AssetBundles;
 
 public class MonsterProxy : Proxy

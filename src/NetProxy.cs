@@ -4,9 +4,6 @@ using SELSAVIO.Net;
 using System;
 using GKServer;
 using SELSAVIO.MVC;
-using SELSAVIO.Global;
-using SELSAVIO.Audio;
-using SELSAVIO.Formula;
 using SELSAVIO.I18N;
 
 public partial class NetProxy : Proxy {

@@ -3,11 +3,11 @@
  * **/
 using System;
 using SELSAVIO;
-using GK.Net;
+using SELSAVIO.Net;
 using SELSAVIO.I18N;
 using UnityEngine;
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 using UnityEngine.SceneManagement;
 
 public sealed class NetRTS

@@ -1,8 +1,7 @@
 using SELSAVIO;
 using SELSAVIO.I18N;
-using GK.MVC;
-using GK.Net;
-using SimpleJSON;
+using SELSAVIO.MVC;
+using SELSAVIO.Net;
 using UnityEngine;
 
 public class NetRTSCommand : SimpleCommand

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
 using SELSAVIO.AssetBundles;
 using GKServer;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The player's property bonuses (属性加成): each source (a dragon skill, ...) adds a percent to a

@@ -1,7 +1,6 @@
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 using SELSAVIO.I18N;
-using SimpleJSON;
 
 public class RecoveryCommand : SimpleCommand
 {

@@ -1,7 +1,7 @@
 using System;
 using SELSAVIO;
 using SELSAVIO.I18N;
-using GK.MVC;
+using SELSAVIO.MVC;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The player's research: the level reached in each research, and the power it gives.

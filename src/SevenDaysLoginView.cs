@@ -2,11 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using SELSAVIO;
 using System;
-using RTL;
 using GKServer;
 using GKClient;
 using GKView;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Seven-day login dialog: seven reward cells, one claim button, and a help panel.

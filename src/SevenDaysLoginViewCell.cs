@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SELSAVIO;
 using GKClient;
-using RTL;
 using UnityEngine;
 using GKView;
 

@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using SELSAVIO;
 using UnityEngine;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKServer;
 using GKClient;
-using RTL;
 
 /// <summary>
 /// Mediator for the seven-day login dialog. It uses the data passed in when there is any, and

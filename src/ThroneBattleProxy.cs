@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GK.MVC;
+using SELSAVIO.MVC;
 using SELSAVIO.Net;
 
 /// <summary>

@@ -2,8 +2,7 @@ using System;
 using UnityEngine;
 using SELSAVIO;
 using GKClient;
-using RTL;
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// Throne dialog with three tabs: state, king list and help. Each tab activates only its own panel

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using SELSAVIO;
-using GK.MVC;
+using SELSAVIO.MVC;
 using GKClient;
-using RTL;
 
 /// <summary>
 /// Mediator for the throne dialog; it loads the data for whichever tab is active.

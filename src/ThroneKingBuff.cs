@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using SELSAVIO;
-using RTL;
 
 /// <summary>
 /// Popup with the details of one throne title: holder, remaining time and up to one label pair per

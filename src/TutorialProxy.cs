@@ -1,4 +1,4 @@
-using GK.MVC;
+using SELSAVIO.MVC;
 
 /// <summary>
 /// The tutorial step running now (0 for none); a window that takes the screen stops it. Registered

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GK.MVC;
+using SELSAVIO.MVC;
 using Soomla.Store;
 using Soomla;
 using Soomla.Store.GK;
