@@ -14,7 +14,7 @@ public class AllianceReportTroopItem : ViewListItem
     public override string Type { get { return TypeName;} }
 
 
-    private int cellHeight;
+    private int rowsHeight;
 
     public void Awake()
     {
@@ -31,7 +31,7 @@ public class AllianceReportTroopItem : ViewListItem
             item.transform.localScale = Vector3.one;
         }
         // Total height is one grid cell per troop row, so an empty list gives 0.
-        cellHeight = (int)content.cellHeight * list.Count;
+        rowsHeight = (int)content.cellHeight * list.Count;
 
         if (isAttacker)
             bgPlayer.spriteName = "common_red_flag";
@@ -44,7 +44,7 @@ public class AllianceReportTroopItem : ViewListItem
         {
             // Adds the grid's vertical offset inside this item, taken as positive whatever its
             // sign, so callers can stack items by this height.
-            return cellHeight + Mathf.Abs((int)content.transform.localPosition.y);
+            return rowsHeight + Mathf.Abs((int)content.transform.localPosition.y);
         }
     }
 }

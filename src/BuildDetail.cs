@@ -158,8 +158,8 @@ public class BuildDetail : GKContent {
         ico.mainTexture = Resources.Load<Texture2D>(nextBuildVO.picPath);
         ico.MakePixelPerfect();
         
-        // Type 2 gets a fixed size and y instead of its pixel-perfect size.
-        if (buildVO.type_id == 2)
+        // The walls get a fixed size and y instead of their pixel-perfect size.
+        if (buildVO.type_id == (int)BuildingConstants.WALLS)
         {
             ico.width = 364;
             ico.height = 354;
@@ -293,24 +293,24 @@ public class BuildDetail : GKContent {
         // at or above the level satisfies it, and a null list counts as missing.
         foreach (KeyValuePair<int, int> dicNode in nextBuildVO.require.buildings)
         {
-            int requiredKey = dicNode.Key;
+            int requiredType = dicNode.Key;
             int requiredLevel = dicNode.Value;
 			 
-            List<BuildingVO> team = nextBuildVO.city.FindBuildingsByType(requiredKey);
-            if (team == null)
+            List<BuildingVO> buildings = nextBuildVO.city.FindBuildingsByType(requiredType);
+            if (buildings == null)
             {
                 errorflag = true;
             }
             else
             {
-                team = team.FindAll(b => b.level >= requiredLevel);
-                errorflag = (team.Count == 0);
+                buildings = buildings.FindAll(b => b.level >= requiredLevel);
+                errorflag = (buildings.Count == 0);
             }
             if (errorflag)
             {
-                needBuildType = requiredKey;
+                needBuildType = requiredType;
                 note = SELSAVIO.I18N.I18n.T("building.levelrequire", 
-				                   new Dictionary<string, object>(){{"name", SELSAVIO.I18N.I18n.T("building." + ((BuildingConstants)requiredKey).ToString().ToLower() + ".name")}, {"level", requiredLevel}});
+				                   new Dictionary<string, object>(){{"name", SELSAVIO.I18N.I18n.T("building." + ((BuildingConstants)requiredType).ToString().ToLower() + ".name")}, {"level", requiredLevel}});
                 break;
             }
         }
@@ -321,8 +321,8 @@ public class BuildDetail : GKContent {
             lblNote.gameObject.SetActive(true);
             // Goto appears only if the city owns at least one building of the missing type, since
             // there is something to navigate to.
-            List<BuildingVO> team = CityProxy.Instance.City.FindBuildingsByType(needBuildType);
-            if (team == null || team.Count <= 0)
+            List<BuildingVO> buildings = CityProxy.Instance.City.FindBuildingsByType(needBuildType);
+            if (buildings == null || buildings.Count <= 0)
             {
                 btnGoTo.gameObject.SetActive(false);
             }

@@ -79,10 +79,10 @@ public class BuildListMediator : GKContentMediator {
      continue;
     }
    }
-   // Slot 15 offers only type 21 and stops at the first match. Every other slot offers all types
-   // except 21.
+   // Slot 15 offers only the miracle and stops at the first match. Every other slot offers all
+   // types except the miracle.
    if(slotId == 15){
-    if(bgds.ID == 21)
+    if(bgds.ID == (int)BuildingConstants.MIRACLE)
     {
      BuildingVO vo = new BuildingVO(CityProxy.Instance.City);
      vo.slot = slotId;
@@ -92,7 +92,7 @@ public class BuildListMediator : GKContentMediator {
      break;
     }
    } else {
-    if(bgds.ID != 21)
+    if(bgds.ID != (int)BuildingConstants.MIRACLE)
     {
      BuildingVO vo = new BuildingVO(CityProxy.Instance.City);
      vo.slot = slotId;

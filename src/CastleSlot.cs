@@ -112,12 +112,12 @@ public class CastleSlot : MonoBehaviour
 		// Levels outside 1 to 40 use the nearest end's pieces, but the texture path uses the raw
 		// level.
 		int showLevel = Mathf.Clamp (level, 1, 40);
-		SpriteRenderer[] showArgs = dic [showLevel];
+		SpriteRenderer[] shownPieces = dic [showLevel];
 		// For a level outside 1 to 40 this path is empty.
 		string mainTexturePath = GetPathByLevel (level);
 		foreach (SpriteRenderer renderer in rendererList) {			
 			bool isExit = false;
-			foreach (SpriteRenderer exitRenderer in showArgs) {
+			foreach (SpriteRenderer exitRenderer in shownPieces) {
 				// Pieces are matched by name, so names must be unique among the children.
 				if (renderer.name == exitRenderer.name){ // 存在
 					isExit = true;

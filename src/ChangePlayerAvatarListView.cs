@@ -33,10 +33,10 @@ public class ChangePlayerAvatarListView : MonoBehaviour
             return;
         isInitUI = true;
         icoTextures = icos.GetComponentsInChildren<UITexture>();
-        int num = icoTextures.Length;
-        icoSelects = new GameObject[num];
-        icoIds = new System.Collections.Generic.Dictionary<int, int>(num);
-        for (int i = 0; i < num; ++i)
+        int icoCount = icoTextures.Length;
+        icoSelects = new GameObject[icoCount];
+        icoIds = new System.Collections.Generic.Dictionary<int, int>(icoCount);
+        for (int i = 0; i < icoCount; ++i)
         {
             // A child whose name is not an integer throws here, and a repeated name throws on the
             // Add below.

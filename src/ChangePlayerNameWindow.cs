@@ -26,7 +26,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
     }
 
     /// <summary>
-    /// 40101 renames the player and 40103 renames the dragon; any other id does nothing.
+    /// ID_CHANGE_NAME renames the player and ID_CHANGE_DRAGON_NAME the dragon; any other id does nothing.
     /// </summary>
     public override void onClickUse()
     {
@@ -35,7 +35,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
 
         switch (itemId)
         {
-            case 40101:
+            case ItemProxy.ID_CHANGE_NAME:
                 // Only the player rename is blocked for a silenced player, not the dragon rename.
                 if(PlayerProxy.Instance.CheckIsSilence())
                     return;
@@ -47,7 +47,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
                     
                 }
                 break;
-            case 40103:
+            case ItemProxy.ID_CHANGE_DRAGON_NAME:
                 if (PlayerProxy.Instance.VerifyPlayerName(playerName))
                 {
                     DragonProxy.Instance.ChangeDragonName(playerName);
@@ -68,7 +68,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
         int itemId = itemData.ids[0];
         if (PlayerProxy.Instance.VerifyPlayerName(playerName))
         {
-            if (itemId == 40101)
+            if (itemId == ItemProxy.ID_CHANGE_NAME)
             {
                 if (PlayerProxy.Instance.CheckIsSilence())
                     return;
@@ -76,7 +76,7 @@ public class ChangePlayerNameWindow : GetAndUseItemWindow
                 // separators.
                 NetProxy.Instance.OnChangePlayerName(playerName, System.Convert.ToInt32(goldNumber.text));
             }
-            if (itemId == 40103)
+            if (itemId == ItemProxy.ID_CHANGE_DRAGON_NAME)
             {
                 DragonProxy.Instance.ChangeDragonName(playerName);
             }

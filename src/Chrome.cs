@@ -9,7 +9,7 @@ using GKClient;
 /// The HUD over the city and the map: the player's avatar, resources and gold, the quest, the
 /// marches and builders, the buttons to the screens and the switch between city and map. Its
 /// buttons tell ChromeMediator through the events it registers; they are joined to them in
-/// Awake, where the prefab's inspector joined them.
+/// Start, where the prefab's inspector joined them.
 /// </summary>
 [Register(typeof(ChromeMediator))]
 [RequireComponent(typeof(__RegisterMediator))]
