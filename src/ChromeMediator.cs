@@ -400,17 +400,17 @@ public class ChromeMediator : Mediator
 		}
 	}
 	
-	private void OnWorkerBarClickHandler(Worker obj)
+	private void OnWorkerBarClickHandler(Worker worker)
 	{
-		if (obj != null && obj.marchWorker != null)
+		if (worker != null && worker.marchWorker != null)
 		{
-			int x = obj.marchWorker.end_x;
-			int y = obj.marchWorker.end_y;
+			int x = worker.marchWorker.end_x;
+			int y = worker.marchWorker.end_y;
 			// When the march line is drawn, it is focused. Otherwise the map is searched at the
 			// march's end coordinates in the current kingdom.
-			if (MapProxy.Instance.HasMarchLine(obj))
+			if (MapProxy.Instance.HasMarchLine(worker))
 			{
-				SendNotification(new ClickMarchLineNotication(obj));
+				SendNotification(new ClickMarchLineNotication(worker));
 			}
 			else
 			{
@@ -514,49 +514,49 @@ public class ChromeMediator : Mediator
 		GKFrameManager.Instance.Show("hospitallistview_dialog", "hospitallistview_content");
 	}
 
-	private void OnFreeBuilderWorkerHandler(Worker obj)
+	private void OnFreeBuilderWorkerHandler(Worker worker)
 	{
-		if (obj == null)
+		if (worker == null)
 		{
-			HelperProxy.Instance.Goto(1);
+			HelperProxy.Instance.Goto((int)HelperConstants.BUILDING);
 		}
 		else
 		{
 			// A job whose remaining time is within the free-finish window is finished directly.
 			// Otherwise the camera goes to its building slot.
-			if (obj.Lefttime <= ItemProxy.Instance.getBuildingFreeTime())
+			if (worker.Lefttime <= ItemProxy.Instance.getBuildingFreeTime())
 			{
-				CityProxy.Instance.PressFreeJob(obj);
+				CityProxy.Instance.PressFreeJob(worker);
 			}
 			else
 			{
-				SendNotification(new GotoSlotNotication(obj.buildingWorker.slot));
+				SendNotification(new GotoSlotNotication(worker.buildingWorker.slot));
 			}
 		}
 	}
 
-	private void OnPayBuilderWorkerHandler(Worker obj)
+	private void OnPayBuilderWorkerHandler(Worker worker)
 	{
 		// With no worker object, the paid second builder is shown. An idle paid builder opens the
 		// same helper target as an idle free builder.
-		if (obj == null)
+		if (worker == null)
 		{
 			Utils.ShowSecondBuildingJob();
 		}
-		else if (obj.isBusy)
+		else if (worker.isBusy)
 		{
-			if (obj.Lefttime <= ItemProxy.Instance.getBuildingFreeTime())
+			if (worker.Lefttime <= ItemProxy.Instance.getBuildingFreeTime())
 			{
-				CityProxy.Instance.PressFreeJob(obj);
+				CityProxy.Instance.PressFreeJob(worker);
 			}
 			else
 			{
-				SendNotification(new GotoSlotNotication(obj.buildingWorker.slot));
+				SendNotification(new GotoSlotNotication(worker.buildingWorker.slot));
 			}
 		}
 		else
 		{
-			HelperProxy.Instance.Goto(1);
+			HelperProxy.Instance.Goto((int)HelperConstants.BUILDING);
 		}
 	}
 
@@ -771,9 +771,9 @@ public class ChromeMediator : Mediator
 		Chrome.resource.UpdateRes();
 		if (obj != null) {
 			UpdateBuildingNotication noti = (UpdateBuildingNotication)obj;
-			// Only building type 1 triggers the quick-resource panel. With status 1, the helper
+			// Only the castle triggers the quick-resource panel. With status 1, the helper
 			// effect is shown once the castle reaches the helper's opening level.
-			if (noti.BuildingVO != null && noti.BuildingVO.type_id == 1) {
+			if (noti.BuildingVO != null && noti.BuildingVO.type_id == (int)BuildingConstants.CASTLE) {
 				Chrome.floating.resQuickGet.show ();
 				if (noti.BuildingVO.status == 1) {
 					//检测助手
@@ -1071,9 +1071,7 @@ public class ChromeMediator : Mediator
 
 	private List<Worker> GetDisplayWorkers()
 	{
-		List<Worker> workers = CityProxy.Instance.GetWorkers(WorkerType.MARCH);
-
-		return workers;
+		return CityProxy.Instance.GetWorkers(WorkerType.MARCH);
 	}
 
 	private List<Worker> GetBuildingWorkers()
@@ -1206,9 +1204,9 @@ public class ChromeMediator : Mediator
 	}
 	void ClickKVKHandler(){
 		NetProxy.Instance.OnGetActivityList (null, (List<ActivityVO> activitylist) => {
-			// The KVK entry is the activity with event_type 3. Nothing opens if the list has no
+			// The KVK entry is the kingdom activity. Nothing opens if the list has no
 			// such entry.
-			ActivityVO activity = activitylist.Find(f=>f.event_type == 3);
+			ActivityVO activity = activitylist.Find(f=>f.event_type == (int)ACTIVITY_TYPE.KINGDOM);
 			if (activity != null) {
 				NetProxy.Instance.OnGetActivityInfoInstant(activity.id, (Activity_PaymentDataVO data) => {
 					data.info = activity;

@@ -110,7 +110,7 @@ public class CityMediator : Mediator
 	/// <summary>
 	/// The camera comes over the slot.
 	/// </summary>
-	private Slot ShowSlot (int slotId)
+	private Slot LookAtSlot (int slotId)
 	{
 		Slot slot = FindSlot (slotId);
 		if (slot != null) {
@@ -129,7 +129,7 @@ public class CityMediator : Mediator
 	/// </summary>
 	private void GotoSlot (INotification obj)
 	{
-		Slot slot = ShowSlot ((obj as GotoSlotNotication).slot);
+		Slot slot = LookAtSlot ((obj as GotoSlotNotication).slot);
 		if (slot != null && slot.Building != null) {
 			slot.AddHitEffect (slot.Building.gameObject);
 		}
@@ -146,7 +146,7 @@ public class CityMediator : Mediator
 	private void MoveSlot (INotification obj)
 	{
 		MoveSlotNotication notify = obj as MoveSlotNotication;
-		ShowSlot (notify.slot);
+		LookAtSlot (notify.slot);
 		if (notify.callback != null) {
 			notify.callback ();
 		}

@@ -166,11 +166,11 @@ public class DragonDialog : GKContent {
         }
         else
         {
-            bool flags = false;
+            bool keepTicking = false;
             if (dragon.IsTravaling && dragon.travalTime > 0)
             {
                 lblTravalTime.text = Formatter.FormatTime(dragon.travalTime);
-                flags = true;
+                keepTicking = true;
             }
             else
             {
@@ -180,7 +180,7 @@ public class DragonDialog : GKContent {
             if (dragon.touchTime > 0)
             {
                 lblStokeTime.text = Formatter.FormatTime(dragon.touchTime);
-                flags = true;
+                keepTicking = true;
                 // Full affection keeps stroke and talk enabled, as SetData leaves them.
                 if (!dragon.LoveFull) Utils.disabledButton(btnStroke);
             }
@@ -193,7 +193,7 @@ public class DragonDialog : GKContent {
             if (dragon.talkTime > 0)
             {
                 lblTalkTime.text = Formatter.FormatTime(dragon.talkTime);
-                flags = true;
+                keepTicking = true;
                 if (!dragon.LoveFull) Utils.disabledButton(btnTalkTime);
             }
             else
@@ -208,7 +208,7 @@ public class DragonDialog : GKContent {
                 lblLoveDownTime.text = "";
                 // Positive affection keeps the timer running even with no cooldowns, so the tick
                 // continues until it is 0.
-                flags = true;
+                keepTicking = true;
 
             }
             else
@@ -217,7 +217,7 @@ public class DragonDialog : GKContent {
                 lblLoveDownTime.text = "";
             }
 
-            if (!flags)
+            if (!keepTicking)
             {
                 CancelInvoke("updatetime");
             }
@@ -270,7 +270,7 @@ public class DragonDialog : GKContent {
 
     public void OnClickChangeName()
 	{
-		GetAndUseItemData _data = new GetAndUseItemData(new int[1]{40103}, null, string.Empty,null, null, null, true);
+		GetAndUseItemData _data = new GetAndUseItemData(new int[1]{ItemProxy.ID_CHANGE_DRAGON_NAME}, null, string.Empty,null, null, null, true);
 		QuickWindow.instance.Show("player_changename_content", _data, () => {});
 
 	}
