@@ -104,14 +104,14 @@ public class DragonProxy : Proxy {
     public void OpenDragonEgg(Action callback) {
         // The first argument selects the action; every other argument is a neutral default except
         // the name in ChangeDragonName.
-        NetProxy.Instance.SetDragonInfo(7, delegate (ApiReceiveRewardsVO rewards) {
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.REAR, delegate (ApiReceiveRewardsVO rewards) {
             if (callback != null)
                 callback();
         }, 0, 0, 0, null, string.Empty, 0L);
     }
 
     public void StartEgg() {
-        NetProxy.Instance.SetDragonInfo(0, delegate (ApiReceiveRewardsVO rewards) {
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.INCUBATE, delegate (ApiReceiveRewardsVO rewards) {
             AddNotification();
             // Hatching opens the dragon, so the seven-day gift can now be fetched.
             GetDragonGift();
@@ -119,14 +119,14 @@ public class DragonProxy : Proxy {
     }
 
     public void Talk(Action callback = null) {
-        NetProxy.Instance.SetDragonInfo(4, delegate (ApiReceiveRewardsVO receive) {
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.TALK, delegate (ApiReceiveRewardsVO receive) {
             if (callback != null)
                 callback();
         }, 0, 0, 0, null, string.Empty, 0L);
     }
 
     public void Stroke(Action callback = null) {
-        NetProxy.Instance.SetDragonInfo(1, delegate (ApiReceiveRewardsVO receive) {
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.TOUCH, delegate (ApiReceiveRewardsVO receive) {
             if (callback != null)
                 callback();
         }, 0, 0, 0, null, string.Empty, 0L);
@@ -134,19 +134,19 @@ public class DragonProxy : Proxy {
 
     public void Traval(DragonVO dragon) {
         // No callback, so the result arrives only through later seeding.
-        NetProxy.Instance.SetDragonInfo(2, null, 0, 0, 0, null, string.Empty, 0L);
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.TRAVEL, null, 0, 0, 0, null, string.Empty, 0L);
     }
 
     public void FinishTraval(DragonVO dragon) {
-        NetProxy.Instance.SetDragonInfo(3, null, 0, 0, 0, null, string.Empty, 0L);
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.TRAVEL_STOP, null, 0, 0, 0, null, string.Empty, 0L);
     }
 
     public void UpgradeDragon(DragonVO dragon, int gold) {
-        NetProxy.Instance.UpgradeDragon(11, dragon, gold);
+        NetProxy.Instance.UpgradeDragon((int)DRAGON_ACTION.UPGRADE_STAGE, dragon, gold);
     }
 
     public void ConfirmUpgrade(long dragonId) {
-        NetProxy.Instance.ConfirmUpgrade(13, dragonId);
+        NetProxy.Instance.ConfirmUpgrade((int)DRAGON_ACTION.UPGRADE_STAGE_CONFIRM, dragonId);
     }
 
     public void UpgradeSkillStar(int skillId, long dragonId) {
@@ -154,11 +154,11 @@ public class DragonProxy : Proxy {
     }
 
     public void UseDragonTalent(int talentId, long dragonId, int gold) {
-        NetProxy.Instance.UseDragonTalent(12, talentId, dragonId, gold);
+        NetProxy.Instance.UseDragonTalent((int)DRAGON_ACTION.APPLY_TALENT, talentId, dragonId, gold);
     }
 
     public void ClaimTravalReward(DragonVO dragon, Action<ApiReceiveRewardsVO> callback) {
-        NetProxy.Instance.SetDragonInfo(5, callback, 0, 0, 0, null, string.Empty, 0L);
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.CLAIM_TRAVEL_REWARD, callback, 0, 0, 0, null, string.Empty, 0L);
     }
 
     public void OpenDragonDialog() {
@@ -170,7 +170,7 @@ public class DragonProxy : Proxy {
     }
 
     public void ChangeDragonName(string dragonName) {
-        NetProxy.Instance.SetDragonInfo(8, null, 0, 0, 0, null, dragonName, 0L);
+        NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.RENAME, null, 0, 0, 0, null, dragonName, 0L);
     }
 
     public void OnClaimDragonSevenDaysItem(int day, Action<ApiReceiveRewardsVO> callback, NetIndicatorVO vo = null) {

@@ -64,7 +64,7 @@ public class DragonTravalConfirmMediator : GKContentMediator
       }
     } else {
       // Ending a journey early is confirmed first; cancelling does nothing.
-      GKAlert.Show(I18n.T("confirm.notice.dragontraval.cancel"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, 6, I18n.T("common.ok"),
+      GKAlert.Show(I18n.T("confirm.notice.dragontraval.cancel"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT, I18n.T("common.ok"),
                    () => {
                      DragonProxy.Instance.FinishTraval(dragon);
                    },

@@ -44,7 +44,7 @@ public class DragonUpgradeSkill : GKContent
   /// Number of lit stars at the last render; -1 until the first call so the first render never
   /// plays the star effect.
   /// </summary>
-  private int resStarCount = -1;
+  private int shownStarCount = -1;
   
   public void SetData(DragonSkill skill, DragonVO dragon)
   {
@@ -117,14 +117,14 @@ public class DragonUpgradeSkill : GKContent
     // A new star since the last render: upgrading is locked during the effect, and the star stays
     // dark until the coroutine lights it. A render without a new star plays no effects.
     isEffectPlaying = false;
-    if (isEffectInit && lastStar + 1 > resStarCount)
+    if (isEffectInit && lastStar + 1 > shownStarCount)
     {
       Utils.disabledButton(btnUpgrade);
       isEffectPlaying = true;
       stars[lastStar].spriteName = "dragonskill_star_shadow";
       StartCoroutine(playEffectStar(lastStar));
     }
-    resStarCount = lastStar + 1;
+    shownStarCount = lastStar + 1;
   }
   System.Collections.IEnumerator playEffectStar(int lastStar)
   {
@@ -225,9 +225,9 @@ public class DragonUpgradeSkill : GKContent
 
   public void ShowTooltip()
   {
-    // worldPos is worked out but not passed on; the tooltip uses the icon's screen position.
-    Vector3 worldPos = icoSkill.transform.localPosition;
-    worldPos.x += icoSkill.width / 2f;
+    // pos is worked out but not passed on; the tooltip uses the icon's screen position.
+    Vector3 pos = icoSkill.transform.localPosition;
+    pos.x += icoSkill.width / 2f;
     string desc = skill.effectName + "\n";
     desc += I18n.T("this.rank") + ": +" + skill.effectValue(skill.Star) + "%\n";
     if (skill.HasMaxStar)

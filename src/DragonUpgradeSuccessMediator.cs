@@ -27,18 +27,18 @@ public class DragonUpgradeSuccessMediator : GKContentMediator
     }
 
     /// <summary>
-    /// unit is null if data is not a DragonVO, and the next lines then throw.
+    /// dragon is null if data is not a DragonVO, and the next lines then throw.
     /// </summary>
     protected override void OnCreate(object data)
     {
-        DragonVO unit = data as DragonVO;
+        DragonVO dragon = data as DragonVO;
 
         Dictionary<string, object> param = new Dictionary<string, object>();
-        param["dragontype"] = unit.DragonTypeName;
+        param["dragontype"] = dragon.DragonTypeName;
         // The title gets the dragon type name through the "dragontype" parameter.
         SetTitle(I18n.T("dialogs.dragonupgrade.title", param));
 
-        DragonUpgradeSuccess.SetData(unit);
+        DragonUpgradeSuccess.SetData(dragon);
     }
 
     /// <summary>

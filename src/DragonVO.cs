@@ -750,8 +750,7 @@ public class DragonSkill
     {
         string effect = GDSManager.Instance.dragonSkillGDS.Find(s => s.DRAGON_SKILL_ID == gds.DRAGON_SKILL_ID && s.DRAGON_SKILL_STAR == star).SKILL_EFFECT;
         string[] strs = effect.Replace("{", string.Empty).Replace("}", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty).Split(new char[] { ',' });
-        float value = Convert.ToSingle(strs[1]);
-        return value;
+        return Convert.ToSingle(strs[1]);
     }
 
     public Dictionary<int, float> buffDic
@@ -785,8 +784,7 @@ public class DragonSkill
             string[] strs = itemString.Replace("{", string.Empty).Replace("[", string.Empty).Replace("]", string.Empty).Replace("}", string.Empty).Split(new char[] { ',' });
             int itemId = Convert.ToInt32(strs[0]);
             int itemCount = Convert.ToInt32(strs[1]);
-            ItemVO itemVo = new ItemVO(itemId, itemCount);
-            return itemVo;
+            return new ItemVO(itemId, itemCount);
         }
     }
 
