@@ -146,9 +146,9 @@ public class DrawLine : MonoBehaviour
             //下一个相邻面索引
             var nextIndex = Utils.NormalizeRotationIndex(corner + 1, 6);
             //当前面的相对位置坐标
-            var currentCoord = GetSideIndex(center, currentSide);
+            var currentCoord = GetNeighborCoord(center, currentSide);
             //下一个点相对坐标
-            var nextCoord = GetSideIndex(center, nextIndex);
+            var nextCoord = GetNeighborCoord(center, nextIndex);
             
             //检查当前点是否在组合集中
             int currentIndex = drawData.mergeList.FindIndex(c => c.x == currentCoord.x && c.y == currentCoord.y);
@@ -208,7 +208,7 @@ public class DrawLine : MonoBehaviour
         }
     }
 
-    private MapCoord GetSideIndex(MapCoord center, int index)
+    private MapCoord GetNeighborCoord(MapCoord center, int index)
     {
         SELSAVIO.Hex.Hex direction = center.HexCoord.Neighbor(index);
         Vector2 vect = SELSAVIO.Hex.OffsetCoord.CubeToOdd_r(direction.q,direction.r);

@@ -78,7 +78,7 @@ public class EmbassyView : GKContent
     public void OnRecallAll()
     {
         // After confirmation, every reinforcement is recalled one job at a time.
-        GKAlert.Show(I18n.T("alert.notice.send.reinforce"), string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, I18n.T("common.confirm"),
+        GKAlert.Show(I18n.T("alert.notice.send.reinforce"), string.Empty, GKClient.ALERT_LEVEL.NOTICE, GKClient.ButtonFlag.LEFT, I18n.T("common.confirm"),
                      () =>
                      {
                          if (OnRecallAllHandle != null)
@@ -135,15 +135,15 @@ public class EmbassyView : GKContent
     //更新列表
     public void UpdateScrollView()
     {
-        int resultNum = itemList.Count - this.reinforceList.Count;
-        if (resultNum == 0)
+        int surplusCount = itemList.Count - this.reinforceList.Count;
+        if (surplusCount == 0)
         {
             for (int indexI = 0; indexI < itemList.Count; indexI++)
             {
                 itemList[indexI].UpdateData(reinforceList[indexI]);
             }
         }
-        else if (resultNum > 0)
+        else if (surplusCount > 0)
         {
             int index = 0;
             for (index = 0; index < reinforceList.Count; index++)
@@ -191,20 +191,20 @@ public class EmbassyView : GKContent
     /// </summary>
     private void adjusPosition()
     {
-        int offset_number1 = 0;
-        int offset_number2 = 0;
+        int leftColumnY = 0;
+        int rightColumnY = 0;
         for (int i = 0; i < itemList.Count; i++)
         {
             if (i % 2 == 0)
             {
                 // i % 2 is 0 here, so x is 0; odd items get x = CELL_WIDTH.
-                itemList[i].transform.localPosition = new Vector3(i % 2 * itemList[i].CELL_WIDTH, offset_number1, 0);
-                offset_number1 -= itemList[i].getPosition();
+                itemList[i].transform.localPosition = new Vector3(i % 2 * itemList[i].CELL_WIDTH, leftColumnY, 0);
+                leftColumnY -= itemList[i].getPosition();
             }
             else
             {
-                itemList[i].transform.localPosition = new Vector3(i % 2 * itemList[i].CELL_WIDTH, offset_number2, 0);
-                offset_number2 -= itemList[i].getPosition();
+                itemList[i].transform.localPosition = new Vector3(i % 2 * itemList[i].CELL_WIDTH, rightColumnY, 0);
+                rightColumnY -= itemList[i].getPosition();
             }
         }
         shadow.UpdateShadow();
@@ -221,14 +221,14 @@ public class EmbassyView : GKContent
     /// </summary>
     private void UpdateTip()
     {
-        bool showTips = reinforceList.Count > 0 ? true : false;
-        lblTips.gameObject.SetActive(!showTips);
-        sendBack.gameObject.SetActive(showTips);
-        scrollView.gameObject.SetActive(showTips);
+        bool hasReinforcements = reinforceList.Count > 0 ? true : false;
+        lblTips.gameObject.SetActive(!hasReinforcements);
+        sendBack.gameObject.SetActive(hasReinforcements);
+        scrollView.gameObject.SetActive(hasReinforcements);
 
         if(lblEmptyWarning != null)
         {
-            lblEmptyWarning.gameObject.SetActive(!showTips);
+            lblEmptyWarning.gameObject.SetActive(!hasReinforcements);
         }
     }
 
@@ -239,7 +239,7 @@ public class EmbassyView : GKContent
         {
             // Capacity starts from building effects and is then passed through the player's
             // REINFORCE_TOTAL property.
-            int totalValue = (int)BuildingProxy.Instance.GetBuildingsEffects(10, PropertyConstants.REINFORCE_TOTAL);
+            int totalValue = (int)BuildingProxy.Instance.GetBuildingsEffects((int)BuildingConstants.EMBASSY, PropertyConstants.REINFORCE_TOTAL);
             return (int)PropertyProxy.Instance.GetProperty1(PropertyConstants.REINFORCE_TOTAL, totalValue);
         }
     }

@@ -97,9 +97,9 @@ public class EmbassyViewItem : ViewListItem
     //刷新item
     private void setGrid()
     {
-        int childCount = grid.transform.childCount - embassyVo.troops.Count;
+        int surplusCount = grid.transform.childCount - embassyVo.troops.Count;
         int index = 0;
-        if (childCount == 0)
+        if (surplusCount == 0)
         {
             foreach (var pair in embassyVo.troops)
             {
@@ -108,7 +108,7 @@ public class EmbassyViewItem : ViewListItem
                 index++;
             }
         }
-        else if (childCount > 0)
+        else if (surplusCount > 0)
         {
             foreach (var pair in embassyVo.troops)
             {
@@ -155,7 +155,7 @@ public class EmbassyViewItem : ViewListItem
 
         // When growing or at equal count, the blank filler for an odd count is added here after
         // the troop cells.
-        if (childCount == 0 || childCount < 0)
+        if (surplusCount == 0 || surplusCount < 0)
         {
             if (embassyVo.troops.Count > 0 && embassyVo.troops.Count % 2 == 1)
             {
@@ -250,7 +250,7 @@ public class EmbassyViewItem : ViewListItem
     //召回派兵
     public void OnRecall()
     {
-        GKAlert.Show(I18n.T("alert.notice.send.reinforce"), string.Empty, GKClient.ALERT_LEVEL.NOTICE, 2, I18n.T("common.confirm"),
+        GKAlert.Show(I18n.T("alert.notice.send.reinforce"), string.Empty, GKClient.ALERT_LEVEL.NOTICE, GKClient.ButtonFlag.LEFT, I18n.T("common.confirm"),
                     () =>
                     {
                         // Reaches EmbassyView.OnReCall, which raises the recall for this job.
