@@ -51,8 +51,8 @@ public static class ExtraMethods
 		if(num < 1000){
 			str = num.ToString();
 		}else if(num < 1000000){
-			long mod = num/1000;
-			str = mod.ToString();
+			long quotient = num/1000;
+			str = quotient.ToString();
 			remainder = num%1000;
 			if(num < 10000){//四位数
 				remainder = remainder/10;
@@ -77,8 +77,8 @@ public static class ExtraMethods
 				str = str + " K";
 			}
 		}else if(num < 1000000000){
-			long mod = num/1000000;
-			str = mod.ToString();
+			long quotient = num/1000000;
+			str = quotient.ToString();
 			remainder = num%1000000;
 			if(num < 10000000){//七位数
 				remainder = remainder/10000;

@@ -273,8 +273,8 @@ public class FastUseItemWindow : GKContent
 		}else{
 			// getItem returns null here only for ids missing from itemList, which the check at the
 			// top already returned on.
-			var m = getItem(id);
-			if(m == null){
+			var listedItem = getItem(id);
+			if(listedItem == null){
 				if(ItemProxy.Instance.isShowGetOrUseItem(id)){
 					itemList.Add(ItemProxy.Instance.getGdsItemVO(id));
 					listView.ReloadData();
@@ -288,7 +288,7 @@ public class FastUseItemWindow : GKContent
 			foreach(var item in list){
 				GetAndUseItem listItem = (GetAndUseItem)item;
 				if(listItem.ID == id){
-					listItem.initData(m, true);
+					listItem.initData(listedItem, true);
 					if(preItemID == id){
 						ItemVO itemVO = ItemProxy.Instance.getPlayerItemVO(preItemID);
 						if(itemVO == null){
