@@ -57,7 +57,7 @@ public class DragonUpgradePage : MonoBehaviour {
       Utils.disabledButton(btnUpgrade);
       lblUpgrade.text = I18n.T("common.max");
       btnInfo.gameObject.SetActive(true);
-      lblLevelLimit.text = lblLevelLimit.text = I18n.T("common.dragonlimitlevel") + ": " + I18n.T("common.max");
+      lblLevelLimit.text = I18n.T("common.dragonlimitlevel") + ": " + I18n.T("common.max");
       hideEffectUpgradeButton();
     } else {
       Utils.enabledButton(btnUpgrade);

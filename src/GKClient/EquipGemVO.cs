@@ -96,13 +96,13 @@ namespace GKClient
             }
             float[][] buff;
             gds.ParseGemBuff(out buff);
-            foreach (float[] array in buff)
+            foreach (float[] entry in buff)
             {
-                int type = (int)array[0];
+                int type = (int)entry[0];
                 // Entries with type 0 or less are skipped.
                 if (type > 0)
                 {
-                    float value = array[1];
+                    float value = entry[1];
                     string desc = Utils.getPropertyName(type);
                     // A "%" suffix is added when getPercent returns 0; values show one decimal, so
                     // 12.5 reads "12.5%".
