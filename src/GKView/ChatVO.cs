@@ -58,7 +58,7 @@ namespace GKView {
 
 			// Type 2 with the i18 marker is a localisation key and "@"-separated arguments, e.g.
 			// "key@12@300@450" gives typeId 12, x 300, y 450.
-			if (chatType == 2 && escape_msg.Contains ("{#&i18&#}")) {
+			if (chatType == (int)CHAT_TYPE.ALLIANCE && escape_msg.Contains ("{#&i18&#}")) {
 				isCustom = true;
 				escape_msg = escape_msg.Replace("{#&i18&#}", string.Empty) ;
 				string[] arr = escape_msg.Split('@');
@@ -93,11 +93,11 @@ namespace GKView {
 					break;
 				}
 			}
-			if (chatType == 1 && escape_msg.Contains ("{#&bc&#}") ) {
+			if (chatType == (int)CHAT_TYPE.KINGDOM && escape_msg.Contains ("{#&bc&#}") ) {
 				isBroadcast = true;
 				escape_msg = escape_msg.Replace ("{#&bc&#}", string.Empty);
 			}
-			if(chatType == 6) {
+			if(chatType == (int)CHAT_TYPE.CROSS) {
 				// A missing or non-numeric "&svr=" tag leaves from_server at 0.
 				int.TryParse(Utils.GetTagFromContent("&svr=", ref escape_msg), out from_server);
 			}
@@ -252,8 +252,8 @@ namespace GKView {
 			return I18n.T("common.alliance." + ((GKClient.AllianceTitle)n).ToString().ToLower());
 		} 
 
-		public string ParseAllianceBuilding(object title) {
-			int n = Convert.ToInt32(title);
+		public string ParseAllianceBuilding(object typeId) {
+			int n = Convert.ToInt32(typeId);
 			return GKClient.AllianceBuildingVO.GetBuildingNameByTypeId(n) ;
 		} 
 
@@ -266,12 +266,12 @@ namespace GKView {
 
 		public bool isUrl {
 			get {
-				if(chatType ==  2) {
+				if(chatType ==  (int)CHAT_TYPE.ALLIANCE) {
 					string url = Utils.GetUrlFromText(escape_msg);
 					if(!string.IsNullOrEmpty(url)) {
-						var msg = url.Split('*');
+						var parts = url.Split('*');
 						// Only a URL with a "*" separator counts as a link message.
-						if(msg != null && msg.Length  > 1) {
+						if(parts != null && parts.Length  > 1) {
 							return true;
 						}
 					}
@@ -283,7 +283,7 @@ namespace GKView {
 			get {
 				// A world message is cross-server only when its server differs from the player's
 				// own.
-				if(chatType == 6 && from_server != GKGameVO.write_kid) {
+				if(chatType == (int)CHAT_TYPE.CROSS && from_server != GKGameVO.write_kid) {
 					return true ;
 				}
 				return false;

@@ -20,7 +20,7 @@ public class EmbassyCapacityVO {
 		this.y = y;
 		this.objid = objId;
 		if(  objtype == -1 ) {
-			objtype = 2;
+			objtype = (int)MapTypeConstants.RESIDE;
 		}
 		objType = objtype;
 		objTypeId = objtypeid;
