@@ -53,11 +53,11 @@ public class HexCell : MonoBehaviour {
 	}
 
 	public int localX {
-		get { return Utils.NormalizeIndex (worldCoord.x, 800); }
+		get { return Utils.NormalizeIndex (worldCoord.x, MapConstants.CYCLE_X); }
 	}
 
 	public int localY {
-		get { return Utils.NormalizeIndex (worldCoord.y, 800); }
+		get { return Utils.NormalizeIndex (worldCoord.y, MapConstants.CYCLE_Y); }
 	}
 
 	public int obj_type {

@@ -405,8 +405,8 @@ public class HexLayer : MonoBehaviour
 			Vector2 dest = layout.MapCoordToPixel(coord);
 			Vector3 world_p = new Vector3(dest.x, 0, dest.y);
 
-			string name = Utils.NormalizeIndex(coord.x, 800) + "_" +
-				Utils.NormalizeIndex(coord.y, 800);
+			string name = Utils.NormalizeIndex(coord.x, MapConstants.CYCLE_X) + "_" +
+				Utils.NormalizeIndex(coord.y, MapConstants.CYCLE_Y);
 
 			if (h == null)
 			{
@@ -592,8 +592,8 @@ public class HexLayer : MonoBehaviour
 
 	private void ShowResourceBound() 
 	{
-		int centerX = Utils.NormalizeIndex(center.x, 800);
-		int centerY = Utils.NormalizeIndex(center.y, 800);
+		int centerX = Utils.NormalizeIndex(center.x, MapConstants.CYCLE_X);
+		int centerY = Utils.NormalizeIndex(center.y, MapConstants.CYCLE_Y);
 		int level = MapProxy.Instance.GetResourceBound(centerX, centerY);
 		// The first sample after Hide only records the zone level. A notice appears only on a
 		// later change, so opening the map does not announce the current zone.
@@ -1108,8 +1108,8 @@ public class HexLayer : MonoBehaviour
 			this.worldY = worldY;
 			
 			// Local coordinates wrap world coordinates with a size of 800 through NormalizeIndex.
-			_localX = Utils.NormalizeIndex(this.worldX, 800);
-			_localY = Utils.NormalizeIndex(this.worldY, 800);
+			_localX = Utils.NormalizeIndex(this.worldX, MapConstants.CYCLE_X);
+			_localY = Utils.NormalizeIndex(this.worldY, MapConstants.CYCLE_Y);
 			
 			this.vo = vo;
 			this.visibleList = visibleList;
