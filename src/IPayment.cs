@@ -42,13 +42,13 @@ public class IPayment : IStoreListener
         if (builder == null)
         {
             builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
-            List<string> prices = new List<string>();
+            List<string> addedProductIDs = new List<string>();
             foreach (string elvazaProductID in ElvazaProductID)
             {
                 string productID = PaymentProxy.Instance.getPrefabProductID(elvazaProductID);
                 // Several game IDs can map to the same store product ID; each store ID is added
                 // only once.
-                if (!prices.Contains(productID))
+                if (!addedProductIDs.Contains(productID))
                 {
                     ProductType pType = getProductType();
                     if (pType == ProductType.Subscription)
@@ -63,7 +63,7 @@ public class IPayment : IStoreListener
                     {
                         builder.AddProduct(productID, pType);
                     }
-                    prices.Add(productID);
+                    addedProductIDs.Add(productID);
                 }
             }
             // 各个平台特定的购买流程初始化
