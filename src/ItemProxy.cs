@@ -394,8 +394,8 @@ public class ItemProxy : Proxy
 				addNewPlayerItem(_playItems[id]);
 			}
 		} else if (count > 0) {
-			ItemVO playerItem = getGdsItemVO(id);
-			if (playerItem == null) {
+			ItemVO gdsItem = getGdsItemVO(id);
+			if (gdsItem == null) {
 				Debug.LogWarning("Player item: " + id + " is not exists in gds!");
 				return;
 			}
@@ -513,16 +513,14 @@ public class ItemProxy : Proxy
                 int res = checkUse(currentItemID, currCount, obj);
                 if (res > 0)
                 {
-                    // The literals 2 and 5 are USE_STATE_BUFF_CONFIRM and
-                    // USE_STATE_TELEPORT_CITY_CONFIRM.
-                    if (res == 2)
+                    if (res == ItemProxy.USE_STATE_BUFF_CONFIRM)
                     {
                         showUseItemWarning(I18n.T("alert.notice.buff.effect.simu"), I18n.T("common.notice"), delegate
                         {
                             confirmCallback(callback);
                         }, callback);
                     }
-                    else if (res == 5)
+                    else if (res == ItemProxy.USE_STATE_TELEPORT_CITY_CONFIRM)
                     {
                         // With showWarning false, a teleport skips the dialog and runs at once.
                         // The other confirm states always show their dialog.
@@ -952,9 +950,7 @@ public class ItemProxy : Proxy
             if (use)
             {
                 DragonVO vo = obj as DragonVO;
-                // USE_STATE_OVER_STAMINA_WARNING (10) is passed as the dragon action value here,
-                // so changing that constant changes this request.
-                NetProxy.Instance.SetDragonInfo(USE_STATE_OVER_STAMINA_WARNING, null, currentItemID, currCount, needCost, delegate
+                NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.USE_STONE_INVENTORY, null, currentItemID, currCount, needCost, delegate
                 {
                     setItemCallback(callback);
                 }, "", vo.id);
@@ -1165,8 +1161,8 @@ public class ItemProxy : Proxy
                 if (PlayerProxy.Instance.HasEnoughGold(needCost))
                 {
                     NetProxy.Instance.activeWheelGame2ndJackpot(delegate(ActiveWheelGame2ndJackpotVO receive) {
-                        var obj2 = (obj as ActiveWheelGame2ndJackpotVO[]);
-                        obj2[0] = receive;
+                        var results = (obj as ActiveWheelGame2ndJackpotVO[]);
+                        results[0] = receive;
                         setItemCallback(callback);
                     });
                 }
@@ -1376,7 +1372,7 @@ public class ItemProxy : Proxy
 				Dictionary<string, object> arg = new Dictionary<string, object>();
 				arg.Add("name", I18n.T("common.stamina"));
                 GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, 2);
-                return 1;
+                return USE_STATE_FULL_WARNING;
             }
             // Example: 90 of 100 stamina with two ID_ADD_STAMINA_10 gives 90 + 10 * 2 = 110, which
             // is over 100. That returns the over-cap warning and still lets the player continue.
@@ -1392,7 +1388,7 @@ public class ItemProxy : Proxy
 				Dictionary<string, object> arg = new Dictionary<string, object>();
 				arg.Add("name", I18n.T("common.action"));
                 GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, 2);
-                return 1;
+                return USE_STATE_FULL_WARNING;
             }
             // The amount for ID_CAMPSITE_ACTION_500 comes from getAddActionValue, which returns
             // 100 for it.
@@ -1410,7 +1406,7 @@ public class ItemProxy : Proxy
             {
 				GKAlert.Show(I18n.T("alert.notice.add_alliance_building_full"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, 2);
-                return 1;
+                return USE_STATE_FULL_WARNING;
             }
             if (building.leftBuildValue + getAddAllianceBuildingValue(currentItemID) * count > building.TotalDefenseValue)
             {
@@ -1425,7 +1421,7 @@ public class ItemProxy : Proxy
             {
                 GKAlert.Show(I18n.T("alert.notice.add_dragon_love_full"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, 2);
-                return 1;
+                return USE_STATE_FULL_WARNING;
             }
             if (vo.loveValue + getAddDragonLoveData(currentItemID) * count > vo.maxLoveValue)
             {
@@ -1813,11 +1809,11 @@ public class ItemProxy : Proxy
             string path = null;
             // TYPE 5 uses the item's own ICON_BG and TYPE 10 uses the default background. Other
             // types get null.
-            if (item.TYPE == 5)
+            if (item.TYPE == (int)ItemClassConstants.MATERIAL)
             {
                 path = getItemIconBGPath(item.ICON_BG);
             }
-            else if (item.TYPE == 10)
+            else if (item.TYPE == (int)ItemClassConstants.GEM)
             {
                 path = getDefaultIcoBGPath;
             }
@@ -2509,9 +2505,8 @@ public class ItemProxy : Proxy
 
     public int getBuildingFreeTime()
     {
-        int res = ItemProxy.BUILDING_FREE_TIME;
         // BUILDING_FREE_TIME (300 s) is the default when the property gives no value.
-        return (int)(PropertyProxy.Instance.GetProperty1(PropertyConstants.BUILDING_FREESPEED, res));
+        return (int)(PropertyProxy.Instance.GetProperty1(PropertyConstants.BUILDING_FREESPEED, ItemProxy.BUILDING_FREE_TIME));
     }
 
     #region 获得，使用 专用接口
