@@ -14,14 +14,10 @@ public class JsonUtil {
     }
 
 	public static T ToObject<T>(string json){
-        T obj = JsonFx.Json.JsonReader.Deserialize<T>(json);
-
-        return obj;
+        return JsonFx.Json.JsonReader.Deserialize<T>(json);
     }
 
 	public static string ToJson(object obj){
-        string json = JsonFx.Json.JsonWriter.Serialize(obj);
-
-        return json;
+        return JsonFx.Json.JsonWriter.Serialize(obj);
     }
 }
