@@ -93,10 +93,10 @@ public class MapBarbarianCampView : GKContent
 	
 	private void setAction (int currentAction, int totalAction, int actionTime)
 	{
-		var part1 = string.Format ("{0}/{1}", currentAction.FormatWithComma (), totalAction.FormatWithComma ());
+		var actionText = string.Format ("{0}/{1}", currentAction.FormatWithComma (), totalAction.FormatWithComma ());
 		if (actionTime > 0) {
-			var part2 = Formatter.FormatTime (actionTime, false);
-			part1 = part1 + "  " + part2;
+			var timeText = Formatter.FormatTime (actionTime, false);
+			actionText = actionText + "  " + timeText;
 		} else if (preActionTime != actionTime) {
 			Facade.Instance.SendNotification (new DefaultNotication ("action_full"));
 		}
@@ -104,7 +104,7 @@ public class MapBarbarianCampView : GKContent
 		preActionTime = actionTime;
 		// Cast to float so the bar shows a fraction, e.g. 30/50 gives 0.6.
 		pbAction.value = (float)currentAction / (float)totalAction;
-		lblAction.text = part1;
+		lblAction.text = actionText;
 		// The add button shows only while action points are below the maximum.
 		btnAddAction.SetActive (currentAction < totalAction);
 	}

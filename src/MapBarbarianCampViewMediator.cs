@@ -46,8 +46,8 @@ public class MapBarbarianCampViewMediator : GKContentMediator
 			rewards = new List<GKClient.RewardVO> (commonRewards.Length);
 			// Each common reward holds the item id at index 1; rewards whose item is not found are
 			// left out.
-			foreach (var itemId in commonRewards) {
-				var item = ItemProxy.Instance.getGdsItemVO (itemId [1]);
+			foreach (var reward in commonRewards) {
+				var item = ItemProxy.Instance.getGdsItemVO (reward [1]);
 				if (item != null) {
 					rewards.Add (new GKClient.RewardVO () {
 						item = item,

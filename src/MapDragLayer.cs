@@ -276,8 +276,8 @@ public partial class MapDragLayer : MonoBehaviour {
         MapCoord coord = new MapCoord(cell.worldx, cell.worldy);
 
         MapCellVO tower = new MapCellVO(AllianceTerritoryProxy.Instance.territory.tower.x, AllianceTerritoryProxy.Instance.territory.tower.y, GKGameVO.kid);
-        bool flag = Utils.IsInViewPoint(tower.worldx, tower.worldy, cell.worldx, cell.worldy, AllianceTerritoryProxy.Instance.territory.tower.r);
-        if (flag)
+        bool inTowerView = Utils.IsInViewPoint(tower.worldx, tower.worldy, cell.worldx, cell.worldy, AllianceTerritoryProxy.Instance.territory.tower.r);
+        if (inTowerView)
         {
             return false;
         }
@@ -294,7 +294,7 @@ public partial class MapDragLayer : MonoBehaviour {
     {
         MapVO mapVO = MapProxy.Instance.MapVO;
 
-        bool flag = false;
+        bool intersects = false;
         // Exact coordinate matches only; neighbouring cells are not counted as touching here.
         Dictionary<long, DrawLineVO> dic = mapVO.GetCurrentTerritory();
         if (dic.ContainsKey(obj_id))
@@ -304,12 +304,12 @@ public partial class MapDragLayer : MonoBehaviour {
             {
                 if (list.FindIndex(m => m.x == tempCoord.x && m.y == tempCoord.y) >= 0)
                 {
-                    flag = true;
+                    intersects = true;
                     break;
                 }
             }
         }
-        return flag;
+        return intersects;
     }
 
     /// <summary>
@@ -328,7 +328,7 @@ public partial class MapDragLayer : MonoBehaviour {
         MapCoord coord = new MapCoord(cell.worldx, cell.worldy);
 
         MapVO mapVO = MapProxy.Instance.MapVO;
-        bool flag = false;
+        bool isBlocked = false;
 
         #region 检测敌对的
         //检测敌对的
@@ -351,16 +351,16 @@ public partial class MapDragLayer : MonoBehaviour {
                         MapCoord tempCoord = new MapCoord(poolCell.worldx, poolCell.worldy);
 
                         //如果是本联盟的不做判断
-                        flag = IsIntersect(new List<MapCoord>() { coord }, mcell.obj_id);
+                        isBlocked = IsIntersect(new List<MapCoord>() { coord }, mcell.obj_id);
 
-                        if (flag)
+                        if (isBlocked)
                         {
                             break;
                         }
                     }
                 }
             }
-            if (flag)
+            if (isBlocked)
             {
                 break;
             }
@@ -370,16 +370,16 @@ public partial class MapDragLayer : MonoBehaviour {
         // Towers are checked only against enemy territory.
         if (this.vo.IsTower)
         {
-            return flag;
+            return isBlocked;
         }
 
         //资源矿只做敌对的判断
-        if (flag) return true;
+        if (isBlocked) return true;
 
         //城堡不做联盟的判断
         if (!this.vo.IsCity)
         {
-            bool isTrue = false;
+            bool nearOwnTerritory = false;
             MapCellVO tempCell;
             MapCellVO[,] ps = mapVO.cellPools;
             int a = ps.GetLength(0);
@@ -399,39 +399,39 @@ public partial class MapDragLayer : MonoBehaviour {
                             //城堡特殊判断
                             if (mcell.building.IsCity)
                             {
-                                    isTrue = IsIntersect(MapCoord.GetCenterCoord(coord.x, coord.y, vo.r + 1, false), mcell.obj_id) &&
+                                    nearOwnTerritory = IsIntersect(MapCoord.GetCenterCoord(coord.x, coord.y, vo.r + 1, false), mcell.obj_id) &&
                                     !IsInAllianceCitySide(cell.worldx, cell.worldy, tempCell.worldx, tempCell.worldy);
                             }
                             else
                             {
-                                isTrue = IsIntersect(MapCoord.GetCenterCoord(coord.x, coord.y, vo.r + 1, false), mcell.obj_id);
+                                nearOwnTerritory = IsIntersect(MapCoord.GetCenterCoord(coord.x, coord.y, vo.r + 1, false), mcell.obj_id);
                             }
 
 
                         }
-                        // isTrue is checked after every pool cell, but it is reassigned only for
+                        // nearOwnTerritory is checked after every pool cell, but it is reassigned only for
                         // own-alliance buildings, so one match ends both loops.
-                        if (isTrue)
+                        if (nearOwnTerritory)
                         {
                             break;
                         }
                     }
                 }
-                if (isTrue)
+                if (nearOwnTerritory)
                 {
                     break;
                 }
             }
             //如果是本联盟的禁止
-            if (isTrue)
+            if (nearOwnTerritory)
             {
                 return false;
             }
 
             //如果不是本联盟资源地块，不能建造
-            flag = true;
+            isBlocked = true;
         }
-        return flag;
+        return isBlocked;
     }
 
     /// <summary>

@@ -51,8 +51,7 @@ public class MapDrawLayer : MonoBehaviour {
                 vo = pools[i, j];
                 if (vo != null)
                 {
-                    MapCellVO mcell = vo;
-                    if (mcell.IsMapMerchantStation)
+                    if (vo.IsMapMerchantStation)
                     {
                         DrawLineVO item = new DrawLineVO();
                         item.vo = vo;
