@@ -61,8 +61,8 @@ public class MapGatherInfoMediator : GKContentMediator
 	private void UpdateMapData (INotification obj)
 	{
 		// Only the first cell in the update list is used.
-		var not = obj as UpdateMapNotication;
-		var updateList = not.updateList;
+		var notification = obj as UpdateMapNotication;
+		var updateList = notification.updateList;
 		var cell = updateList [0];
 		
 		UpdateMapCell (cell);
@@ -76,7 +76,7 @@ public class MapGatherInfoMediator : GKContentMediator
 		}
 		GKView.MapGatherVO vo = new GKView.MapGatherVO ();
 		int totalTroops = 0;
-		List<GKClient.TroopVO> arr = new List<GKClient.TroopVO> ();
+		List<GKClient.TroopVO> troops = new List<GKClient.TroopVO> ();
 		foreach (KeyValuePair<string, int> tvo in mapcell.extraInfo.troops) {
 			int troop = tvo.Value;
 			totalTroops += troop;
@@ -84,7 +84,7 @@ public class MapGatherInfoMediator : GKContentMediator
 			// Troop keys are type ids as strings; a key that is not a number throws here.
 			troopVO.type_id = int.Parse (tvo.Key);
 			troopVO.count = troop;
-			arr.Add (troopVO);
+			troops.Add (troopVO);
 		}
 		// The load is capped at the total, e.g. load 1200 with total 1000 shows 1000.
 		vo.load = Mathf.Min (mapcell.extraInfo.load, mapcell.extraInfo.total);
@@ -95,7 +95,7 @@ public class MapGatherInfoMediator : GKContentMediator
 		// The buff is the speed above the base, e.g. speed 150 with base 120 gives a buff of 30.
 		vo.buff = mapcell.extraInfo.speed - mapcell.extraInfo.speed_base;
 		vo.totalTroops = totalTroops;
-		vo.troops = arr;
+		vo.troops = troops;
 		vo.resSpriteName = mapcell.objTypeSpriteName;
 
 		vo.res_amount = mapcell.extraInfo.res_amount;
@@ -106,8 +106,7 @@ public class MapGatherInfoMediator : GKContentMediator
 
 	private int GetBuff (int speed)
 	{
-		var baseSpeed = speed;;
-		return Convert.ToInt32 (PropertyProxy.Instance.GetProperty1 (PropertyConstants.RESOURCE_GETHERING_SPEED, baseSpeed));
+		return Convert.ToInt32 (PropertyProxy.Instance.GetProperty1 (PropertyConstants.RESOURCE_GETHERING_SPEED, speed));
 	}
 
 	public MapGatherInfo MapGatherInfo {

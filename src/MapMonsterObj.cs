@@ -198,7 +198,7 @@ public class MapMonsterObj : MonoBehaviour, IMapBaseObj, IMoveObj
 
         // Type 2 cells show the owning player's name coloured by relation: self, same alliance, or
         // other.
-        if (monsterVO.type == 2)
+        if (monsterVO.type == MonsterConstants.TOWER_MONSTER)
         {// player
             monsterName.text = vo.playerName;
 
@@ -230,12 +230,12 @@ public class MapMonsterObj : MonoBehaviour, IMapBaseObj, IMoveObj
         int flagWidth = 0;
 
         // Only type 1 hides the flag; any other type leaves it as it was.
-        if (monsterVO.type == 2)
+        if (monsterVO.type == MonsterConstants.TOWER_MONSTER)
         {
             flag.gameObject.SetActive(true);
             flagWidth = flag.width;
         }
-        else if (monsterVO.type == 1)
+        else if (monsterVO.type == MonsterConstants.COMMON_MONSTER)
         {//monster
             flag.gameObject.SetActive(false);
             flagWidth = 0;
@@ -325,7 +325,7 @@ public class MapMonsterObj : MonoBehaviour, IMapBaseObj, IMoveObj
         bool needRemove = false;
         // Only type 3 cells keep their model across hides, unless dead or replaced; all other
         // types drop it.
-        if (vo.obj_type == 3)
+        if (vo.obj_type == (int)MapTypeConstants.MONSTER)
         {
             if (
             MonsterProxy.Instance.isMonsterDeath(vo.obj_type, vo.extraInfo.hp))
@@ -393,7 +393,7 @@ public class MapMonsterObj : MonoBehaviour, IMapBaseObj, IMoveObj
         DestroyMonster();
         isDelayRemoveMonster = false;
         // Type 3 cells that are still monsters get a fresh model once the dead one is gone.
-        if (vo.obj_type == 3)
+        if (vo.obj_type == (int)MapTypeConstants.MONSTER)
         {
             initAddMonster();
         }
