@@ -41,7 +41,7 @@ public class MapResObj : MapDataObj
             scale.x = scale.y = scale.z = 180;
             levelgroup.transform.localScale = new Vector3(0.006f, 0.006f, 0.006f);
         }
-        else if (vo.obj_type == 8)
+        else if (vo.obj_type == (int)MapTypeConstants.GOLD)
         {
             scale.x = scale.z = 256;
             levelgroup.transform.localScale = new Vector3(0.0044f, 0.0044f, 0.0044f);
@@ -98,7 +98,7 @@ public class MapResObj : MapDataObj
             MapProxy.Instance.SetMapAllianceResMaterial(tile.material, (MapTypeConstants)vo.obj_type, true);
             alliance_site.ShowSite(vo.obj_type);
         }
-        else if (vo.isMonsterDropRes || vo.obj_type == 8)
+        else if (vo.isMonsterDropRes || vo.obj_type == (int)MapTypeConstants.GOLD)
         {
             MapProxy.Instance.setMainTexture(tile.material, tilePath);
             tile.material.mainTextureOffset = new Vector2(0, 0);
@@ -109,7 +109,7 @@ public class MapResObj : MapDataObj
             base.DisplayTexture();
 
             // Never true here, since type 8 was taken by the branch above.
-            if (vo.obj_type == 8)
+            if (vo.obj_type == (int)MapTypeConstants.GOLD)
             {
                 tile.material.mainTextureOffset = new Vector2(0, 0);
                 tile.material.mainTextureScale = new Vector2(1, 1);
@@ -150,9 +150,9 @@ public class MapResObj : MapDataObj
 
             safeMask.gameObject.SetActive(false);
             // State 2 marks a safe zone; other states leave the mask hidden.
-            foreach (int i in vo.states)
+            foreach (int state in vo.states)
             {
-                if (i == 2)
+                if (state == 2)
                 {
                     safeMask.gameObject.SetActive(true);
 

@@ -217,26 +217,25 @@ public class MapTileObj : MapRenderObj
 	protected override void DisplayPath ()
 	{
         int vType = vo.type;
-        // The type packs a kingdom in the thousands and an index below them, e.g. 3017 gives
-        // kingdom 3 and index 17.
-        int kingdomType = vType / 1000;
+        // The type packs a terrain type in the thousands and an index below them, e.g. 16017
+        // gives terrain 16 (snow) and index 17.
+        int terrainType = vType / 1000;
 
-        if (MapConstants.needFillTypes.Contains(kingdomType))
+        if (MapConstants.needFillTypes.Contains(terrainType))
         {
             int vindex = vType % 1000;
-            string foldName = MapConstants.dirDic[kingdomType];
-            int minIndex = vindex;
+            string foldName = MapConstants.dirDic[terrainType];
             // Index is padded to three digits, e.g. 17 becomes "017", so the path matches the
-            // texture name in the kingdom folder.
-            tilePath = "Textures/Map/tile/" + foldName + "/" + string.Format("{0:D3}", minIndex);
+            // texture name in the terrain folder.
+            tilePath = "Textures/Map/tile/" + foldName + "/" + string.Format("{0:D3}", vindex);
         }
         else
         {
             tilePath = "Textures/Map/tile/" + vType;
         }
         
-        MapCoord coord2 = new MapCoord(vo.worldx, vo.worldy);
-        int type2 = ServerProxy.Instance.GetKingDomByWorldCoord(coord2);
+        MapCoord worldCoord = new MapCoord(vo.worldx, vo.worldy);
+        int kid = ServerProxy.Instance.GetKingDomByWorldCoord(worldCoord);
 
         SetPath();
 	}
@@ -247,65 +246,65 @@ public class MapTileObj : MapRenderObj
 		int tempY = vo.localY ;
 		// Odd and even rows of the hex grid are offset, so tiles on the left and right columns
 		// need different edges depending on this parity.
-		bool tag = tempY % 2 == 0 ; // 判断奇偶性，偶数为true
+		bool isEvenRow = tempY % 2 == 0 ; // 判断奇偶性，偶数为true
 
-		int a1 = 0;
-		int a2 = 0;
-		int a3 = 0;
-		int a4 = 0;
-		int a5 = 0;
-        int a6 = 0;
+		int side5 = 0;
+		int side4 = 0;
+		int side3 = 0;
+		int side2 = 0;
+		int side1 = 0;
+        int side0 = 0;
 
-		bool aa1 = true;
-		bool aa2 = true;
-		bool aa3 = true;
-		bool aa4 = true;
+		bool showLeft = true;
+		bool showTop = true;
+		bool showRight = true;
+		bool showBottom = true;
 
 		//根据横纵坐标判断显示边上阴影的层次
 		if(tempX == 0 && tempY == 0) {
-			// Each aN holds one power-of-two edge bit from 1 to 32, or 0 for no edge, and each one
+			// Each sideN holds the edge bit 2^N of that side, or 0 for no edge, and each one
 			// is handed to SetSide separately.
-			if(aa1) {a1 = 32;a2 = 16;a6 = 1;}//32;16;1
-			if(aa2) {a2 = 16;a3 = 8;}//16;8
+			if(showLeft) {side5 = 32;side4 = 16;side0 = 1;}//32;16;1
+			if(showTop) {side4 = 16;side3 = 8;}//16;8
 		} else if(tempX == 0 && tempY == 799){
-			if(aa1) a1 = 32;
-			if(aa4) {a5 = 2;a6 = 1;}//2;1
+			if(showLeft) side5 = 32;
+			if(showBottom) {side1 = 2;side0 = 1;}//2;1
 		} else if(tempX == 0){
-			if(aa1){
-				if(tag) {
-					a1 = 32;a2 = 16;a6 = 1;
+			if(showLeft){
+				if(isEvenRow) {
+					side5 = 32;side4 = 16;side0 = 1;
 				} else {
-					a1 = 32;
+					side5 = 32;
 				}
 			} 
 		} else if(tempY == 0){
 			if(tempX == 799) {
-				if(aa2) {a2 = 16;a3 = 8;}//16;8
-				if(aa3) a4 = 4;
-			} else if(aa2) {a2 = 16;a3 = 8;}//16;8
+				if(showTop) {side4 = 16;side3 = 8;}//16;8
+				if(showRight) side2 = 4;
+			} else if(showTop) {side4 = 16;side3 = 8;}//16;8
 		} else if(tempX == 799) {
 			if(tempY == 799) {
-				if(aa3) {a3 = 8;a4 = 4;}
-				if(aa4) {a5 = 2;a6 = 1;}
+				if(showRight) {side3 = 8;side2 = 4;}
+				if(showBottom) {side1 = 2;side0 = 1;}
 			} else {
-				if(aa3) {
-					if(tag) {
-						a4 = 4;
+				if(showRight) {
+					if(isEvenRow) {
+						side2 = 4;
 					} else {
-						a3 = 8;a4 = 4;a5 = 2;
+						side3 = 8;side2 = 4;side1 = 2;
 					}
 				}
 			}
 		} else if(tempY == 799) {
-			if(aa4) {a5 = 2;a6 = 1;}//2;1
+			if(showBottom) {side1 = 2;side0 = 1;}//2;1
 		}
 
-		SetSide (a1);
-		SetSide (a2);
-		SetSide (a3);
-		SetSide (a4);
-		SetSide (a5);
-		SetSide (a6);
+		SetSide (side5);
+		SetSide (side4);
+		SetSide (side3);
+		SetSide (side2);
+		SetSide (side1);
+		SetSide (side0);
 	}
 
 	private void SetSide (int index) {
@@ -341,9 +340,9 @@ public class MapTileObj : MapRenderObj
 	}
 
 	private void Unload () {
-		foreach (MeshRenderer sides in this.sides) 
+		foreach (MeshRenderer side in this.sides) 
 		{
-			sides.gameObject.SetActive(false);
+			side.gameObject.SetActive(false);
 		}
 	}
 }

@@ -44,13 +44,13 @@ public class MapTowerObj : MapMonsterObj, IMapBaseObj, IMoveObj
     /// time is not used.
     /// </summary>
     public override void Move(int state, float time = 0.3f, float height = 10f) {
-        Vector3 scale = this.tower.transform.localPosition;
+        Vector3 pos = this.tower.transform.localPosition;
         if (state == 1) {
             // The change is relative to the current position, so two raises without a lower in
             // between leave the tower 2 * height up.
-            this.tower.transform.localPosition = new Vector3(scale.x,scale.y,scale.z + height);
+            this.tower.transform.localPosition = new Vector3(pos.x,pos.y,pos.z + height);
         } else if (state == 0) {
-            this.tower.transform.localPosition = new Vector3(scale.x, scale.y, scale.z - height);
+            this.tower.transform.localPosition = new Vector3(pos.x, pos.y, pos.z - height);
         }
     }
 }

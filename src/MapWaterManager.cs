@@ -135,8 +135,8 @@ public class MapWaterManager:MonoBehaviour {
                     {
                         //检测中心点与左上点纵坐标相同的点
                         Vector3 center = curCamera.transform.position;
-                        Vector3 empty0 = new Vector3(center.x, 0, leftTop.z);
-                        Vector3 viewPort4 = curCamera.WorldToViewportPoint(empty0);
+                        Vector3 topMiddle = new Vector3(center.x, 0, leftTop.z);
+                        Vector3 viewPort4 = curCamera.WorldToViewportPoint(topMiddle);
                         bool isPosInRect4 = this.isPosInRect(viewPort4, rect);
                         if (isPosInRect4)
                         {
@@ -145,8 +145,8 @@ public class MapWaterManager:MonoBehaviour {
                         else
                         {
                             //横坐标相同
-                            Vector3 empty1 = new Vector3(leftTop.x, 0, center.z);
-                            Vector3 viewPort5 = curCamera.WorldToViewportPoint(empty1);
+                            Vector3 leftMiddle = new Vector3(leftTop.x, 0, center.z);
+                            Vector3 viewPort5 = curCamera.WorldToViewportPoint(leftMiddle);
                             bool isPosInRect5 = this.isPosInRect(viewPort5, rect);
                             if (isPosInRect5)
                             {
@@ -154,8 +154,8 @@ public class MapWaterManager:MonoBehaviour {
                             }
                             else
                             {
-                                Vector3 empty2 = new Vector3(rightTop.x, 0, center.z);
-                                Vector3 viewPort6 = curCamera.WorldToViewportPoint(empty2);
+                                Vector3 rightMiddle = new Vector3(rightTop.x, 0, center.z);
+                                Vector3 viewPort6 = curCamera.WorldToViewportPoint(rightMiddle);
                                 bool isPosInRect6 = this.isPosInRect(viewPort6, rect);
                                 if (isPosInRect6)
                                 {
@@ -163,8 +163,8 @@ public class MapWaterManager:MonoBehaviour {
                                 }
                                 else
                                 {
-                                    Vector3 empty3 = new Vector3(center.x, 0, leftBottom.z);
-                                    Vector3 viewPort7 = curCamera.WorldToViewportPoint(empty3);
+                                    Vector3 bottomMiddle = new Vector3(center.x, 0, leftBottom.z);
+                                    Vector3 viewPort7 = curCamera.WorldToViewportPoint(bottomMiddle);
                                     bool isPosInRect7 = this.isPosInRect(viewPort7, rect);
                                     if (isPosInRect7)
                                     {
