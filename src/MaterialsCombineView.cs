@@ -140,11 +140,10 @@ public class MaterialsCombineView : GKContent
             if (curItemVO != null)
             {
                 EquipGemVO vo = (EquipGemVO)curItemVO;
-                int ID = vo.ID;
                 // The fuse count is taken from the visible remove buttons, not from currCellCount,
                 // so it matches what the player sees in the slots.
                 int count = getFillCellCount();
-                NetProxy.Instance.OnGemCombine(ID, count, 0, 0,
+                NetProxy.Instance.OnGemCombine(vo.ID, count, 0, 0,
                                                 new NetIndicatorVO
                                                 { trigger = this.gameObject, POS = INDICATOR_POS.DIALOG, mutexArray = new GameObject[] { btnFreeCombine.gameObject } });
             }
@@ -302,10 +301,10 @@ public class MaterialsCombineView : GKContent
             setGemCell(vo);
 
             //宝石buff差异表
-            float[][] vos, vots;
-            vo.gds.ParseGemBuff(out vos);
-            showVo.gds.ParseGemBuff(out vots);
-            StringBuilder[] sbs = EquipProxy.Instance.diffGemBuffsString(vos, vots);
+            float[][] currentBuffs, nextBuffs;
+            vo.gds.ParseGemBuff(out currentBuffs);
+            showVo.gds.ParseGemBuff(out nextBuffs);
+            StringBuilder[] sbs = EquipProxy.Instance.diffGemBuffsString(currentBuffs, nextBuffs);
 
             // Removes the old diff rows at once. DestroyImmediate is used so the count from
             // GetChildList is correct on the next pass and for the background height.
@@ -319,23 +318,23 @@ public class MaterialsCombineView : GKContent
             }
 
             // The three builders are read as parallel lines: name, current value and next value.
-            // All three must split into the same number of lines, or sb0s[i] and sb2s[i] go out of
+            // All three must split into the same number of lines, or buffNames[i] and nextValues[i] go out of
             // range.
-            string[] sb0s = sbs[0].ToString().Split('\n');
-            string[] sb1s = sbs[1].ToString().Split('\n');
-            string[] sb2s = sbs[2].ToString().Split('\n');
+            string[] buffNames = sbs[0].ToString().Split('\n');
+            string[] currentValues = sbs[1].ToString().Split('\n');
+            string[] nextValues = sbs[2].ToString().Split('\n');
 
-            for (int i = 0; i < sb1s.Length; i++)
+            for (int i = 0; i < currentValues.Length; i++)
             {
-                if (string.IsNullOrEmpty(sb1s[i]))   continue;
+                if (string.IsNullOrEmpty(currentValues[i]))   continue;
 
                 Transform obj = (Transform)Object.Instantiate(tranDiffTempItem);
                 obj.gameObject.name = i.ToString();
                 obj.gameObject.SetActive(true);
 
-                obj.Find("name").GetComponent<UILabel>().text = sb0s[i];
-                obj.Find("from").GetComponent<UILabel>().text = sb1s[i];
-                obj.Find("to").GetComponent<UILabel>().text = sb2s[i];
+                obj.Find("name").GetComponent<UILabel>().text = buffNames[i];
+                obj.Find("from").GetComponent<UILabel>().text = currentValues[i];
+                obj.Find("to").GetComponent<UILabel>().text = nextValues[i];
 
                 gridDiff.AddChild(obj);
                 obj.Reset();
@@ -378,11 +377,11 @@ public class MaterialsCombineView : GKContent
         List<GKClientVO> templist = new List<GKClientVO>(6);
 
         Dictionary<int, ItemVO> mlist = ItemProxy.Instance.GetMaterilasByType(type);
-        for (int id = 1; id <= 6; id++)
+        for (int quality = 1; quality <= 6; quality++)
         {
             // Item ids are built as type times ten plus quality. For type 3, quality 2 gives id
             // 32.
-            int itemid = (type * 10) + id;
+            int itemid = (type * 10) + quality;
             bool isFound = false;
             if (mlist != null)
             {
@@ -462,16 +461,16 @@ public class MaterialsCombineView : GKContent
                 EquipGemVO vo = (EquipGemVO)itemList[i];
                 if (entry.Key == vo.ID.ToString())
                 {
-                    // The inventory value is the new count and vo.count is the old one, so cha is
+                    // The inventory value is the new count and vo.count is the old one, so change is
                     // the change to show on that cell.
-                    int cha = entry.Value - vo.count;
-                    if (cha > 0)
+                    int change = entry.Value - vo.count;
+                    if (change > 0)
                     {
-                        gridcells[i].PlayAddEffect(cha);
+                        gridcells[i].PlayAddEffect(change);
                     }
-                    else if (cha < 0)
+                    else if (change < 0)
                     {
-                        gridcells[i].PlaySubEffect(cha);
+                        gridcells[i].PlaySubEffect(change);
                     }
                     break;
                 }
@@ -697,27 +696,27 @@ public class MaterialsCombineView : GKContent
     {
         EquipGemVO vo = (EquipGemVO)curItemVO;
         int next_gem_level = vo.GemLevel + 1;
-        GetAndUseItemData id = null;
+        GetAndUseItemData itemData = null;
         // The protection item depends on the resulting level: levels up to 3, then 4 to 5, then 6
         // and above.
         if (next_gem_level < 4)
         {
-            id = new GetAndUseItemData(new int[] { 44001 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { 44001 }, null, string.Empty, null, null, null, true, null);
         }
         else if (next_gem_level < 6)
         {
-            id = new GetAndUseItemData(new int[] { 44002 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { 44002 }, null, string.Empty, null, null, null, true, null);
         }
         else
         {
-            id = new GetAndUseItemData(new int[] { 44003 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { 44003 }, null, string.Empty, null, null, null, true, null);
         }
 
         var count = getFillCellCount();
         // Passes the gem id and filled slot count to the item dialog, which uses them to send the
         // fuse request.
-        id.obj = new int[] { vo.ID, count };
-        QuickWindow.instance.Show("getanduse_item_content", id);
+        itemData.obj = new int[] { vo.ID, count };
+        QuickWindow.instance.Show("getanduse_item_content", itemData);
     }
 
     private void setSucessRate()
@@ -780,18 +779,18 @@ public class MaterialsCombineView : GKContent
         int j = i;
         if (type == 0)
         {
-            int num = 0;
+            int filledCount = 0;
             // Counts filled slots from index i, which is 0 on the default call, so all four slots
             // are counted.
             for (; j < 4; j++)
             {
                 if (btnSubs[j].gameObject.activeSelf)
-                    num++;
+                    filledCount++;
             }
 
             // If the count matches, the player's own slot layout is kept. Otherwise slots 0 to
             // currCellCount - 1 are filled in order.
-            if (currCellCount == num)
+            if (currCellCount == filledCount)
             {
                 for (j = 0; j < 4; j++)
                 {

@@ -138,9 +138,9 @@ public class MaterialsCombineViewMediator : GKContentMediator
             return;
         }
 
-        var vo = (CloseWindowNotication)obj;
+        var notification = (CloseWindowNotication)obj;
         // Every open window receives this notice, so only the one whose id matches closes itself.
-        if (vo.ID == combineView.window.id)
+        if (notification.ID == combineView.window.id)
         {
             GKFrameManager.Instance.Hide(combineView.window.id);
         }
