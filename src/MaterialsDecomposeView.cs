@@ -143,16 +143,16 @@ public class MaterialsDecomposeView : GKContent {
         combineButton.gameObject.SetActive(true);
         notEnough.transform.parent.gameObject.SetActive(false);
 
-        // Declared outside the loop so the fly-in icons below reuse the last path found; if it
+        // Declared outside the loop so the fly-in icons below reuse the last icon name found; if it
         // stays empty they still get a load request with that path.
-        string icoPath = string.Empty;
+        string iconName = string.Empty;
         for (int i = 0; i < len; i++) {
-            icoPath = ItemProxy.Instance.getItemIconName(curVO.DecomposeID);
-            if (!string.IsNullOrEmpty(icoPath)) {
+            iconName = ItemProxy.Instance.getItemIconName(curVO.DecomposeID);
+            if (!string.IsNullOrEmpty(iconName)) {
                 // Copy of i for the async callback, so each texture lands in its own cell rather
                 // than the final loop value.
                 int n = i;
-                ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(icoPath), receive => {
+                ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(iconName), receive => {
                     cellIco[n].mainTexture = receive;
                 });
             }
@@ -162,7 +162,7 @@ public class MaterialsDecomposeView : GKContent {
         }
 
         foreach (var fly in flyicons) {
-            ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(icoPath), receive => {
+            ItemProxy.Instance.loadItemIconTexture2D(ItemProxy.Instance.getItemIconPath(iconName), receive => {
                 fly.mainTexture = receive;
             });
         }
