@@ -35,8 +35,7 @@ public class MonsterProxy : Proxy
 	}
 
 	public MonsterVO getMonster(long id, int typeId) {
-		MonsterVO monster = new MonsterVO(id, typeId);
-		return monster;
+		return new MonsterVO(id, typeId);
 	}
 
 	public string getMonsterDesc(MonsterVO monster) {
@@ -127,7 +126,7 @@ public class MonsterProxy : Proxy
 
 	public bool isFogTower(int typeID) {
 		int type = getMonster(0, typeID).type;
-		return type == 2;
+		return type == MonsterConstants.TOWER_MONSTER;
 	}
 
 	public void InstantiateMonster(int avatar, System.Action<Monster> callBack) {
@@ -160,12 +159,12 @@ public class MonsterProxy : Proxy
 
 	public bool isMapMerchant(int typeID) {
 		int type = getMonster(0, typeID).type;
-		return type == 3;
+		return type == MonsterConstants.MERCHANT;
 	}
 
 	public bool isMapMerchantStation(int typeID) {
 		int type = getMonster(0, typeID).type;
-		return type == 4;
+		return type == MonsterConstants.MERCHANT_STATION;
 	}
 
 	public string getMonsterName(MonsterGDS _monstergds)

@@ -131,14 +131,14 @@ public class PlayerAvatarView : MonoBehaviour
         Avatar_addstamina_btn.gameObject.SetActive(currentStamina < totalStamina);
     }
 
-    private void setAction(int currentStamina, long totalStamina, int staminaTime)
+    private void setAction(int currentAction, long totalAction, int actionTime)
     {
         if (!isOwn)
             return;
-        string stamina = string.Format("{0}/{1}", currentStamina.FormatWithComma(), totalStamina.FormatWithComma());
+        string action = string.Format("{0}/{1}", currentAction.FormatWithComma(), totalAction.FormatWithComma());
 
-        Avatar_action_label.text = stamina;
-        Avatar_addaction_btn.gameObject.SetActive(currentStamina < totalStamina);
+        Avatar_action_label.text = action;
+        Avatar_addaction_btn.gameObject.SetActive(currentAction < totalAction);
     }
 
     public void setPlayerAvatar()

@@ -140,16 +140,16 @@ public class PlayerInfoReport : MonoBehaviour
             linkCoord.OnLinkHandler += LinkHandler;
 
             // If an attack on a player, not a camp, failed completely, the defender figures are
-            // masked with "???". A null str lets each ?? fall through to the real number.
-            string str = (type == PvPReportTypeConstants.ATTACK_FAILED_COMPLETELY) && !report.IsCampsite ? "???" : null;
+            // masked with "???". A null mask lets each ?? fall through to the real number.
+            string mask = (type == PvPReportTypeConstants.ATTACK_FAILED_COMPLETELY) && !report.IsCampsite ? "???" : null;
 
             // Power loss is always shown, even when the other figures are masked.
             lblPower.text = I18n.T("common.power") + ": " + report.dLostPower.FormatWithComma();
-            lblTroopsNumber.text = str ?? report.totalDTroops.FormatWithComma();
-            lblWoundedNumber.text = str ?? report.woundedDTroops.FormatWithComma();
-            lblKilledNumber.text = str ?? report.killedDTroops.FormatWithComma();
-            lblSurvivedNumber.text = str ?? report.survivedDTroops.FormatWithComma();
-            lblTrapNumber.text = str ?? report.lostDTraps.FormatWithComma();
+            lblTroopsNumber.text = mask ?? report.totalDTroops.FormatWithComma();
+            lblWoundedNumber.text = mask ?? report.woundedDTroops.FormatWithComma();
+            lblKilledNumber.text = mask ?? report.killedDTroops.FormatWithComma();
+            lblSurvivedNumber.text = mask ?? report.survivedDTroops.FormatWithComma();
+            lblTrapNumber.text = mask ?? report.lostDTraps.FormatWithComma();
             if (string.IsNullOrEmpty(report.troopAttackBoostD) && string.IsNullOrEmpty(report.troopDDefenseBoostD))
             {
                 lblNone.text = I18n.T("common.none");
@@ -164,9 +164,9 @@ public class PlayerInfoReport : MonoBehaviour
             }
 
             // Masking overrides the boost texts set above and puts "???" in the "none" label.
-            if (str != null)
+            if (mask != null)
             {
-                lblNone.text = str;
+                lblNone.text = mask;
                 lblAttack.text = string.Empty;
                 lblDefense.text = string.Empty;
             }

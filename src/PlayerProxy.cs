@@ -41,8 +41,7 @@ public class PlayerProxy : Proxy
     public long CurrentExp
     {
         get {
-            long exp = playerVO.totalExp;
-            return exp;
+            return playerVO.totalExp;
         }
     }
 
@@ -116,10 +115,10 @@ public class PlayerProxy : Proxy
             // Seconds from the snapshot until the cap is reached, minus seconds already elapsed.
             // The result goes negative once full, and callers must treat values at or below zero
             // as "already full".
-            float t1 = (GameConfigGDS.action_total - playerVO.campsite_action) / GameConfigGDS.action_recovery;
+            float timeToFull = (GameConfigGDS.action_total - playerVO.campsite_action) / GameConfigGDS.action_recovery;
 
-            int t2 = Settings.ServerTime - playerVO.campsite_action_time;
-            return System.Convert.ToInt32(t1 - t2);
+            int elapsed = Settings.ServerTime - playerVO.campsite_action_time;
+            return System.Convert.ToInt32(timeToFull - elapsed);
         }
     }
 
@@ -145,10 +144,10 @@ public class PlayerProxy : Proxy
             // Seconds to refill stamina counted from the snapshot, minus elapsed time. Example:
             // cap 100, snapshot 40, recovery 0.5 per second gives 120 s; after 30 s this returns
             // 90. A zero recovery rate divides by zero here.
-            float t1 = (TotalStamina - playerVO.stamina) / StaminaRecovery;
+            float timeToFull = (TotalStamina - playerVO.stamina) / StaminaRecovery;
 
-            int t2 = Settings.ServerTime - playerVO.staminaTime;
-            return System.Convert.ToInt32(t1-t2);
+            int elapsed = Settings.ServerTime - playerVO.staminaTime;
+            return System.Convert.ToInt32(timeToFull-elapsed);
         }
     }
 
@@ -157,8 +156,7 @@ public class PlayerProxy : Proxy
         get{
             // The hero level table's STAMINA_MAX is passed as the base value, so property buffs
             // apply on top of the level cap.
-            int total = System.Convert.ToInt32(PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MAX_STAMINA, GetTotalStaminaByLevel(playerVO.level)));
-            return total;
+            return System.Convert.ToInt32(PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MAX_STAMINA, GetTotalStaminaByLevel(playerVO.level)));
         }
     }
 
@@ -194,8 +192,7 @@ public class PlayerProxy : Proxy
     {
         // Subtracts the sum of XP_REQUIRED for all levels below the current one from a cumulative
         // total.
-        long currentExp = totalExp - GetTotalExpToCurrentLevel(playerVO.level-1);
-        return currentExp;
+        return totalExp - GetTotalExpToCurrentLevel(playerVO.level-1);
     }
 
     private long GetTotalExpToCurrentLevel(int level)
@@ -227,8 +224,7 @@ public class PlayerProxy : Proxy
 
     private long GetCurrentPowerByTotalPower(int totalPower)
     {
-        long currentExp = totalPower - GetTotalPowerToCurrentLevel(playerVO.level-1);
-        return currentExp;
+        return totalPower - GetTotalPowerToCurrentLevel(playerVO.level-1);
     }
 
     private long GetTotalPowerToCurrentLevel(int level)
@@ -1101,17 +1097,17 @@ public class PlayerProxy : Proxy
     public void SeedBan(int type,int ornot,int endtime)
     {
         banEndtime = endtime;
-        bool flag = System.Convert.ToBoolean(ornot);
+        bool isOn = System.Convert.ToBoolean(ornot);
         if (type == 1)
         {
-            if (flag)
+            if (isOn)
             {
             // 封
             string text = SELSAVIO.I18N.I18n.T("common.ban.msg", new Dictionary<string, object>
                 {
                     { "time",Utils.formatterTimestampToLocal(banEndtime)}
                 });
-                GKAlert.Show(text, SELSAVIO.I18N.I18n.T("common.warning"), GKClient.ALERT_LEVEL.ERROR, 2, SELSAVIO.I18N.I18n.T("common.contact"), () =>
+                GKAlert.Show(text, SELSAVIO.I18N.I18n.T("common.warning"), GKClient.ALERT_LEVEL.ERROR, GKClient.ButtonFlag.LEFT, SELSAVIO.I18N.I18n.T("common.contact"), () =>
                 {
                     HelpshiftProxy.Instance.showConversation();
                 }, () =>
@@ -1127,7 +1123,7 @@ public class PlayerProxy : Proxy
         }
         else if (type == 2)
         {
-            if (flag)
+            if (isOn)
             { 
                 ShowSilence();
             }
@@ -1192,15 +1188,15 @@ public class PlayerProxy : Proxy
     }
 
     public bool getFirstChatFromPlayerPrefs(){
-        bool flag = false;
+        bool hasChatted = false;
         string key = getFirstChatPlayerPrefsKey();
         string prefs = PlayerPrefs.GetString(key);
         Dictionary<string,object> dic = Utils.getPrefsArgs(prefs);
         string pIdStr = Instance.playerId.ToString();
         if(dic.ContainsKey(pIdStr)){
-            flag = (bool)dic[pIdStr];
+            hasChatted = (bool)dic[pIdStr];
         }
-        return flag;
+        return hasChatted;
     }
 
     /// <summary>
