@@ -306,14 +306,14 @@ public partial class NetProxy : Proxy {
         List<long []> rewards = new List<long[]>();
         long ret = player_resource.wood - PlayerProxy.Instance.Wood;
         if (ret > 0) {
-            rewards.Add(new long []{2,ret});
+            rewards.Add(new long []{(long)ResourceConstants.WOOD,ret});
            
         }
         ret = player_resource.food - PlayerProxy.Instance.Food;
 
         if (ret > 0)
         {
-            rewards.Add(new long[] { 1, ret });
+            rewards.Add(new long[] { (long)ResourceConstants.FOOD, ret });
           
         }
 
@@ -322,14 +322,14 @@ public partial class NetProxy : Proxy {
 
         if (ret > 0)
         {
-            rewards.Add(new long[] { 3, ret });
+            rewards.Add(new long[] { (long)ResourceConstants.STONE, ret });
 
         }
         ret = player_resource.ore - PlayerProxy.Instance.Ore;
 
         if (ret > 0)
         {
-            rewards.Add(new long[] { 4, ret });
+            rewards.Add(new long[] { (long)ResourceConstants.ORE, ret });
 
         }
          return rewards;  

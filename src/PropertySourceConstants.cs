@@ -1,6 +1,6 @@
 /// <summary>
 /// 属性来源, where an effect on a PropertyConstants value comes from; the comparer for it is in
-/// PropertyConstants.cs.
+/// PropertyConstantsComparer.cs.
 /// </summary>
 public enum PropertySourceConstants
 {

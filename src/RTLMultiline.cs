@@ -37,41 +37,40 @@ public class RTLMultiline
         for (int i = 0; i < separateByLine.Length; i++)
         {
             // Each source line is converted separately so reversal never crosses a line break.
-            string text2 = RTLService.RTL.Convert(separateByLine[i], (RTLService.RTL.NumberFormat)numberFormat, isLTRContext);
+            string converted = RTLService.RTL.Convert(separateByLine[i], (RTLService.RTL.NumberFormat)numberFormat, isLTRContext);
             // Words are reversed before wrapping so the wrapper measures them in reading order.
             // Each wrapped line is reversed back at the second ReverseWords.
-            string text3 = ReverseWords(text2);
-            // In LTR context text2 is wrapped as it is. Each wrapped line is then reversed twice,
+            string toWrap = ReverseWords(converted);
+            // In LTR context the converted line is wrapped as it is. Each wrapped line is then reversed twice,
             // which leaves the word order unchanged.
             if (isLTRContext)
             {
-                text3 = text2;
+                toWrap = converted;
             }
-            ArrayList arrayList = new ArrayList();
-            string[] lineTextList = GetLineTextList(text3, true);
-            foreach (string text4 in lineTextList)
+            ArrayList wrappedLines = new ArrayList();
+            string[] lineTextList = GetLineTextList(toWrap, true);
+            foreach (string wrapped in lineTextList)
             {
-                string item = text4;
+                string item = wrapped;
                 if (isLTRContext)
                 {
-                    item = ReverseWords(text4);
+                    item = ReverseWords(wrapped);
                 }
-                arrayList.Add(item);
+                wrappedLines.Add(item);
             }
-            foreach (string line in arrayList)
+            foreach (string line in wrappedLines)
             {
-                string text5 = ReverseWords(line);
-                output.Append(text5).Append('\n');
+                output.Append(ReverseWords(line)).Append('\n');
             }
         }
-        string text6 = output.ToString();
+        string result = output.ToString();
         // A "\n" follows every line; the last one is dropped unless the original text ended
         // with "\n".
-        if (!originalText.EndsWith("\n") && text6.EndsWith("\n"))
+        if (!originalText.EndsWith("\n") && result.EndsWith("\n"))
         {
-            text6 = text6.Substring(0, text6.Length - 1);
+            result = result.Substring(0, result.Length - 1);
         }
-        return text6;
+        return result;
         }
         catch (Exception e)
         {
@@ -99,10 +98,10 @@ public class RTLMultiline
 
         // Splits on single spaces only; runs of spaces leave empty entries, so spacing is kept
         // when the words are rejoined.
-        string[] array = line.Split(separator);
-        for (int i = array.Length - 1; i >= 0; i--)
+        string[] words = line.Split(separator);
+        for (int i = words.Length - 1; i >= 0; i--)
         {
-            stringBuilder.Append(array[i]);
+            stringBuilder.Append(words[i]);
             if (i > 0)
             {
                 stringBuilder.Append(' ');
@@ -290,9 +289,7 @@ public class RTLMultiline
         }
         // Clears the global NGUIText font state that UpdateNGUIText set.
         NGUIText.bitmapFont = null;
-        string[] lineText = SeparateByLine(linesBuilder.ToString());
-
-        return lineText;
+        return SeparateByLine(linesBuilder.ToString());
     }
 
     private static bool IsSpace(int ch)
