@@ -103,7 +103,7 @@ namespace SELSAVIO.AssetBundles
             sts.content = bytes;
             sts.hash = hash;
             sts.path = path;
-            sts.fileName = bundleName;
+            sts.bundleName = bundleName;
             fs.BeginWrite(bytes, 0, bytes.Length, callBack, sts);
         }
 
@@ -123,13 +123,13 @@ namespace SELSAVIO.AssetBundles
             // Called on a worker thread while the main thread reads the map
             lock (cacheMap)
             {
-                if (cacheMap.ContainsKey(sts.fileName))
+                if (cacheMap.ContainsKey(sts.bundleName))
                 {
-                    cacheMap[sts.fileName] = sts.hash;
+                    cacheMap[sts.bundleName] = sts.hash;
                 }
                 else
                 {
-                    cacheMap.Add(sts.fileName, sts.hash);
+                    cacheMap.Add(sts.bundleName, sts.hash);
                 }
             }
         }
@@ -152,13 +152,13 @@ namespace SELSAVIO.AssetBundles
             //资源版本信息记录到字典中
             lock (cacheMap)
             {
-                if (cacheMap.ContainsKey(st.fileName))
+                if (cacheMap.ContainsKey(st.bundleName))
                 {
-                    cacheMap[st.fileName] = st.hash;
+                    cacheMap[st.bundleName] = st.hash;
                 }
                 else
                 {
-                    cacheMap.Add(st.fileName, st.hash);
+                    cacheMap.Add(st.bundleName, st.hash);
                 }
             }
         }
@@ -226,7 +226,7 @@ namespace SELSAVIO.AssetBundles
             public byte[] content;
             public string hash;
             public string path;
-            public string fileName;
+            public string bundleName;
         }
     }
 }

@@ -173,7 +173,7 @@ namespace SELSAVIO.AssetBundles
                 if (running.complete)
                 {
                     //判断当前下载器的资源是否需要写入缓存
-                    bool alreadyCached = running.remote && !Singleton<CacheManager>.Instance.IsCached(running.set.bundleName, running.set.hash);
+                    bool needCache = running.remote && !Singleton<CacheManager>.Instance.IsCached(running.set.bundleName, running.set.hash);
 
                     bool success = false;
                     LoadError fail = LoadError.None;
@@ -202,7 +202,7 @@ namespace SELSAVIO.AssetBundles
                         }
                         success = true;
 
-                        if (alreadyCached)
+                        if (needCache)
                         {
                             Singleton<CacheManager>.Instance.WriteToCache(running.set.bundleName, running.set.hash, running.www.bytes);
                             RemoveCached();

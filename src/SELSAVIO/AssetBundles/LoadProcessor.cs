@@ -55,7 +55,7 @@ namespace SELSAVIO.AssetBundles
 
         public void Download(LoadSet loadSet, bool forceRemote = false)
         {
-            if (LoadProcessor.CurrentLoadCDNFailCount > 3)
+            if (LoadProcessor.CurrentLoadCDNFailCount > MAX_LOAD_CDN_THRESHOLD)
             {
                 loadSet.loadFlag = 1;
             }
