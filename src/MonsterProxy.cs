@@ -177,7 +177,7 @@ public class MonsterProxy : Proxy
 		bool result = false;
 
 		// Only objects of type 3 with exactly zero hp count as dead.
-		if (obj_type == 3 && hp == 0) {
+		if (obj_type == (int)MapTypeConstants.MONSTER && hp == 0) {
 			result = true;
 		}
 
