@@ -19,7 +19,7 @@ public class ScreenInfo
 				if((Screen.width * 1.0f / Screen.height) > 1.9f)
 				{
 					// NOTCH_HEIGHT becomes 180 only on wide screens; it stays 261 otherwise.
-					NOTCH_HEIGHT = (int)(180);
+					NOTCH_HEIGHT = 180;
 					// For 2436x1125: 1334 * 1125 / (2436 - 180) = 1500750 / 2256, which gives 665
 					// in integer division.
 					DESIGN_IPHONE_X_HEIGHT = DESIGN_WIDHT * Screen.height / (Screen.width - NOTCH_HEIGHT);

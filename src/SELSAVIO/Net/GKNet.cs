@@ -49,10 +49,10 @@ namespace SELSAVIO.Net
 		}
 
 		/// <summary>
-		/// A failed reply goes to onErr; without one, and while flag is set, to the net-error
+		/// A failed reply goes to onErr; without one, and while reportError is set, to the net-error
 		/// notification.
 		/// </summary>
-		public void Send<T> (string srv, int cmd, Dictionary<string, object> param, Action<T> onOk, Action<ServerPacket.Error> onErr = null, bool flag = true)
+		public void Send<T> (string srv, int cmd, Dictionary<string, object> param, Action<T> onOk, Action<ServerPacket.Error> onErr = null, bool reportError = true)
 		{
 			GKWebSocket socket = GetSocket (srv);
 			no++;
@@ -62,7 +62,7 @@ namespace SELSAVIO.Net
 				} else if (Refused (packet.error)) {
 				} else if (onErr != null) {
 					onErr (packet.error);
-				} else if (flag) {
+				} else if (reportError) {
 					Facade.Instance.SendNotification (new NetErrorNotication (GKWebSocketErrors.SVR_ERROR, socket, packet.error));
 				}
 			};
