@@ -119,8 +119,8 @@ public class TabNavigation : GKPageViewContainer {
 			if (isOverlay) {
 				// Overlapping tabs share 68 units with each neighbour. Example: Width 1000 and 4
 				// pages gives (1000-204)/4 = 199, plus 68 = 267 per tab.
-				pageWidth = (Width - 68 * (NumPages - 1)) / NumPages;
-				pageWidth += 68;
+				pageWidth = (Width - TabButton.OVERLAY * (NumPages - 1)) / NumPages;
+				pageWidth += TabButton.OVERLAY;
 			}
 			else {
 				pageWidth = Width / NumPages;

@@ -618,7 +618,7 @@ public class TaskProxy : Proxy
 		switch (MISSION_TYPE)
 		{
 		case (int)MissionType.UPGRADE_BUILDING:
-			buildingGDS = GDSManager.Instance.GetBuildingGDS((int)TYPE_TARGET);
+			buildingGDS = GDSManager.Instance.GetBuildingGDS(TYPE_TARGET);
 			parms["building"] = getBuildingName(buildingGDS);
 			parms["level"] = COUNT;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.building", parms);
@@ -630,7 +630,7 @@ public class TaskProxy : Proxy
 			parms["unitname"] = SELSAVIO.I18N.I18n.T(string.Concat("troops.", unitsGDS.ID, ".name"));
 			// Uses the same /100 split as taskGoto: quotients below 5 are troops, the rest are
 			// traps. unitsGDS is null for an unknown id, and reading its ID then throws.
-			if ((int)TYPE_TARGET / 100 < 5)
+			if (TYPE_TARGET / 100 < 5)
 			{
 				desc = SELSAVIO.I18N.I18n.T("task.desc.troop", parms);
 			}
@@ -642,7 +642,7 @@ public class TaskProxy : Proxy
 		case (int)MissionType.RESEARCH_TECHNOLOGY:
 		case (int)MissionType.ACHIEVEMENT_UPGRADE_TECHNOLOGY:
 			// The indexer on researchGDS throws for a missing key if it is a Dictionary.
-			researchGDS = GDSManager.Instance.researchGDS[((int)TYPE_TARGET).ToString()];
+			researchGDS = GDSManager.Instance.researchGDS[TYPE_TARGET.ToString()];
 			parms["research"] = SELSAVIO.I18N.I18n.T(researchGDS.NAME);
 			parms["level"] = COUNT;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.research", parms);
@@ -668,13 +668,13 @@ public class TaskProxy : Proxy
 			desc = string.Format(SELSAVIO.I18N.I18n.T("task.desc.join_alliance"));
 			break;
 		case (int)MissionType.RESOURCE_PRODUCTION:
-			parms["building"] = Utils.getResourceTypeName((int)TYPE_TARGET);
+			parms["building"] = Utils.getResourceTypeName(TYPE_TARGET);
 			parms["count"] = COUNT;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.resource_production", parms);
 			break;
 		case (int)MissionType.RESOURCE_COLLECT:
 			parms["count"] = COUNT;
-			parms["resource"] = Utils.getResourceTypeName((int)TYPE_TARGET);
+			parms["resource"] = Utils.getResourceTypeName(TYPE_TARGET);
 			desc = SELSAVIO.I18N.I18n.T("task.desc.resource_collect", parms);
 			break;
 		case (int)MissionType.WALL_DEFENSE:
@@ -686,12 +686,12 @@ public class TaskProxy : Proxy
 			desc = SELSAVIO.I18N.I18n.T("task.desc.scout_times", parms);
 			break;
 		case (int)MissionType.BOSS_ATTACK:
-			parms["level"] = (int)TYPE_TARGET;
+			parms["level"] = TYPE_TARGET;
 			parms["count"] = COUNT;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.attack_monster", parms);
 			break;
 		case (int)MissionType.BUILD_BUILDING:
-			buildingGDS = GDSManager.Instance.GetBuildingGDS((int)TYPE_TARGET);
+			buildingGDS = GDSManager.Instance.GetBuildingGDS(TYPE_TARGET);
 			parms["building"] = getBuildingName(buildingGDS);
 			parms["count"] = COUNT;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.build_building", parms);
@@ -702,11 +702,11 @@ public class TaskProxy : Proxy
 			break;
 		case (int)MissionType.BUY_ITEM:
 			parms["count"] = (COUNT).ToString();
-			parms["item"] = ItemProxy.Instance.getGdsItemVO((int)TYPE_TARGET).name;
+			parms["item"] = ItemProxy.Instance.getGdsItemVO(TYPE_TARGET).name;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.buy_item", parms);
 			break;
 		case (int)MissionType.OPEN_BUFF:
-			parms["buff"] = BuffProxy.Instance.getBuffName((int)TYPE_TARGET);
+			parms["buff"] = BuffProxy.Instance.getBuffName(TYPE_TARGET);
 			desc = SELSAVIO.I18N.I18n.T("task.desc.open_buff", parms);
 			break;
 		case (int)MissionType.WISH:
@@ -715,7 +715,7 @@ public class TaskProxy : Proxy
 			break;
 		case (int)MissionType.BUFF_USE_ITEM:
 			parms["count"] = (COUNT).ToString();
-			parms["item"] = ItemProxy.Instance.getGdsItemVO((int)TYPE_TARGET).name;
+			parms["item"] = ItemProxy.Instance.getGdsItemVO(TYPE_TARGET).name;
 			desc = SELSAVIO.I18N.I18n.T("task.desc.use_item", parms);
 			break;
 		case (int)MissionType.ATTACK_CAMP:
