@@ -33,15 +33,15 @@ public class SevenDaysLoginViewCell : MonoBehaviour
         // from a click.
         vo.tag = tag;
 
-        ItemVO itemv03 = ItemProxy.Instance.getGdsItemVO(itemvo.item_id);
-        ItemProxy.Instance.loadItemIconTexture2D(itemv03.getIcoPath(), delegate(Texture2D receive)
+        ItemVO gdsItem = ItemProxy.Instance.getGdsItemVO(itemvo.item_id);
+        ItemProxy.Instance.loadItemIconTexture2D(gdsItem.getIcoPath(), delegate(Texture2D receive)
         {
             this.ico.mainTexture = receive;
         });
-        if (itemv03.IsMaterial || itemv03.IsGem)
+        if (gdsItem.IsMaterial || gdsItem.IsGem)
         {
-            this.quality.mainTexture = ItemProxy.Instance.loadIcoBGTexture(itemv03);
-            this.quality.color = Utils.getQualityColor(itemv03.quality);
+            this.quality.mainTexture = ItemProxy.Instance.loadIcoBGTexture(gdsItem);
+            this.quality.color = Utils.getQualityColor(gdsItem.quality);
         }
         // The Arabic build mirrors the icon horizontally and moves the count label to the
         // right-to-left position.

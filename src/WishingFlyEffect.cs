@@ -12,7 +12,7 @@ public class WishingFlyEffect:MonoBehaviour
         Vector3 des = Vector3.zero;
         string spriteName = string.Empty;
         string soundName = string.Empty;
-        bool _isFly = true;
+        bool isFly = true;
         switch (type){
             case ResourceConstants.FOOD:
             // The target is the sibling "ico" beside the resource label in the top bar.
@@ -38,21 +38,21 @@ public class WishingFlyEffect:MonoBehaviour
             case ResourceConstants.SLIVER:
             spriteName = "ico_sliver";
             // Silver has no bar target, so icons fade in place and des stays at zero.
-            _isFly = false;
+            isFly = false;
             break;
         }
         // An empty sound name reaches PlaySound for silver and unknown types.
         SoundManager.Instance.PlaySound(soundName);
-        Play(arr,des, spriteName, count, _isFly);
+        Play(arr,des, spriteName, count, isFly);
     }
     
     private WishingFlyIcon Create(){
-        WishingFlyIcon m_wishFlyObj = GameObject.Instantiate(flyIconPrefab) as WishingFlyIcon;
+        WishingFlyIcon flyIcon = GameObject.Instantiate(flyIconPrefab) as WishingFlyIcon;
         // Parented to the UI root and reset so position tweens use UI space.
-        m_wishFlyObj.transform.parent = MainGame.Instance.chrome.transform;
-        m_wishFlyObj.transform.Reset();
-        m_wishFlyObj.gameObject.SetActive(true);
-        return m_wishFlyObj;
+        flyIcon.transform.parent = MainGame.Instance.chrome.transform;
+        flyIcon.transform.Reset();
+        flyIcon.gameObject.SetActive(true);
+        return flyIcon;
     }
     
     private void Play(GameObject[] arr, Vector3 des, string spriteName, int count, bool isFly){

@@ -42,14 +42,14 @@ public class WordFilterSystem
 	public string replaceSensitive(string words, int lastIndex=0)
 	{
         char[] chars = words.ToCharArray();
-	    string rtnvalue = replaceSensitive(words.ToLower(), words.Length, lastIndex);
+	    string masked = replaceSensitive(words.ToLower(), words.Length, lastIndex);
         // Masks are copied only when lengths match, since ToLower can change length for some
         // characters and break index alignment.
-        if (chars.Length == rtnvalue.Length)
+        if (chars.Length == masked.Length)
 	    {
-	        for (int i = 0; i < rtnvalue.Length; i++)
+	        for (int i = 0; i < masked.Length; i++)
 	        {
-	            if (rtnvalue[i] == '*')
+	            if (masked[i] == '*')
 	                chars[i] = '*';
 	        }
 	    }
