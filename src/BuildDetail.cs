@@ -129,7 +129,7 @@ public class BuildDetail : GKContent {
     {
         // The shown time has BUILDING_SPEED applied and is floored to an int; lblOriginalTime
         // keeps the raw cost time.
-        int timeUsed = Mathf.FloorToInt(PropertyProxy.Instance.GetProperty1(PropertyConstants.BUILDING_SPEED, nextBuildVO.cost[CostConstants.COST_TIME]));
+        int timeUsed = Mathf.FloorToInt(PropertyProxy.Instance.GetProperty(PropertyConstants.BUILDING_SPEED, nextBuildVO.cost[CostConstants.COST_TIME]));
         lblOriginalTime.text = SELSAVIO.I18N.I18n.T("common.cost_time") + ": " + Formatter.FormatTime(nextBuildVO.cost[CostConstants.COST_TIME]);
 
         lblBuildNow.text = SELSAVIO.I18N.I18n.T("common.upgradenow");

@@ -75,7 +75,7 @@ public class ChangePlayerAvatarListView : MonoBehaviour
     public void onClickOK()
     {
         if (currentId != PlayerProxy.Instance.Avatar)
-            SendMessageUpwards("clickChangePlayerAvatar", (object)currentId);
+            SendMessageUpwards("clickChangePlayerAvatar", currentId);
     }
 
     public void onClickClose()

@@ -118,7 +118,7 @@ public class DevLogin : MonoBehaviour
 			LanguageConstants lc = (LanguageConstants)Enum.Parse (typeof(LanguageConstants), lan);
 			LanguageManager.currentLanguage = lc;
 			I18n.lang = LanguageManager.currentLanguage.ToString ();
-			NetAPI.SetPort (popServer.value);
+			NetAPI.SetEnv (popServer.value);
 			// Saved so InitServerPort restores this server, and the start this language, next time.
 			PlayerPrefs.SetString ("port", popServer.value);
 			PlayerPrefs.SetString ("lan", lan);

@@ -38,15 +38,15 @@ public class EmbassyView : GKContent
         UpdateLabel();
 
         // The shadow reads the first item as the top and the last item as the bottom of the list.
-        shadow.GetTopItemY = GetLeftItemY;
-        shadow.GetBottomItemY = GetRightItemY;
-        shadow.GetBottomItemHeight = GetRightItemHeight;
+        shadow.GetTopItemY = GetTopItemY;
+        shadow.GetBottomItemY = GetBottomItemY;
+        shadow.GetBottomItemHeight = GetBottomItemHeight;
         shadow.UpdateShadow();
 
         lblTips.gameObject.SetActive(false);
     }
 
-    private float GetLeftItemY()
+    private float GetTopItemY()
     {
         if (itemList.Count > 0)
         {
@@ -56,7 +56,7 @@ public class EmbassyView : GKContent
         return 0;
     }
 
-    private float GetRightItemY()
+    private float GetBottomItemY()
     {
         if (itemList.Count > 0)
         {
@@ -65,7 +65,7 @@ public class EmbassyView : GKContent
         return 0;
     }
 
-    private float GetRightItemHeight()
+    private float GetBottomItemHeight()
     {
         if(itemList.Count > 0)
         {
@@ -240,7 +240,7 @@ public class EmbassyView : GKContent
             // Capacity starts from building effects and is then passed through the player's
             // REINFORCE_TOTAL property.
             int totalValue = (int)BuildingProxy.Instance.GetBuildingsEffects((int)BuildingConstants.EMBASSY, PropertyConstants.REINFORCE_TOTAL);
-            return (int)PropertyProxy.Instance.GetProperty1(PropertyConstants.REINFORCE_TOTAL, totalValue);
+            return (int)PropertyProxy.Instance.GetProperty(PropertyConstants.REINFORCE_TOTAL, totalValue);
         }
     }
 

@@ -20,8 +20,8 @@ public class GKScreen : Singleton<GKScreen>
 	}
 
 	/// <summary>
-	/// The blur itself is an image effect on blurCameras, which the engine stand-in does not
-	/// draw; the state is kept for what reads it back.
+	/// The blur itself is an image effect on blurCameras; the state is kept for what reads it
+	/// back.
 	/// </summary>
 	public void SetMotionBlur(bool isBlur)
 	{

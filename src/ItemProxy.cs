@@ -2506,7 +2506,7 @@ public class ItemProxy : Proxy
     public int getBuildingFreeTime()
     {
         // BUILDING_FREE_TIME (300 s) is the default when the property gives no value.
-        return (int)(PropertyProxy.Instance.GetProperty1(PropertyConstants.BUILDING_FREESPEED, ItemProxy.BUILDING_FREE_TIME));
+        return (int)(PropertyProxy.Instance.GetProperty(PropertyConstants.BUILDING_FREESPEED, ItemProxy.BUILDING_FREE_TIME));
     }
 
     #region 获得，使用 专用接口

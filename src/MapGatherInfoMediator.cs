@@ -106,7 +106,7 @@ public class MapGatherInfoMediator : GKContentMediator
 
 	private int GetBuff (int speed)
 	{
-		return Convert.ToInt32 (PropertyProxy.Instance.GetProperty1 (PropertyConstants.RESOURCE_GETHERING_SPEED, speed));
+		return Convert.ToInt32 (PropertyProxy.Instance.GetProperty (PropertyConstants.RESOURCE_GETHERING_SPEED, speed));
 	}
 
 	public MapGatherInfo MapGatherInfo {

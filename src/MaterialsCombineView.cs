@@ -746,11 +746,11 @@ public class MaterialsCombineView : GKContent
             }
 
             //免费合成
-            var rate = Mathf.Min((int)PropertyProxy.Instance.GetProperty1(PropertyConstants.GEM_FUSE_SUCCESS, baseRate), 100);
+            var rate = Mathf.Min((int)PropertyProxy.Instance.GetProperty(PropertyConstants.GEM_FUSE_SUCCESS, baseRate), 100);
             lblFreeRateValue.text = rate + "%";
 
             //安全合成
-            rate = Mathf.Min((int)PropertyProxy.Instance.GetProperty1(PropertyConstants.GEM_FUSE_SUCCESS, baseRate + 25), 100);
+            rate = Mathf.Min((int)PropertyProxy.Instance.GetProperty(PropertyConstants.GEM_FUSE_SUCCESS, baseRate + 25), 100);
             lblSaftyRateValue.text = rate + "%";
         }
     }

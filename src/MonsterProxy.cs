@@ -103,7 +103,7 @@ public class MonsterProxy : Proxy
 
 			// The table rate is passed through the hero streak property modifier and floored to an
 			// int.
-			attackStreak =  Mathf.FloorToInt( PropertyProxy.Instance.GetProperty1( PropertyConstants.HERO_ATTACK_STREAK, attackStreak));
+			attackStreak =  Mathf.FloorToInt( PropertyProxy.Instance.GetProperty( PropertyConstants.HERO_ATTACK_STREAK, attackStreak));
 		}
 		catch {
 			Debug.LogWarning("-----No Attack Streak Level: "  +attackStreakLevel);
@@ -121,7 +121,7 @@ public class MonsterProxy : Proxy
 	}
 
 	public int getStaminaCost(float baseValue) {
-		return System.Convert.ToInt32(PropertyProxy.Instance.GetProperty1( PropertyConstants.HERO_STAMINA_COST, baseValue));
+		return System.Convert.ToInt32(PropertyProxy.Instance.GetProperty( PropertyConstants.HERO_STAMINA_COST, baseValue));
 	}
 
 	public bool isFogTower(int typeID) {

@@ -63,7 +63,7 @@ public class NetAPI
         get { return Env == "prod"; }
     }
 
-    public static void SetPort(string env)
+    public static void SetEnv(string env)
     {
         NetAPI.env = env;
     }

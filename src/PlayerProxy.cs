@@ -133,7 +133,7 @@ public class PlayerProxy : Proxy
     {
         get{
             // The property multiplier (1.2 with a +20% buff) scales the base rate.
-            return PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_STAMINA_RECOVERY, 1) *
+            return PropertyProxy.Instance.GetProperty(PropertyConstants.HERO_STAMINA_RECOVERY, 1) *
                    getBaseStaminaRecovery();
         }
     }
@@ -156,7 +156,7 @@ public class PlayerProxy : Proxy
         get{
             // The hero level table's STAMINA_MAX is passed as the base value, so property buffs
             // apply on top of the level cap.
-            return System.Convert.ToInt32(PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MAX_STAMINA, GetTotalStaminaByLevel(playerVO.level)));
+            return System.Convert.ToInt32(PropertyProxy.Instance.GetProperty(PropertyConstants.HERO_MAX_STAMINA, GetTotalStaminaByLevel(playerVO.level)));
         }
     }
 
@@ -170,7 +170,7 @@ public class PlayerProxy : Proxy
     public float HeroMarchSpeed
     {
         get{
-            return PropertyProxy.Instance.GetProperty1(PropertyConstants.HERO_MARCH_SPEED, getGDSHeroMarchSpeed());
+            return PropertyProxy.Instance.GetProperty(PropertyConstants.HERO_MARCH_SPEED, getGDSHeroMarchSpeed());
         }
     }
 

@@ -114,7 +114,7 @@ public class PropertyProxy : Proxy
     /// <summary>
     /// The base value with the property's bonuses on it: 100 with +20% and +5% gives 125.
     /// </summary>
-    public float GetProperty1(PropertyConstants property, float baseValue)
+    public float GetProperty(PropertyConstants property, float baseValue)
     {
         return baseValue + GetAbsBuff(property, baseValue);
     }

@@ -42,19 +42,19 @@ public class MapTowerVO : object {
 		get {
 			// Find returns null when no config matches id, and reading VIEW then throws.
 			int viewRange = GDSManager.Instance.viewPointsGDS.Find((ViewConfigGDS f)=>{return f.OWNER_TYPE == id;}).VIEW;
-			return (int)PropertyProxy.Instance.GetProperty1(PropertyConstants.FOG_TOWER_VIEWRANGE,viewRange);
+			return (int)PropertyProxy.Instance.GetProperty(PropertyConstants.FOG_TOWER_VIEWRANGE,viewRange);
 		}
 	}
 
 	public int hp {
 		get {
-			return (int)PropertyProxy.Instance.GetProperty1(PropertyConstants.FOG_TOWER_HP,VO.maxHP);
+			return (int)PropertyProxy.Instance.GetProperty(PropertyConstants.FOG_TOWER_HP,VO.maxHP);
 		}
 	}
 
 	public int lifeTime {
 		get {
-			return (int)PropertyProxy.Instance.GetProperty1(PropertyConstants.FOG_TOWER_LIFE,VO.lifeTime);
+			return (int)PropertyProxy.Instance.GetProperty(PropertyConstants.FOG_TOWER_LIFE,VO.lifeTime);
 		}
 	}
 
