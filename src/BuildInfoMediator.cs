@@ -53,7 +53,7 @@ public class BuildInfoMediator : GKContentMediator {
     QuickWindow.instance.Show("quick_shop", shopVO);
    };
   }
-  GKAlert.Show(SELSAVIO.I18N.I18n.T("confirm.notice.building.destory"), string.Empty, ALERT_LEVEL.NOTICE, 6,
+  GKAlert.Show(SELSAVIO.I18N.I18n.T("confirm.notice.building.destory"), string.Empty, ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT,
    SELSAVIO.I18N.I18n.T("common.yes"), onConfirm, ()=>{}, SELSAVIO.I18N.I18n.T("common.no"), NGUIText.Alignment.Center);
  }
 

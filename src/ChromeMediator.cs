@@ -369,7 +369,7 @@ public class ChromeMediator : Mediator
 		case MarchSubType.REINFORCE_RESIDE:
 			// Gather and garrison marches ask for confirmation before recalling. The bar button
 			// stays disabled until the recall callback returns.
-			GKAlert.Show(I18n.T("alert.notice.callback"), string.Empty, ALERT_LEVEL.NOTICE, 6, I18n.T("common.confirm"), delegate
+			GKAlert.Show(I18n.T("alert.notice.callback"), string.Empty, ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT, I18n.T("common.confirm"), delegate
 			{
 				Utils.disabledButton(bar.btn);
 				NetProxy.Instance.OnMarchCallBack(bar.worker, 0, 0, 0, delegate
@@ -1348,7 +1348,7 @@ public class ChromeMediator : Mediator
 		}
 		else if(n.Name == "fight_ice_failedNotification")
 		{
-			GKAlert.Show( I18n.T("alert.server.fight.failure.ice"), I18n.T("common.confirm"), GKClient.ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
+			GKAlert.Show( I18n.T("alert.server.fight.failure.ice"), I18n.T("common.confirm"), GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
 			// When resString is set, it is cleared here and then again by the final check below.
 			NetProxy.Instance.ClearNotify ( n.resString );
 		}

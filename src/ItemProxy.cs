@@ -665,7 +665,7 @@ public class ItemProxy : Proxy
                 GKClient.MapCellVO cell = MapProxy.Instance.MapVO.GetCell(cityCell.worldx, cityCell.worldy);
                 if (cell != null && cell.IsIce)
                 {
-                    GKAlert.Show(I18n.T("alert.warning.use.item.ice"), I18n.T("common.warning"), GKClient.ALERT_LEVEL.WARNING, 2);
+                    GKAlert.Show(I18n.T("alert.warning.use.item.ice"), I18n.T("common.warning"), GKClient.ALERT_LEVEL.WARNING, ButtonFlag.LEFT);
                     if (callback != null)
                     {
                         callback();
@@ -975,7 +975,7 @@ public class ItemProxy : Proxy
                 {
                     if (rallyVO.rallyVO != null && rallyVO.rallyVO.cantUnlockSelf())
                     {
-                        GKAlert.Show(I18n.T("alert.notice.occupied.war.slot"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, 2);
+                        GKAlert.Show(I18n.T("alert.notice.occupied.war.slot"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                         if(callback != null)
                         {
                             callback();
@@ -1371,7 +1371,7 @@ public class ItemProxy : Proxy
             {
 				Dictionary<string, object> arg = new Dictionary<string, object>();
 				arg.Add("name", I18n.T("common.stamina"));
-                GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, 2);
+                GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return USE_STATE_FULL_WARNING;
             }
             // Example: 90 of 100 stamina with two ID_ADD_STAMINA_10 gives 90 + 10 * 2 = 110, which
@@ -1387,7 +1387,7 @@ public class ItemProxy : Proxy
             {
 				Dictionary<string, object> arg = new Dictionary<string, object>();
 				arg.Add("name", I18n.T("common.action"));
-                GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, 2);
+                GKAlert.Show(I18n.T("alert.notice.add_stamina_full", arg), I18n.T("common.notice"), GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return USE_STATE_FULL_WARNING;
             }
             // The amount for ID_CAMPSITE_ACTION_500 comes from getAddActionValue, which returns
@@ -1405,7 +1405,7 @@ public class ItemProxy : Proxy
             if (building.leftBuildValue >= building.TotalDefenseValue)
             {
 				GKAlert.Show(I18n.T("alert.notice.add_alliance_building_full"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return USE_STATE_FULL_WARNING;
             }
             if (building.leftBuildValue + getAddAllianceBuildingValue(currentItemID) * count > building.TotalDefenseValue)
@@ -1420,7 +1420,7 @@ public class ItemProxy : Proxy
             if (vo.LoveFull)
             {
                 GKAlert.Show(I18n.T("alert.notice.add_dragon_love_full"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return USE_STATE_FULL_WARNING;
             }
             if (vo.loveValue + getAddDragonLoveData(currentItemID) * count > vo.maxLoveValue)
@@ -1435,7 +1435,7 @@ public class ItemProxy : Proxy
             if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_FARM))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.food.no.building"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return ItemProxy.USE_STATE_NO_FARM_WARNING;
             }
         }
@@ -1444,7 +1444,7 @@ public class ItemProxy : Proxy
             if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_CAMP))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.wood.no.building"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return ItemProxy.USE_STATE_NO_LOGGINGCAMP_WARNING;
             }
         }
@@ -1453,7 +1453,7 @@ public class ItemProxy : Proxy
             if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_QUARRY))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.stone.no.building"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return ItemProxy.USE_STATE_NO_QUARRY_WARNING;
             }
         }
@@ -1462,7 +1462,7 @@ public class ItemProxy : Proxy
             if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_MINE))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.ore.no.building"), I18n.T("common.notice"),
-                    GKClient.ALERT_LEVEL.NOTICE, 2);
+                    GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
                 return ItemProxy.USE_STATE_NO_MINE_WARNING;
             }
         }
@@ -2178,7 +2178,7 @@ public class ItemProxy : Proxy
 		// confirm and cancel fall back to empty or the common texts.
 		GKAlert.Show(content, title == null ? string.Empty : title
 				, alertLevel, 
-				6, 
+				ButtonFlag.RIGHT, 
 				confirm == null ? I18n.T ("common.confirm") : confirm, 
 				delegate {
 			GKFrameManager.Instance.Hide ("alert");
@@ -2937,7 +2937,7 @@ public class ItemProxy : Proxy
 	{
 		GKAlert.Show(I18n.T("redconfirm.warning.kvk.teleport"), I18n.T("common.warning"),
 			GKClient.ALERT_LEVEL.WARNING, 
-			6, 
+			ButtonFlag.RIGHT, 
 			I18n.T("common.confirm"), delegate () {
 			// The cross-server move is sent only after the player confirms the red warning.
 			NetProxy.Instance.CrossToServer(price,null);

@@ -133,13 +133,13 @@ public class MainGame : MonoBehaviour
 			case LogType.Error:
 			case LogType.Exception:
 				if (GKVersion.IsDev) {
-					GKAlert.Show(stackTrace, "Fatal Error", GKClient.ALERT_LEVEL.ERROR, 2);
+					GKAlert.Show(stackTrace, "Fatal Error", GKClient.ALERT_LEVEL.ERROR, GKClient.ButtonFlag.LEFT);
 					Debug.Log(stackTrace);
 
 				} else {
 					GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.client.fatalerror", null),
 						string.Empty,
-						GKClient.ALERT_LEVEL.NOTICE, 2);
+						GKClient.ALERT_LEVEL.NOTICE, GKClient.ButtonFlag.LEFT);
 				}
 				break;
 		}

@@ -78,12 +78,12 @@ public class MainGameMediator:Mediator {
 		GKSystemNotification notification = obj as GKSystemNotification;
 		if (Settings.InitDone) {
 			if (GKVersion.IsDev) {
-				GKAlert.Show (notification.err, "Fatal Error", GKClient.ALERT_LEVEL.ERROR, 2);
+				GKAlert.Show (notification.err, "Fatal Error", GKClient.ALERT_LEVEL.ERROR, GKClient.ButtonFlag.LEFT);
 				UnityEngine.Debug.LogError (notification.err);
 			} else {
 				GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.client.fatalerror", null),
 					string.Empty,
-					GKClient.ALERT_LEVEL.NOTICE, 2);
+					GKClient.ALERT_LEVEL.NOTICE, GKClient.ButtonFlag.LEFT);
 			}				
 		}
 	}

@@ -641,7 +641,7 @@ public partial class MapDragLayer : MonoBehaviour {
             {
                 // Relocating a city costs item 20006; if the player does not own it, the store
                 // price is passed as the cost instead.
-                GKAlert.Show(I18n.T("alert.notice.relocate.alliancecity", null), I18n.T("common.notice", null), GKClient.ALERT_LEVEL.NOTICE, 6, I18n.T("common.confirm", null), () => {
+                GKAlert.Show(I18n.T("alert.notice.relocate.alliancecity", null), I18n.T("common.notice", null), GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT, I18n.T("common.confirm", null), () => {
                     int count = 0;
                     if (ItemProxy.Instance.getPlayerItemVO(20006) == null)
                     {

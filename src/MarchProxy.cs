@@ -98,7 +98,7 @@ public class MarchProxy : Proxy
         bool shield = BuffProxy.Instance.getAllPlayerBuffs().Exists(b => b.subType == (int)BuffSubTypeConstants.PEACE_SHIELD && b.status == BuffVO.STATUS_ON);
         if (hostile && shield)
         {
-            GKAlert.Show(I18n.T("alert.notice.march.break_peaceshield"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, 6, I18n.T("common.ok"), () => next(1));
+            GKAlert.Show(I18n.T("alert.notice.march.break_peaceshield"), I18n.T("common.notice"), ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT, I18n.T("common.ok"), () => next(1));
             return;
         }
         next(0);

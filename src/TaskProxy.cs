@@ -398,7 +398,7 @@ public class TaskProxy : Proxy
 			taskGotoCamp(target_type);
 			break;
 		default:
-			GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.notice.task.no.type"), SELSAVIO.I18N.I18n.T("common.notice"), ALERT_LEVEL.NOTICE, 2, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
+			GKAlert.Show(SELSAVIO.I18N.I18n.T("alert.notice.task.no.type"), SELSAVIO.I18N.I18n.T("common.notice"), ALERT_LEVEL.NOTICE, ButtonFlag.LEFT, string.Empty, null, null, string.Empty, NGUIText.Alignment.Center);
 			break;
 		}
 	}
