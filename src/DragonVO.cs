@@ -181,7 +181,7 @@ public class DragonVO : GKClientVO
     {
         get
         {
-            ItemVO itemVO = new ItemVO(20701);
+            ItemVO itemVO = new ItemVO(ItemProxy.ID_DRAGON_SOUL_STONE);
             return itemVO.name;
         }
     }
@@ -190,7 +190,7 @@ public class DragonVO : GKClientVO
     {
         get
         {
-            ItemVO itemVO = new ItemVO(20701);
+            ItemVO itemVO = new ItemVO(ItemProxy.ID_DRAGON_SOUL_STONE);
             return itemVO.desc;
         }
     }

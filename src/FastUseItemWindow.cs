@@ -217,7 +217,7 @@ public class FastUseItemWindow : GKContent
 	/// </summary>
 	private bool isStamia(){
 		
-		if(itemList[0].id >= 20301 && itemList[0].id <= 20305){
+		if(itemList[0].id >= ItemProxy.ID_ADD_STAMINA_10 && itemList[0].id <= ItemProxy.ID_ADD_STAMINA_500){
 			return true;
 		}
 		
@@ -226,7 +226,7 @@ public class FastUseItemWindow : GKContent
 	
 	
 	private bool isAction(){
-		if(itemList[0].id >= 20311 && itemList[0].id <= 20313 ){
+		if(itemList[0].id >= ItemProxy.ID_CAMPSITE_ACTION_10 && itemList[0].id <= ItemProxy.ID_CAMPSITE_ACTION_500 ){
 			return true;
 		}
 		

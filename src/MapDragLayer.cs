@@ -639,17 +639,17 @@ public partial class MapDragLayer : MonoBehaviour {
             //重新放置城堡
             if (vo.IsCity && vo.HavePlace)
             {
-                // Relocating a city costs item 20006; if the player does not own it, the store
+                // Relocating a city costs item ID_CROSS_ALLIANCE_CITY; if the player does not own it, the store
                 // price is passed as the cost instead.
                 GKAlert.Show(I18n.T("alert.notice.relocate.alliancecity", null), I18n.T("common.notice", null), GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.RIGHT, I18n.T("common.confirm", null), () => {
                     int count = 0;
-                    if (ItemProxy.Instance.getPlayerItemVO(20006) == null)
+                    if (ItemProxy.Instance.getPlayerItemVO(ItemProxy.ID_CROSS_ALLIANCE_CITY) == null)
                     {
-                        count = StoreProxy.Instance.getStorePrice(20006);
+                        count = StoreProxy.Instance.getStorePrice(ItemProxy.ID_CROSS_ALLIANCE_CITY);
                     }
                     //退出放置模式
                     MapProxy.Instance.ExitPlaceMode(vo, localX, localY);
-                    NetProxy.Instance.RePlaceAllianceBuilding(vo, vo.id, 20006, 1, count, localX, localY, () =>
+                    NetProxy.Instance.RePlaceAllianceBuilding(vo, vo.id, ItemProxy.ID_CROSS_ALLIANCE_CITY, 1, count, localX, localY, () =>
                     {
                         hexLayer.PlayBuildingAnimation(vo, localX, localY);
                     });

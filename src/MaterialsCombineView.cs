@@ -701,15 +701,15 @@ public class MaterialsCombineView : GKContent
         // and above.
         if (next_gem_level < 4)
         {
-            itemData = new GetAndUseItemData(new int[] { 44001 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { ItemProxy.ID_PRIMARY_LUCKY }, null, string.Empty, null, null, null, true, null);
         }
         else if (next_gem_level < 6)
         {
-            itemData = new GetAndUseItemData(new int[] { 44002 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { ItemProxy.ID_MIDDLE_LUCKY }, null, string.Empty, null, null, null, true, null);
         }
         else
         {
-            itemData = new GetAndUseItemData(new int[] { 44003 }, null, string.Empty, null, null, null, true, null);
+            itemData = new GetAndUseItemData(new int[] { ItemProxy.ID_HIGH_LUCKY }, null, string.Empty, null, null, null, true, null);
         }
 
         var count = getFillCellCount();

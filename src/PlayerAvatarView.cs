@@ -105,7 +105,7 @@ public class PlayerAvatarView : MonoBehaviour
     public void setSendGift()
     {
         // Gifting shows only on another player's profile and only if the player holds item 45001.
-        Avatar_sendgift_label.transform.parent.gameObject.SetActive(!isOwn && ItemProxy.Instance.isPlayerItem(45001));
+        Avatar_sendgift_label.transform.parent.gameObject.SetActive(!isOwn && ItemProxy.Instance.isPlayerItem(ItemProxy.ID_SENDGIFT));
     }
 
     public void setExp(long currExp, long totalExp)

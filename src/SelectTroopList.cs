@@ -446,7 +446,7 @@ public class SelectTroopList : GKContent
     public void onAdd()
     {
         GetAndUseItemData data = new GetAndUseItemData(
-            itemIDs: new int[] { 30201, 30202, 30203 },
+            itemIDs: new int[] { ItemProxy.ID_ADD_MARCH_MAX_25P_4H, ItemProxy.ID_ADD_MARCH_MAX_50P_4H, ItemProxy.ID_ADD_MARCH_MAX_75P_4H },
             findWays: null,
             title: string.Empty,
             onChecked: null,

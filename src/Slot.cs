@@ -84,7 +84,7 @@ public class Slot : MonoBehaviour
                 if (tempSlot.Id < 100)
                 {
                     // 只有内城需要改变建筑位置
-                    if (element.type_id == 1)
+                    if (element.type_id == (int)BuildingConstants.CASTLE)
                     {
                         element.transform.localPosition = Vector3.zero;                        
                     }

@@ -50,7 +50,7 @@ public class StorageBoxListViewMediator : GKContentMediator {
     }
 	private void OnClickLock() {
         // Unlocking a slot offers the get-and-use window for this one fixed item id.
-        int[] ids = new int[] { 40501 };
+        int[] ids = new int[] { ItemProxy.ID_UNLOCK_STORAGEBOX_SLOT };
         GetAndUseItemData param = new GetAndUseItemData(ids, null, string.Empty);
         QuickWindow.instance.Show("getanduse_item_content", param);
 	}
