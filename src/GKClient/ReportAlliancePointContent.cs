@@ -44,18 +44,18 @@ namespace GKClient
             {
                 // The rank's enum name, lower-cased, forms part of a localization key, so renaming
                 // an AllianceTitle member means renaming its keys too.
-                int title = details.title_type;
+                int titleType = details.title_type;
 
                 // An appointment uses a separate key for each rank; a removal uses one shared text
                 // with the rank name filled in.
                 if (details.op_type == 1)
                 {
-                    return SELSAVIO.I18N.I18n.T("dialogs.message.appointreport." + ((AllianceTitle)title).ToString().ToLower(), null);
+                    return SELSAVIO.I18N.I18n.T("dialogs.message.appointreport." + ((AllianceTitle)titleType).ToString().ToLower(), null);
                 }
 
                 string key = "dialogs.message.deposereport.content";
                 var dic = new Dictionary<string, object>();
-                dic["allianceofficer"] = SELSAVIO.I18N.I18n.T("common.alliance."  + ((AllianceTitle)title).ToString().ToLower(), null);
+                dic["allianceofficer"] = SELSAVIO.I18N.I18n.T("common.alliance."  + ((AllianceTitle)titleType).ToString().ToLower(), null);
                 return SELSAVIO.I18N.I18n.T(key, dic);
             }
         }
