@@ -1658,8 +1658,8 @@ public class ItemProxy : Proxy
 	public bool isNewPlayerItem(int id, int count)
 	{
 		string key = itemPrefsKey(id);
-		bool isNew = PlayerPrefs.HasKey(key);
-		return !isNew || PlayerPrefs.GetInt(key) < count;
+		bool hasRecord = PlayerPrefs.HasKey(key);
+		return !hasRecord || PlayerPrefs.GetInt(key) < count;
 	}
 	
 	public void addNewPlayerItem(ItemVO item)
@@ -1706,9 +1706,9 @@ public class ItemProxy : Proxy
 		Dictionary<int, ItemGDS> gdsItems = GDSManager.Instance.itemGDS;
 		List<ItemVO> rows = null;
 		int typeValue = 0;
-        foreach (var i in gdsItems.Values)
+        foreach (var itemGds in gdsItems.Values)
         {
-            ItemVO item = new ItemVO(i.ID, 0);
+            ItemVO item = new ItemVO(itemGds.ID, 0);
             _gdsItems.Add(item.id, item);
 
             int type = item.id / 100;
@@ -2173,7 +2173,7 @@ public class ItemProxy : Proxy
 	                                , string cancel = null
 									, GKClient.ALERT_LEVEL alertLevel = GKClient.ALERT_LEVEL.NOTICE)
 	{
-		// The 6 is passed to GKAlert as is. The confirm handler hides the "alert" frame before
+		// The confirm handler hides the "alert" frame before
 		// running confirmCallback, so a dialog opened by that callback is not hidden. Null title,
 		// confirm and cancel fall back to empty or the common texts.
 		GKAlert.Show(content, title == null ? string.Empty : title
