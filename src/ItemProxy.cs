@@ -897,7 +897,7 @@ public class ItemProxy : Proxy
                     setItemCallback(callback);
                     // After the defence value is added, a system chat message with the building
                     // type id is posted to the alliance channel.
-                    NetProxy.Instance.OnSendChatMessage((int)ChatTypeConstants.ALLIANCE, Utils.CreatePushChat("system.chat.alliance.buildingdefense", building.typeid.ToString()), null, null);
+                    NetProxy.Instance.OnSendChatMessage((int)ChatTypeConstants.ALLIANCE, Utils.CreatePushChat(PushChatConstants.ADD_BUILDING_DEFENSE, building.typeid.ToString()), null, null);
                 });
             }
             else
@@ -914,7 +914,7 @@ public class ItemProxy : Proxy
         case ID_FEED_DRAGON_100:
             if (use)
             {
-                NetProxy.Instance.SetDragonInfo((int)DragonRequestActionConstants.FEEDED_APP, null, currentItemID, currCount, needCost, delegate {
+                NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.FEED, null, currentItemID, currCount, needCost, delegate {
                     setItemCallback(callback);
                 });
 
@@ -934,7 +934,7 @@ public class ItemProxy : Proxy
             if (use)
             {
                 DragonVO vo = obj as DragonVO;
-                NetProxy.Instance.SetDragonInfo((int)DragonRequestActionConstants.APP_EQUIP_COMBINE, null, currentItemID, currCount, needCost, delegate
+                NetProxy.Instance.SetDragonInfo((int)DRAGON_ACTION.USE_EXP_INVENTORY, null, currentItemID, currCount, needCost, delegate
                 {
                     setItemCallback(callback);
                 }, "", vo.id);
