@@ -178,7 +178,7 @@ public class StorageBoxItem: GridItem {
         mark_e.gameObject.SetActive(false);
         // The combine badge needs at least four of a material below quality 6, since four combine
         // into one.
-        if (materialVO.count < 4 || materialVO.quality>=6)
+        if (materialVO.count < CommonConstants.COMBINE_MATERIL_REQUIRED_COUNT || materialVO.quality>=CommonConstants.MAX_QUALITY)
         {
             mark_m.gameObject.SetActive(false);
         }
@@ -192,7 +192,7 @@ public class StorageBoxItem: GridItem {
     {
         mark_e.gameObject.SetActive(false);
         // A gem needs two copies below level 6 for the badge.
-        if (gemVO.count < 2 || gemVO.GemLevel >= 6)
+        if (gemVO.count < CommonConstants.COMBINE_GEM_REQUIRED_COUNT || gemVO.GemLevel >= 6)
         {
             mark_m.gameObject.SetActive(false);
         }
