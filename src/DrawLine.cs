@@ -70,11 +70,11 @@ public class DrawLine : MonoBehaviour
         // x,y.
         SELSAVIO.Hex.Hex dir = center.HexCoord.Neighbor(i);
         Vector2 offset = SELSAVIO.Hex.OffsetCoord.CubeToOdd_r(dir.q, dir.r);
-        MapCoord direction = new MapCoord((int)offset.x, (int)offset.y);
+        MapCoord neighbor = new MapCoord((int)offset.x, (int)offset.y);
         return centers.FindIndex(
             c =>
             {
-                return c.x == direction.x && c.y == direction.y;
+                return c.x == neighbor.x && c.y == neighbor.y;
             }
         );
     }
@@ -212,8 +212,7 @@ public class DrawLine : MonoBehaviour
     {
         SELSAVIO.Hex.Hex direction = center.HexCoord.Neighbor(index);
         Vector2 vect = SELSAVIO.Hex.OffsetCoord.CubeToOdd_r(direction.q,direction.r);
-        MapCoord result = new MapCoord((int)vect.x, (int)vect.y);
-        return result;
+        return new MapCoord((int)vect.x, (int)vect.y);
     }
 
     /// <summary>

@@ -381,9 +381,9 @@ public class MainGame : MonoBehaviour
 	{
 		((INotifier)Facade.Instance).SendNotification(new DefaultNotication("updateTaskListNotification"));
 		// Requests time task lists for types 1, 2 and 3.
-		NetProxy.Instance.GetTimeTaskList(1);
-		NetProxy.Instance.GetTimeTaskList(2);
-		NetProxy.Instance.GetTimeTaskList(3);
+		NetProxy.Instance.GetTimeTaskList((int)TaskType.ALLIANCE);
+		NetProxy.Instance.GetTimeTaskList((int)TaskType.USER);
+		NetProxy.Instance.GetTimeTaskList((int)TaskType.VIP);
 	}
     
     protected void CheckGoogleAchievements() {
@@ -405,7 +405,7 @@ public class MainGame : MonoBehaviour
     public void MainSceneLoadedCommandGetAllianceBuildings()
     {
 		if (PlayerProxy.Instance.allianceID > 0) {
-			AllianceTerritoryProxy.Instance.GetAllianceBuildingInfo (new int[] { 1, 3 }, null);
+			AllianceTerritoryProxy.Instance.GetAllianceBuildingInfo (new int[] { (int)AllianceBuildingType.CITY, (int)AllianceBuildingType.TOWER }, null);
 		}        
     }
     

@@ -35,7 +35,7 @@ public class MaterialsTabViewMediator : GKContentMediator
         ItemVO vo = (ItemVO)data;
 
         // Quality 6 has no combine step, so the window opens straight on the break-down tab.
-        if (vo.quality==6)
+        if (vo.quality==CommonConstants.MAX_QUALITY)
         {
             materialsTabView.JumpToDecomposeTab();
         }
