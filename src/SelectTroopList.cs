@@ -599,10 +599,10 @@ public class SelectTroopList : GKContent
     private int UpdateSelectTotal(int type_id, int currentCount, int totalCount)
     {
         // This is the total of the other types, since this type's old count is removed.
-        int lastCount = this.selectTotal - this.selectTroop[type_id];
-        if (lastCount + currentCount > maxCapacity)
+        int othersTotal = this.selectTotal - this.selectTroop[type_id];
+        if (othersTotal + currentCount > maxCapacity)
         {
-            currentCount = maxCapacity - lastCount;
+            currentCount = maxCapacity - othersTotal;
         }
         if (currentCount > totalCount)
         {

@@ -41,7 +41,7 @@ public class Slot : MonoBehaviour
         get
         {
             // A building with type_id -1 marks a ground tile; an empty slot is never ground.
-            return Building != null && Building.type_id == -1;
+            return Building != null && Building.type_id == (int)BuildingConstants.GROUND;
         }
     }
     private BaseBuilding _building;
@@ -65,7 +65,7 @@ public class Slot : MonoBehaviour
 
             // Reads the slot from the hierarchy after reparenting, so tempSlot is this slot.
             Slot tempSlot = element.GetComponentInParent<Slot>();
-            if (element.type_id == -1)
+            if (element.type_id == (int)BuildingConstants.GROUND)
             {
                 if (tempSlot.Id >= 100)
                 {
