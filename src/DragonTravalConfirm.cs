@@ -112,13 +112,13 @@ public class DragonTravalConfirm : GKContent
       listView.gameObject.SetActive(true);
 
       // Each entry is read as a pair: index 0 is the item id, index 1 is the count.
-      foreach (int[] itemID in dragon.travelItemIds)
+      foreach (int[] idAndCount in dragon.travelItemIds)
       {
-        ItemVO item = ItemProxy.Instance.getGdsItemVO(itemID[0]);
+        ItemVO item = ItemProxy.Instance.getGdsItemVO(idAndCount[0]);
         AttackMonsterItemVo itemVo = new AttackMonsterItemVo();
         itemVo.item = item;
         itemVo.ico = item.getIcoPath();
-        itemVo.count = itemID[1];
+        itemVo.count = idAndCount[1];
         itemVo.type = RewardTypeConstants.ITEM;
         items.Add(itemVo);
       }

@@ -249,12 +249,12 @@ public class EmbassyView : GKContent
     {
         get
         {
-            int num = 0;
+            int troopTotal = 0;
             foreach (EmbassyReinforceVO _arm in reinforceList)
             {
-                num += _arm.TroopNums;
+                troopTotal += _arm.TroopNums;
             }
-            return num;
+            return troopTotal;
         }
     }
 }

@@ -12,8 +12,7 @@ public class GKDataBase
 		// Values are stored as JSON strings in PlayerPrefs; a missing key returns default(T).
 		if (PlayerPrefs.HasKey(key))
 		{
-            string str = PlayerPrefs.GetString(key);
-			return JsonUtil.ToObject<T>(str);
+			return JsonUtil.ToObject<T>(PlayerPrefs.GetString(key));
 		}
 		return default(T);
 	}

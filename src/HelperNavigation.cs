@@ -56,8 +56,8 @@ public class HelperNavigation : GKContent {
         
         // Ids must be numeric or Convert throws. Any id other than the buff tab's opens the talent
         // page.
-        int newid = Convert.ToInt32(id);
-        if(newid == this.buffList.tab)
+        int tabId = Convert.ToInt32(id);
+        if(tabId == this.buffList.tab)
         {
             tabPage.OpenPageAt(index, this.buffList.gameObject);
         }

@@ -626,8 +626,8 @@ public partial class MapDragLayer : MonoBehaviour {
     {
         // Wraps world coordinates into the 0..799 local range of one kingdom before they are sent
         // to the server.
-        int localX = Utils.NormalizeIndex(placeCoord.x, 800);
-        int localY = Utils.NormalizeIndex(placeCoord.y, 800);
+        int localX = Utils.NormalizeIndex(placeCoord.x, MapConstants.CYCLE_X);
+        int localY = Utils.NormalizeIndex(placeCoord.y, MapConstants.CYCLE_Y);
 
         MapCellVO cell = new MapCellVO(localX, localY, GKGameVO.kid);
 
@@ -724,8 +724,8 @@ public partial class MapDragLayer : MonoBehaviour {
     /// </summary>
     public void OnCancel()
     {
-        int localX = Utils.NormalizeIndex(placeCoord.x, 800);
-        int localY = Utils.NormalizeIndex(placeCoord.y, 800);
+        int localX = Utils.NormalizeIndex(placeCoord.x, MapConstants.CYCLE_X);
+        int localY = Utils.NormalizeIndex(placeCoord.y, MapConstants.CYCLE_Y);
         MapProxy.Instance.ExitPlaceMode(vo, localX, localY);
         if (!vo.isResourceSite)
         {
