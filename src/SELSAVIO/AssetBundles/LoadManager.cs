@@ -80,8 +80,8 @@ namespace SELSAVIO.AssetBundles
             {
                 for (int j = 0; j < mergeLoadList.Count; j++)
                 {
-                    var processor = mergeLoadList[j];
-                    var loadAsset = processor.sets.Find((LoadAsset o) => { return o.assetName == assetName; });
+                    var pendingSet = mergeLoadList[j];
+                    var loadAsset = pendingSet.sets.Find((LoadAsset o) => { return o.assetName == assetName; });
                     if (loadAsset != null)
                     {
                         progress = 0f;
