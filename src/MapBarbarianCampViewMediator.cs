@@ -91,8 +91,7 @@ public class MapBarbarianCampViewMediator : GKContentMediator
 	/// <returns>The notification interests.</returns>
 	override public IDictionary<string, Action<INotification>> ListNotificationInterests ()
 	{
-		var dict = new Dictionary<string, Action<INotification>> ();
-		return dict;
+		return new Dictionary<string, Action<INotification>> ();
 	}
 	
 	public MapBarbarianCampView mapBarbarianCampView { 

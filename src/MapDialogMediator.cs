@@ -26,14 +26,14 @@ public class MapDialogMediator : GKContentMediator
 	/// Uses the first march worker that is idle (status 0) or finished; without one, nothing
 	/// happens.
 	/// </summary>
-	private void OnAttackHandler (GKClient.MapCellVO obj)
+	private void OnAttackHandler (GKClient.MapCellVO targetCell)
 	{
 		List<GKClient.Worker> marchWorkers = CityProxy.Instance.GetWorkers (WorkerType.MARCH);
 		GKClient.Worker worker = marchWorkers.Find (w => (w.status == 0 || w.IsFinish));
 		if (worker != null) {
 			GKClient.MarchLineVO marchLine = new GKClient.MarchLineVO ();
 			MapCoord currpos = new MapCoord (CityProxy.Instance.City.xCoord, CityProxy.Instance.City.yCoord);
-			MapCoord tarpos = new MapCoord (obj.localX, obj.localY);
+			MapCoord tarpos = new MapCoord (targetCell.localX, targetCell.localY);
 			// The path is read as start, corner and end, so it must return at least three
 			// coordinates.
 			List<MapCoord> coords = GKClient.MapVO.FindPath (currpos, tarpos);
@@ -66,9 +66,7 @@ public class MapDialogMediator : GKContentMediator
 	/// <returns>The notification interests.</returns>
 	override public IDictionary<string, Action<INotification>> ListNotificationInterests ()
 	{
-		var dict = new Dictionary<string, Action<INotification>> ();
-		
-		return dict;
+		return new Dictionary<string, Action<INotification>> ();
 	}
 
 	public MapDialog MapDialog {
