@@ -272,25 +272,25 @@ public class TaskProxy : Proxy
 			buildingVO = CityProxy.Instance.City.FindHighLevelBuildingByType(target_type);
 			// The flag opens the building menu only for a built building (level > 0). A level-0
 			// one just has the camera moved to it.
-			bool isBusy = (buildingVO != null && buildingVO.level > 0);
+			bool isShowMenu = (buildingVO != null && buildingVO.level > 0);
 			if (buildingVO == null)
 			{
 				// If no building of this type exists yet, a busy builder working on that type
 				// means it is under construction. A placeholder VO carrying only its slot is made
 				// so the view goes there with the menu.
-				List<Worker> ws = CityProxy.Instance.GetWorkers(WorkerType.BUILDING);
-				if (ws != null && ws.Count > 0)
+				List<Worker> builders = CityProxy.Instance.GetWorkers(WorkerType.BUILDING);
+				if (builders != null && builders.Count > 0)
 				{
-					Worker b = ws.Find(w => w.isBusy == true && w.buildingWorker != null && w.buildingWorker.b_type == target_type);
-					if (b != null)
+					Worker builder = builders.Find(w => w.isBusy == true && w.buildingWorker != null && w.buildingWorker.b_type == target_type);
+					if (builder != null)
 					{
 						buildingVO = new BuildingVO(CityProxy.Instance.City);
-						buildingVO.slot = b.buildingWorker.slot;
-						isBusy = true;
+						buildingVO.slot = builder.buildingWorker.slot;
+						isShowMenu = true;
 					}
 				}
 			}
-			gotoBuilding(buildingVO, buildingGDS, target_type, isBusy);
+			gotoBuilding(buildingVO, buildingGDS, target_type, isShowMenu);
 			break;
 		case (int)MissionType.TRAIN_UNITS:
 		case (int)MissionType.TRAIN_TRAP:
@@ -791,8 +791,7 @@ public class TaskProxy : Proxy
 			Slot targetSlot = GetTargetSlot(type_id);
 			if (targetSlot != null)
 			{
-				int target = targetSlot.Id;
-				SendNotification(new MoveSlotNotication(target, 1, delegate
+				SendNotification(new MoveSlotNotication(targetSlot.Id, 1, delegate
 				{
 				}));
 			}
@@ -855,7 +854,7 @@ public class TaskProxy : Proxy
     public Slot GetTargetSlot(int buildingType,bool isUpgrade = false)
     {
         var buildingName = BuildingQuestTutorialTask.GetBuildingNameFromGDS(buildingType);
-        var buildingTypeToSearch = (isUpgrade)? buildingType : -1;
+        var buildingTypeToSearch = (isUpgrade)? buildingType : (int)BuildingConstants.GROUND;
         // First throws if the name is in no group, including a null name, because
         // ContainsKey(null) throws. That happens before the null check below.
         var slotMap = m_SlotsMap.First(arg => arg.ContainsKey(buildingName));

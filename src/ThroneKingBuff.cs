@@ -99,12 +99,12 @@ public class ThroneKingBuff : MonoBehaviour
                     // an empty row.
                     if (proprtyEnum == PropertyConstants.TITLE_BONUS)
                         continue;
-                    var title = Utils.getPropertyName(proprtyEnum);
+                    var buffName = Utils.getPropertyName(proprtyEnum);
                     // Positive values get a plus sign: 5 shows as "+5%", -3 as "-3%", and 0 as
                     // "+0%".
                     string value = kv.Value >= 0 ? "+" + kv.Value + "%" : kv.Value+"%";
 
-                    lblBuffTitles[count].text = title;
+                    lblBuffTitles[count].text = buffName;
                     if (proprtyEnum == PropertyConstants.FULL_MAP_VIEW)
                     {
                         // Full map view is always shown as 100%, whatever the stored value.
