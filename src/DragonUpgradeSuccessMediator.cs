@@ -46,8 +46,7 @@ public class DragonUpgradeSuccessMediator : GKContentMediator
     /// </summary>
     public override IDictionary<string, Action<INotification>> ListNotificationInterests()
     {
-        Dictionary<string, Action<INotification>> notices = new Dictionary<string, Action<INotification>>();
-        return notices;
+        return new Dictionary<string, Action<INotification>>();
     }
 
     public DragonUpgradeSuccess DragonUpgradeSuccess
