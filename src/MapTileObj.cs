@@ -307,28 +307,28 @@ public class MapTileObj : MapRenderObj
 		SetSide (side0);
 	}
 
-	private void SetSide (int index) {
-		if (index == 0)
+	private void SetSide (int edgeBit) {
+		if (edgeBit == 0)
 			return;
         Color color = new Color(1, 1, 1, 0.58f);
         string path = "Textures/Map/tile/fog/sides";
 		// Turns the bit into a side index, e.g. 8 gives 3. Values that are not powers of two would
 		// truncate to the wrong side.
-		int mIndex = (int)(Mathf.Log (index, 2));
+		int sideIndex = (int)(Mathf.Log (edgeBit, 2));
 
-		sides[mIndex].gameObject.SetActive (true);
+		sides[sideIndex].gameObject.SetActive (true);
         // The tint is set only while the shared texture is not yet in the library, which in
         // practice is the first load.
-        if (!MapProxy.Instance.textureLib.ContainsKey(path))sides[mIndex].material.color = color;
-        MapProxy.Instance.setMainTexture(sides[mIndex].material, path);
+        if (!MapProxy.Instance.textureLib.ContainsKey(path))sides[sideIndex].material.color = color;
+        MapProxy.Instance.setMainTexture(sides[sideIndex].material, path);
         
 
-        setSideMaterial (index, mIndex, sides[mIndex].material);
+        setSideMaterial (edgeBit, sideIndex, sides[sideIndex].material);
 	}
 
-	private void setSideMaterial (int index, int mIndex, Material material) {
-		material.mainTextureOffset = new Vector2 (TEXTURES_POS [mIndex] [2], TEXTURES_POS [mIndex] [3]);
-		material.mainTextureScale = new Vector2 (TEXTURES_POS [mIndex] [0], TEXTURES_POS [mIndex] [1]);
+	private void setSideMaterial (int edgeBit, int sideIndex, Material material) {
+		material.mainTextureOffset = new Vector2 (TEXTURES_POS [sideIndex] [2], TEXTURES_POS [sideIndex] [3]);
+		material.mainTextureScale = new Vector2 (TEXTURES_POS [sideIndex] [0], TEXTURES_POS [sideIndex] [1]);
 	}
 
 	public override void Hide () {
