@@ -190,37 +190,37 @@ public partial class NetProxy : Proxy {
     public void SetDragonInfo(int action, Action<ApiReceiveRewardsVO> callback = null, int itemType = 0, int itemCount = 0, int price = 0, Action itemCallBack = null, string dragonName = "", long dragonId = 0) {
         var param = new Dictionary<string, object> ();
         param ["action"] = action;
-        // Actions 6, 9 and 10 send item_type, item_count and item_gold. Actions 9 and 10 also send
-        // dragon_id, and action 8 sends dragon_name. For any other action these arguments are
-        // ignored.
-        if (action == 6 || action == 9 || action == 10) {
+        // FEED and the two USE_*_INVENTORY actions send item_type, item_count and item_gold. The
+        // two USE_*_INVENTORY actions also send dragon_id, and RENAME sends dragon_name. For any
+        // other action these arguments are ignored.
+        if (action == (int)DRAGON_ACTION.FEED || action == (int)DRAGON_ACTION.USE_EXP_INVENTORY || action == (int)DRAGON_ACTION.USE_STONE_INVENTORY) {
             param ["item_type"] = itemType;
             param ["item_count"] = itemCount;
             param ["item_gold"] = price;
             
         }
 
-        if (action == 9 || action == 10) {
+        if (action == (int)DRAGON_ACTION.USE_EXP_INVENTORY || action == (int)DRAGON_ACTION.USE_STONE_INVENTORY) {
             param ["dragon_id"] = dragonId ;
 
         }
-        if (action == 8) {
+        if (action == (int)DRAGON_ACTION.RENAME) {
             param ["dragon_name"] = dragonName;
         }
         
         GKNet.Instance.Send<GKServer.DragonVO>(NetAPI.GAME_SERVER, 13409, param, (GKServer.DragonVO receive) => {
 
-            // The second argument is false only for action 7. Every other action passes true, as
+            // The second argument is false only for REAR. Every other action passes true, as
             // the other dragon calls here do.
-            DragonProxy.Instance.SeedDragon(receive.player_dragon, !(action == 7));
+            DragonProxy.Instance.SeedDragon(receive.player_dragon, !(action == (int)DRAGON_ACTION.REAR));
          
-            // Action 5 passes receive.rewards to the callback and then applies rewards.inventory.
+            // CLAIM_TRAVEL_REWARD passes receive.rewards to the callback and then applies rewards.inventory.
             // Every other action passes null. The rewards inventory is applied only when a
-            // callback is given, so a call with action 5 and no callback leaves those items
+            // callback is given, so a CLAIM_TRAVEL_REWARD call with no callback leaves those items
             // unapplied on the client.
             if (callback != null) {               
-                callback(action == 5 ? receive.rewards : null);
-                if (action == 5) {
+                callback(action == (int)DRAGON_ACTION.CLAIM_TRAVEL_REWARD ? receive.rewards : null);
+                if (action == (int)DRAGON_ACTION.CLAIM_TRAVEL_REWARD) {
                     ItemProxy.Instance.ChangePlayerItems(receive.rewards.inventory);
                 }
             }
