@@ -147,9 +147,9 @@ public class CityProxy : Proxy
         switch (res)
         {
             case ResourceConstants.STONE:
-                return City.FindBuildingByType((int)BuildingTypes.TYPE_QUARRY);
+                return City.FindBuildingByType((int)BuildingConstants.QUARRY);
             case ResourceConstants.ORE:
-                return City.FindBuildingByType((int)BuildingTypes.TYPE_MINE);
+                return City.FindBuildingByType((int)BuildingConstants.MINE);
         }
         return true;
     }

@@ -897,7 +897,7 @@ public class ItemProxy : Proxy
                     setItemCallback(callback);
                     // After the defence value is added, a system chat message with the building
                     // type id is posted to the alliance channel.
-                    NetProxy.Instance.OnSendChatMessage((int)ChatTypeConstants.ALLIANCE, Utils.CreatePushChat(PushChatConstants.ADD_BUILDING_DEFENSE, building.typeid.ToString()), null, null);
+                    NetProxy.Instance.OnSendChatMessage((int)CHAT_TYPE.ALLIANCE, Utils.CreatePushChat(PushChatConstants.ADD_BUILDING_DEFENSE, building.typeid.ToString()), null, null);
                 });
             }
             else
@@ -1127,7 +1127,7 @@ public class ItemProxy : Proxy
         case ID_BROADCASR_ITEM:
             if (use)
             {
-                NetProxy.Instance.OnSendChatMessage((int)ChatTypeConstants.WORLD, (string)obj, null, delegate {
+                NetProxy.Instance.OnSendChatMessage((int)CHAT_TYPE.KINGDOM, (string)obj, null, delegate {
                     setItemCallback(callback);
                 }, error);
             }
@@ -1432,7 +1432,7 @@ public class ItemProxy : Proxy
         {
             // The missing-building states 6 to 9 have no branch in netItem, so they end in the
             // error callback after the alert shown here.
-            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_FARM))
+            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingConstants.FARM))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.food.no.building"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
@@ -1441,7 +1441,7 @@ public class ItemProxy : Proxy
         }
         else if (currentItemID == ID_UP_WOOD_100P_24H || currentItemID == ID_UP_WOOD_100P_7D)
         {
-            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_CAMP))
+            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingConstants.LOGGINGCAMP))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.wood.no.building"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
@@ -1450,7 +1450,7 @@ public class ItemProxy : Proxy
         }
         else if (currentItemID == ID_UP_STONE_100P_24H || currentItemID == ID_UP_STONE_100P_7D)
         {
-            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_QUARRY))
+            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingConstants.QUARRY))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.stone.no.building"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
@@ -1459,7 +1459,7 @@ public class ItemProxy : Proxy
         }
         else if (currentItemID == ID_UP_ORE_100P_24H || currentItemID == ID_UP_ORE_100P_7D)
         {
-            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingTypes.TYPE_MINE))
+            if (!CityProxy.Instance.City.FindBuildingByType((int)BuildingConstants.MINE))
             {
                 GKAlert.Show(I18n.T("alert.notice.up.ore.no.building"), I18n.T("common.notice"),
                     GKClient.ALERT_LEVEL.NOTICE, ButtonFlag.LEFT);
@@ -1571,7 +1571,7 @@ public class ItemProxy : Proxy
 	/// </summary>
 	public Dictionary<int, ItemVO> getBackPackShowItems ()
 	{
-		return _playItems.Where(f => f.Value.display_attr == (int)ItemDisplayAttrTypeIDConstants.NORMAL_TYPE).ToDictionary(kv => kv.Key, kv => kv.Value);
+		return _playItems.Where(f => f.Value.display_attr == (int)ITEM_DISPLAY_ATTR.BACKPACK).ToDictionary(kv => kv.Key, kv => kv.Value);
 	}
 	
 	public ItemVO getPlayerItemVO (int itemId)
@@ -2173,9 +2173,9 @@ public class ItemProxy : Proxy
 	                                , string cancel = null
 									, GKClient.ALERT_LEVEL alertLevel = GKClient.ALERT_LEVEL.NOTICE)
 	{
-		// The confirm handler hides the "alert" frame before
-		// running confirmCallback, so a dialog opened by that callback is not hidden. Null title,
-		// confirm and cancel fall back to empty or the common texts.
+		// The confirm handler hides the "alert" frame before running confirmCallback, so a dialog
+		// opened by that callback is not hidden. Null title, confirm and cancel fall back to empty or
+		// the common texts.
 		GKAlert.Show(content, title == null ? string.Empty : title
 				, alertLevel, 
 				ButtonFlag.RIGHT, 
@@ -2718,7 +2718,7 @@ public class ItemProxy : Proxy
 	{
 		foreach (KeyValuePair<int, ItemVO> pair in _playItems)
 		{
-			if (pair.Value.display_attr == (int)ItemDisplayAttrTypeIDConstants.NORMAL_TYPE && pair.Value.isNew)
+			if (pair.Value.display_attr == (int)ITEM_DISPLAY_ATTR.BACKPACK && pair.Value.isNew)
 			{
 				return true;
 			}

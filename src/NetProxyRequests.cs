@@ -357,7 +357,7 @@ public partial class NetProxy : Proxy {
     }
 
     /// <summary>
-    /// type 1 personal, 2 alliance, 3 VIP quests.
+    /// type is a TaskType: 1 alliance, 2 personal, 3 VIP quests.
     /// </summary>
     public void GetTimeTaskList(int type) {
         var param = new Dictionary<string, object> ();

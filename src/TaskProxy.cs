@@ -429,19 +429,19 @@ public class TaskProxy : Proxy
 		switch ((ResourceConstants)target_type)
 		{
 		case ResourceConstants.FOOD:
-			type = (int)MapTileType.FARM;
+			type = (int)MapTypeConstants.FOOD;
 			break;
 		case ResourceConstants.WOOD:
-			type = (int)MapTileType.FOREST;
+			type = (int)MapTypeConstants.WOOD;
 			break;
 		case ResourceConstants.STONE:
-			type = (int)MapTileType.QUARRY;
+			type = (int)MapTypeConstants.STONE;
 			break;
 		case ResourceConstants.ORE:
-			type = (int)MapTileType.ORE;
+			type = (int)MapTypeConstants.ORE;
 			break;
 		case ResourceConstants.GOLD:
-			type = (int)MapTileType.GOLD;
+			type = (int)MapTypeConstants.GOLD;
 			break;
 		}
 		NetProxy.Instance.FindEntityCell(delegate (int[] arg)
